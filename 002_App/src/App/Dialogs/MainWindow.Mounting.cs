@@ -1,0 +1,145 @@
+#pragma warning disable 1591
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Ralverio.ImageMounter.Collections;
+using Ralverio.ImageMounter.Dialogs;
+using Ralverio.ImageMounter.IO.Native;
+
+namespace App.Dialogs;
+
+partial class MainWindow
+{
+    private async void RemoveAllDevices()
+    {
+        MountedDiskStateView[] devices = GetMountedDevices();
+
+        try
+        {
+            using AsyncMessageBox msgbox = new(this, ResourceStrings.GetString(114904769));
+
+            foreach (MountedDiskStateView device in devices)
+            {
+                IDisposableChildren serviceListItem = device.ServiceListItem;
+
+                // Without a service object, the device is removed by its device number instead.
+                if (serviceListItem?.GetServiceObject() is null)
+                {
+                    await DiskMountTasks.RemoveAsync(this, device.DeviceProperties.DeviceNumber);
+                    continue;
+                }
+
+                string? userDataPath = serviceListItem.GetUserDataPath();
+                // The user data path is read before the item is removed, so it is still available
+                // for deletion afterwards.
+                await DiskMountTasks.RemoveAsync(this, serviceListItem);
+
+                if (!string.IsNullOrWhiteSpace(userDataPath))
+                {
+                    try
+                    {
+                        MountOptions.RemoveUserData(userDataPath);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failure to delete user data is only logged. The remaining devices are
+                        // still removed.
+                        DiskMountTasks.LogMessage(ResourceStrings.GetString(114926791) + userDataPath + ResourceStrings.GetString(114895849) + ExceptionFormatter.JoinMessages(ex));
+                    }
+                }
+            }
+        }
+        finally
+        {
+            // This runs even when a removal throws partway through the loop, so the list always
+            // reflects the devices that were actually removed.
+            RefreshAfterRemoval();
+        }
+    }
+
+    private async Task CreateDifferencingDiskAsync(string parentPath, Task<uint> sizeTask, DiskOfflineState state)
+    {
+        DiscUtils.Vhdx.Disk.InitializeDifferencing(state.errorClosure.TargetPath, parentPath).Dispose();
+
+        // Only completion matters here. A fault in sizeTask stops the call before WMI is invoked.
+        await sizeTask.ConfigureAwait(continueOnCapturedContext: false);
+        await WmiOperations.InvokeAsync(state.errorClosure.Volume, state.errorClosure.VolumeName, state.index, 0, ResourceStrings.GetString(114927936), state.errorClosure.TargetPath, state.errorClosure.Handler, state.errorClosure.Token).ConfigureAwait(continueOnCapturedContext: false);
+    }
+
+    private async void ShowAboutOrRefresh(object sender, EventArgs e)
+    {
+        if (!AppEnvironment.IsRegistered)
+        {
+            AboutWindow2.OpenAbout(this);
+            return;
+        }
+
+        await OnRefreshRequested((string?)null);
+    }
+
+    private static async Task EnsureRegistryValuesLoadedAsync()
+    {
+        if (RegistryValueLoader.IsLoaded())
+        {
+            return;
+        }
+
+        using AsyncMessageBox msgbox = new(ResourceStrings.GetString(114904769));
+
+        // Load failures are ignored. The message box stays open until the method returns.
+        try
+        {
+            await RegistryValueLoader.LoadAsync();
+        }
+        catch
+        {
+        }
+    }
+
+    private sealed partial class MountOperations
+    {
+        internal async Task ProcessDevicesAsync()
+        {
+            using DisposableList<ManagementObjectComponent> disks = new(Options.GetDeviceKeys().Select(BitLockerNative.OpenDevice));
+
+            bool processed = false;
+
+            foreach (ManagementObjectComponent disk in disks.Where(disk => !disk.Disposed))
+            {
+                if (Token.IsCancellationRequested)
+                {
+                    // Returning here skips filling both path lists. The using still disposes every
+                    // opened disk.
+                    return;
+                }
+
+                await FveNative.RunFveToolAsync(disk).ConfigureAwait(continueOnCapturedContext: false);
+                processed = true;
+            }
+
+            // Disks are disposed only if at least one was processed. The lists below take only
+            // disposed disks, so after an early cancel only disks disposed before the loop are
+            // added.
+            if (processed)
+            {
+                disks.ForEach(disk => disk.Dispose());
+            }
+
+            Options.GetUnmanagedPaths().AddRange(from disk in disks
+                                                 where !disk.IsManaged() && disk.Disposed
+                                                 select disk.Value);
+            Options.GetManagedPaths().AddRange(from disk in disks
+                                               where disk.IsManaged() && disk.Disposed
+                                               select disk.Value);
+        }
+
+        internal async Task<NativeFileIO.HandleTableEntryInformation[]> WaitForDiskIdleAsync()
+        {
+            await Task.Delay(200).ConfigureAwait(continueOnCapturedContext: false);
+            return await NativeFileIO.WaitForDiskIoIdleAsync(Options.GetDevice().DevicePath, 2, DiskMountTasks.GetFilterDriversTimeout(), Token).ConfigureAwait(continueOnCapturedContext: false);
+        }
+    }
+}
+#pragma warning restore 1591

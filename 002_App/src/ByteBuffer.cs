@@ -1,0 +1,11 @@
+using System;
+
+internal struct ByteBuffer
+{
+    private ReadOnlyMemory<byte> buffer;
+
+    public ByteBuffer(ReadOnlyMemory<byte> buffer)
+    {
+        this.buffer = buffer;
+    }
+}

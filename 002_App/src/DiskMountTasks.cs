@@ -1,0 +1,201 @@
+using Ralverio.ImageMounter.IO.Devices;
+using Ralverio.ImageMounter.IO.Native;
+using LTRData.Extensions.Formatting;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+
+internal static partial class DiskMountTasks
+{
+    /// <summary>
+    /// Waits for a newly attached disk's volumes, brings each online, gives it a free drive letter
+    /// if it has no mount point, and runs the unlock tool where one applies. Returns the volumes
+    /// found, whether the unlock tool ran, and whether any partition has number zero.
+    /// </summary>
+    internal static async Task<(string[] remainingVolumes, bool mountOnline, bool hasUnnumberedPartitions)> RefreshDiskDeviceVolumeInfoAsync(string devicePath)
+    {
+        bool hasUnnumberedPartitions = false;
+        int expectedVolumeCount = 0;
+        bool diskOffline;
+
+        using (var device = new DiskDevice(devicePath, FileAccess.Read))
+        {
+            var partitions = device.DriveLayoutEx?.Partitions;
+            if (partitions != null)
+            {
+                // Only partitions with a nonzero number are counted as volumes to wait for;
+                // zero-numbered ones just set the flag.
+                expectedVolumeCount = partitions.Count(x => x.PartitionNumber != 0);
+                Trace.WriteLine($"{ResourceStrings.GetString(114919570)}{expectedVolumeCount}{ResourceStrings.GetString(114939766)}{partitions.Count}{ResourceStrings.GetString(114939817)}");
+                if (partitions.Any(x => x.PartitionNumber == 0))
+                {
+                    hasUnnumberedPartitions = true;
+                    Trace.WriteLine(ResourceStrings.GetString(114939786));
+                }
+            }
+            else
+            {
+                Trace.WriteLine(ResourceStrings.GetString(114939887));
+            }
+
+            if (expectedVolumeCount == 0)
+            {
+                // With nothing to wait for, return at once without polling.
+                return ([], false, false);
+            }
+
+            // An unknown offline policy counts as offline, which ends polling after the first
+            // enumeration.
+            diskOffline = device.DiskPolicyOffline.GetValueOrDefault(true);
+        }
+
+        string[] remainingVolumes = [];
+
+        // At most 15 enumerations with 14 pauses of 800 ms, about 11.2 s of waiting. Polling also
+        // stops when the disk property update fails.
+        for (int attempt = 1; attempt <= 15; attempt++)
+        {
+            remainingVolumes = [.. NativeFileIO.EnumerateDiskVolumes(devicePath)];
+
+            Trace.WriteLine($"{ResourceStrings.GetString(114919570)}{remainingVolumes.Length}{ResourceStrings.GetString(114939855)}{expectedVolumeCount}{ResourceStrings.GetString(114899216)}");
+
+            if (diskOffline || remainingVolumes.Length >= expectedVolumeCount || !NativeFileIO.UpdateDiskProperties(devicePath))
+                break;
+
+            await Task.Delay(800).ConfigureAwait(false);
+        }
+
+        bool mountOnline = false;
+
+        // Each volume has its own try, so one failure does not stop the rest.
+        foreach (var volume in remainingVolumes)
+        {
+            try
+            {
+                // The trailing backslash is removed so the volume device is opened rather than its
+                // root directory.
+                using (var partitionDevice = new DiskDevice(volume.TrimEnd('\\'), FileAccess.ReadWrite))
+                    partitionDevice.SetVolumeOffline(false);
+
+                char initialDrive = NativeFileIO.FindFirstFreeDriveLetter();
+                var initialMountPoint = NativeFileIO.EnumerateVolumeMountPoints(volume).FirstOrDefault();
+                // A letter is assigned only when one is free and the volume has no mount point
+                // yet.
+                if (initialDrive != 0 && string.IsNullOrWhiteSpace(initialMountPoint))
+                {
+                    initialMountPoint = $"{initialDrive}{ResourceStrings.GetString(114927694)}";
+                    NativeFileIO.SetVolumeMountPoint(initialMountPoint, volume);
+                }
+
+                if (string.IsNullOrWhiteSpace(initialMountPoint))
+                    initialMountPoint = volume;
+
+                Trace.WriteLine($"{ResourceStrings.GetString(114912535)}{volume}{ResourceStrings.GetString(114939443)}{initialMountPoint}{ResourceStrings.GetString(114900247)}");
+
+                // Unlock errors are caught here so the volume is still opened below.
+                try
+                {
+                    if (FveNative.IsFveAvailable())
+                    {
+                        using var fveVolume = BitLockerNative.OpenVolume(volume);
+                        if (fveVolume.Status >= 2)
+                        {
+                            await FveNative.RunFveToolAsync(fveVolume).ConfigureAwait(false);
+                            mountOnline = true;
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine(ResourceStrings.GetString(114939419) + volume + ResourceStrings.GetString(114895849) + ExceptionFormatter.FormatException(ex));
+                }
+
+                NativeFileIO.OpenBackupHandle(volume, FileAccess.Read, FileShare.Read | FileShare.Write | FileShare.Delete, FileMode.Open).Close();
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ResourceStrings.GetString(114939470) + volume + ResourceStrings.GetString(114895849) + ExceptionFormatter.FormatException(ex));
+            }
+        }
+
+        return (remainingVolumes, mountOnline, hasUnnumberedPartitions);
+    }
+
+    /// <summary>
+    /// Children are removed before the parent. Forced removal is tried only after safe removal
+    /// fails and the user picks Yes; the default button is No.
+    /// </summary>
+    internal static async Task DetachVirtualDiskAsync(IDisposableChildren disk, Window owner)
+    {
+        var service = disk.GetService();
+        if (service is null)
+            return;
+
+        try
+        {
+            while (disk.Children.TryTake(out var child))
+            {
+                try
+                {
+                    // Only a missing drive is ignored; any other error leaves this method.
+                    child.GetService().RemoveDeviceSafe();
+                }
+                catch (DriveNotFoundException)
+                {
+                }
+            }
+
+            try
+            {
+                await Task.Run(service.RemoveDeviceSafe);
+                return;
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ExceptionFormatter.FormatException(ex));
+                if (MessageBox.Show(owner, ResourceStrings.GetString(114926620) + ex.JoinMessages() + ResourceStrings.GetString(114926762), ex.GetBaseException().GetType().Name, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
+                    return;
+            }
+
+            try
+            {
+                await Task.Run(service.RemoveDevice);
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ExceptionFormatter.FormatException(ex));
+                MessageBox.Show(owner, ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+        finally
+        {
+            GC.Collect();
+        }
+    }
+
+    internal static async Task WriteLogFileAsync(string message, CancellationToken cancellationToken)
+    {
+        Trace.WriteLine(message);
+
+        // If cancelled while waiting, this throws before the try, so Release is never called
+        // without a matching acquire.
+        await LogFileSemaphore.WaitAsync(cancellationToken).ConfigureAwait(false);
+
+        try
+        {
+            await File.AppendAllTextAsync(LogFilePath, $"{ResourceStrings.GetString(114938007)}{DateTime.Now.ToString(ResourceStrings.GetString(114894860))}{ResourceStrings.GetString(114938111)}{message}{ResourceStrings.GetString(114938111)}", cancellationToken).ConfigureAwait(false);
+        }
+        catch (Exception ex)
+        {
+            Trace.WriteLine(ex.GetBaseException().GetType().Name + ResourceStrings.GetString(114938056) + message);
+        }
+        finally
+        {
+            LogFileSemaphore.Release();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+using System.IO.Compression;
+
+internal static class ExceptionSelectors
+{
+}

@@ -1,0 +1,9 @@
+internal static partial class FeatureFlags
+{
+    private static readonly bool isSupported;
+
+    static FeatureFlags()
+    {
+        isSupported = DetectSupport();
+    }
+}

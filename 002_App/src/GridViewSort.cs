@@ -1,0 +1,100 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+
+public sealed class DataGridBinder<T> : App.Dialogs.ItemListWindow where T : class
+{
+    public void SetItems(global::System.Collections.Generic.IList<T> items)
+    {
+        ItemGrid.ItemsSource = items;
+    }
+
+    public T GetSelectedItem()
+    {
+        return this.ItemGrid.SelectedItem as T;
+    }
+
+    public void SetSelectedItem(T item)
+    {
+        ItemGrid.SelectedItem = item;
+    }
+}
+
+internal partial struct WeakArrayHolder<T>
+{
+    private BufferHandle handle;
+
+    public WeakArrayHolder(string name)
+    {
+        BufferHandle newHandle = new BufferHandle();
+        BufferOwner owner = MemoryReleaser.Resolve(name);
+        newHandle.Buffer = owner;
+        handle = newHandle;
+    }
+
+    private static readonly global::System.Runtime.CompilerServices.ConditionalWeakTable<T[], BufferReleaser> releasers = new global::System.Runtime.CompilerServices.ConditionalWeakTable<T[], BufferReleaser>();
+
+    private static readonly object syncRoot = new object();
+
+    private bool TryGetTarget(out T[] array)
+    {
+        array = null;
+        BufferOwner owner = handle?.Buffer;
+        if ((owner == null))
+        {
+            return true;
+        }
+        array = owner.WeakTarget?.Target as T[];
+        if ((array != null))
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public T[] GetArray()
+    {
+        return ResolveArray();
+    }
+
+    private void Attach(T[] array)
+    {
+        BufferReleaser releaser;
+        if ((WeakArrayHolder<T>.releasers.TryGetValue(array, out releaser) != true))
+        {
+            BufferOwner owner = new BufferOwner();
+            owner.State = new BufferStateHolder();
+            owner.WeakTarget = new System.WeakReference(array);
+            owner.TrackedTarget = new System.WeakReference(array, true);
+            releaser = new BufferReleaser(array, owner, owner.State);
+            WeakArrayHolder<T>.releasers.Add(array, releaser);
+        }
+        handle.Buffer = releaser.Owner;
+    }
+
+    public void SetArray(T[] array)
+    {
+        lock (WeakArrayHolder<T>.syncRoot)
+        {
+            if ((array == null))
+            {
+                handle = null;
+                return;
+            }
+            handle = new BufferHandle();
+            Attach(array);
+        }
+    }
+
+    public void ReplaceArray(T[] array)
+    {
+        SetArray(array);
+    }
+
+    public void ClearArray()
+    {
+        SetArray(null);
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Diagnostics;
+using LTRData.Extensions.Formatting;
+
+public partial interface IDisposableChildren
+{
+    public void DisposeChildren()
+    {
+        // Each child is removed before its disposal, so a failing child is traced and the loop
+        // moves on to the next one.
+        while (Children.TryTake(out var child))
+        {
+            try
+            {
+                Trace.WriteLine(ResourceStrings.GetString(114820843));
+
+                child.GetVirtualDiskService()?.Dispose();
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(string.Concat(ex.JoinMessages(), ResourceStrings.GetString(114820812)));
+            }
+        }
+    }
+}

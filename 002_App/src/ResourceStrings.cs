@@ -1,0 +1,625 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Versioning;
+using System.Text;
+using Ralverio.ImageMounter.IO.Native;
+
+internal static class TypeCache
+{
+	public static readonly Type ObjectType = typeof(object);
+
+	public static readonly Type ValueTypeType = typeof(ValueType);
+
+	public static readonly Type EnumType = typeof(Enum);
+
+	public static readonly Type NullableType = typeof(Nullable<>);
+
+	public static readonly Type VoidType = typeof(void);
+
+	public static readonly Assembly OwnAssembly = typeof(TypeCache).Assembly;
+
+	private static class PrimitiveTypeCodes
+	{
+		public static readonly Dictionary<Type, int> TypeCodeMap = new Dictionary<Type, int>
+		{
+			{
+				typeof(object),
+				7
+			},
+			{
+				typeof(byte),
+				12
+			},
+			{
+				typeof(sbyte),
+				17
+			},
+			{
+				typeof(short),
+				26
+			},
+			{
+				typeof(int),
+				1
+			},
+			{
+				typeof(long),
+				13
+			},
+			{
+				typeof(ushort),
+				16
+			},
+			{
+				typeof(uint),
+				3
+			},
+			{
+				typeof(ulong),
+				14
+			},
+			{
+				typeof(nint),
+				0
+			},
+			{
+				typeof(nuint),
+				20
+			},
+			{
+				typeof(float),
+				22
+			},
+			{
+				typeof(double),
+				8
+			},
+			{
+				typeof(bool),
+				15
+			},
+			{
+				typeof(char),
+				6
+			},
+			{
+				typeof(string),
+				10
+			}
+		};
+	}
+}
+
+[GeneratedCode("mgmtclassgen", "")]
+internal sealed partial class DiskObject : Component
+{
+	private static global::LTRLib.Compat.System.Management.ManagementScope staticScope;
+
+	private DiskObject.PropertyHolder2 systemProperties;
+
+	private global::LTRLib.Compat.System.Management.ManagementObject lateBoundObject;
+
+	private bool autoCommit;
+
+	private global::LTRLib.Compat.System.Management.ManagementBaseObject embeddedObject;
+
+	private global::LTRLib.Compat.System.Management.ManagementBaseObject currentObject;
+
+	private bool isEmbedded;
+
+	public DiskObject()
+	{
+		this.aifq(null, null, null);
+	}
+
+	public DiskObject(string a)
+	{
+		this.aifq(null, new global::LTRLib.Compat.System.Management.ManagementPath(this.joa(a)), null);
+	}
+
+	public DiskObject(global::LTRLib.Compat.System.Management.ManagementScope a, string e)
+	{
+		this.aifq(a, new global::LTRLib.Compat.System.Management.ManagementPath(this.joa(e)), null);
+	}
+
+	public DiskObject(global::LTRLib.Compat.System.Management.ManagementPath a, global::LTRLib.Compat.System.Management.ObjectGetOptions e)
+	{
+		this.aifq(null, a, e);
+	}
+
+	public DiskObject(global::LTRLib.Compat.System.Management.ManagementScope a, global::LTRLib.Compat.System.Management.ManagementPath e)
+	{
+		this.aifq(a, e, null);
+	}
+
+	public DiskObject(global::LTRLib.Compat.System.Management.ManagementPath a)
+	{
+		this.aifq(null, a, null);
+	}
+
+	public DiskObject(global::LTRLib.Compat.System.Management.ManagementScope a, global::LTRLib.Compat.System.Management.ManagementPath e, global::LTRLib.Compat.System.Management.ObjectGetOptions @as)
+	{
+		this.aifq(a, e, @as);
+	}
+
+	public DiskObject(global::LTRLib.Compat.System.Management.ManagementObject a)
+	{
+		this.aifm();
+		if (!this.joa((global::LTRLib.Compat.System.Management.ManagementBaseObject)a))
+		{
+			throw new ArgumentException();
+		}
+		this.lateBoundObject = a;
+		this.systemProperties = new DiskObject.PropertyHolder2(this.lateBoundObject);
+		this.currentObject = this.lateBoundObject;
+	}
+
+	public DiskObject(global::LTRLib.Compat.System.Management.ManagementBaseObject a)
+	{
+		this.aifm();
+		if (!this.joa(a))
+		{
+			throw new ArgumentException();
+		}
+		this.embeddedObject = a;
+		this.systemProperties = new DiskObject.PropertyHolder2(a);
+		this.currentObject = this.embeddedObject;
+		this.isEmbedded = true;
+	}
+
+	[Browsable(true)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	[Description("The Signature property is used to identify a disk. It can be used to identify a shared resource. ")]
+	[TypeConverter(typeof(DiskObject.ObjectTypeConverter))]
+	public uint Signature
+	{
+		get
+		{
+			if (this.currentObject[ResourceStrings.tds(114820195)] == null)
+			{
+				return Convert.ToUInt32(0);
+			}
+			return (uint)this.currentObject[ResourceStrings.tds(114820195)];
+		}
+	}
+
+	protected override void Dispose(bool a)
+	{
+		if (a)
+		{
+			((global::LTRLib.Compat.System.Management.ManagementDisposable)this.lateBoundObject)?.Dispose();
+		}
+	}
+
+	[SupportedOSPlatform("windows")]
+	public override string ToString()
+	{
+		return $"{this.adlw}{ResourceStrings.tds(115031617)}{this.adlg}{ResourceStrings.tds(114899334)}{string.Join(ResourceStrings.tds(114899334), NativeFileIO.EnumerateDiskVolumesMountPoints(this.adlg))}{ResourceStrings.tds(114899351)}";
+	}
+
+	public sealed class ManagementObjectList : ICollection, IEnumerable
+	{
+		public ManagementObjectList(global::LTRLib.Compat.System.Management.ManagementObjectCollection a)
+		{
+			this.objectCollection = a;
+		}
+
+		public int Count => this.objectCollection.Count;
+
+		public bool IsSynchronized => this.objectCollection.IsSynchronized;
+
+		public object SyncRoot => this;
+
+		public void CopyTo(Array a, int e)
+		{
+			this.objectCollection.CopyTo(a, e);
+			int num = 0;
+			while (num < a.Length)
+			{
+				a.SetValue(new DiskObject((global::LTRLib.Compat.System.Management.ManagementObject)a.GetValue(num)), num);
+				num++;
+			}
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return new ManagementObjectList.Enumerator2(this.objectCollection.GetEnumerator());
+		}
+
+		private global::LTRLib.Compat.System.Management.ManagementObjectCollection objectCollection;
+
+		public sealed class Enumerator2 : IEnumerator
+		{
+			public Enumerator2(global::LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator a)
+			{
+				this.enumerator = a;
+			}
+
+			public object Current => new DiskObject(this.enumerator.Current);
+
+			public bool MoveNext()
+			{
+				return this.enumerator.MoveNext();
+			}
+
+			public void Reset()
+			{
+				this.enumerator.Reset();
+			}
+
+			private global::LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator enumerator;
+		}
+	}
+
+	[TypeConverter(typeof(ExpandableObjectConverter))]
+	public sealed class PropertyHolder2
+	{
+		public PropertyHolder2(global::LTRLib.Compat.System.Management.ManagementBaseObject a)
+		{
+			this.managementObject = a;
+		}
+
+		private global::LTRLib.Compat.System.Management.ManagementBaseObject managementObject;
+	}
+
+	public sealed class ObjectTypeConverter : TypeConverter
+	{
+		public ObjectTypeConverter(Type a)
+		{
+			this.baseConverter = TypeDescriptor.GetConverter(a);
+			this.baseType = a;
+		}
+
+		public override bool CanConvertFrom(ITypeDescriptorContext a, Type e)
+		{
+			return this.baseConverter.CanConvertFrom(a, e);
+		}
+
+		public override bool CanConvertTo(ITypeDescriptorContext a, Type e)
+		{
+			return this.baseConverter.CanConvertTo(a, e);
+		}
+
+		public override object ConvertFrom(ITypeDescriptorContext a, CultureInfo e, object @as)
+		{
+			return this.baseConverter.ConvertFrom(a, e, @as);
+		}
+
+		public override object CreateInstance(ITypeDescriptorContext a, IDictionary e)
+		{
+			return this.baseConverter.CreateInstance(a, e);
+		}
+
+		public override bool GetCreateInstanceSupported(ITypeDescriptorContext a)
+		{
+			return this.baseConverter.GetCreateInstanceSupported(a);
+		}
+
+		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext a, object e, Attribute[] @as)
+		{
+			return this.baseConverter.GetProperties(a, e, @as);
+		}
+
+		public override bool GetPropertiesSupported(ITypeDescriptorContext a)
+		{
+			return this.baseConverter.GetPropertiesSupported(a);
+		}
+
+		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext a)
+		{
+			return this.baseConverter.GetStandardValues(a);
+		}
+
+		public override bool GetStandardValuesExclusive(ITypeDescriptorContext a)
+		{
+			return this.baseConverter.GetStandardValuesExclusive(a);
+		}
+
+		public override bool GetStandardValuesSupported(ITypeDescriptorContext a)
+		{
+			return this.baseConverter.GetStandardValuesSupported(a);
+		}
+
+		public override object ConvertTo(ITypeDescriptorContext a, CultureInfo e, object @as, Type by)
+		{
+			if (this.baseType.BaseType == typeof(Enum))
+			{
+				if (@as != null && @as.GetType() == by)
+				{
+					return @as;
+				}
+				if (@as == null && a != null && !a.PropertyDescriptor.ShouldSerializeValue(a.Instance))
+				{
+					return ResourceStrings.tds(114825743);
+				}
+				return this.baseConverter.ConvertTo(a, e, @as, by);
+			}
+			else
+			{
+				if (this.baseType == typeof(bool) && this.baseType.BaseType == typeof(ValueType))
+				{
+					if (@as == null && a != null && !a.PropertyDescriptor.ShouldSerializeValue(a.Instance))
+					{
+						return string.Empty;
+					}
+					return this.baseConverter.ConvertTo(a, e, @as, by);
+				}
+				if (a != null && !a.PropertyDescriptor.ShouldSerializeValue(a.Instance))
+				{
+					return string.Empty;
+				}
+				return this.baseConverter.ConvertTo(a, e, @as, by);
+			}
+		}
+
+		private TypeConverter baseConverter;
+
+		private Type baseType;
+	}
+}
+
+internal readonly partial struct DiskExtent2 : IComparable<DiskExtent2>, IEquatable<DiskExtent2>
+{
+	private readonly long offset;
+
+	private readonly long length;
+
+	private readonly long targetOffset;
+
+	private readonly ExtentKind kind;
+
+	private readonly uint flags;
+
+	private static readonly int structSize;
+
+	public DiskExtent2(long a, long e = 0L, long @as = 0L, ExtentKind by = 0, uint @do = 0u)
+	{
+		this.offset = a;
+		this.length = e;
+		this.targetOffset = @as;
+		this.kind = by;
+		this.flags = @do;
+	}
+
+	static unsafe DiskExtent2()
+	{
+		int num = sizeof(DiskExtent2);
+		DiskExtent2.structSize = num;
+	}
+
+	public int CompareTo(DiskExtent2 a)
+	{
+		return this.jth().CompareTo(a.jth());
+	}
+
+	public override string ToString()
+	{
+		StringBuilder stringBuilder = new StringBuilder(ResourceStrings.tds(114902617));
+		stringBuilder.Append(ResourceStrings.tds(114895292));
+		if (this.jth(stringBuilder))
+		{
+			stringBuilder.Append(' ');
+		}
+		stringBuilder.Append('}');
+		return stringBuilder.ToString();
+	}
+
+	public static bool operator !=(DiskExtent2 a, DiskExtent2 e)
+	{
+		return !(a == e);
+	}
+
+	public static bool operator ==(DiskExtent2 a, DiskExtent2 e)
+	{
+		return a.Equals(e);
+	}
+
+	public override int GetHashCode()
+	{
+		return (((EqualityComparer<long>.Default.GetHashCode(this.offset) * -1521134295 + EqualityComparer<long>.Default.GetHashCode(this.length)) * -1521134295 + EqualityComparer<long>.Default.GetHashCode(this.targetOffset)) * -1521134295 + EqualityComparer<ExtentKind>.Default.GetHashCode(this.kind)) * -1521134295 + EqualityComparer<uint>.Default.GetHashCode(this.flags);
+	}
+
+	public override bool Equals(object a)
+	{
+		if (!(a is DiskExtent2))
+		{
+			return false;
+		}
+		return this.Equals((DiskExtent2)a);
+	}
+
+	public bool Equals(DiskExtent2 a)
+	{
+		if (!EqualityComparer<long>.Default.Equals(this.offset, a.offset) || !EqualityComparer<long>.Default.Equals(this.length, a.length) || !EqualityComparer<long>.Default.Equals(this.targetOffset, a.targetOffset) || !EqualityComparer<ExtentKind>.Default.Equals(this.kind, a.kind))
+		{
+			return false;
+		}
+		return EqualityComparer<uint>.Default.Equals(this.flags, a.flags);
+	}
+}
+
+internal sealed partial class ArchiveStream : Stream
+{
+	public ArchiveStream(string a)
+	{
+		Stream stream = File.Open(a, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+		this.juo(stream, false, a);
+	}
+
+	public ArchiveStream(Stream a, bool e)
+	{
+		this.juo(a, e, null);
+	}
+
+	public override string ToString()
+	{
+		return string.Format(ResourceStrings.tds(114836737), this.fileName, this.leaveOpen);
+	}
+
+	public override void Write(byte[] a, int e, int @as)
+	{
+		if (this.isDisposed)
+		{
+			this.isFaulted = true;
+			throw new InvalidOperationException(ResourceStrings.tds(114837030));
+		}
+		if (a == null)
+		{
+			this.isFaulted = true;
+			throw new ArgumentNullException(ResourceStrings.tds(114836968));
+		}
+		if (this.currentEntry == null)
+		{
+			this.isFaulted = true;
+			throw new InvalidOperationException(ResourceStrings.tds(114836963));
+		}
+		if (this.currentEntry.gqg())
+		{
+			this.isFaulted = true;
+			throw new InvalidOperationException(ResourceStrings.tds(114836526));
+		}
+		if (this.entryPending)
+		{
+			this.juo(false);
+		}
+		if (@as != 0)
+		{
+			this.entryStream.Write(a, e, @as);
+		}
+	}
+
+	protected override void Dispose(bool a)
+	{
+		if (this.isDisposed)
+		{
+			return;
+		}
+		if (a && !this.isFaulted)
+		{
+			this.aigb();
+			this.directoryWritten = ArchiveWriter.dkt(this.outputStream, this.entries.Values, 1u, this.compressionMode, this.jvc(), new ProgressHandler(this));
+			Stream stream = null;
+			ZipWrapper @as = this.outputStream as ZipWrapper;
+			if (@as != null)
+			{
+				stream = @as.qra();
+				@as.Dispose();
+			}
+			else
+			{
+				stream = this.outputStream;
+			}
+			if (!this.leaveOpen)
+			{
+				stream.Dispose();
+			}
+			this.outputStream = null;
+		}
+		this.isDisposed = true;
+	}
+
+	public override bool CanRead => false;
+
+	public override bool CanSeek => false;
+
+	public override bool CanWrite => true;
+
+	public override long Length => throw new NotSupportedException();
+
+	public override long Position
+	{
+		get
+		{
+			return this.outputStream.Position;
+		}
+		set
+		{
+			throw new NotSupportedException();
+		}
+	}
+
+	public override void Flush()
+	{
+	}
+
+	public override int Read(byte[] a, int e, int @as)
+	{
+		throw new NotSupportedException(ResourceStrings.tds(114900863));
+	}
+
+	public override long Seek(long a, SeekOrigin e)
+	{
+		throw new NotSupportedException(ResourceStrings.tds(114836671));
+	}
+
+	public override void SetLength(long a)
+	{
+		throw new NotSupportedException();
+	}
+
+	private int recordCount;
+
+	private ChecksumState2 checksumState;
+
+	private BlockFactory blockFactory;
+
+	private BlockWriter blockWriter;
+
+	private AccessMode accessMode;
+
+	private FormatParser formatParser;
+
+	internal string archiveName;
+
+	private string description;
+
+	private Stream outputStream;
+
+	private FileRecord2 currentEntry;
+
+	internal CompressionMode compressionMode;
+
+	private Dictionary<string, FileRecord2> entries;
+
+	private int entryCount;
+
+	private FileHeader fileHeader;
+
+	private Encoding encoding = Encoding.GetEncoding(ResourceStrings.tds(114843778));
+
+	private bool leaveOpen;
+
+	private int bufferCount = 16;
+
+	private bool isDisposed;
+
+	private bool isFaulted;
+
+	private bool entryStarted;
+
+	private bool directoryWritten;
+
+	private ZipWrapper zipWrapper;
+
+	private Stream sourceStream;
+
+	private Stream targetStream;
+
+	private LimitedStream entryStream;
+
+	private bool entryPending;
+
+	private string fileName;
+
+	private bool entryFinished;
+
+	internal ThreadedWriteStream encryptionInfo;
+
+	private long bytesWritten;
+}

@@ -1,0 +1,398 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Runtime.Versioning;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Ralverio.ImageMounter;
+using Ralverio.ImageMounter.Devio.Server.Services;
+using Ralverio.ImageMounter.IO.Devices;
+
+static internal class StoreReader
+{
+    public static System.Collections.Generic.IEnumerable<BlockRangeList> GetBlockRangeLists(this StoreCatalogEntry entry, Stream stream)
+    {
+        var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
+        try
+        {
+            var offset = entry.StoreBlockRangeListOffset;
+            // Each link is a 16384-byte block, and a next offset of zero ends the chain. A short
+            // read stops the enumeration without throwing.
+            while (offset != 0)
+            {
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                var rangeList = new BlockRangeList(buffer.AsMemory(0, 16384));
+                // A block of any other record type ends the chain, even if earlier blocks were
+                // valid.
+                if (rangeList.GetHeader().RecordType != BlockRecordType.StoreBlockRangesList)
+                    yield break;
+                yield return rangeList;
+                offset = rangeList.GetHeader().NextBlockOffset;
+            }
+        }
+        finally
+        {
+            System.Buffers.ArrayPool<byte>.Shared.Return(buffer, false);
+        }
+    }
+
+    public static System.Collections.Generic.IEnumerable<RecordSequence> GetBlockLists(this StoreCatalogEntry entry, Stream stream)
+    {
+        var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
+        try
+        {
+            var offset = entry.StoreBlockListOffset;
+            while (offset != 0)
+            {
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                var blockList = new RecordSequence(buffer.AsMemory(0, 16384));
+                yield return blockList;
+                offset = blockList.GetHeader().NextBlockOffset;
+            }
+        }
+        finally
+        {
+            System.Buffers.ArrayPool<byte>.Shared.Return(buffer, false);
+        }
+    }
+
+    /// <summary>
+    /// Runs of overlay records with relative offset 1 and the same original and store offsets
+    /// collapse into one record whose bitmap is the OR of theirs. Record order is kept, because a
+    /// held record is always yielded before the record that displaces it.
+    /// </summary>
+    internal static IEnumerable<ExtentRecord> MergeOverlays(this IEnumerable<ExtentRecord> extents)
+    {
+        ExtentRecord? pending = null;
+
+        foreach (var extent in extents)
+        {
+            if (extent.GetRelativeOffset() == 1 &&
+                extent.GetKind() == ExtentKind.Overlay)
+            {
+                if (pending.HasValue &&
+                    pending.Value.GetOriginalOffset() == extent.GetOriginalOffset() &&
+                    pending.Value.GetStoreOffset() == extent.GetStoreOffset())
+                {
+                    pending = new ExtentRecord(
+                        extent.GetOriginalOffset(),
+                        extent.GetRelativeOffset(),
+                        extent.GetStoreOffset(),
+                        extent.GetFlags(),
+                        pending.Value.GetBitmap() | extent.GetBitmap());
+
+                    continue;
+                }
+
+                if (pending.HasValue)
+                {
+                    yield return pending.Value;
+                }
+
+                pending = extent;
+
+                continue;
+            }
+
+            ExtentRecord merged;
+            if (pending.HasValue &&
+                pending.Value.GetOriginalOffset() == extent.GetOriginalOffset() &&
+                pending.Value.GetStoreOffset() == extent.GetStoreOffset() &&
+                extent.GetKind() == ExtentKind.Overlay)
+            {
+                // Relative offset and flags come from the later record, and only the bitmaps are
+                // combined.
+                merged = new ExtentRecord(
+                    extent.GetOriginalOffset(),
+                    extent.GetRelativeOffset(),
+                    extent.GetStoreOffset(),
+                    extent.GetFlags(),
+                    pending.Value.GetBitmap() | extent.GetBitmap());
+
+                // A full bitmap means every bit is covered, so the record drops its flags and
+                // bitmap. For example, 0x0000FFFF | 0xFFFF0000 gives uint.MaxValue and becomes
+                // flags 0, bitmap 0.
+                if (merged.GetBitmap() == uint.MaxValue)
+                    merged = new ExtentRecord(extent.GetOriginalOffset(), extent.GetRelativeOffset(), extent.GetStoreOffset(), 0, 0);
+
+                yield return merged;
+                pending = null;
+
+                continue;
+            }
+            else if (pending.HasValue)
+            {
+                yield return pending.Value;
+                pending = null;
+            }
+
+            yield return extent;
+        }
+
+        if (pending.HasValue)
+        {
+            yield return pending.Value;
+        }
+    }
+
+    public static IEnumerable<StoreNamedEntry> GetNamedEntries(this StoreCatalogEntry entry, Stream stream)
+    {
+        var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
+        try
+        {
+            var offset = entry.StoreHeaderOffset;
+            while (offset != 0)
+            {
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                var header = MemoryMarshal.Read<StoreHeader>(buffer);
+                var position = StoreHeader.GetSize();
+                // After the header come two names, each stored as a ushort byte count followed by
+                // UTF-16 text. A count of 10 decodes to 5 characters.
+                var length = MemoryMarshal.Read<ushort>(buffer.AsSpan(position));
+                position += 2;
+                var firstName = Encoding.Unicode.GetString(buffer, position, length);
+                position += length;
+                length = MemoryMarshal.Read<ushort>(buffer.AsSpan(position));
+                position += 2;
+                var secondName = Encoding.Unicode.GetString(buffer, position, length);
+                yield return new StoreNamedEntry(offset, header, firstName, secondName);
+                offset = header.NextBlockOffset;
+            }
+        }
+        finally
+        {
+            System.Buffers.ArrayPool<byte>.Shared.Return(buffer, false);
+        }
+    }
+
+    public static IEnumerable<ReadOnlyMemory<byte>> GetPreviousBitmaps(this StoreCatalogEntry entry, Stream stream)
+    {
+        var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
+        try
+        {
+            var offset = entry.StorePreviousBitmapOffset;
+            while (offset != 0)
+            {
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                var header = MemoryMarshal.Read<BitmapBlockHeader>(buffer);
+                // The yielded memory is a view of the rented buffer. The next read overwrites it,
+                // and it goes back to the pool when enumeration ends, so callers must copy it
+                // before advancing.
+                yield return buffer.AsMemory(BitmapBlockHeader.GetSize());
+                offset = header.NextBlockOffset;
+            }
+        }
+        finally
+        {
+            System.Buffers.ArrayPool<byte>.Shared.Return(buffer, false);
+        }
+    }
+
+    public static IEnumerable<ReadOnlyMemory<byte>> GetCurrentBitmaps(this StoreCatalogEntry entry, Stream stream)
+    {
+        var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
+        try
+        {
+            var offset = entry.StoreCurrentBitmapOffset;
+            while (offset != 0)
+            {
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                var header = MemoryMarshal.Read<BitmapBlockHeader>(buffer);
+                yield return buffer.AsMemory(BitmapBlockHeader.GetSize());
+                offset = header.NextBlockOffset;
+            }
+        }
+        finally
+        {
+            System.Buffers.ArrayPool<byte>.Shared.Return(buffer, false);
+        }
+    }
+
+    public static IEnumerable<long> GetBlockOffsets(this StoreCatalogEntry entry, Stream stream)
+    {
+        var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
+        try
+        {
+            var offset = entry.StoreHeaderOffset;
+            while (offset != 0)
+            {
+                // The block start is yielded before its read, so a block is reported even when its
+                // read comes up short. Clearing the low 14 bits rounds down to 16 KiB, so 16400
+                // becomes 16384.
+                yield return offset & ~16383L;
+                stream.Position = offset;
+                // A short read ends the whole enumeration, including the chains not yet walked.
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                offset = MemoryMarshal.Read<StoreHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
+            }
+
+            // Chains are walked in a fixed order: headers, block lists, range lists, current
+            // bitmaps, then previous bitmaps.
+            offset = entry.StoreBlockListOffset;
+            while (offset != 0)
+            {
+                yield return offset & ~16383L;
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                offset = new RecordSequence(buffer.AsMemory(0, 16384)).GetHeader().NextBlockOffset;
+            }
+
+            offset = entry.StoreBlockRangeListOffset;
+            while (offset != 0)
+            {
+                yield return offset & ~16383L;
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                offset = new BlockRangeList(buffer.AsMemory(0, 16384)).GetHeader().NextBlockOffset;
+            }
+
+            offset = entry.StoreCurrentBitmapOffset;
+            while (offset != 0)
+            {
+                yield return offset & ~16383L;
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                offset = MemoryMarshal.Read<BitmapBlockHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
+            }
+
+            offset = entry.StorePreviousBitmapOffset;
+            while (offset != 0)
+            {
+                yield return offset & ~16383L;
+                stream.Position = offset;
+                if (stream.Read(buffer, 0, 16384) < 16384)
+                    yield break;
+                offset = MemoryMarshal.Read<BitmapBlockHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
+            }
+        }
+        finally
+        {
+            System.Buffers.ArrayPool<byte>.Shared.Return(buffer, false);
+        }
+    }
+}
+[System.Runtime.Versioning.SupportedOSPlatform("windows")]
+partial class MountPointHandle : IDisposable, IAsyncDisposable
+{
+    public async ValueTask DisposeAsync()
+    {
+        // Interlocked.Exchange lets only the first call run the release sequence. The mount point
+        // is released only after the monitor release succeeds.
+        if (Interlocked.Exchange(ref disposed, 1) == 0 && monitor is not null &&
+            VolumeControl.Release(monitor))
+        {
+            Trace.WriteLine(
+                string.Concat(ResourceStrings.GetString(-1978317242), MountPoint, ResourceStrings.GetString(-1978400756)));
+            VolumeControl.Release(MountPoint);
+            Trace.WriteLine(string.Concat(ResourceStrings.GetString(-1978317136), MountPoint, ResourceStrings.GetString(-1978317074)));
+            // The wait has no timeout, so disposal completes only when the monitor signals.
+            await VolumeControl.WaitAsync(monitor, Timeout.Infinite).ConfigureAwait(false);
+            Trace.WriteLine(string.Concat(ResourceStrings.GetString(-1978317105), MountPoint, ResourceStrings.GetString(-1978317103)));
+        }
+
+        // This runs on every call, including repeated ones.
+        GC.SuppressFinalize(this);
+    }
+}
+internal sealed partial class DiskImageService : IVirtualDiskService
+{
+    public DiskImageService(DiskDevice device, uint deviceNumber, string imagePath)
+    {
+        devicePath = device.DevicePath;
+        if (DevicePath.StartsWith(ResourceStrings.GetString(-1978390941), StringComparison.Ordinal) ||
+            DevicePath.StartsWith(ResourceStrings.GetString(-1978341348), StringComparison.Ordinal))
+        {
+            // Both prefixes are taken to be four characters long. OpenDiskDevice puts the first
+            // prefix back in front.
+            devicePath = DevicePath[4..];
+        }
+
+        this.deviceNumber = deviceNumber;
+        this.imagePath = imagePath;
+        description = string.Concat(DevicePath, ResourceStrings.GetString(-1978341359));
+        // Unknown geometry or size leaves a value of zero.
+        sectorSize = (uint)device.Geometry.GetValueOrDefault().BytesPerSector;
+        diskSize = device.DiskSize.GetValueOrDefault();
+        notificationHandler = new WaitEventHandler(new SystemNotificationEvent(ResourceStrings.GetString(-1978341250)), true);
+        // The handler is attached before the first manual call, so a signal arriving in between is
+        // still handled.
+        notificationHandler.Signalled += OnDeviceStateChanged;
+        // This initialises the state once, without waiting for the first signal.
+        OnDeviceStateChanged(null, EventArgs.Empty);
+    }
+
+    public event EventHandler? DiffDeviceFailed;
+
+    public DiskDevice OpenDiskDevice(System.IO.FileAccess access)
+    {
+        return new(string.Concat(ResourceStrings.GetString(-1978390941), DevicePath), access);
+    }
+
+    public Stream OpenDiskStream(System.IO.FileAccess access)
+    {
+        return OpenDiskDevice(access).GetRawDiskStream();
+    }
+
+    public Stream OpenVolumeStream(string path, System.IO.FileAccess access)
+    {
+        return new DiskDevice(path, access).GetRawDiskStream();
+    }
+
+    public bool IsDisposed => isDisposed;
+    public bool HasDiskDevice => true;
+    public uint SectorSize => sectorSize;
+    public long DiskSize => diskSize;
+    public string Description => description;
+
+    public string GetDiskDeviceName()
+    {
+        return DevicePath;
+    }
+
+    public void RemoveDevice()
+    {
+        using (var device = OpenDiskDevice(System.IO.FileAccess.ReadWrite))
+        {
+            // A policy is changed only when it reads false, so a policy that is already set is
+            // left as it is.
+            if (device.DiskPolicyOffline is false)
+            {
+                Ralverio.ImageMounter.IO.Native.NativeFileIO.OfflineDiskVolumes(device.DevicePath, true);
+                device.DiskPolicyOffline = true;
+            }
+
+            if (device.DiskPolicyReadOnly is false)
+                device.DiskPolicyReadOnly = true;
+        }
+
+        // The overlay is unregistered only after the disk has been taken offline and made
+        // read-only.
+        API.UnregisterWriteOverlayImage(GetDeviceNumber());
+
+        OnDeviceStateChanged(true);
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+}

@@ -1,0 +1,292 @@
+[System.CodeDom.Compiler.GeneratedCodeAttribute("mgmtclassgen", "")]
+internal sealed partial class WmiClassComponent : System.ComponentModel.Component
+{
+    private static System.Management.ManagementScope statMgmtScope;
+
+    private EmbeddedClassHolder systemProperties;
+
+    private System.Management.ManagementObject lateBoundObject;
+
+    private bool autoCommit;
+
+    private System.Management.ManagementBaseObject embeddedObject;
+
+    private System.Management.ManagementBaseObject currentObject;
+
+    private bool isEmbedded;
+
+    public WmiClassComponent()
+    {
+        Initialize(null, null, null);
+    }
+
+    public WmiClassComponent(string keyValue)
+    {
+        Initialize(null, new System.Management.ManagementPath(ConstructPath(keyValue)), null);
+    }
+
+    public WmiClassComponent(System.Management.ManagementScope mgmtScope, string keyValue)
+    {
+        Initialize(mgmtScope, new System.Management.ManagementPath(ConstructPath(keyValue)), null);
+    }
+
+    public WmiClassComponent(System.Management.ManagementPath path, System.Management.ObjectGetOptions? options)
+    {
+        Initialize(null, path, options);
+    }
+
+    public WmiClassComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path)
+    {
+        Initialize(mgmtScope, path, null);
+    }
+
+    public WmiClassComponent(System.Management.ManagementPath path)
+    {
+        Initialize(null, path, null);
+    }
+
+    public WmiClassComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions? options)
+    {
+        Initialize(mgmtScope, path, options);
+    }
+
+    // ManagementObject CTOR
+    public WmiClassComponent(System.Management.ManagementObject theObject)
+    {
+        Initialize();
+        if (CheckIfProperClass(theObject))
+        {
+            lateBoundObject = theObject;
+            systemProperties = new EmbeddedClassHolder(lateBoundObject);
+            currentObject = lateBoundObject;
+        }
+        else
+        {
+            throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+        }
+    }
+
+    // ManagementBaseObject CTOR
+    public WmiClassComponent(System.Management.ManagementBaseObject theObject)
+    {
+        Initialize();
+        if (CheckIfProperClass(theObject))
+        {
+            embeddedObject = theObject;
+            systemProperties = new EmbeddedClassHolder(theObject);
+            currentObject = embeddedObject;
+            isEmbedded = true;
+        }
+        else
+        {
+            throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+        }
+    }
+
+    [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
+    public sealed class EmbeddedClassHolder
+    {
+        private System.Management.ManagementBaseObject managementData;
+
+        //Constructor
+        public EmbeddedClassHolder(System.Management.ManagementBaseObject ManagementData)
+        {
+            managementData = ManagementData;
+        }
+    }
+
+    public sealed class WmiClassCollection : System.Collections.ICollection
+    {
+        private System.Management.ManagementObjectCollection objectCollection;
+
+        public WmiClassCollection(System.Management.ManagementObjectCollection rhs)
+        {
+            objectCollection = rhs;
+        }
+
+        public int Count
+        {
+            get
+            {
+                return objectCollection.Count;
+            }
+        }
+
+        public bool IsSynchronized
+        {
+            get
+            {
+                return objectCollection.IsSynchronized;
+            }
+        }
+
+        public object SyncRoot
+        {
+            get
+            {
+                return this;
+            }
+        }
+
+        public void CopyTo(System.Array array, int index)
+        {
+            objectCollection.CopyTo(array, index);
+            int nCtr;
+            for (nCtr = 0;
+            (nCtr < array.Length);
+            nCtr = (nCtr + 1))
+            {
+                array.SetValue(new WmiClassComponent((System.Management.ManagementObject)array.GetValue(nCtr)), nCtr);
+                continue;
+            }
+        }
+
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return new WmiClassEnumerator(objectCollection.GetEnumerator());
+        }
+
+        public sealed class WmiClassEnumerator : System.Collections.IEnumerator
+        {
+            private System.Management.ManagementObjectCollection.ManagementObjectEnumerator objectEnumerator;
+
+            public WmiClassEnumerator(System.Management.ManagementObjectCollection.ManagementObjectEnumerator enumerator)
+            {
+                objectEnumerator = enumerator;
+            }
+
+            public object Current
+            {
+                get
+                {
+                    return new WmiClassComponent((System.Management.ManagementObject)objectEnumerator.Current);
+                }
+            }
+
+            public bool MoveNext()
+            {
+                return objectEnumerator.MoveNext();
+            }
+
+            public void Reset()
+            {
+                objectEnumerator.Reset();
+            }
+        }
+    }
+
+    public sealed class WmiClassTypeConverter : System.ComponentModel.TypeConverter
+    {
+        private System.ComponentModel.TypeConverter baseConverter;
+
+        private System.Type baseType;
+
+        //Constructor
+        public WmiClassTypeConverter(System.Type type)
+        {
+            baseConverter = System.ComponentModel.TypeDescriptor.GetConverter(type);
+            baseType = type;
+        }
+
+        public override bool CanConvertFrom(
+            System.ComponentModel.ITypeDescriptorContext? context,
+            System.Type sourceType)
+        {
+            return baseConverter.CanConvertFrom(context, sourceType);
+        }
+
+        public override bool CanConvertTo(
+            System.ComponentModel.ITypeDescriptorContext? context,
+            System.Type? destinationType)
+        {
+            return baseConverter.CanConvertTo(context, destinationType);
+        }
+
+        public override object ConvertFrom(
+            System.ComponentModel.ITypeDescriptorContext? context,
+            System.Globalization.CultureInfo? culture,
+            object value)
+        {
+            return baseConverter.ConvertFrom(context, culture, value);
+        }
+
+        public override object? CreateInstance(
+            System.ComponentModel.ITypeDescriptorContext? context,
+            System.Collections.IDictionary dictionary)
+        {
+            return baseConverter.CreateInstance(context, dictionary);
+        }
+
+        public override bool GetCreateInstanceSupported(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return baseConverter.GetCreateInstanceSupported(context);
+        }
+
+        public override System.ComponentModel.PropertyDescriptorCollection GetProperties(
+            System.ComponentModel.ITypeDescriptorContext context,
+            object value,
+            System.Attribute[]? attributes)
+        {
+            return baseConverter.GetProperties(context, value, attributes);
+        }
+
+        public override bool GetPropertiesSupported(System.ComponentModel.ITypeDescriptorContext? context)
+        {
+            return baseConverter.GetPropertiesSupported(context);
+        }
+
+        public override System.ComponentModel.TypeConverter.StandardValuesCollection GetStandardValues(System.ComponentModel.ITypeDescriptorContext? context)
+        {
+            return baseConverter.GetStandardValues(context);
+        }
+
+        public override bool GetStandardValuesExclusive(System.ComponentModel.ITypeDescriptorContext? context)
+        {
+            return baseConverter.GetStandardValuesExclusive(context);
+        }
+
+        public override bool GetStandardValuesSupported(System.ComponentModel.ITypeDescriptorContext? context)
+        {
+            return baseConverter.GetStandardValuesSupported(context);
+        }
+
+        public override object ConvertTo(
+            System.ComponentModel.ITypeDescriptorContext? context,
+            System.Globalization.CultureInfo? culture,
+            object? value,
+            System.Type destinationType)
+        {
+            if (baseType.BaseType == typeof(System.Enum))
+            {
+                if (value != null && value.GetType() == destinationType)
+                {
+                    return value;
+                }
+
+                if (value == null && context != null && context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false)
+                {
+                    return ResourceStrings.GetString(114825743);
+                }
+
+                return baseConverter.ConvertTo(context, culture, value, destinationType);
+            }
+
+            if (baseType == typeof(bool) && baseType.BaseType == typeof(System.ValueType))
+            {
+                if (value == null && context != null && context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false)
+                {
+                    return string.Empty;
+                }
+
+                return baseConverter.ConvertTo(context, culture, value, destinationType);
+            }
+
+            if (context != null && context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false)
+            {
+                return string.Empty;
+            }
+
+            return baseConverter.ConvertTo(context, culture, value, destinationType);
+        }
+    }
+}

@@ -1,0 +1,188 @@
+internal sealed partial class WmiRecord2 : global::System.ComponentModel.Component
+{
+    public sealed class WmiRecordCollection : global::System.Collections.ICollection
+    {
+        private global::System.Management.ManagementObjectCollection privColObj;
+
+        public WmiRecordCollection(global::System.Management.ManagementObjectCollection objCollection)
+        {
+            privColObj = objCollection;
+        }
+
+        public int Count
+        {
+            get
+            {
+                return privColObj.Count;
+            }
+        }
+
+        public bool IsSynchronized
+        {
+            get
+            {
+                return privColObj.IsSynchronized;
+            }
+        }
+
+        public object SyncRoot
+        {
+            get
+            {
+                return this;
+            }
+        }
+
+        public void CopyTo(global::System.Array array, int index)
+        {
+            privColObj.CopyTo(array, index);
+            for (int i = 0; (i < array.Length); i = (i + 1))
+            {
+                array.SetValue(new WmiRecord2(((global::System.Management.ManagementObject)(array.GetValue(i)))), i);
+            }
+        }
+
+        public global::System.Collections.IEnumerator GetEnumerator()
+        {
+            return new WmiRecordEnumerator(privColObj.GetEnumerator());
+        }
+
+        public sealed class WmiRecordEnumerator : global::System.Collections.IEnumerator
+        {
+            private global::System.Management.ManagementObjectCollection.ManagementObjectEnumerator privObjEnum;
+
+            public WmiRecordEnumerator(global::System.Management.ManagementObjectCollection.ManagementObjectEnumerator objEnum)
+            {
+                privObjEnum = objEnum;
+            }
+
+            public object Current
+            {
+                get
+                {
+                    return new WmiRecord2(((global::System.Management.ManagementObject)(privObjEnum.Current)));
+                }
+            }
+
+            public bool MoveNext()
+            {
+                return privObjEnum.MoveNext();
+            }
+
+            public void Reset()
+            {
+                privObjEnum.Reset();
+            }
+        }
+    }
+
+    [global::System.ComponentModel.TypeConverter(typeof(global::System.ComponentModel.ExpandableObjectConverter))]
+    public sealed class WmiRecordProperties
+    {
+        private global::System.Management.ManagementBaseObject baseObj;
+
+        public WmiRecordProperties(global::System.Management.ManagementBaseObject propertyContent)
+        {
+            baseObj = propertyContent;
+        }
+    }
+
+    public sealed class WmiRecordTypeConverter : global::System.ComponentModel.TypeConverter
+    {
+        private global::System.ComponentModel.TypeConverter baseConverter;
+
+        private global::System.Type valueType;
+
+        public WmiRecordTypeConverter(global::System.Type type)
+        {
+            baseConverter = global::System.ComponentModel.TypeDescriptor.GetConverter(type);
+            valueType = type;
+        }
+
+        public override bool CanConvertFrom(global::System.ComponentModel.ITypeDescriptorContext context, global::System.Type sourceType)
+        {
+            return baseConverter.CanConvertFrom(context, sourceType);
+        }
+
+        public override bool CanConvertTo(global::System.ComponentModel.ITypeDescriptorContext context, global::System.Type destinationType)
+        {
+            return baseConverter.CanConvertTo(context, destinationType);
+        }
+
+        public override object ConvertFrom(global::System.ComponentModel.ITypeDescriptorContext context, global::System.Globalization.CultureInfo culture, object value)
+        {
+            return baseConverter.ConvertFrom(context, culture, value);
+        }
+
+        public override object CreateInstance(global::System.ComponentModel.ITypeDescriptorContext context, global::System.Collections.IDictionary dictionary)
+        {
+            return baseConverter.CreateInstance(context, dictionary);
+        }
+
+        public override bool GetCreateInstanceSupported(global::System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return baseConverter.GetCreateInstanceSupported(context);
+        }
+
+        public override global::System.ComponentModel.PropertyDescriptorCollection GetProperties(global::System.ComponentModel.ITypeDescriptorContext context, object value, global::System.Attribute[] attributeVar)
+        {
+            return baseConverter.GetProperties(context, value, attributeVar);
+        }
+
+        public override bool GetPropertiesSupported(global::System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return baseConverter.GetPropertiesSupported(context);
+        }
+
+        public override global::System.ComponentModel.TypeConverter.StandardValuesCollection GetStandardValues(global::System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return baseConverter.GetStandardValues(context);
+        }
+
+        public override bool GetStandardValuesExclusive(global::System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return baseConverter.GetStandardValuesExclusive(context);
+        }
+
+        public override bool GetStandardValuesSupported(global::System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return baseConverter.GetStandardValuesSupported(context);
+        }
+
+        public override object ConvertTo(global::System.ComponentModel.ITypeDescriptorContext context, global::System.Globalization.CultureInfo culture, object value, global::System.Type destinationType)
+        {
+            if ((this.valueType.BaseType == typeof(global::System.Enum)))
+            {
+                if (((value != null)
+                            && (value.GetType() == destinationType)))
+                {
+                    return value;
+                }
+                if (((value == null)
+                            && (context != null)
+                            && (context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false)))
+                {
+                    return "NULL_ENUM_VALUE";
+                }
+                return baseConverter.ConvertTo(context, culture, value, destinationType);
+            }
+            if (((valueType == typeof(bool))
+                        && (valueType.BaseType == typeof(global::System.ValueType))))
+            {
+                if (((value == null)
+                            && (context != null)
+                            && (context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false)))
+                {
+                    return "";
+                }
+                return baseConverter.ConvertTo(context, culture, value, destinationType);
+            }
+            if (((context != null)
+                        && (context.PropertyDescriptor.ShouldSerializeValue(context.Instance) == false)))
+            {
+                return "";
+            }
+            return baseConverter.ConvertTo(context, culture, value, destinationType);
+        }
+    }
+}

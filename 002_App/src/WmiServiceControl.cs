@@ -1,0 +1,51 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Management;
+
+#pragma warning disable CA1416
+[System.CodeDom.Compiler.GeneratedCode("mgmtclassgen", "")]
+internal sealed partial class WmiServiceControl : Component
+{
+    static ManagementScope? _managementScope;
+    private WmiServiceControlProperties? _properties;
+    private ManagementObject? _wmiObject;
+    private bool _isDisposed;
+    private ManagementBaseObject? _systemProperties;
+    private ManagementBaseObject? _embeddedObject;
+    private bool _isEmbeddedObject;
+
+    public sealed partial class WmiServiceControlCollection : ICollection
+    {
+        private ManagementObjectCollection _moc;
+
+        public sealed partial class WmiServiceControlEnumerator : IEnumerator
+        {
+            private ManagementObjectCollection.ManagementObjectEnumerator _moe;
+
+            public object Current
+            {
+                get { return new WmiServiceControl((ManagementObject)_moe.Current); }
+            }
+        }
+
+        public int Count { get { return _moc.Count; } }
+
+        public bool IsSynchronized => _moc.IsSynchronized;
+
+        public object SyncRoot => _moc.SyncRoot;
+    }
+
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public sealed class WmiServiceControlProperties
+    {
+        private ManagementBaseObject? _propValueOGM;
+    }
+
+    public sealed class WmiServiceControlConverter : TypeConverter
+    {
+        private TypeConverter? _converterObject;
+        private Type? _typeObject;
+    }
+}
+#pragma warning restore CA1416
