@@ -25,7 +25,7 @@ internal sealed partial class DiskLengthCache : ConnectionOptions
         }
         catch (Exception ex)
         {
-            System.Diagnostics.Trace.WriteLine(nameof(GetVolumeInfo) + " failed: " + ExceptionFormatter.FormatException(ex));
+            System.Diagnostics.Trace.WriteLine(nameof(GetVolumeInfo) + " failed: " + ExceptionFormatter.Format(ex));
             yield break;
         }
 

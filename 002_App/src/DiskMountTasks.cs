@@ -111,14 +111,14 @@ internal static partial class DiskMountTasks
                 }
                 catch (Exception ex)
                 {
-                    Trace.WriteLine(ResourceStrings.GetString(114939419) + volume + ResourceStrings.GetString(114895849) + ExceptionFormatter.FormatException(ex));
+                    Trace.WriteLine(ResourceStrings.GetString(114939419) + volume + ResourceStrings.GetString(114895849) + ExceptionFormatter.Format(ex));
                 }
 
                 NativeFileIO.OpenBackupHandle(volume, FileAccess.Read, FileShare.Read | FileShare.Write | FileShare.Delete, FileMode.Open).Close();
             }
             catch (Exception ex)
             {
-                Trace.WriteLine(ResourceStrings.GetString(114939470) + volume + ResourceStrings.GetString(114895849) + ExceptionFormatter.FormatException(ex));
+                Trace.WriteLine(ResourceStrings.GetString(114939470) + volume + ResourceStrings.GetString(114895849) + ExceptionFormatter.Format(ex));
             }
         }
 
@@ -156,7 +156,7 @@ internal static partial class DiskMountTasks
             }
             catch (Exception ex)
             {
-                Trace.WriteLine(ExceptionFormatter.FormatException(ex));
+                Trace.WriteLine(ExceptionFormatter.Format(ex));
                 if (MessageBox.Show(owner, ResourceStrings.GetString(114926620) + ex.JoinMessages() + ResourceStrings.GetString(114926762), ex.GetBaseException().GetType().Name, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
                     return;
             }
@@ -167,7 +167,7 @@ internal static partial class DiskMountTasks
             }
             catch (Exception ex)
             {
-                Trace.WriteLine(ExceptionFormatter.FormatException(ex));
+                Trace.WriteLine(ExceptionFormatter.Format(ex));
                 MessageBox.Show(owner, ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }

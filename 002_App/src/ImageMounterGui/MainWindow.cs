@@ -85,7 +85,7 @@ namespace ImageMounterGui
                             {
                                 // A failure on one volume is logged and the loop moves on to the
                                 // next volume.
-                                DiskActions.ailo(ResourceStrings.tds(114917425) + ExceptionFormatter.fbi(ex));
+                                DiskActions.ailo(ResourceStrings.tds(114917425) + ExceptionFormatter.Format(ex));
                             }
                         }
 
@@ -116,7 +116,7 @@ namespace ImageMounterGui
                 }
                 catch (Exception ex)
                 {
-                    var message = ExceptionFormatter.fbi(ex);
+                    var message = ExceptionFormatter.Format(ex);
                     DiskActions.ailo(message);
                     // Every failure is logged, but cancellations skip the message box.
                     if (!ex.Enumerate().OfType<OperationCanceledException>().Any()) global::System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -150,7 +150,7 @@ namespace ImageMounterGui
                     }
                     catch (Exception ex)
                     {
-                        var message = ExceptionFormatter.fbi(ex);
+                        var message = ExceptionFormatter.Format(ex);
                         DiskActions.ailo(message);
                         if (!ex.Enumerate().OfType<OperationCanceledException>().Any()) global::System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114918766), MessageBoxButton.OK, MessageBoxImage.Error);
                     }
@@ -226,7 +226,7 @@ namespace ImageMounterGui
             }
             catch (Exception ex)
             {
-                var message = ExceptionFormatter.fbi(ex);
+                var message = ExceptionFormatter.Format(ex);
                 DiskActions.lhx(message, default(CancellationToken));
                 global::System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
             }

@@ -228,7 +228,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 return;
             }
 
-            Trace.WriteLine(ExceptionFormatter.fbi(exception));
+            Trace.WriteLine(ExceptionFormatter.Format(exception));
             System.Windows.MessageBox.Show(this, exception.JoinMessages(), ResourceStrings.tds(114948793), MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
     }
@@ -243,7 +243,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         }
         catch (Exception ex)
         {
-            DiskMountTasks.ailo(ExceptionFormatter.fbi(ex));
+            DiskMountTasks.ailo(ExceptionFormatter.Format(ex));
             System.Windows.MessageBox.Show(this, ResourceStrings.tds(114943676) + ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
@@ -267,7 +267,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         catch (Exception ex2)
         {
             cancelled = true;
-            DiskMountTasks.ailo(ExceptionFormatter.fbi(ex2));
+            DiskMountTasks.ailo(ExceptionFormatter.Format(ex2));
             System.Windows.MessageBox.Show(this, ResourceStrings.tds(114943711) + ex2.JoinMessages(), ex2.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
@@ -335,7 +335,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             }
                             catch (Exception ex)
                             {
-                                DiskMountTasks.lhx($"{ResourceStrings.tds(114927687)}{text}{ResourceStrings.tds(114927801)}{currentPath}{ResourceStrings.tds(114895849)}{ExceptionFormatter.fbi(ex)}", default(CancellationToken));
+                                DiskMountTasks.lhx($"{ResourceStrings.tds(114927687)}{text}{ResourceStrings.tds(114927801)}{currentPath}{ResourceStrings.tds(114895849)}{ExceptionFormatter.Format(ex)}", default(CancellationToken));
                             }
                         }
                     }

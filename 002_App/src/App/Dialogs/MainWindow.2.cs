@@ -351,7 +351,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					// Cancellations are not reported; all other failures are shown.
 					if (!ex.Enumerate().OfType<OperationCanceledException>().Any() && !ex.Enumerate().OfType<TaskCanceledException>().Any())
 					{
-						MessageBox.Show(mainWindow, ExceptionFormatter.fbi(ex), "Windows Mounter Service", MessageBoxButton.OK, MessageBoxImage.Hand);
+						MessageBox.Show(mainWindow, ExceptionFormatter.Format(ex), "Windows Mounter Service", MessageBoxButton.OK, MessageBoxImage.Hand);
 					}
 				}
 			}
@@ -598,7 +598,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					}
 					catch (Exception ex)
 					{
-						string text = "Create device failed.\n\n" + ExceptionFormatter.fbi(ex);
+						string text = "Create device failed.\n\n" + ExceptionFormatter.Format(ex);
 						DiskMountTasks.ailo(text);
 						MessageBox.Show(mainWindow, text, "Windows Mounter Service", MessageBoxButton.OK, MessageBoxImage.Warning);
 					}
@@ -746,7 +746,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 								// failure is a cancellation.
 								if (!runContext.CancelToken.IsCancellationRequested && !ex.Enumerate().OfType<OperationCanceledException>().Any())
 								{
-									string value = ExceptionFormatter.fbi(ex);
+									string value = ExceptionFormatter.Format(ex);
 									DiskMountTasks.ailo(value);
 									MessageBox.Show(mainWindow, value, "Windows Mounter Service", MessageBoxButton.OK, MessageBoxImage.Hand);
 								}

@@ -304,7 +304,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                                         }
                                         else
                                         {
-                                            MessageBox.Show(owner, string.Concat(ResourceStrings.tds(114923836), ExceptionFormatter.fbi(ex)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
+                                            MessageBox.Show(owner, string.Concat(ResourceStrings.tds(114923836), ExceptionFormatter.Format(ex)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
                                         }
                                     }
                                 }
@@ -463,7 +463,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 {
                     // The outer catch below is reached only if showing this box itself throws.
                     // SetException on a void builder then rethrows on the captured context.
-                    MessageBox.Show(owner, string.Concat(ResourceStrings.tds(114923836), ExceptionFormatter.fbi(ex)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(owner, string.Concat(ResourceStrings.tds(114923836), ExceptionFormatter.Format(ex)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
             catch (Exception exception)
@@ -719,7 +719,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 }
                 catch (Exception ex)
                 {
-                    string text = ExceptionFormatter.fbi(ex);
+                    string text = ExceptionFormatter.Format(ex);
                     // The exception is formatted once and the same text goes to both the log call
                     // and the box.
                     DiskMountTasks.ailo(text);

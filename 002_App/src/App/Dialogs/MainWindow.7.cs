@@ -215,7 +215,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 {
                     // A failure in the per-disk work, including a failed dispose, is shown here.
                     // The remaining disks are skipped and the task still completes normally.
-                    MessageBox.Show(window, string.Concat(ResourceStrings.tds(114919057), ExceptionFormatter.fbi(ex)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
+                    MessageBox.Show(window, string.Concat(ResourceStrings.tds(114919057), ExceptionFormatter.Format(ex)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
             catch (Exception exception)

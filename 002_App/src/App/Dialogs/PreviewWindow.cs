@@ -110,7 +110,7 @@ namespace App.Dialogs
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ResourceStrings.tds(114904350) + ExceptionFormatter.fbi(ex), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show(ResourceStrings.tds(114904350) + ExceptionFormatter.Format(ex), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Warning);
                 return false;
             }
         }

@@ -59,7 +59,7 @@ public sealed partial class SettingsWindow : Window, System.Windows.Forms.IWin32
         }
         catch (Exception ex)
         {
-            DiskMountTasks.ailo(ResourceStrings.tds(114893759) + ExceptionFormatter.fbi(ex));
+            DiskMountTasks.ailo(ResourceStrings.tds(114893759) + ExceptionFormatter.Format(ex));
             ModeComboBox.SelectedIndex = 0;
             // If the setting can't be read, the box is locked on the first mode.
             ModeComboBox.IsEnabled = false;
@@ -92,7 +92,7 @@ public sealed partial class SettingsWindow : Window, System.Windows.Forms.IWin32
         }
         catch (Exception ex)
         {
-            DiskMountTasks.ailo(ResourceStrings.tds(114893355) + ExceptionFormatter.fbi(ex));
+            DiskMountTasks.ailo(ResourceStrings.tds(114893355) + ExceptionFormatter.Format(ex));
             EnabledCheckBox.IsChecked = true;
             EnabledCheckBox.IsEnabled = false;
         }
@@ -129,7 +129,7 @@ public sealed partial class SettingsWindow : Window, System.Windows.Forms.IWin32
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ResourceStrings.tds(114893191) + ExceptionFormatter.fbi(ex), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(ResourceStrings.tds(114893191) + ExceptionFormatter.Format(ex), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

@@ -159,7 +159,7 @@ namespace App.Mounting
                 }
                 catch (Exception ex) when (!context.ybk.IsCancellationRequested)
                 {
-                    Trace.WriteLine("Cannot enumerate volumes on image: " + ExceptionFormatter.feg(ex));
+                    Trace.WriteLine("Cannot enumerate volumes on image: " + ExceptionFormatter.Format(ex));
                 }
 
                 if (context.ybk.IsCancellationRequested)
@@ -372,7 +372,7 @@ namespace App.Mounting
             }
             catch (Exception ex) when (!context.ybk.IsCancellationRequested)
             {
-                Trace.WriteLine("Cannot enumerate NDMP backup tools: " + ExceptionFormatter.feg(ex));
+                Trace.WriteLine("Cannot enumerate NDMP backup tools: " + ExceptionFormatter.Format(ex));
             }
 
             return context.ybj;

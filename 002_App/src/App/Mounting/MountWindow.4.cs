@@ -333,7 +333,7 @@ public sealed partial class MountWindow : Window
                         }
                         catch (Exception ex)
                         {
-                            ImageMountTasks.ahpc(string.Concat(ResourceStrings.pka(-1978367365), ExceptionFormatter.feg(ex)));
+                            ImageMountTasks.ahpc(string.Concat(ResourceStrings.pka(-1978367365), ExceptionFormatter.Format(ex)));
                         }
                     }
 
@@ -364,13 +364,13 @@ public sealed partial class MountWindow : Window
             && (access == VirtualDiskAccess.ReadWriteFileSystem || access == VirtualDiskAccess.ReadWriteOriginal))
         {
             settings.zao?.QueueDispose();
-            ImageMountTasks.ahpc(ExceptionFormatter.feg(ex));
+            ImageMountTasks.ahpc(ExceptionFormatter.Format(ex));
             MessageBox.Show(this, string.Concat(ResourceStrings.pka(-1978352373), LTRData.Extensions.Formatting.ExceptionExtensions.JoinMessages(ex)), ResourceStrings.pka(-1978352315), MessageBoxButton.OK, MessageBoxImage.Warning);
         }
         catch (Exception ex)
         {
             settings.zao?.QueueDispose();
-            ImageMountTasks.ahpc(ExceptionFormatter.feg(ex));
+            ImageMountTasks.ahpc(ExceptionFormatter.Format(ex));
             // Cancellation anywhere in the exception chain is still logged but shows no message
             // box.
             if (!LTRData.Extensions.Formatting.ExceptionExtensions.Enumerate(ex).OfType<OperationCanceledException>().Any())

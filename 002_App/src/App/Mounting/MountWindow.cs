@@ -100,7 +100,7 @@ public sealed partial class MountWindow : global::System.Windows.Window, global:
                         }
                         catch (global::System.Exception ex)
                         {
-                            string text = ResourceStrings.pka(-1978354009) + outputPath + ResourceStrings.pka(-1978395412) + ExceptionFormatter.feg(ex);
+                            string text = ResourceStrings.pka(-1978354009) + outputPath + ResourceStrings.pka(-1978395412) + ExceptionFormatter.Format(ex);
                             global::System.Diagnostics.Trace.WriteLine(text);
                             await ImageMountTasks.kld(text);
                         }
@@ -142,7 +142,7 @@ public sealed partial class MountWindow : global::System.Windows.Window, global:
             // logged and shown.
             if (!ex.Enumerate().OfType<global::System.OperationCanceledException>().Any())
             {
-                string text2 = ResourceStrings.pka(-1978353888) + ExceptionFormatter.feg(ex);
+                string text2 = ResourceStrings.pka(-1978353888) + ExceptionFormatter.Format(ex);
                 global::System.Diagnostics.Trace.WriteLine(text2);
                 await ImageMountTasks.kld(text2);
                 global::System.Windows.MessageBox.Show(this, text2, ResourceStrings.pka(-1978395668), global::System.Windows.MessageBoxButton.OK, global::System.Windows.MessageBoxImage.Error);
@@ -158,7 +158,7 @@ public sealed partial class MountWindow : global::System.Windows.Window, global:
                 }
                 catch (global::System.Exception deleteException)
                 {
-                    string text3 = ResourceStrings.pka(-1978353913) + outputPath + ResourceStrings.pka(-1978395412) + ExceptionFormatter.feg(deleteException);
+                    string text3 = ResourceStrings.pka(-1978353913) + outputPath + ResourceStrings.pka(-1978395412) + ExceptionFormatter.Format(deleteException);
                     global::System.Diagnostics.Trace.WriteLine(text3);
                     await ImageMountTasks.kld(text3);
                 }

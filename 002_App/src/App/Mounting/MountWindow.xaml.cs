@@ -35,7 +35,7 @@ public sealed partial class MountWindow : Window, System.Windows.Forms.IWin32Win
 			{
 				return;
 			}
-			Trace.WriteLine(ExceptionFormatter.FormatForLog(ex));
+			Trace.WriteLine(ExceptionFormatter.Format(ex));
 			MessageBox.Show(this, ex.JoinMessages(), ResourceStrings.Get(-1978353793), MessageBoxButton.OK, MessageBoxImage.Warning);
 		}
 	}
@@ -51,7 +51,7 @@ public sealed partial class MountWindow : Window, System.Windows.Forms.IWin32Win
 		}
 		catch (Exception ex)
 		{
-			ImageMountTasks.AppendLog(ExceptionFormatter.FormatForLog(ex));
+			ImageMountTasks.AppendLog(ExceptionFormatter.Format(ex));
 			MessageBox.Show(this, string.Concat(ResourceStrings.Get(-1978348697), ex.JoinMessages()), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
 		}
 		try
@@ -71,7 +71,7 @@ public sealed partial class MountWindow : Window, System.Windows.Forms.IWin32Win
 		catch (Exception ex)
 		{
 			failed = true;
-			ImageMountTasks.AppendLog(ExceptionFormatter.FormatForLog(ex));
+			ImageMountTasks.AppendLog(ExceptionFormatter.Format(ex));
 			MessageBox.Show(this, string.Concat(ResourceStrings.Get(-1978348672), ex.JoinMessages()), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
 		}
 		if (failed)

@@ -4,7 +4,14 @@ using System.Collections.Generic;
 using System.Linq;
 
 
-internal static class ExceptionFlattener {
+internal static class ExceptionFormatter {
+    /// <summary>
+    /// Text for logs and error boxes: each exception in the chain, aggregates flattened, with its
+    /// type, message and stack trace.
+    /// </summary>
+    internal static string Format(Exception ex) =>
+        string.Join(Environment.NewLine, GetInnerExceptions(ex).Select(e => $"{e.GetType().Name}: {e.Message}{Environment.NewLine}{e.StackTrace}"));
+
     private static IEnumerable<Exception> GetInnerExceptions(Exception ex) {
         while (ex != null) {
             var aex = ex as AggregateException;
