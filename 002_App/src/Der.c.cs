@@ -556,28 +556,4 @@ public readonly partial struct SessionRecord : IEquatable<SessionRecord>
     }
 }
 
-internal sealed partial class StartupApplication : System.Windows.Application
-{
-    public StartupApplication()
-    {
-        // Hook the unhandled exception event
-        DispatcherUnhandledException += new DispatcherUnhandledExceptionEventHandler(App_DispatcherUnhandledException);
-    }
-
-    protected override void OnStartup(StartupEventArgs e)
-    {
-        base.OnStartup(e);
-
-        try
-        {
-            FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata { DefaultValue = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag) });
-        }
-        catch (Exception ex)
-        {
-            string message = "Opet2" + ExceptionFormatter.Format(ex);
-            DiskMountTasks.WriteLog(message);
-            _ = MessageBox.Show(message, "Opet", MessageBoxButton.OK, MessageBoxImage.Error);
-        }
-    }
-}
 #pragma warning restore 1591

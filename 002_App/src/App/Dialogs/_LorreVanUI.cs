@@ -441,14 +441,6 @@ namespace App.Dialogs
             }
         }
     }
-    public sealed partial class StartupApplication : Application
-    {
-
-        public StartupApplication()
-        {
-            StartupUri = new Uri(ResourceStrings.tds(114897923), UriKind.Relative);
-        }
-    }
     public sealed class BoolToBrushConverter2 : IValueConverter
     {
 
