@@ -1,0 +1,12 @@
+namespace Ralverio.ImageMounter
+{
+    /// <summary>
+    /// What the adapter reports about one of its disks.
+    /// </summary>
+    public class DeviceProperties
+    {
+        public uint DeviceNumber { get; set; }
+
+        public string WriteOverlayImageFile { get; set; }
+    }
+}
