@@ -51,6 +51,12 @@ namespace Ralverio.Common
         {
             private readonly IEnumerator<T> _enumerator;
 
+            public EnumeratorWrapper(IEnumerator<T> enumerator)
+                : base(enumerator)
+            {
+                _enumerator = enumerator;
+            }
+
             IEnumerator<T> IEnumerable<T>.GetEnumerator()
             {
                 return _enumerator;
