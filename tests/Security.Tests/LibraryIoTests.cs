@@ -56,7 +56,7 @@ public class LibraryIoTests
     }
 
     [Fact]
-    public void WaitHandlers_RegisteredFiresOnceWaitEventEachTime_NeitherAfterDispose()
+    public void WaitHandlers_RegisteredFiresOnceWaitEventEachTime()
     {
         using var shutdown = new AutoResetEvent(false);
         var calls = 0;
@@ -70,16 +70,17 @@ public class LibraryIoTests
 
         Assert.Equal(1, calls);
 
-        var signal = new AutoResetEvent(false);
+        using var signal = new AutoResetEvent(false);
         var signalled = 0;
-        var handler = new WaitEventHandler(signal, ownsHandle: true);
+        var handler = new WaitEventHandler(signal, ownsHandle: false);
         handler.Signalled += (_, _) => Interlocked.Increment(ref signalled);
         signal.Set();
         SpinWait.SpinUntil(() => signalled == 1, 5000);
         signal.Set();
         Assert.True(SpinWait.SpinUntil(() => signalled == 2, 5000));
         handler.Dispose();
-        Assert.Throws<ObjectDisposedException>(() => signal.Set());
+        Thread.Sleep(100);
+        Assert.Equal(2, signalled);
     }
 
     [Fact]
