@@ -4,7 +4,6 @@ using LorreVan.IO.Native;
 using DiscUtils;
 using Microsoft.Win32;
 using System;
-using System.Alphaleonis.Win32.Filesystem;
 using System.Collections.Concurrent;
 using System.Management;
 using System.Runtime.CompilerServices;

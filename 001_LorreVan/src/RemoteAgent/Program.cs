@@ -6,7 +6,6 @@ using DiscUtils.Streams;
 using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Threading.Channels;
-using LTRData.Extensions.Native.Memory;
 using LorreVan.IO.Native;
 using LorreVan.ImageFormats;
 using System.Collections.Immutable;

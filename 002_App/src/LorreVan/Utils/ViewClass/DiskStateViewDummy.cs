@@ -18,7 +18,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
 using Microsoft.Web.WebView2.Core;
-using LTRData.Extensions.IO;
 using Ralverio.ImageMounter.IO.Streams;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
