@@ -1,4 +1,4 @@
-using LTRLib.Compat.System.Management;
+using System.Management;
 
 /// <summary>
 /// BitLocker management definitions.

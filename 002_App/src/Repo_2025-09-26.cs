@@ -316,27 +316,27 @@ public sealed partial class MountRequest : IEquatable<MountRequest>
 [GeneratedCode("mgmtclassgen", "")]
 internal sealed partial class WmiNetworkWrapper : Component
 {
-    private static LTRLib.Compat.System.Management.ManagementScope _scope = default!;
+    private static System.Management.ManagementScope _scope = default!;
     private NetworkObject hiddenPrivateProperty;
-    private LTRLib.Compat.System.Management.ManagementObject _wmiInstance = default!;
+    private System.Management.ManagementObject _wmiInstance = default!;
     private bool _disposed;
-    private LTRLib.Compat.System.Management.ManagementBaseObject PrivateLateBoundObject;
-    private LTRLib.Compat.System.Management.ManagementBaseObject updatedPropertiesUnhidden;
+    private System.Management.ManagementBaseObject PrivateLateBoundObject;
+    private System.Management.ManagementBaseObject updatedPropertiesUnhidden;
     private bool _isEmbedded;
     /// <summary>
     /// Represents a generic WMI Collection.
     /// </summary>
     public sealed partial class NetworkCollection : ICollection, IEnumerable
     {
-        private LTRLib.Compat.System.Management.ManagementObjectCollection _privColObj = default!;
+        private System.Management.ManagementObjectCollection _privColObj = default!;
         public int Count => _privColObj.Count;
         public bool IsSynchronized => false;
         public object SyncRoot => this;
         public sealed partial class NetworkEnumerator : IEnumerator
         {
-            private LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator _privObjEnum = default!;
+            private System.Management.ManagementObjectCollection.ManagementObjectEnumerator _privObjEnum = default!;
 
-            public object Current => new WmiNetworkWrapper((LTRLib.Compat.System.Management.ManagementObject)_privObjEnum.Current);
+            public object Current => new WmiNetworkWrapper((System.Management.ManagementObject)_privObjEnum.Current);
         }
     }
     public sealed class NetworkConverter : TypeConverter
@@ -347,7 +347,7 @@ internal sealed partial class WmiNetworkWrapper : Component
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public sealed class NetworkObject
     {
-        private LTRLib.Compat.System.Management.ManagementBaseObject PrivateLateBoundObject;
+        private System.Management.ManagementBaseObject PrivateLateBoundObject;
     }
 }
 

@@ -99,17 +99,17 @@ internal static class TypeCache
 [GeneratedCode("mgmtclassgen", "")]
 internal sealed partial class DiskObject : Component
 {
-	private static global::LTRLib.Compat.System.Management.ManagementScope staticScope;
+	private static global::System.Management.ManagementScope staticScope;
 
 	private DiskObject.PropertyHolder2 systemProperties;
 
-	private global::LTRLib.Compat.System.Management.ManagementObject lateBoundObject;
+	private global::System.Management.ManagementObject lateBoundObject;
 
 	private bool autoCommit;
 
-	private global::LTRLib.Compat.System.Management.ManagementBaseObject embeddedObject;
+	private global::System.Management.ManagementBaseObject embeddedObject;
 
-	private global::LTRLib.Compat.System.Management.ManagementBaseObject currentObject;
+	private global::System.Management.ManagementBaseObject currentObject;
 
 	private bool isEmbedded;
 
@@ -120,38 +120,38 @@ internal sealed partial class DiskObject : Component
 
 	public DiskObject(string a)
 	{
-		this.aifq(null, new global::LTRLib.Compat.System.Management.ManagementPath(this.joa(a)), null);
+		this.aifq(null, new global::System.Management.ManagementPath(this.joa(a)), null);
 	}
 
-	public DiskObject(global::LTRLib.Compat.System.Management.ManagementScope a, string e)
+	public DiskObject(global::System.Management.ManagementScope a, string e)
 	{
-		this.aifq(a, new global::LTRLib.Compat.System.Management.ManagementPath(this.joa(e)), null);
+		this.aifq(a, new global::System.Management.ManagementPath(this.joa(e)), null);
 	}
 
-	public DiskObject(global::LTRLib.Compat.System.Management.ManagementPath a, global::LTRLib.Compat.System.Management.ObjectGetOptions e)
+	public DiskObject(global::System.Management.ManagementPath a, global::System.Management.ObjectGetOptions e)
 	{
 		this.aifq(null, a, e);
 	}
 
-	public DiskObject(global::LTRLib.Compat.System.Management.ManagementScope a, global::LTRLib.Compat.System.Management.ManagementPath e)
+	public DiskObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e)
 	{
 		this.aifq(a, e, null);
 	}
 
-	public DiskObject(global::LTRLib.Compat.System.Management.ManagementPath a)
+	public DiskObject(global::System.Management.ManagementPath a)
 	{
 		this.aifq(null, a, null);
 	}
 
-	public DiskObject(global::LTRLib.Compat.System.Management.ManagementScope a, global::LTRLib.Compat.System.Management.ManagementPath e, global::LTRLib.Compat.System.Management.ObjectGetOptions @as)
+	public DiskObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
 	{
 		this.aifq(a, e, @as);
 	}
 
-	public DiskObject(global::LTRLib.Compat.System.Management.ManagementObject a)
+	public DiskObject(global::System.Management.ManagementObject a)
 	{
 		this.aifm();
-		if (!this.joa((global::LTRLib.Compat.System.Management.ManagementBaseObject)a))
+		if (!this.joa((global::System.Management.ManagementBaseObject)a))
 		{
 			throw new ArgumentException();
 		}
@@ -160,7 +160,7 @@ internal sealed partial class DiskObject : Component
 		this.currentObject = this.lateBoundObject;
 	}
 
-	public DiskObject(global::LTRLib.Compat.System.Management.ManagementBaseObject a)
+	public DiskObject(global::System.Management.ManagementBaseObject a)
 	{
 		this.aifm();
 		if (!this.joa(a))
@@ -193,7 +193,7 @@ internal sealed partial class DiskObject : Component
 	{
 		if (a)
 		{
-			((global::LTRLib.Compat.System.Management.ManagementDisposable)this.lateBoundObject)?.Dispose();
+			((global::System.IDisposable)this.lateBoundObject)?.Dispose();
 		}
 	}
 
@@ -205,7 +205,7 @@ internal sealed partial class DiskObject : Component
 
 	public sealed class ManagementObjectList : ICollection, IEnumerable
 	{
-		public ManagementObjectList(global::LTRLib.Compat.System.Management.ManagementObjectCollection a)
+		public ManagementObjectList(global::System.Management.ManagementObjectCollection a)
 		{
 			this.objectCollection = a;
 		}
@@ -222,7 +222,7 @@ internal sealed partial class DiskObject : Component
 			int num = 0;
 			while (num < a.Length)
 			{
-				a.SetValue(new DiskObject((global::LTRLib.Compat.System.Management.ManagementObject)a.GetValue(num)), num);
+				a.SetValue(new DiskObject((global::System.Management.ManagementObject)a.GetValue(num)), num);
 				num++;
 			}
 		}
@@ -232,11 +232,11 @@ internal sealed partial class DiskObject : Component
 			return new ManagementObjectList.Enumerator2(this.objectCollection.GetEnumerator());
 		}
 
-		private global::LTRLib.Compat.System.Management.ManagementObjectCollection objectCollection;
+		private global::System.Management.ManagementObjectCollection objectCollection;
 
 		public sealed class Enumerator2 : IEnumerator
 		{
-			public Enumerator2(global::LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator a)
+			public Enumerator2(global::System.Management.ManagementObjectCollection.ManagementObjectEnumerator a)
 			{
 				this.enumerator = a;
 			}
@@ -253,19 +253,19 @@ internal sealed partial class DiskObject : Component
 				this.enumerator.Reset();
 			}
 
-			private global::LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator enumerator;
+			private global::System.Management.ManagementObjectCollection.ManagementObjectEnumerator enumerator;
 		}
 	}
 
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public sealed class PropertyHolder2
 	{
-		public PropertyHolder2(global::LTRLib.Compat.System.Management.ManagementBaseObject a)
+		public PropertyHolder2(global::System.Management.ManagementBaseObject a)
 		{
 			this.managementObject = a;
 		}
 
-		private global::LTRLib.Compat.System.Management.ManagementBaseObject managementObject;
+		private global::System.Management.ManagementBaseObject managementObject;
 	}
 
 	public sealed class ObjectTypeConverter : TypeConverter

@@ -2,7 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections;
 using System.ComponentModel;
-using LTRLib.Compat.System.Management;
+using System.Management;
 
 [GeneratedCode("mgmtclassgen", "")]
 internal sealed partial class WmiClassWrapper01 : Component

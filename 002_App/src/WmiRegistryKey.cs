@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using LTRLib.Compat.System.Management;
+using System.Management;
 
 #pragma warning disable CA1416
 [System.CodeDom.Compiler.GeneratedCode("mgmtclassgen", "")]

@@ -2,7 +2,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Globalization;
 using System.Management;
-using System.Management.Instrumentation;
 
 [System.CodeDom.Compiler.GeneratedCodeAttribute("mgmtclassgen", "")]
 internal sealed partial class WmiWrapper : System.ComponentModel.Component

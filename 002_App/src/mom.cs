@@ -1,5 +1,5 @@
 using System;
-using LTRLib.Compat.System.Management;
+using System.Management;
 
 [System.CodeDom.Compiler.GeneratedCode("mgmtclassgen", "")]
 internal sealed partial class WmiObjectWrapper13 : System.ComponentModel.Component

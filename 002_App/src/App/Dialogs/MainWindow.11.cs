@@ -83,7 +83,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                         return;
                     }
 
-                    var resultState = ((IEnumerable)WmiObjectWrapper13.dfd((LTRLib.Compat.System.Management.ManagementScope)null, $"{ResourceStrings.tds(114926547)}{mountPoint.AsSpan(0, 2)}{ResourceStrings.tds(114900247)}"))
+                    var resultState = ((IEnumerable)WmiObjectWrapper13.dfd((System.Management.ManagementScope)null, $"{ResourceStrings.tds(114926547)}{mountPoint.AsSpan(0, 2)}{ResourceStrings.tds(114900247)}"))
                         .OfType<WmiObjectWrapper13>()
                         .FirstOrDefault();
 

@@ -53,7 +53,7 @@ public sealed partial class MountWindow : System.Windows.Window, System.Windows.
 					System.Windows.Forms.MessageBox.Show(progress, ResourceStrings.pka(-1978365950), Title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 					return;
 				}
-				VolumeLocator? volume = VolumeLocator.ryu((LTRLib.Compat.System.Management.ManagementScope?)null, $"{ResourceStrings.pka(-1978365862)}{driveLetterPath.AsSpan(0, 2)}{ResourceStrings.pka(-1978400756)}").OfType<VolumeLocator>().FirstOrDefault();
+				VolumeLocator? volume = VolumeLocator.ryu((System.Management.ManagementScope?)null, $"{ResourceStrings.pka(-1978365862)}{driveLetterPath.AsSpan(0, 2)}{ResourceStrings.pka(-1978400756)}").OfType<VolumeLocator>().FirstOrDefault();
 				if (volume == null)
 				{
 					return;
