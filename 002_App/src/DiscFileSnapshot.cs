@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using DiscUtils;
+using FileSystemInfo = DiscUtils.FileSystemInfo;
 
 internal readonly partial struct DiscFileSnapshot : IEquatable<DiscFileSnapshot>
 {

@@ -9,7 +9,7 @@ using static Ralverio.ImageMounter.Devio.Server.Interaction.DevioServiceFactory;
 /// emulation.
 /// </summary>
 public sealed record DiskSourceOptions
-    (FileSystemInfo VirtualDiskFile, string PassPhraseString = null,
+    (System.IO.FileSystemInfo VirtualDiskFile, string PassPhraseString = null,
     BootDeviceEmulation BootDeviceEmulation = BootDeviceEmulation.NoEmulation,
     VirtualDiskAccess Access = VirtualDiskAccess.ReadOnlyFileSystem, Func<Stream> CreateVirtualDisk = null,
     FileSystemParameters FileSystemParameters = null, string MountPoint = null);

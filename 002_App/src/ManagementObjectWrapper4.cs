@@ -8,7 +8,6 @@ using System.ServiceProcess;
 using System.Runtime.Versioning;
 using DiscUtils;
 using DiscUtils.Ntfs;
-using DiscUtils.Registry;
 using Ralverio.ImageMounter;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;

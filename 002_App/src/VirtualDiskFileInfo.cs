@@ -4,7 +4,7 @@ using DiscUtils;
 using Ralverio.ImageMounter.IO.Native;
 
 [Serializable]
-internal sealed partial class VirtualDiskFileInfo : FileSystemInfo
+internal sealed partial class VirtualDiskFileInfo : System.IO.FileSystemInfo
 {
     private readonly string _Name;
 
