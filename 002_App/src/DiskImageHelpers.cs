@@ -356,6 +356,6 @@ internal static partial class DiskImageHelpers
 				?? throw new IOException(ResourceStrings.tds(114821563));
 		}
 
-		await uot(logger, progress, label, path, null, tag, null, diskSize.Value, geometry.Value, stream, rawStream, extents, cancel).ConfigureAwait(false);
+		await uot(logger, progress, label, path, null, tag, null, diskSize.Value, geometry, stream, rawStream, extents, cancel).ConfigureAwait(false);
 	}
 }

@@ -207,7 +207,7 @@ internal static partial class ImageMountTasks
 			do
 			{
 				TimeSpan? remaining = completion.EstimatedTimeRemaining;
-				string status = string.Concat(ResourceStrings.GetString(-1978344499), completion.PercentComplete.ToString(ResourceStrings.GetString(-1978381358)), ResourceStrings.GetString(-1978353970), remaining.HasValue ? DurationFormatter.Format(remaining.GetValueOrDefault()) : null);
+				string status = string.Concat(ResourceStrings.GetString(-1978344499), completion.PercentComplete.ToString(ResourceStrings.GetString(-1978381358)), ResourceStrings.GetString(-1978353970), remaining.HasValue ? TimeFormatter.Format(remaining.GetValueOrDefault()) : null);
 				if (status != lastStatus)
 				{
 					lastStatus = status;
@@ -356,7 +356,7 @@ internal static partial class ImageMountTasks
 			do
 			{
 				TimeSpan? remaining = completion.EstimatedTimeRemaining;
-				string status = string.Concat(ResourceStrings.GetString(-1978342098), completion.PercentComplete.ToString(ResourceStrings.GetString(-1978381358)), ResourceStrings.GetString(-1978353970), remaining.HasValue ? DurationFormatter.Format(remaining.GetValueOrDefault()) : null);
+				string status = string.Concat(ResourceStrings.GetString(-1978342098), completion.PercentComplete.ToString(ResourceStrings.GetString(-1978381358)), ResourceStrings.GetString(-1978353970), remaining.HasValue ? TimeFormatter.Format(remaining.GetValueOrDefault()) : null);
 				if (status != lastStatus)
 				{
 					lastStatus = status;

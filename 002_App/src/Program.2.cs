@@ -258,7 +258,7 @@ internal static partial class DiskImageTasks
         {
             // An image that cannot be written is exposed as a read-only file system with the
             // read-only flag; both variants are removable.
-            if (!DiskImage.CanWrite)
+            if (!DiskImage.Content.CanWrite)
             {
                 return new VirtualDiskHost
                 {

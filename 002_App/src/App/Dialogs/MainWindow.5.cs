@@ -167,7 +167,7 @@ namespace App.Dialogs
             // Clearing the low 21 bits rounds the size down to a whole multiple of 2 MiB, so
             // 5,242,880 bytes becomes 4,194,304.
             info.length &= -2097152L;
-            info.geometry = Geometry.FromCapacity(info.length, 512);
+            info.geometry = DiscUtils.Geometry.FromCapacity(info.length, 512);
             VirtualDisk disk = null;
             // Holds the extension without its dot, upper-cased, e.g. "disk.vhdx" gives "VHDX"; a
             // path with no extension gives an empty string and reaches the NotSupportedException.

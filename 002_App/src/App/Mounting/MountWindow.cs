@@ -113,7 +113,7 @@ public sealed partial class MountWindow : global::System.Windows.Window, global:
                             // Wakes when the copy ends or every 500 ms, whichever comes first.
                             await global::System.Threading.Tasks.Task.WhenAny(copyTask, global::System.Threading.Tasks.Task.Delay(500));
                             completionPosition.LengthComplete = inputStream.Position;
-                            var s = $"{ResourceStrings.pka(-1978354028)}{completionPosition.PercentComplete.ToString(ResourceStrings.pka(-1978381358))}{ResourceStrings.pka(-1978353970)}{(completionPosition.EstimatedTimeRemaining is global::System.TimeSpan remaining ? DurationFormatter.nmv(remaining) : null)}";
+                            var s = $"{ResourceStrings.pka(-1978354028)}{completionPosition.PercentComplete.ToString(ResourceStrings.pka(-1978381358))}{ResourceStrings.pka(-1978353970)}{(completionPosition.EstimatedTimeRemaining is global::System.TimeSpan remaining ? TimeFormatter.Format(remaining) : null)}";
                             // The dialog is updated only when the text changes.
                             if (s != lastStatus)
                             {
