@@ -265,7 +265,7 @@ internal static partial class DiskImageTasks
                     ServiceName = key.ServiceName,
                     Provider = key.Provider,
                     ImagePath = Path,
-                    Parameters = FileSystemOptions?.Parameters,
+                    Parameters = FileSystemOptions,
                     ReadOnly = ReadOnly,
                     BlockSize = key.BlockSize,
                     Access = DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem,
@@ -278,7 +278,7 @@ internal static partial class DiskImageTasks
                 ServiceName = key.ServiceName,
                 Provider = key.Provider,
                 ImagePath = Path,
-                Parameters = FileSystemOptions?.Parameters,
+                Parameters = FileSystemOptions,
                 ReadOnly = ReadOnly,
                 BlockSize = key.BlockSize,
                 Access = DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem,
@@ -294,7 +294,7 @@ internal static partial class DiskImageTasks
         public CancellationToken Cancellation;
 
         internal VirtualDiskHost CreateFileSystemArgs((string, Stream, IFileSystem) entry) =>
-            CreateFileSystemHost(entry, Source.Image.FullName, Source.GetFileSystemParameters()?.Parameters, Source.MountPoint, OnProgress, Cancellation);
+            CreateFileSystemHost(entry, Source.Image.FullName, Source.GetFileSystemParameters(), Source.MountPoint, OnProgress, Cancellation);
     }
 
     private sealed class ScsiEnumerationHandler<T> where T : IWin32Window, ISynchronizeInvoke
