@@ -46,7 +46,7 @@ partial class MainWindow
                     {
                         // A failure to delete user data is only logged. The remaining devices are
                         // still removed.
-                        DiskMountTasks.LogMessage(ResourceStrings.GetString(114926791) + userDataPath + ResourceStrings.GetString(114895849) + ExceptionFormatter.JoinMessages(ex));
+                        DiskMountTasks.LogMessage(ResourceStrings.GetString(114926791) + userDataPath + ResourceStrings.GetString(114895849) + LTRData.Extensions.Formatting.ExceptionExtensions.JoinMessages(ex));
                     }
                 }
             }

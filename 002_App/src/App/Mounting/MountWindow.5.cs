@@ -57,7 +57,7 @@ public sealed partial class MountWindow : Window, System.Windows.Forms.IWin32Win
                             {
                                 // A failure only warns, so the remaining disks are still
                                 // processed.
-                                ImageMountTasks.ShowWarning($"{ResourceStrings.GetString(-1978367290)}{mountPoint}{ResourceStrings.GetString(-1978367200)}{volume}{ResourceStrings.GetString(-1978395412)}{ExceptionFormatter.JoinMessages(ex)}", default);
+                                ImageMountTasks.ShowWarning($"{ResourceStrings.GetString(-1978367290)}{mountPoint}{ResourceStrings.GetString(-1978367200)}{volume}{ResourceStrings.GetString(-1978395412)}{LTRData.Extensions.Formatting.ExceptionExtensions.JoinMessages(ex)}", default);
                             }
                         }
                     }
