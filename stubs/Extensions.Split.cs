@@ -1,4 +1,4 @@
-// Stand-in for the maker's string splitting extensions (namespace LTRData.Extensions.Split):
+// Stand-in for the maker's string splitting extensions:
 // only the members the program calls, written from its callers.
 namespace LTRData.Extensions.Split;
 

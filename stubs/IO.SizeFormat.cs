@@ -1,4 +1,4 @@
-// Stand-in for the maker's older IO helpers (namespace LTR.IO): only the member the program
+// Stand-in for the maker's older IO helpers: only the member the program
 // calls, written from its caller.
 namespace LTR.IO;
 

@@ -1,4 +1,4 @@
-// Stand-in for the maker's buffer extensions (namespace LTRData.Extensions.Buffers):
+// Stand-in for the maker's buffer extensions:
 // only the members the program calls, written from its callers.
 using System.Text;
 

@@ -1,4 +1,4 @@
-// Stand-in for the maker's native memory helpers (namespace LTRData.Extensions.Native):
+// Stand-in for the maker's native memory helpers:
 // only the members the program calls, written from its callers.
 using System.Runtime.InteropServices;
 

@@ -1,4 +1,4 @@
-// Stand-in for the maker's formatting extensions (namespace LTRData.Extensions.Formatting):
+// Stand-in for the maker's formatting extensions:
 // only the members the program calls, written from its callers.
 using System.Globalization;
 

@@ -1,4 +1,4 @@
-// Stand-in for the maker's async extensions (namespace LTRData.Extensions.Async):
+// Stand-in for the maker's async extensions:
 // only the members the program calls, written from its callers.
 namespace LTRData.Extensions.Async;
 
