@@ -3,6 +3,8 @@ using System.Net;
 using System.Net.Sockets;
 using Ralverio.ImageMounter.Devio;
 using Ralverio.ImageMounter.Devio.Client;
+using Ralverio.ImageMounter.Devio.Server.GenericProviders;
+using Ralverio.ImageMounter.Devio.Server.Interaction;
 using Xunit;
 
 namespace Security.Tests;
@@ -122,5 +124,43 @@ public class DevioTests
         }
 
         await served.WaitAsync(TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public void OpenImageAsStream_GivesTheProviderAsAStreamOfTheAskedAccess()
+    {
+        var image = Enumerable.Range(0, 2048).Select(i => (byte)(i / 3)).ToArray();
+        using var provider = new DevioProviderFromStream(new MemoryStream(image), true);
+
+        using (var readOnly = DevioServiceFactory.OpenImageAsStream(provider, FileAccess.Read))
+        {
+            Assert.False(readOnly.CanWrite);
+            readOnly.Position = 1000;
+            var buffer = new byte[30];
+            readOnly.ReadExactly(buffer);
+            Assert.Equal(image[1000..1030], buffer);
+        }
+
+        using var writable = DevioServiceFactory.OpenImageAsStream(provider, FileAccess.ReadWrite);
+        writable.Position = 510;
+        writable.Write([1, 2, 3, 4]);
+        Assert.Equal(new byte[] { 1, 2, 3, 4 }, image[510..514]);
+    }
+
+    [Fact]
+    public void GetDiscUtilsVirtualDisk_OpensAnUnknownFormatAsRaw()
+    {
+        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".img");
+        File.WriteAllBytes(path, new byte[1024 * 1024]);
+        try
+        {
+            using var disk = DevioServiceFactory.GetDiscUtilsVirtualDisk(path, FileAccess.Read);
+            Assert.Equal(1024 * 1024, disk.Capacity);
+            Assert.False(disk.Content.CanWrite);
+        }
+        finally
+        {
+            File.Delete(path);
+        }
     }
 }

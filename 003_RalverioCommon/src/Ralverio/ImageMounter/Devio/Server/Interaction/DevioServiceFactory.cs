@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using DiscUtils;
+using Ralverio.ImageMounter.Devio.Client;
+using Ralverio.ImageMounter.Devio.Server.GenericProviders;
+using Ralverio.ImageMounter.IO.Streams;
 
 namespace Ralverio.ImageMounter.Devio.Server.Interaction;
 
@@ -61,5 +66,29 @@ public static partial class DevioServiceFactory
         {
             yield return VirtualDiskAccess.ReadWriteFileSystem;
         }
+    }
+
+    /// <summary>
+    /// The provider's image as a stream in whole sectors of the provider, writable only when
+    /// <paramref name="access"/> asks for writes. The provider stays open with the stream.
+    /// </summary>
+    public static Stream OpenImageAsStream(IDevioProvider provider, FileAccess access) =>
+        new AligningStream(new DevioDirectStream(provider, false), (int)provider.SectorSize, !access.HasFlag(FileAccess.Write), true);
+
+    /// <summary>
+    /// Opens an image in a format that DiscUtils knows by its extension, else as a raw image.
+    /// </summary>
+    public static VirtualDisk GetDiscUtilsVirtualDisk(string imagePath, FileAccess access)
+    {
+        var extension = Path.GetExtension(imagePath).TrimStart('.');
+
+        if (VirtualDiskManager.SupportedDiskFormats.Contains(extension, StringComparer.OrdinalIgnoreCase))
+        {
+            return VirtualDisk.OpenDisk(imagePath, access)
+                ?? throw new NotSupportedException($"Cannot open image file '{imagePath}'");
+        }
+
+        var share = access.HasFlag(FileAccess.Write) ? FileShare.Read : FileShare.ReadWrite | FileShare.Delete;
+        return new DiscUtils.Raw.Disk(new FileStream(imagePath, FileMode.Open, access, share), DiscUtils.Streams.Ownership.Dispose);
     }
 }
