@@ -61,9 +61,9 @@ internal static partial class BdeNative
                 out error) != 1)
                 ThrowBdeError(error, "libbde_handle_initialize");
 
-            // On Windows the name goes as UTF-16 to the wide variant, elsewhere as UTF-8. The
-            // length passed is the .NET character count.
-            var setname = OperatingSystem.IsWindows() ? BdeNativeMethods.libbfio_file_set_name_wide(file, filename, filename.Length, out error) : BdeNativeMethods.libbfio_file_set_name(file, filename, filename.Length, out error);
+            // On Windows the name goes as UTF-16 to the wide variant with its character count,
+            // elsewhere as UTF-8 with its byte count.
+            var setname = OperatingSystem.IsWindows() ? BdeNativeMethods.libbfio_file_set_name_wide(file, filename, filename.Length, out error) : BdeNativeMethods.libbfio_file_set_name(file, filename, Encoding.UTF8.GetByteCount(filename), out error);
 
             // Unlike the initialize calls, only a negative result counts as failure here.
             if (setname < 0)
@@ -76,9 +76,128 @@ internal static partial class BdeNative
         catch
         {
             // Frees the io handle on any failure, ignoring its own error, and rethrows the
-            // original exception.
-            BdeNativeMethods.libbfio_file_io_handle_free(&handle, out _);
+            // original exception. Once the bfio handle exists it manages the io handle, so
+            // disposing it frees both.
+            if (file is null || file.IsInvalid)
+                BdeNativeMethods.libbfio_file_io_handle_free(&handle, out _);
+            else
+                file.Dispose();
             throw;
+        }
+    }
+
+    /// <summary>
+    /// Same as the file overload, but libbfio reads and seeks through the managed stream. The io
+    /// handle is a GCHandle to the stream, freed by libbfio through the free callback.
+    /// </summary>
+    public static unsafe void OpenBdeHandle(out BdeFileHandle file, Stream stream)
+    {
+        var handle = (FileIoHandle*)GCHandle.ToIntPtr(GCHandle.Alloc(stream));
+
+        if (BdeNativeMethods.libbfio_handle_initialize(
+            out file,
+            handle,
+            &StreamFree,
+            &StreamClone,
+            &StreamOpen,
+            &StreamClose,
+            &StreamRead,
+            &StreamWrite,
+            &StreamSeek,
+            &StreamIsOpen,
+            &StreamIsOpen,
+            &StreamGetSize,
+            HandleFlags.IoHandleManaged,
+            out var error) != 1)
+        {
+            GCHandle.FromIntPtr((nint)handle).Free();
+            ThrowBdeError(error, "libbde_handle_initialize");
+        }
+
+        file.SetFileIoHandle(handle);
+    }
+
+    private static unsafe Stream GetStream(FileIoHandle* io_handle) => (Stream)GCHandle.FromIntPtr((nint)io_handle).Target;
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe int StreamFree(FileIoHandle** io_handle, nint* error)
+    {
+        GCHandle.FromIntPtr((nint)(*io_handle)).Free();
+        *io_handle = null;
+        return 1;
+    }
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe int StreamClone(FileIoHandle** destination, nint source, nint* error)
+    {
+        *destination = (FileIoHandle*)GCHandle.ToIntPtr(GCHandle.Alloc(GetStream((FileIoHandle*)source)));
+        return 1;
+    }
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe int StreamOpen(FileIoHandle* io_handle, FileAccess access, nint* error) => 1;
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe int StreamClose(FileIoHandle* io_handle, nint* error) => 0;
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe int StreamIsOpen(FileIoHandle* io_handle, nint* error) => 1;
+
+    /// <summary>
+    /// The stream callbacks report any managed exception to libbfio as -1, because an exception
+    /// must not cross into native code.
+    /// </summary>
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe nint StreamRead(FileIoHandle* io_handle, byte* buffer, nuint size, nint* error)
+    {
+        try
+        {
+            return GetStream(io_handle).ReadAtLeast(new Span<byte>(buffer, (int)size), (int)size, throwOnEndOfStream: false);
+        }
+        catch
+        {
+            return -1;
+        }
+    }
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe nint StreamWrite(FileIoHandle* io_handle, byte* buffer, nuint size, nint* error)
+    {
+        try
+        {
+            GetStream(io_handle).Write(new ReadOnlySpan<byte>(buffer, (int)size));
+            return (nint)size;
+        }
+        catch
+        {
+            return -1;
+        }
+    }
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe long StreamSeek(FileIoHandle* io_handle, long offset, SeekOrigin whence, nint* error)
+    {
+        try
+        {
+            return GetStream(io_handle).Seek(offset, whence);
+        }
+        catch
+        {
+            return -1;
+        }
+    }
+
+    [UnmanagedCallersOnly(CallConvs = [typeof(CallConvCdecl)])]
+    private static unsafe int StreamGetSize(FileIoHandle* io_handle, ulong* size, nint* error)
+    {
+        try
+        {
+            *size = (ulong)GetStream(io_handle).Length;
+            return 1;
+        }
+        catch
+        {
+            return -1;
         }
     }
 
@@ -108,9 +227,10 @@ internal static partial class BdeNative
 
         protected unsafe override bool ReleaseHandle()
         {
-            // Passed by ref so the library gets the address of the stored pointer. Any
-            // non-negative result counts as released.
-            return BdeNativeMethods.libbde_error_free(ref this.handle) >= 0;
+            // Passed by ref so the library gets the address of the stored pointer. The free
+            // returns nothing, so it always counts as released.
+            BdeNativeMethods.libbde_error_free(ref this.handle);
+            return true;
         }
 
         public override string ToString()
@@ -159,9 +279,18 @@ internal static partial class BdeNative
     {
         private unsafe FileIoHandle* file;
 
+        public BdeFileHandle() : base(true)
+        {
+        }
+
         public BdeFileHandle(nint preexistingHandle, bool ownsHandle) : base(ownsHandle)
         {
             SetHandle(preexistingHandle);
+        }
+
+        public unsafe void SetFileIoHandle(FileIoHandle* io_handle)
+        {
+            file = io_handle;
         }
 
         protected unsafe override bool ReleaseHandle()
@@ -191,7 +320,7 @@ internal static partial class BdeNative
 
         [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
         [LibraryImport("libbde")]
-        internal static partial int libbde_error_free(ref nint error);
+        internal static partial void libbde_error_free(ref nint error);
 
         /// <summary>
         /// message_string is the first byte of the caller's buffer, and message_string_size must be
@@ -199,11 +328,11 @@ internal static partial class BdeNative
         /// </summary>
         [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
         [LibraryImport("libbde", StringMarshalling = StringMarshalling.Utf8)]
-        internal static partial int libbde_error_sprint(BdeErrorHandle error, out byte message_string, int message_string_size);
+        internal static partial int libbde_error_sprint(BdeErrorHandle error, out byte message_string, nint message_string_size);
 
         [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
         [LibraryImport("libbde", StringMarshalling = StringMarshalling.Utf8)]
-        internal static partial int libbde_error_backtrace_sprint(nint handle, out byte message_string, int message_string_size);
+        internal static partial int libbde_error_backtrace_sprint(nint handle, out byte message_string, nint message_string_size);
 
         [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
         [LibraryImport("libbde")]

@@ -23,87 +23,87 @@ internal sealed partial class BitLockerVolume : IDisposable
 
     [DllImport("libbde", EntryPoint = "libbde_volume_open_file_io_handle", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeOpenFileIoHandle(nint encrypted_volume, nint file_io_handle, int access_flags, nint* error);
+    internal static extern int VolumeOpenFileIoHandle(VolumeHandle encrypted_volume, BdeNative.BdeFileHandle file_io_handle, int access_flags, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_initialize", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeInitialize(nint* encrypted_volume, nint* error);
+    internal static extern int VolumeInitialize(out VolumeHandle encrypted_volume, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_set_utf16_password", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeSetUtf16Password(nint encrypted_volume, ushort* password, nint password_length, nint* error);
+    internal static extern int VolumeSetUtf16Password(VolumeHandle encrypted_volume, in char password, nint password_length, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_read_buffer_at_offset", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe long VolumeReadBufferAtOffset(nint encrypted_volume, byte* buffer, nint amount, long offset, nint* error);
+    internal static extern nint VolumeReadBufferAtOffset(VolumeHandle encrypted_volume, out byte buffer, nint amount, long offset, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_close", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeClose(nint encrypted_volume, nint* error);
+    internal static extern int VolumeClose(nint encrypted_volume, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_free", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeFree(nint* encrypted_volume, nint* error);
+    internal static extern int VolumeFree(ref nint encrypted_volume, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_lock", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeLock(nint encrypted_volume, nint* error);
+    internal static extern int VolumeLock(VolumeHandle encrypted_volume, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_unlock", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeUnlock(nint encrypted_volume, nint* error);
+    internal static extern int VolumeUnlock(VolumeHandle encrypted_volume, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_is_locked", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeIsLocked(nint encrypted_volume, nint* error);
+    internal static extern int VolumeIsLocked(VolumeHandle encrypted_volume, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_number_of_key_protectors", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetKeyProtectorCount(nint encrypted_volume, int* number_of_protectors, nint* error);
+    internal static extern int VolumeGetKeyProtectorCount(VolumeHandle encrypted_volume, out int number_of_protectors, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_key_protector", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetKeyProtector(nint encrypted_volume, int index, nint* protector, nint* error);
+    internal static extern int VolumeGetKeyProtector(VolumeHandle encrypted_volume, int index, out KeyProtector.KeyProtectorHandle protector, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_set_utf16_recovery_password", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeSetUtf16RecoveryPassword(nint encrypted_volume, ushort* password, nint password_length, nint* error);
+    internal static extern int VolumeSetUtf16RecoveryPassword(VolumeHandle encrypted_volume, in char password, nint password_length, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_set_keys", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeSetKeys(nint encrypted_volume, byte* key_data, nint key_data_size, byte* tweak_key_data, nint tweak_key_data_size, nint* error);
+    internal static extern int VolumeSetKeys(VolumeHandle encrypted_volume, byte[] key_data, nint key_data_size, byte[] tweak_key_data, nint tweak_key_data_size, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_read_startup_key", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeReadStartupKey(nint encrypted_volume, byte* filename, nint* error);
+    internal static extern int VolumeReadStartupKey(VolumeHandle encrypted_volume, [MarshalAs(UnmanagedType.LPUTF8Str)] string filename, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_read_startup_key_wide", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeReadStartupKeyWide(nint encrypted_volume, ushort* filename, nint* error);
+    internal static extern int VolumeReadStartupKeyWide(VolumeHandle encrypted_volume, [MarshalAs(UnmanagedType.LPWStr)] string filename, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_utf16_description", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetUtf16Description(nint encrypted_volume, ushort* utf16_string, nint utf16_string_size, nint* error);
+    internal static extern int VolumeGetUtf16Description(VolumeHandle encrypted_volume, out char utf16_string, nint utf16_string_size, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_utf16_description_size", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetUtf16DescriptionSize(nint encrypted_volume, nint* utf16_string_size, nint* error);
+    internal static extern int VolumeGetUtf16DescriptionSize(VolumeHandle encrypted_volume, out nint utf16_string_size, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_creation_time", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetCreationTime(nint encrypted_volume, long* filetime, nint* error);
+    internal static extern int VolumeGetCreationTime(VolumeHandle encrypted_volume, out long filetime, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_volume_identifier", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetVolumeIdentifier(nint encrypted_volume, Guid* guid, nint guid_structure_size, nint* error);
+    internal static extern int VolumeGetVolumeIdentifier(VolumeHandle encrypted_volume, out Guid guid, nint guid_structure_size, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_encryption_method", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetEncryptionMethod(nint encrypted_volume, EncryptionMethod* encmethod, nint* error);
+    internal static extern int VolumeGetEncryptionMethod(VolumeHandle encrypted_volume, out EncryptionMethod encmethod, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_volume_get_size", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int VolumeGetSize(nint encrypted_volume, long* size, nint* error);
+    internal static extern int VolumeGetSize(VolumeHandle encrypted_volume, out long size, out nint error);
 
     public BitLockerVolume()
     {
@@ -178,6 +178,63 @@ internal sealed partial class BitLockerVolume : IDisposable
         {
             ReadStartupKeyFile(external_key);
         }
+    }
+
+    /// <summary>
+    /// Sets the full volume encryption key and the tweak key.
+    /// </summary>
+    public void SetKeys(byte[] key_data, byte[] tweak_key_data)
+    {
+        ObjectDisposedException.ThrowIf(IsDisposed(), this);
+        if (VolumeSetKeys(GetVolumeHandle(), key_data, key_data.Length, tweak_key_data, tweak_key_data.Length, out var error) < 0)
+        {
+            BdeNative.ThrowBdeError(error, "An error occurred while setting the volume keys");
+        }
+    }
+
+    public void SetUserPassword(ReadOnlySpan<char> password)
+    {
+        ObjectDisposedException.ThrowIf(IsDisposed(), this);
+        if (VolumeSetUtf16Password(GetVolumeHandle(), in MemoryMarshal.GetReference(password), password.Length, out var error) < 0)
+        {
+            BdeNative.ThrowBdeError(error, "An error occurred while setting the volume password");
+        }
+    }
+
+    public void SetRecoveryPassword(ReadOnlySpan<char> password)
+    {
+        ObjectDisposedException.ThrowIf(IsDisposed(), this);
+        if (VolumeSetUtf16RecoveryPassword(GetVolumeHandle(), in MemoryMarshal.GetReference(password), password.Length, out var error) < 0)
+        {
+            BdeNative.ThrowBdeError(error, "An error occurred while setting the volume recovery password");
+        }
+    }
+
+    /// <summary>
+    /// Retrieves the volume description, or null when the volume has none.
+    /// </summary>
+    public string GetVolumeDescription()
+    {
+        ObjectDisposedException.ThrowIf(IsDisposed(), this);
+        var status = VolumeGetUtf16DescriptionSize(GetVolumeHandle(), out var size, out var error);
+        if (status < 0)
+        {
+            BdeNative.ThrowBdeError(error, "An error occurred while reading the volume description size");
+        }
+
+        if (status == 0 || size == 0)
+        {
+            return null;
+        }
+
+        // The size counts the terminating null.
+        var description = new char[size];
+        if (VolumeGetUtf16Description(GetVolumeHandle(), out description[0], size, out error) < 0)
+        {
+            BdeNative.ThrowBdeError(error, "An error occurred while reading the volume description");
+        }
+
+        return new string(description, 0, (int)size - 1);
     }
 
     public void ReadStartupKeyFile(string file_name)
@@ -303,7 +360,7 @@ internal sealed partial class BitLockerVolume : IDisposable
         var status = VolumeGetVolumeIdentifier(GetVolumeHandle(), out Guid guid, sizeof(Guid), out var error);
         if (status < 0)
         {
-            BdeNative.ThrowBdeError(error, "An error occurred while reading volume creation time");
+            BdeNative.ThrowBdeError(error, "An error occurred while reading volume identifier");
         }
         return guid;
     }
@@ -317,7 +374,7 @@ internal sealed partial class BitLockerVolume : IDisposable
         var status = VolumeGetEncryptionMethod(GetVolumeHandle(), out EncryptionMethod encmethod, out var error);
         if (status < 0)
         {
-            BdeNative.ThrowBdeError(error, "An error occurred while reading volume creation time");
+            BdeNative.ThrowBdeError(error, "An error occurred while reading volume encryption method");
         }
         return encmethod;
     }
@@ -331,7 +388,7 @@ internal sealed partial class BitLockerVolume : IDisposable
         var status = VolumeGetSize(GetVolumeHandle(), out long size, out var error);
         if (status < 0)
         {
-            BdeNative.ThrowBdeError(error, "An error occurred while reading volume creation time");
+            BdeNative.ThrowBdeError(error, "An error occurred while reading volume size");
         }
         return size;
     }
@@ -489,6 +546,20 @@ internal sealed partial class BitLockerVolume : IDisposable
     public sealed partial class VolumeHandle : SafeHandleZeroOrMinusOneIsInvalid
     {
         private BdeNative.BdeFileHandle? io;
+
+        public VolumeHandle() : base(true)
+        {
+        }
+
+        public BdeNative.BdeFileHandle? GetFileHandle()
+        {
+            return io;
+        }
+
+        public void SetFileHandle(BdeNative.BdeFileHandle? value)
+        {
+            io = value;
+        }
 
         public VolumeHandle(nint handle, bool ownsHandle) : base(ownsHandle)
         {

@@ -12,15 +12,15 @@ public sealed partial class KeyProtector : IDisposable
     /// </summary>
     [DllImport("libbde", EntryPoint = "libbde_key_protector_free", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int KeyProtectorFree(nint* key_protector, nint* error);
+    internal static extern int KeyProtectorFree(ref nint key_protector, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_key_protector_get_identifier", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int KeyProtectorGetIdentifier(nint key_protector, Guid* id_pointer, nint size, nint* error);
+    internal static extern int KeyProtectorGetIdentifier(KeyProtectorHandle key_protector, out Guid id_pointer, nint size, out nint error);
 
     [DllImport("libbde", EntryPoint = "libbde_key_protector_get_type", ExactSpelling = true)]
     [UnmanagedCallConv(CallConvs = [typeof(CallConvCdecl)])]
-    internal static extern unsafe int KeyProtectorGetType(nint key_protector, KeyProtectorType* bde_key_protectorType, nint* error);
+    internal static extern int KeyProtectorGetType(KeyProtectorHandle key_protector, out KeyProtectorType bde_key_protectorType, out nint error);
 
     /// <summary>
     /// Takes ownership of the handle. Disposing this object releases the native protector.
@@ -67,7 +67,7 @@ public sealed partial class KeyProtector : IDisposable
         var status = KeyProtectorGetType(GetHandle(), out KeyProtectorType bde_key_protectorType, out var error);
         if (status < 0)
         {
-            BdeNative.ThrowBdeError(error, "An error occurred while reading the key protector identifier");
+            BdeNative.ThrowBdeError(error, "An error occurred while reading the key protector type");
         }
         return bde_key_protectorType;
     }
@@ -100,6 +100,10 @@ public sealed partial class KeyProtector : IDisposable
     /// </summary>
     public sealed class KeyProtectorHandle : SafeHandleZeroOrMinusOneIsInvalid
     {
+        public KeyProtectorHandle() : base(true)
+        {
+        }
+
         public KeyProtectorHandle(nint handle, bool ownsHandle) : base(ownsHandle)
         {
             SetHandle(handle);

@@ -1,6 +1,6 @@
 using System;
 
-internal struct ByteBuffer
+internal partial struct ByteBuffer
 {
     private ReadOnlyMemory<byte> buffer;
 
@@ -8,4 +8,9 @@ internal struct ByteBuffer
     {
         this.buffer = buffer;
     }
+
+    public ReadOnlyMemory<byte> GetLog() => buffer;
+
+    /// <summary>The dirty page count, at offset 20 of the 40-byte log entry header.</summary>
+    public int GetLogEntryDirtyBlocksCount() => BitConverter.ToInt32(buffer.Span[20..]);
 }

@@ -1,6 +1,7 @@
 using System;
+using System.Runtime.InteropServices;
 
-internal readonly struct ByteBuffer2
+internal readonly partial struct ByteBuffer2
 {
     readonly ReadOnlyMemory<byte> data;
 
@@ -8,4 +9,6 @@ internal readonly struct ByteBuffer2
     {
         data = buffer;
     }
+
+    public VssRecordHeader GetHeader() => MemoryMarshal.Read<VssRecordHeader>(data.Span);
 }

@@ -10,7 +10,7 @@ internal readonly partial struct ByteBuffer2
     {
         // Scanning starts after the range block header and steps by whole records. It stops once a
         // full record no longer fits. All-zero records are skipped.
-        for (int i = RangeBlockHeader.GetSize(); i <= data.Length - LongTriple.GetSize(); i += LongTriple.GetSize())
+        for (int i = VssRecordHeader.GetSize(); i <= data.Length - LongTriple.GetSize(); i += LongTriple.GetSize())
         {
             var record = MemoryMarshal.Read<LongTriple>(data.Span[i..]);
             if (record != default(LongTriple))

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text.Json;
 
-internal partial struct ShadowStoreRecord : IStoreRecord2
+internal partial struct ShadowStoreRecord : IShadowCopyRecord
 {
     private readonly Guid vssIdentifier;
     private readonly int version;
@@ -30,6 +30,12 @@ internal partial struct ShadowStoreRecord : IStoreRecord2
         hiddenStoreIdentifier = new Guid(ResourceStrings.GetString(114902636));
         structSize = sizeof(ShadowStoreRecord);
     }
+
+    public static int GetSize() => structSize;
+
+    public static Guid HiddenStoreIdentifier() => hiddenStoreIdentifier;
+
+    public static Guid VisibleStoreIdentifier() => visibleStoreIdentifier;
 
     public readonly Guid VSSIdentifier => vssIdentifier;
 

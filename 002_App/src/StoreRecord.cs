@@ -1,7 +1,7 @@
 using System;
 using System.Text.Json;
 
-internal readonly struct StoreRecord : IStoreRecord
+internal readonly struct StoreRecord : IStoreRecord, IStoreRecord2
 {
 	private readonly long recordType;
 

@@ -18,6 +18,8 @@ internal unsafe partial struct VssRecordHeader : IShadowCopyRecord
     /// </summary>
     private fixed byte _rawHeader[72];
 
+    public static int GetSize() => sizeof(VssRecordHeader);
+
     public readonly Guid VSSIdentifier => _vssIdentifier;
 
     public readonly int Version => _version;
