@@ -48,11 +48,13 @@ public class LibraryIoTests
     }
 
     [Fact]
-    public async Task ProcessAwaiter_GivesExitCode()
+    public async Task ProcessAwaiterAndRunProcess_GiveExitCode()
     {
         using var process = Process.Start(new ProcessStartInfo("/bin/sh", ["-c", "sleep 0.2; exit 3"]));
         Assert.Equal(3, await new ProcessAwaiter(process));
         Assert.Equal(3, await new ProcessAwaiter(process));
+
+        Assert.Equal(4, await WaitAsyncExtensions.RunProcessAsync("/bin/sh", "-c \"exit 4\""));
     }
 
     [Fact]
