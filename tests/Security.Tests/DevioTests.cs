@@ -1,10 +1,13 @@
 using System.Buffers.Binary;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using LorreVan.Utils.Mounter;
 using Ralverio.ImageMounter.Devio;
 using Ralverio.ImageMounter.Devio.Client;
 using Ralverio.ImageMounter.Devio.Server.GenericProviders;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
+using Ralverio.ImageMounter.Devio.Server.Services;
 using Xunit;
 
 namespace Security.Tests;
@@ -162,5 +165,40 @@ public class DevioTests
         {
             File.Delete(path);
         }
+    }
+
+    [Fact]
+    public void RemoteMountBroadcastMessage_RoundTripsThroughItsBytes()
+    {
+        var message = new RemoteMountBroadcastMessage(5L << 30, "  Disk on host  ", IMDPROXY_FLAGS.IMDPROXY_FLAG_KEEP_OPEN);
+        var datagram = message.AsBytes().ToArray();
+
+        var received = MemoryMarshal.Read<RemoteMountBroadcastMessage>(datagram);
+        Assert.True(received.SignatureOk);
+        Assert.Equal("Disk on host", received.Model);
+        Assert.Equal(5L << 30, received.DiskSize);
+        Assert.Equal(IMDPROXY_FLAGS.IMDPROXY_FLAG_KEEP_OPEN, received.Flags);
+        Assert.True(received == message);
+
+        Assert.False(default(RemoteMountBroadcastMessage).SignatureOk);
+
+        // A description past 96 UTF-8 bytes still gives a valid message.
+        Assert.True(new RemoteMountBroadcastMessage(1, new string('x', 97), IMDPROXY_FLAGS.None).SignatureOk);
+    }
+
+    [Fact]
+    public void DevioService_RemovingADiskStopsTheServiceAndItsProvider()
+    {
+        var service = new RAMDiskService(4096);
+        var stopped = 0;
+        service.ServiceShutdown += (_, _) => stopped++;
+
+        Assert.False(service.HasDiskDevice);
+        service.RemoveDeviceSafe();
+        service.Dispose();
+
+        Assert.True(service.IsDisposed);
+        Assert.Equal(1, stopped);
+        Assert.Throws<ObjectDisposedException>(() => ((DevioProviderFromStream)service.Provider).BaseStream.ReadByte());
     }
 }

@@ -1,13 +1,10 @@
 using System.Net.Sockets;
-using LorreVan.Communications;
 using System.IO.Compression;
 using DiscUtils.Ntfs;
 using DiscUtils.Streams;
 using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Threading.Channels;
-using LorreVan.IO.Native;
-using LorreVan.ImageFormats;
 using System.Collections.Immutable;
 using System.Runtime.CompilerServices;
 using DiscUtils.Partitions;
