@@ -285,3 +285,35 @@ internal sealed partial class AlternateInstanceWrapper : System.ComponentModel.C
     }
 }
 #pragma warning restore 1591
+
+internal partial class AlternateInstanceWrapper
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializePrivateLateBoundObject();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        this.currentObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.PrivateLateBoundObject = new AlternateSystemProperties(this.currentObject);
+        this.hostObject = this.currentObject;
+    }
+
+    private void InitializePrivateLateBoundObject()
+    {
+        isEmbedded = true;
+        isWrappingHost = false;
+    }
+
+    private static string ConstructPath(string deviceName, string Geometry, string DiskSize, string Data)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "DeviceName", deviceName, "Geometry", Geometry, "DiskSize", DiskSize, "Data", Data);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

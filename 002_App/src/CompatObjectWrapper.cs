@@ -6,17 +6,17 @@ using System.Management;
 [System.CodeDom.Compiler.GeneratedCodeAttribute("mgmtclassgen", "")]
 internal sealed partial class CompatObjectWrapper : System.ComponentModel.Component
 {
-    private static LTRLib.Compat.System.Management.ManagementScope statMgmtScope;
+    private static System.Management.ManagementScope statMgmtScope;
 
     private CompatEmbeddedObject privateLateBoundObject;
 
-    private LTRLib.Compat.System.Management.ManagementObject currentObject;
+    private System.Management.ManagementObject currentObject;
 
     private bool isPathSet;
 
-    private LTRLib.Compat.System.Management.ManagementBaseObject currentBaseObject;
+    private System.Management.ManagementBaseObject currentBaseObject;
 
-    private LTRLib.Compat.System.Management.ManagementBaseObject currentClass;
+    private System.Management.ManagementBaseObject currentClass;
 
     private bool isEmbedded;
 
@@ -29,36 +29,36 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
     // Construct an object given its key value
     public CompatObjectWrapper(string keyValue)
     {
-        this.InitializeObject(null, new LTRLib.Compat.System.Management.ManagementPath(ConstructPath(keyValue)), null);
+        this.InitializeObject(null, new System.Management.ManagementPath(ConstructPath(keyValue)), null);
     }
 
-    public CompatObjectWrapper(LTRLib.Compat.System.Management.ManagementScope mgmtScope, string keyValue)
+    public CompatObjectWrapper(System.Management.ManagementScope mgmtScope, string keyValue)
     {
-        this.InitializeObject(mgmtScope, new LTRLib.Compat.System.Management.ManagementPath(ConstructPath(keyValue)), null);
+        this.InitializeObject(mgmtScope, new System.Management.ManagementPath(ConstructPath(keyValue)), null);
     }
 
-    public CompatObjectWrapper(LTRLib.Compat.System.Management.ManagementPath path, LTRLib.Compat.System.Management.ObjectGetOptions getOptions)
+    public CompatObjectWrapper(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         this.InitializeObject(null, path, getOptions);
     }
 
-    public CompatObjectWrapper(LTRLib.Compat.System.Management.ManagementScope mgmtScope, LTRLib.Compat.System.Management.ManagementPath path)
+    public CompatObjectWrapper(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path)
     {
         this.InitializeObject(mgmtScope, path, null);
     }
 
-    public CompatObjectWrapper(LTRLib.Compat.System.Management.ManagementPath path)
+    public CompatObjectWrapper(System.Management.ManagementPath path)
     {
         this.InitializeObject(null, path, null);
     }
 
-    public CompatObjectWrapper(LTRLib.Compat.System.Management.ManagementScope mgmtScope, LTRLib.Compat.System.Management.ManagementPath path, LTRLib.Compat.System.Management.ObjectGetOptions getOptions)
+    public CompatObjectWrapper(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         this.InitializeObject(mgmtScope, path, getOptions);
     }
 
     // Constructor for initializing an object given a ManagementObject
-    public CompatObjectWrapper(LTRLib.Compat.System.Management.ManagementObject theObject)
+    public CompatObjectWrapper(System.Management.ManagementObject theObject)
     {
         Initialize();
         if (CheckIfProperClass(theObject))
@@ -72,7 +72,7 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
     }
 
     // Constructor for initializing an object given a ManagementBaseObject
-    public CompatObjectWrapper(LTRLib.Compat.System.Management.ManagementBaseObject theObject)
+    public CompatObjectWrapper(System.Management.ManagementBaseObject theObject)
     {
         Initialize();
         if (CheckIfProperClass(theObject))
@@ -189,9 +189,9 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
     [System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
     public sealed class CompatEmbeddedObject
     {
-        private LTRLib.Compat.System.Management.ManagementBaseObject embeddedObj;
+        private System.Management.ManagementBaseObject embeddedObj;
 
-        public CompatEmbeddedObject(LTRLib.Compat.System.Management.ManagementBaseObject privObj)
+        public CompatEmbeddedObject(System.Management.ManagementBaseObject privObj)
         {
             embeddedObj = privObj;
         }
@@ -199,9 +199,9 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
 
     public sealed class CompatObjectCollection : System.Collections.ICollection
     {
-        private LTRLib.Compat.System.Management.ManagementObjectCollection privColObj;
+        private System.Management.ManagementObjectCollection privColObj;
 
-        public CompatObjectCollection(LTRLib.Compat.System.Management.ManagementObjectCollection objCollection)
+        public CompatObjectCollection(System.Management.ManagementObjectCollection objCollection)
         {
             privColObj = objCollection;
         }
@@ -217,7 +217,7 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
             privColObj.CopyTo(array, index);
             for (int i = 0; i < array.Length; i++)
             {
-                array.SetValue(new CompatObjectWrapper((LTRLib.Compat.System.Management.ManagementObject)array.GetValue(i)), i);
+                array.SetValue(new CompatObjectWrapper((System.Management.ManagementObject)array.GetValue(i)), i);
             }
         }
 
@@ -228,14 +228,14 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
 
         public sealed class CompatObjectEnumerator : System.Collections.IEnumerator
         {
-            private LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator privObjEnum;
+            private System.Management.ManagementObjectCollection.ManagementObjectEnumerator privObjEnum;
 
-            public CompatObjectEnumerator(LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator objEnum)
+            public CompatObjectEnumerator(System.Management.ManagementObjectCollection.ManagementObjectEnumerator objEnum)
             {
                 privObjEnum = objEnum;
             }
 
-            public object Current => new CompatObjectWrapper(privObjEnum.Current);
+            public object Current => new CompatObjectWrapper((System.Management.ManagementObject)privObjEnum.Current);
 
             public bool MoveNext()
             {
@@ -248,4 +248,36 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
             }
         }
     }
+}
+
+internal partial class CompatObjectWrapper
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException();
+        }
+
+        currentObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateLateBoundObject = new CompatEmbeddedObject(currentObject);
+        currentClass = currentObject;
+    }
+
+    private void Initialize()
+    {
+        isPathSet = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string keyValue)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Value", keyValue);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }

@@ -262,3 +262,35 @@ internal sealed partial class WmiObjectWrapper7 : Component
 		}
 	}
 }
+
+internal partial class WmiObjectWrapper7
+{
+	// The WMI class and its namespace were named in the generated half, which is lost.
+	private const string CreatedWmiNamespace = null;
+
+	private const string CreatedClassName = null;
+
+	private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+	{
+		Initialize();
+		if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+		{
+			throw new ArgumentException(ResourceStrings.tds(114859914));
+		}
+
+		lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+		systemProperties = new ExpandableWmiObject(lateBoundObject);
+		currentObject = lateBoundObject;
+	}
+
+	private void Initialize()
+	{
+		autoCommit = true;
+		isEmbedded = false;
+	}
+
+	private static string ConstructPath(string keyValue)
+		=> WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Value", keyValue);
+
+	private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

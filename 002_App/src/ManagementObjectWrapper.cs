@@ -245,3 +245,35 @@ internal sealed partial class ManagementObjectWrapper : System.ComponentModel.Co
         }
     }
 }
+
+internal partial class ManagementObjectWrapper
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        currentObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateLateBoundObject = new EmbeddedObject(currentObject);
+        currentClass = currentObject;
+    }
+
+    private void Initialize()
+    {
+        isPathSet = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string firstKey, string secondKey, string thirdKey, string fourthKey)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "FirstKey", firstKey, "SecondKey", secondKey, "ThirdKey", thirdKey, "FourthKey", fourthKey);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -246,3 +246,32 @@ internal static class EmptyArray<T>
 {
     public static readonly T[] Empty = System.Array.Empty<T>();
 }
+
+internal partial class ManagementObjectWrapper10
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeObject();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException("Class is not derived from Win32_PortableDevice");
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new WrappedPropertyBag(privateLateBoundObject);
+        curObj = privateLateBoundObject;
+    }
+
+    private void InitializeObject()
+    {
+        AutoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

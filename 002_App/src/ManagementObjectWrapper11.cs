@@ -246,3 +246,35 @@ internal readonly struct IdValue {
     public readonly int Id;
     public IdValue(int id) => Id = id;
 }
+
+internal partial class ManagementObjectWrapper11
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new ManagementObjectWrapper11.ExpandableObject(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private string ConstructPath(string key)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Key", key);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -255,7 +255,7 @@ internal sealed partial class ManagementObjectWrapper12 : System.ComponentModel.
         {
             if ((this._Type.BaseType == typeof(System.Enum)))
             {
-                if ((value.GetType() == destType))
+                if (((value != null) && (value.GetType() == destType)))
                 {
                     return value;
                 }
@@ -292,4 +292,36 @@ internal sealed partial class ManagementObjectWrapper12 : System.ComponentModel.
             return converter.ConvertTo(context, culture, value, destType);
         }
     }
+}
+
+internal partial class ManagementObjectWrapper12
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        this.embedWmiObj = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.embeddedObject = new EmbeddedObject(this.embedWmiObj);
+        this.curObj = this.embedWmiObj;
+    }
+
+    private void Initialize()
+    {
+        isEmbedded = false;
+        isEmbeddedObjectModified = true;
+    }
+
+    private static string GetManagementPath(string keyDeviceID)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "DeviceID", keyDeviceID);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }

@@ -204,3 +204,49 @@ internal sealed partial class ManagementObjectWrapper13 : Component
         }
     }
 }
+
+internal partial class ManagementObjectWrapper13
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_SyntheticEthernetPortSettingData";
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new ObjectHolder(privateLateBoundObject);
+        curObj = privateLateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string keyValue)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", keyValue);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject LateBoundObject => curObj;
+
+    public System.Management.ManagementScope Scope => privateLateBoundObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => privateLateBoundObject?.Path;
+
+    public void CommitObject() => privateLateBoundObject?.Put();
+
+    public static ManagementObjectCollectionWrapper GetInstances(System.Management.ManagementScope mgmtScope, string condition)
+        => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
+
+    public System.Management.ManagementPath gbm() => GetPath();
+
+    public string acij => (string)curObj[ResourceStrings.GetString(114863977)];
+}

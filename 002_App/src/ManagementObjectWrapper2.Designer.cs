@@ -285,3 +285,35 @@ internal sealed partial class ManagementObjectWrapper2 : global::System.Componen
     }
 }
 #pragma warning restore CS1591
+
+internal partial class ManagementObjectWrapper2
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObjectInternal(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new global::System.ArgumentException("Arg_WMITypeMismatch");
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        PrivateSystemProperties = new ExpandableWmiProperties(privateLateBoundObject);
+        curObj = privateLateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        AutoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private static string GetPath(System.Management.ManagementPath path, System.Management.ManagementPath classPath)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "ClassPath", classPath);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -273,3 +273,35 @@ internal sealed partial class ManagementObjectWrapper3 : System.ComponentModel.C
         }
     }
 }
+
+internal partial class ManagementObjectWrapper3
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException(ResourceStrings.tds(114859914));
+        }
+
+        mObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        mKey = new EmbeddedObjectHolder(mObject);
+        AmbiguousTypeResolver = mObject;
+    }
+
+    private void Initialize()
+    {
+        mIsPathSet = true;
+        EmbeddedObject = false;
+    }
+
+    private static string ConstructPath(string keyInstanceName, string keyinterfaceName, string keyisKeepAlive, string keyMessage, string keyreadBufferSize, string keytagName)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceName", keyInstanceName, "InterfaceName", keyinterfaceName, "IsKeepAlive", keyisKeepAlive, "Message", keyMessage, "ReadBufferSize", keyreadBufferSize, "TagName", keytagName);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

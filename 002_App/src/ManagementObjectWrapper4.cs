@@ -7,9 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.ServiceProcess;
 using System.Runtime.Versioning;
 using DiscUtils;
-using DiscUtils.Ntfs;
-using DiscUtils.Registry;
-using Ralverio.ImageMounter;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
 using System.Reflection;
@@ -234,4 +231,36 @@ internal sealed partial class ManagementObjectWrapper4 : Component
         else
             throw new ArgumentException(ResourceStrings.tds(114859914));
     }
+}
+
+internal partial class ManagementObjectWrapper4
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void aivi(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        aivf();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.tds(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new ObjectHolder(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void aivf()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string olg(System.Management.ManagementPath classPath, System.Management.ManagementPath keyPath)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "ClassPath", classPath, "Path", keyPath);
+
+    private bool olg(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }

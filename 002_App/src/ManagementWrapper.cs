@@ -226,3 +226,35 @@ internal sealed partial class ManagementWrapper : System.ComponentModel.Componen
         }
     }
 }
+
+internal partial class ManagementWrapper
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        PrivateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        PrivateSystemProperties = new ManagementProperties(PrivateLateBoundObject);
+        curObj = PrivateLateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        AutoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string keyInstanceID, string keyVmDevId, string keyBusId, string keyLUN)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", keyInstanceID, "VmDevId", keyVmDevId, "BusId", keyBusId, "LUN", keyLUN);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -294,3 +294,35 @@ internal sealed partial class ManagementWrapper2 : System.ComponentModel.Compone
         NULL_ENUM_VALUE = 3,
     }
 }
+
+internal partial class ManagementWrapper2
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeDefaults();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new global::System.ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        this.lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.systemProperties = new ManagementWrapper2.ObjectHolder(lateBoundObject);
+        this.currentObject = lateBoundObject;
+    }
+
+    private void InitializeDefaults()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string BuildPath(string keyValue)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Value", keyValue);
+
+    private bool IsMatchingClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -467,3 +467,35 @@ internal sealed partial class ManagementWrapper3 : Component
 
     #endregion Classes
 }
+
+internal partial class ManagementWrapper3
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        _wbemObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        _wbemProperties = new ExpandableProperties(_wbemObject);
+        _wmiDerivedClassObject = _wbemObject;
+    }
+
+    private void Initialize()
+    {
+        _isCreated = true;
+        _initialized = false;
+    }
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    private static string GetKeyString(string machineName, string managementPath, string snapinCLSID, string instanceID)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "MachineName", machineName, "ManagementPath", managementPath, "SnapinCLSID", snapinCLSID, "InstanceID", instanceID);
+}

@@ -245,3 +245,49 @@ internal sealed partial class ManagementWrapper4 : Component
         }
     }
 }
+
+internal partial class ManagementWrapper4
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_VirtualEthernetSwitch";
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException("Class name does not match.");
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        properties = new ExpandableProperties(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string firstKey, string secondKey)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "CreationClassName", firstKey, "Name", secondKey);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject LateBoundObject => currentObject;
+
+    public System.Management.ManagementScope Scope => lateBoundObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => lateBoundObject?.Path;
+
+    public void CommitObject() => lateBoundObject?.Put();
+
+    public static ObjectCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
+        => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
+
+    public string adio => (string)currentObject[ResourceStrings.GetString(114863977)];
+
+    public string Name => (string)currentObject["Name"];
+}

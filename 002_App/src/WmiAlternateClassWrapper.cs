@@ -305,3 +305,35 @@ internal sealed partial class WmiAlternateClassWrapper : System.ComponentModel.C
 		}
 	}
 }
+
+internal partial class WmiAlternateClassWrapper
+{
+	// The WMI class and its namespace were named in the generated half, which is lost.
+	private const string CreatedWmiNamespace = null;
+
+	private const string CreatedClassName = null;
+
+	private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+	{
+		Initialize();
+		if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+		{
+			throw new System.ArgumentException("Class name does not match.");
+		}
+
+		statPrivateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+		statPrivateTypeData = new WmiAlternateClassWrapper.WmiAlternatePropertyHolder(statPrivateLateBoundObject);
+		rPrivateLateBoundObject = statPrivateLateBoundObject;
+	}
+
+	private void Initialize()
+	{
+		statPrivateIsLateBound = true;
+		statPrivateIsEmbedded = false;
+	}
+
+	private static string GetManagementPath(System.Management.ManagementPath path, System.Management.ManagementPath classPath)
+		=> WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "ClassPath", classPath);
+
+	private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

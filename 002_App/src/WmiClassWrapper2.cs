@@ -305,3 +305,35 @@ internal sealed partial class WmiClassWrapper2 : System.ComponentModel.Component
 		}
 	}
 }
+
+internal partial class WmiClassWrapper2
+{
+	// The WMI class and its namespace were named in the generated half, which is lost.
+	private const string CreatedWmiNamespace = null;
+
+	private const string CreatedClassName = null;
+
+	private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+	{
+		Initialize();
+		if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+		{
+			throw new System.ArgumentException("Class name does not match.");
+		}
+
+		hisPrivateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+		hisPrivateTypeData = new WmiClassWrapper2.WmiPropertyHolder(hisPrivateLateBoundObject);
+		rPrivateLateBoundObject = hisPrivateLateBoundObject;
+	}
+
+	private void Initialize()
+	{
+		hisPrivateIsLateBound = true;
+		hisPrivateIsEmbedded = false;
+	}
+
+	private static string GetManagementPath(System.Management.ManagementPath path, System.Management.ManagementPath classPath)
+		=> WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "ClassPath", classPath);
+
+	private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -252,3 +252,35 @@ internal sealed partial class WmiClassWrapper3 : Component
         #endregion
     }
 }
+
+internal partial class WmiClassWrapper3
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        _Win32_Product = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        _Win32_Product_properties = new PropertyHolder(_Win32_Product);
+        _curObj = _Win32_Product;
+    }
+
+    private void Initialize()
+    {
+        _priviledgedHandling = true;
+        _isEmbedded = false;
+    }
+
+    private static string CreatePath(string name, string identifyingNumber, string packageName, string version)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Name", name, "IdentifyingNumber", identifyingNumber, "PackageName", packageName, "Version", version);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -177,3 +177,35 @@ internal sealed partial class WmiClassWrapper4 : System.ComponentModel.Component
         NULL_ENUM_VALUE = 3,
     }
 }
+
+internal partial class WmiClassWrapper4
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void aigs(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        kcv();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException(((string)(ResourceStrings.tds(114859914))));
+        }
+
+        this.lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.systemProperties = new WmiClassWrapper4.ExpandableObjectHolder(this.lateBoundObject);
+        this.currentObject = this.lateBoundObject;
+    }
+
+    private void kcv()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private bool kam(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    private string kam(string keyValue)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Value", keyValue);
+}

@@ -303,3 +303,35 @@ internal sealed partial class WmiConfigInstance : System.ComponentModel.Componen
         NULL_ENUM_VALUE = 0,
     }
 }
+
+internal partial class WmiConfigInstance
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeInstance();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException("en-US");
+        }
+
+        this._PrivateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this._privateSystemProperties = new WmiConfigEmbeddedObject(this._PrivateLateBoundObject);
+        this._CurrentObject = this._PrivateLateBoundObject;
+    }
+
+    private void InitializeInstance()
+    {
+        _AutoCommit = true;
+        _IsEmbedded = false;
+    }
+
+    private static string ConstructPath(string hostMachineName, string rootFolder, string namespaceName, string className)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "HostMachineName", hostMachineName, "RootFolder", rootFolder, "NamespaceName", namespaceName, "ClassName", className);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -333,63 +333,34 @@ internal sealed partial class WmiInstance : Component
     }
 }
 
-internal sealed partial class TicksHolder : ComponentBase
+internal partial class WmiInstance
 {
-    private long value;
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
 
-    public TicksHolder(long v) : this()
+    private const string CreatedClassName = null;
+
+    private void aiyq(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        value = v;
-    }
-}
-
-internal readonly partial struct StateSnapshot
-{
-    private readonly short kind;
-
-    private readonly short subKind;
-
-    private readonly int count;
-
-    private readonly long offset;
-
-    private readonly long length;
-
-    private readonly long position;
-
-    private readonly long startTicks;
-
-    private readonly long endTicks;
-
-    private readonly uint lowFlags;
-
-    private readonly uint highFlags;
-
-    private readonly AccessControlList accessControl;
-
-    private readonly short reserved1;
-
-    private readonly short reserved2;
-
-    private readonly short reserved3;
-
-    private readonly short reserved4;
-
-    private readonly short reserved5;
-
-    private readonly int reserved6;
-
-    private readonly long reserved7;
-
-    public StateSnapshot(in StateSnapshot s, bool reset)
-    {
-        this = s;
-
-        if (reset)
+        aiyn();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
-            accessControl = aiza() & ~(AccessControlList)1025;
-            startTicks = 0;
-            endTicks = 0;
+            throw new System.ArgumentException((ResourceStrings.tds(114859914)));
         }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new EmbeddedObject(lateBoundObject);
+        currentObject = lateBoundObject;
     }
+
+    private void aiyn()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private bool peq(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    private static string peq(string path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path);
 }

@@ -284,3 +284,35 @@ internal sealed partial class WmiInstance3 : System.ComponentModel.Component
         }
     }
 }
+
+internal partial class WmiInstance3
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeInstance();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException("en-US");
+        }
+
+        this._PrivateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this._privateSystemProperties = new WmiEmbeddedObject(this._PrivateLateBoundObject);
+        this._CurrentObject = this._PrivateLateBoundObject;
+    }
+
+    private void InitializeInstance()
+    {
+        _AutoCommit = true;
+        _IsEmbedded = false;
+    }
+
+    private static string ConstructPath(System.Management.ManagementPath path, System.Management.ManagementPath InvokeResult)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "InvokeResult", InvokeResult);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -291,3 +291,36 @@ internal sealed partial class WmiInstance4 : System.ComponentModel.Component
     #endregion
 }
 #pragma warning restore
+
+internal partial class WmiInstance4
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_TimeSyncComponentSettingData";
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new EmbeddedObject(lateBoundObject);
+        curObj = lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string CreateWmiPath(string path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", path);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject abfl => curObj;
+}

@@ -273,3 +273,35 @@ internal sealed partial class WmiInstance6 : global::System.ComponentModel.Compo
         }
     }
 }
+
+internal partial class WmiInstance6
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeObject();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new global::System.ArgumentException("Specified Object is not of the correct type.");
+        }
+
+        embeddedObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new ExpandableWmiObject(embeddedObject);
+        classInstance = embeddedObject;
+    }
+
+    private void InitializeObject()
+    {
+        isEmbedded = true;
+        _IsClass = false;
+    }
+
+    private static string CreatePath(string firstKey, string secondKey, string thirdKey, string fourthKey)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "FirstKey", firstKey, "SecondKey", secondKey, "ThirdKey", thirdKey, "FourthKey", fourthKey);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -218,3 +218,35 @@ internal sealed partial class WmiInstance7 : Component
         }
     }
 }
+
+internal partial class WmiInstance7
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new WrappedObject(privateLateBoundObject);
+        curObj = privateLateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string key1, string key2, string key3, string key4)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "1", key1, "2", key2, "3", key3, "4", key4);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

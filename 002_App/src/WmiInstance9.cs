@@ -262,3 +262,35 @@ internal sealed partial class WmiInstance9 : Component
         }
     }
 }
+
+internal partial class WmiInstance9
+{
+	// The WMI class and its namespace were named in the generated half, which is lost.
+	private const string CreatedWmiNamespace = null;
+
+	private const string CreatedClassName = null;
+
+	private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+	{
+		Initialize();
+		if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+		{
+			throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+		}
+
+		PrivateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+		PrivateSystemProperties = new ExpandableWmiObject(PrivateLateBoundObject);
+		CurrentObject = PrivateLateBoundObject;
+	}
+
+	private void Initialize()
+	{
+		AutoCommitProp = true;
+		IsEmbedded = false;
+	}
+
+	private static string ConstructPath(string keynameGroupComponent, string keynamePartComponent, string keynamePartComponentClassName, string keynamePartComponentNamespace)
+		=> WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "NameGroupComponent", keynameGroupComponent, "NamePartComponent", keynamePartComponent, "NamePartComponentClassName", keynamePartComponentClassName, "NamePartComponentNamespace", keynamePartComponentNamespace);
+
+	private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

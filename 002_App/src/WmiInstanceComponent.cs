@@ -305,3 +305,35 @@ internal sealed partial class WmiInstanceComponent : System.ComponentModel.Compo
         }
     }
 }
+
+internal partial class WmiInstanceComponent
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new EmbeddedInstanceHolder(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string MergePathsAndKeys(System.Management.ManagementPath path, System.Management.ManagementPath contextPath)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "ContextPath", contextPath);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -290,3 +290,35 @@ internal sealed partial class WmiInstanceWrapper3 : System.ComponentModel.Compon
     }
 }
 #pragma warning restore 1591
+
+internal partial class WmiInstanceWrapper3
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializePrivateLateBoundObject();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        this.currentObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.PrivateLateBoundObject = new SystemProperties(this.currentObject);
+        this.hostObject = this.currentObject;
+    }
+
+    private void InitializePrivateLateBoundObject()
+    {
+        isEmbedded = true;
+        isWrappingHost = false;
+    }
+
+    private static string ConstructPath(System.Management.ManagementPath path, System.Management.ManagementPath compositPath)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "CompositPath", compositPath);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

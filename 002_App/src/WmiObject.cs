@@ -241,3 +241,35 @@ internal sealed partial class WmiObject : Component
         }
     }
 }
+
+internal partial class WmiObject
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new WmiEmbeddedObject(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string key1, string key2, string key3, string key4, string key5, string key6)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "1", key1, "2", key2, "3", key3, "4", key4, "5", key5, "6", key6);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -301,3 +301,35 @@ internal sealed partial class WmiObject5 : System.ComponentModel.Component
 	}
 
 }
+
+internal partial class WmiObject5
+{
+	// The WMI class and its namespace were named in the generated half, which is lost.
+	private const string CreatedWmiNamespace = null;
+
+	private const string CreatedClassName = null;
+
+	private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+	{
+		Initialize();
+		if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+		{
+			throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+		}
+
+		this.lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+		this.systemProperties = new WmiEmbeddedObject(this.lateBoundObject);
+		this.currentObject = this.lateBoundObject;
+	}
+
+	private void Initialize()
+	{
+		autoCommit = true;
+		isEmbedded = false;
+	}
+
+	private static string ConstructPath(string keyName)
+		=> WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Name", keyName);
+
+	private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -237,3 +237,42 @@ internal sealed partial class WmiObjectWrapper : System.ComponentModel.Component
         }
     }
 }
+
+internal partial class WmiObjectWrapper
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_ProcessorSettingData";
+
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        this.theObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        PrivateLateBoundObject = new ObjectHolder(this.theObject);
+        curObj = this.theObject;
+    }
+
+    private void Initialize()
+    {
+        isEmbedded = false;
+        isPutOnUpdate = true;
+    }
+
+    private static string PreProcessPath(string keyChain)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", keyChain);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject LateBoundObject => curObj;
+
+    public System.Management.ManagementScope Scope => theObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => theObject?.Path;
+
+    public void CommitObject() => theObject?.Put();
+}

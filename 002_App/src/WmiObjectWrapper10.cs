@@ -250,3 +250,35 @@ internal sealed partial class WmiObjectWrapper10 : System.ComponentModel.Compone
     }
 }
 #pragma warning restore 1591
+
+internal partial class WmiObjectWrapper10
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("The class type of the supplied Management Object does not match the expected Wrapper Type");
+        }
+
+        _wmiHostObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        _wmiObject = new WmiPropertyBag(_wmiHostObject);
+        curObj = _wmiHostObject;
+    }
+
+    private void Initialize()
+    {
+        _autoCommit = true;
+        _isEmbedded = false;
+    }
+
+    private static string ConstructPath(string key1, string key2, string key3, string key4)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "1", key1, "2", key2, "3", key3, "4", key4);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -182,7 +182,7 @@ internal sealed partial class  WmiObjectWrapper11 : System.ComponentModel.Compon
 
         public override object ConvertTo(System.ComponentModel.ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, System.Type destinationType) {
             if ((baseType.BaseType == typeof(System.Enum))) {
-                if ((value.GetType() == destinationType)) {
+                if (((value != null) && (value.GetType() == destinationType))) {
                     return value;
                 }
                 if (((value == null) 
@@ -218,4 +218,36 @@ internal sealed partial class  WmiObjectWrapper11 : System.ComponentModel.Compon
             privObj = obj;
         }
     }
+}
+
+internal partial class WmiObjectWrapper11
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void Initialize()
+    {
+        privateIsBound = true;
+        curObjInited = false;
+    }
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("Class name does not match.");
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new WmiPropertyBag(privateLateBoundObject);
+        activeBaseObject = privateLateBoundObject;
+    }
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    private static string ConstructPath(string path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path);
 }

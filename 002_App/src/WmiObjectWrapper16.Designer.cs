@@ -334,3 +334,35 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
         }
     }
 }
+
+internal partial class WmiObjectWrapper16
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void ahwv(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        gsc();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new global::System.ArgumentException(ResourceStrings.tds(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new EmbeddedWmiObject(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void gsc()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private bool grs(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    private static string grs(string keyPath)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", keyPath);
+}

@@ -233,3 +233,49 @@ internal sealed partial class WmiObjectWrapper17 : Component {
         }
     }
 }
+
+internal partial class WmiObjectWrapper17
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_EmulatedEthernetPortSettingData";
+
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeObject();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new WmiEmbeddedObject(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void InitializeObject()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", path);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject LateBoundObject => currentObject;
+
+    public System.Management.ManagementScope Scope => lateBoundObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => lateBoundObject?.Path;
+
+    public void CommitObject() => lateBoundObject?.Put();
+
+    public static WmiObjectCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
+        => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
+
+    public System.Management.ManagementPath hgz() => GetPath();
+
+    public string acup => (string)currentObject[ResourceStrings.GetString(114863977)];
+}

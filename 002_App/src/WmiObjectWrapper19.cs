@@ -210,3 +210,35 @@ internal sealed partial class WmiObjectWrapper19 : Component
             converter.GetStandardValuesSupported(context);
     }
 }
+
+internal partial class WmiObjectWrapper19
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void PicreateScope(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException("");
+        }
+
+        _wmiobject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        Processinfo = new ExpandableProperties(_wmiobject);
+        _piwmiobject = _wmiobject;
+    }
+
+    private void Initialize()
+    {
+        _disposed = true;
+        _pinotloaded = false;
+    }
+
+    private static string ConstructPath(System.Management.ManagementPath keyPath, System.Management.ManagementPath path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", keyPath, "Path", path);
+
+    private bool IsManagementClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -285,3 +285,35 @@ internal sealed partial class WmiObjectWrapper2 : System.ComponentModel.Componen
         }
     }
 }
+
+internal partial class WmiObjectWrapper2
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        this.privateObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.properties = new WmiObjectWrapper2.WmiPropertyBag(this.privateObject);
+        this.currentObject = this.privateObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private string ConstructPath(System.Management.ManagementPath firstKey, System.Management.ManagementPath secondKey)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "FirstKey", firstKey, "SecondKey", secondKey);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -261,3 +261,35 @@ internal sealed partial class WmiObjectWrapper20 : Component
     }
     #endregion
 }
+
+internal partial class WmiObjectWrapper20
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        _Win32_Service = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        _Win32_Service_properties = new EmbeddedObjectHolder(_Win32_Service);
+        _curObj = _Win32_Service;
+    }
+
+    private void Initialize()
+    {
+        _priviledgedHandling = true;
+        _isEmbedded = false;
+    }
+
+    private static string CreatePath(System.Management.ManagementPath path, System.Management.ManagementPath definitionVar)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "DefinitionVar", definitionVar);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

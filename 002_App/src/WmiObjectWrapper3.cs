@@ -216,3 +216,35 @@ internal sealed partial class WmiObjectWrapper3 : Component
         }
     }
 }
+
+internal partial class WmiObjectWrapper3
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new ExpandableWrapper(privateLateBoundObject);
+        curObj = privateLateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string firstKey, string secondKey, string thirdKey, string fourthKey)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "FirstKey", firstKey, "SecondKey", secondKey, "ThirdKey", thirdKey, "FourthKey", fourthKey);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

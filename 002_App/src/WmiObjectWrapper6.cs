@@ -226,3 +226,35 @@ internal sealed partial class WmiObjectWrapper6 : Component
         }
     }
 }
+
+internal partial class WmiObjectWrapper6
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeDefaults();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        managementObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        properties = new PropertyBag(managementObject);
+        currentObject = managementObject;
+    }
+
+    private void InitializeDefaults()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -239,3 +239,45 @@ internal sealed partial class WmiObjectWrapper9 : Component
         }
     }
 }
+
+internal partial class WmiObjectWrapper9
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_EthernetPortAllocationSettingData";
+
+    private void ajqb(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        ajqf();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.tds(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new WmiPropertyBag(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void ajqf()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private bool syt(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    private static string syt(string path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", path);
+
+    public System.Management.ManagementBaseObject LateBoundObject => currentObject;
+
+    public System.Management.ManagementScope Scope => lateBoundObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => lateBoundObject?.Path;
+
+    public void CommitObject() => lateBoundObject?.Put();
+
+    public static WmiObjectCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
+        => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
+}

@@ -38,4 +38,11 @@ internal sealed partial class WmiOperationException : Exception
     {
         ErrorCode = @object.ErrorCode;
     }
+
+    /// <summary>
+    /// The job's own description of its error.
+    /// </summary>
+    private static string FormatWmiExceptionMessage(ManagementBaseObject job) => job["ErrorDescription"] as string;
+
+    private static string FormatWmiExceptionMessage(WmiObject3 job) => FormatWmiExceptionMessage(job.LateBoundObject);
 }

@@ -672,4 +672,53 @@ internal static partial class WmiOperations
 
         return await ApplyProviderAsync(system, options, callback, cancellationToken).ConfigureAwait(false);
     }
+
+    /// <summary>
+    /// Attaches the host's physical disk diskNumber, like ValidatePathAsync with the disk number
+    /// given last.
+    /// </summary>
+    public static Task<uint> AttachByNumberAsync(
+                WmiInstanceWrapper connection,
+                string name,
+                int count,
+                int? limit,
+                int diskNumber,
+                Func<WmiObject3, CancellationToken, Task>? callback,
+                CancellationToken cancellationToken)
+        => ValidatePathAsync(connection, diskNumber, name, count, limit, callback, cancellationToken);
+
+    /// <summary>
+    /// ConfigureObjectAsync with the timeout always given.
+    /// </summary>
+    public static Task<uint> AttachWithPathsAsync(
+                WmiInstanceWrapper connection,
+                string key,
+                int index,
+                int limit,
+                string objectPath,
+                string? language,
+                Func<WmiObject3, CancellationToken, Task>? callback,
+                CancellationToken cancellationToken)
+        => ConfigureObjectAsync(connection, key, index, limit, objectPath, language, callback, cancellationToken);
+
+    /// <summary>
+    /// Asks the system to change to the given state and waits for the job.
+    /// </summary>
+    public static async Task<uint> ApplyProviderAsync(
+                WmiInstanceWrapper connection,
+                ProviderType2 state,
+                Func<WmiObject3, CancellationToken, Task>? callback,
+                CancellationToken cancellationToken)
+        => await RetryWithDelayAsync(connection.RequestStateChange((ushort)state, out var job), job, callback, cancellationToken).ConfigureAwait(false);
+
+    /// <summary>
+    /// Progress callback for the job waits: hands each job to the action and then waits the
+    /// interval in milliseconds, which sets the polling pace.
+    /// </summary>
+    public static Func<WmiObject3, CancellationToken, Task> jcp(Action<WmiObject3> action, int interval)
+        => async (job, cancellationToken) =>
+        {
+            action(job);
+            await Task.Delay(interval, cancellationToken).ConfigureAwait(false);
+        };
 }

@@ -239,3 +239,55 @@ internal sealed partial class WmiRecord : Component
         }
     }
 }
+
+internal partial class WmiRecord
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_ImageManagementService";
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        properties = new WmiRecordPropertyBag(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string key1, string key2, string key3, string key4)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "CreationClassName", key1, "Name", key2, "SystemCreationClassName", key3, "SystemName", key4);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject LateBoundObject => currentObject;
+
+    public System.Management.ManagementScope Scope => lateBoundObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => lateBoundObject?.Path;
+
+    public void CommitObject() => lateBoundObject?.Put();
+
+    public static WmiRecordCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
+        => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
+
+    public uint ConvertVirtualDisk(string sourcePath, string virtualDiskSettingData, out System.Management.ManagementPath job)
+    {
+        var inParams = lateBoundObject.GetMethodParameters(nameof(ConvertVirtualDisk));
+        inParams["SourcePath"] = sourcePath;
+        inParams["VirtualDiskSettingData"] = virtualDiskSettingData;
+        var outParams = lateBoundObject.InvokeMethod(nameof(ConvertVirtualDisk), inParams, null);
+        job = outParams["Job"] is string path ? new System.Management.ManagementPath(path) : null;
+        return System.Convert.ToUInt32(outParams["ReturnValue"]);
+    }
+}

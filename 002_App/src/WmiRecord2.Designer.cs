@@ -87,3 +87,47 @@ internal sealed partial class WmiRecord2 : global::System.ComponentModel.Compone
         }
     }
 }
+
+internal partial class WmiRecord2
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_ResourceAllocationSettingData";
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        InitializeObject();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new global::System.ArgumentException("Specified Object is not of the correct type.");
+        }
+
+        embeddedObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new WmiRecordProperties(embeddedObject);
+        classInstance = embeddedObject;
+    }
+
+    private void InitializeObject()
+    {
+        isEmbedded = true;
+        _IsClass = false;
+    }
+
+    private static string CreatePath(string keyValue)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", keyValue);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject LateBoundObject => classInstance;
+
+    public System.Management.ManagementScope Scope => embeddedObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => embeddedObject?.Path;
+
+    public void CommitObject() => embeddedObject?.Put();
+
+    public static WmiRecordCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
+        => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
+
+    public string InstanceId => (string)classInstance["InstanceID"];
+}

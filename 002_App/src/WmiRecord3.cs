@@ -265,3 +265,73 @@ internal sealed partial class WmiRecord3 : Component
         NULL_ENUM_VALUE = 3,
     }
 }
+
+internal partial class WmiRecord3
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_VirtualSystemSettingData";
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateSystemProperties = new EmbeddedRecord(privateLateBoundObject);
+        curObj = privateLateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string keyInstanceId)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", keyInstanceId);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public System.Management.ManagementBaseObject LateBoundObject => curObj;
+
+    public System.Management.ManagementScope Scope => privateLateBoundObject?.Scope;
+
+    public System.Management.ManagementPath GetPath() => privateLateBoundObject?.Path;
+
+    public void CommitObject() => privateLateBoundObject?.Put();
+
+    public static WmiRecord3 CreateInstance(System.Management.ManagementScope mgmtScope)
+        => new(WmiHelpers.CreateInstance(mgmtScope, CreatedWmiNamespace, CreatedClassName));
+
+    /// <summary>
+    /// Boot order: paths of the boot sources.
+    /// </summary>
+    [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)]
+    public string[] Names
+    {
+        get => (string[])curObj["BootSourceOrder"];
+        set => Set("BootSourceOrder", value);
+    }
+
+    [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)]
+    public bool actr { set => Set("AutomaticSnapshotsEnabled", value); }
+
+    [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)]
+    public CheckpointMode actz { set => Set("UserSnapshotType", (ushort)value); }
+
+    [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Hidden)]
+    public bool acuc { set => Set("VirtualNumaEnabled", value); }
+
+    private void Set(string name, object value)
+    {
+        curObj[name] = value;
+        if (!isEmbedded && autoCommitProp)
+        {
+            privateLateBoundObject.Put();
+        }
+    }
+}

@@ -240,3 +240,35 @@ internal sealed partial class WmiRelationshipWrapper : Component
         }
     }
 }
+
+internal partial class WmiRelationshipWrapper
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void ajqo(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        ajql();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new ArgumentException(ResourceStrings.tds(114859914));
+        }
+
+        privateLateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new RelationshipPropertyBag(privateLateBoundObject);
+        currentObject = privateLateBoundObject;
+    }
+
+    private void ajql()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string tcr(System.Management.ManagementPath firstKey, System.Management.ManagementPath secondKey)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "FirstKey", firstKey, "SecondKey", secondKey);
+
+    private bool tcr(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

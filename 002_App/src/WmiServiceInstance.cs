@@ -334,3 +334,36 @@ internal sealed partial class WmiServiceInstance : Component
 
 
 }
+
+internal partial class WmiServiceInstance
+{
+    internal const string CreatedWmiNamespace = @"root\virtualization\v2";
+
+    internal const string CreatedClassName = "Msvm_GuestServiceInterfaceComponentSettingData";
+
+    private void aizl(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        aizi();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException((ResourceStrings.tds(114859914)));
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new ServiceProperties(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void aizi()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private bool phj(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    private static string phj(string path)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", path);
+
+    public System.Management.ManagementBaseObject afef => currentObject;
+}

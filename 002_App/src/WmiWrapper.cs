@@ -2,7 +2,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Globalization;
 using System.Management;
-using System.Management.Instrumentation;
 
 [System.CodeDom.Compiler.GeneratedCodeAttribute("mgmtclassgen", "")]
 internal sealed partial class WmiWrapper : System.ComponentModel.Component
@@ -274,4 +273,36 @@ internal sealed partial class WmiWrapper : System.ComponentModel.Component
             return this.baseConverter.ConvertTo(context, culture, value, destinationType);
         }
     }
+}
+
+internal partial class WmiWrapper
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException(ResourceStrings.GetString(114859914));
+        }
+
+        this.lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.systemProperties = new WmiWrapper.EmbeddedObjectHolder(this.lateBoundObject);
+        this.currentObject = this.lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private string ConstructPath(System.Management.ManagementPath path, System.Management.ManagementPath managementPath)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "ManagementPath", managementPath);
+
+    private bool IsProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }

@@ -10,12 +10,12 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     
     private ObjectHolder systemProperties;
     
-    private LTRLib.Compat.System.Management.ManagementObject lateBoundObject;
+    private System.Management.ManagementObject lateBoundObject;
     
     private bool autoCommit;
     
-    private LTRLib.Compat.System.Management.ManagementBaseObject embeddedObject;
-    private LTRLib.Compat.System.Management.ManagementBaseObject currentObject;
+    private System.Management.ManagementBaseObject embeddedObject;
+    private System.Management.ManagementBaseObject currentObject;
     
     // Flag to indicate of object was initialized using existing ManagementBaseObject
     private bool isEmbedded;
@@ -24,7 +24,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     
     private static readonly string className = ResourceStrings.tds(114825749);
     
-    private static LTRLib.Compat.System.Management.ManagementScope staticScope = null;
+    private static System.Management.ManagementScope staticScope = null;
 
     ///<summary>
     ///Initializes a new instance of the <see cref='ManagementObjectComponent'/> class.
@@ -38,7 +38,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='key'>Key of the object</param>
     public ManagementObjectComponent(string key) {
-        this.ahob(null, new LTRLib.Compat.System.Management.ManagementPath(eda(key)), null);
+        this.ahob(null, new System.Management.ManagementPath(eda(key)), null);
     }
 
     ///<summary>
@@ -46,8 +46,8 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='mgmtScope'>The management scope</param>
     ///<param name='key'>Key of the object</param>
-    public ManagementObjectComponent(LTRLib.Compat.System.Management.ManagementScope mgmtScope, string key) {
-        this.ahob(mgmtScope, new LTRLib.Compat.System.Management.ManagementPath(eda(key)), null);
+    public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, string key) {
+        this.ahob(mgmtScope, new System.Management.ManagementPath(eda(key)), null);
     }
 
     ///<summary>
@@ -55,7 +55,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='path'>ManagementPath of the object</param>
     ///<param name='getOptions'>ObjectGetOptions for the object. Specifying getOptions will override any autocommit semantics.</param>
-    public ManagementObjectComponent(LTRLib.Compat.System.Management.ManagementPath path, LTRLib.Compat.System.Management.ObjectGetOptions getOptions) {
+    public ManagementObjectComponent(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
         this.ahob(null, path, getOptions);
     }
 
@@ -64,7 +64,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='mgmtScope'>The management scope</param>
     ///<param name='path'>ManagementPath of the object</param>
-    public ManagementObjectComponent(LTRLib.Compat.System.Management.ManagementScope mgmtScope, LTRLib.Compat.System.Management.ManagementPath path) {
+    public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path) {
         this.ahob(mgmtScope, path, null);
     }
 
@@ -72,7 +72,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///Initializes a new instance of the <see cref='ManagementObjectComponent'/> class.
     ///</summary>
     ///<param name='path'>ManagementPath of the object</param>
-    public ManagementObjectComponent(LTRLib.Compat.System.Management.ManagementPath path) {
+    public ManagementObjectComponent(System.Management.ManagementPath path) {
         this.ahob(null, path, null);
     }
 
@@ -82,7 +82,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='mgmtScope'>The management scope</param>
     ///<param name='path'>ManagementPath of the object</param>
     ///<param name='getOptions'>ObjectGetOptions for the object. Specifying getOptions will override any autocommit semantics.</param>
-    public ManagementObjectComponent(LTRLib.Compat.System.Management.ManagementScope mgmtScope, LTRLib.Compat.System.Management.ManagementPath path, LTRLib.Compat.System.Management.ObjectGetOptions getOptions) {
+    public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
         this.ahob(mgmtScope, path, getOptions);
     }
 
@@ -90,7 +90,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///Initializes a new instance of the <see cref='ManagementObjectComponent'/> class.
     ///</summary>
     ///<param name='theObject'>The ManagementObject to create object from</param>
-    public ManagementObjectComponent(LTRLib.Compat.System.Management.ManagementObject theObject) {
+    public ManagementObjectComponent(System.Management.ManagementObject theObject) {
         this.ahny();
         if (this.eda(theObject)) {
             this.lateBoundObject = theObject;
@@ -106,7 +106,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///Initializes a new instance of the <see cref='ManagementObjectComponent'/> class.
     ///</summary>
     ///<param name='theObject'>The ManagementBaseObject to create object from</param>
-    public ManagementObjectComponent(LTRLib.Compat.System.Management.ManagementBaseObject theObject) {
+    public ManagementObjectComponent(System.Management.ManagementBaseObject theObject) {
         this.ahny();
         if (this.eda(theObject)) {
             this.embeddedObject = theObject;
@@ -121,25 +121,25 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     
     protected override void Dispose(bool disposing) {
         if ((disposing == true)) {
-            ((LTRLib.Compat.System.Management.ManagementDisposable)(this.lateBoundObject)).Dispose();
+            this.lateBoundObject?.Dispose();
         }
     }
     
     [System.ComponentModel.TypeConverterAttribute(typeof(System.ComponentModel.ExpandableObjectConverter))]
     public sealed class ObjectHolder {
         
-        private LTRLib.Compat.System.Management.ManagementBaseObject lateBoundObject;
+        private System.Management.ManagementBaseObject lateBoundObject;
         
-        public ObjectHolder(LTRLib.Compat.System.Management.ManagementBaseObject mo) {
+        public ObjectHolder(System.Management.ManagementBaseObject mo) {
             this.lateBoundObject = mo;
         }
     }
     
     public sealed class ManagementObjectCollectionWrapper : System.Collections.ICollection {
         
-        private LTRLib.Compat.System.Management.ManagementObjectCollection objectCollection;
+        private System.Management.ManagementObjectCollection objectCollection;
         
-        public ManagementObjectCollectionWrapper(LTRLib.Compat.System.Management.ManagementObjectCollection objCollection) {
+        public ManagementObjectCollectionWrapper(System.Management.ManagementObjectCollection objCollection) {
             this.objectCollection = objCollection;
         }
         
@@ -165,7 +165,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
             this.objectCollection.CopyTo(array, index);
             int nCtr;
             for (nCtr = 0; (nCtr < array.Length); nCtr = (nCtr + 1)) {
-                array.SetValue(new ManagementObjectComponent(((LTRLib.Compat.System.Management.ManagementObject)(array.GetValue(nCtr)))), nCtr);
+                array.SetValue(new ManagementObjectComponent(((System.Management.ManagementObject)(array.GetValue(nCtr)))), nCtr);
             }
         }
         
@@ -175,15 +175,15 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
         
         public sealed class ObjectCollectionEnumerator : System.Collections.IEnumerator {
             
-            private LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator privateEnumerator;
+            private System.Management.ManagementObjectCollection.ManagementObjectEnumerator privateEnumerator;
             
-            public ObjectCollectionEnumerator(LTRLib.Compat.System.Management.ManagementObjectCollection.ManagementObjectEnumerator enumerator) {
+            public ObjectCollectionEnumerator(System.Management.ManagementObjectCollection.ManagementObjectEnumerator enumerator) {
                 this.privateEnumerator = enumerator;
             }
             
             public object Current {
                 get {
-                    return new ManagementObjectComponent(this.privateEnumerator.Current);
+                    return new ManagementObjectComponent(((System.Management.ManagementObject)(this.privateEnumerator.Current)));
                 }
             }
             
@@ -199,8 +199,8 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
 
     public async System.Threading.Tasks.Task<uint> InvokeUintMethodAsync() {
         if ((this.isEmbedded == false)) {
-            LTRLib.Compat.System.Management.ManagementBaseObject inParams = null;
-            LTRLib.Compat.System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828427), inParams, null).ConfigureAwait(false);
+            System.Management.ManagementBaseObject inParams = null;
+            System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828427), inParams, null).ConfigureAwait(false);
             return System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114828441)].Value);
         }
         else {
@@ -210,8 +210,8 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
 
     public async System.Threading.Tasks.Task<uint> InvokeStatusAsync() {
         if ((this.isEmbedded == false)) {
-            LTRLib.Compat.System.Management.ManagementBaseObject inParams = null;
-            LTRLib.Compat.System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828523), inParams, null).ConfigureAwait(false);
+            System.Management.ManagementBaseObject inParams = null;
+            System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828523), inParams, null).ConfigureAwait(false);
             return System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114828441)].Value);
         }
         else {
@@ -302,10 +302,10 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
 
     public async System.Threading.Tasks.Task<System.ValueTuple<uint, uint, uint, uint, uint, uint>> ReadSixValuesAsync(uint itemIndex) {
         if ((this.isEmbedded == false)) {
-            LTRLib.Compat.System.Management.ManagementBaseObject inParams = null;
+            System.Management.ManagementBaseObject inParams = null;
             inParams = this.lateBoundObject.GetMethodParameters(ResourceStrings.tds(114828534));
             inParams[ResourceStrings.tds(114828496)] = ((uint)(itemIndex));
-            LTRLib.Compat.System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828534), inParams, null).ConfigureAwait(false);
+            System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828534), inParams, null).ConfigureAwait(false);
             return new System.ValueTuple<uint, uint, uint, uint, uint, uint>(
                 System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114826022)].Value),
                 System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114825997)].Value),
@@ -317,29 +317,6 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
         else {
             return default(System.ValueTuple<uint, uint, uint, uint, uint, uint>);
         }
-    }
-}
-
-internal static partial class RuntimeSettings {
-    
-    private static int settingValue;
-    
-    static RuntimeSettings() {
-        ehm();
-    }
-}
-
-internal sealed partial class AttributedFileInfo : DescriptorBase {
-    
-    private System.IO.FileAttributes attributes;
-    
-    internal EnumKind Kind;
-    
-    public override string ToString() {
-        System.Text.StringBuilder builder = new System.Text.StringBuilder(ResourceStrings.tds(114846452));
-        builder.Append(EnumHelper.erj(this.Kind)).Append(' ');
-        builder.Append(this.ehp());
-        return builder.ToString();
     }
 }
 
@@ -368,3 +345,39 @@ internal readonly struct ColumnLayout {
 }
 
 #pragma warning restore 1591
+
+internal partial class ManagementObjectComponent
+{
+    private void ahny()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private void ahob(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        ahny();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, className))
+        {
+            throw new System.ArgumentException();
+        }
+
+        this.lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.systemProperties = new ObjectHolder(this.lateBoundObject);
+        this.currentObject = this.lateBoundObject;
+    }
+
+    private bool eda(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, className);
+
+    private static string eda(string key)
+        => WmiHelpers.KeyPath(wmiNamespace + ":" + className, "DeviceID", key);
+
+    public System.Management.ManagementBaseObject LateBoundObject => currentObject;
+
+    /// <summary>
+    /// Protection status: 2 and above while the volume is locked.
+    /// </summary>
+    public uint abvl => (uint)currentObject["ProtectionStatus"];
+
+    public string abvd => (string)currentObject["DeviceID"];
+}

@@ -1,5 +1,5 @@
 using System;
-using LTRLib.Compat.System.Management;
+using System.Management;
 
 [System.CodeDom.Compiler.GeneratedCode("mgmtclassgen", "")]
 internal sealed partial class WmiObjectWrapper13 : System.ComponentModel.Component
@@ -95,7 +95,7 @@ internal sealed partial class WmiObjectWrapper13 : System.ComponentModel.Compone
     {
         if (disposing)
         {
-            ManagingObject.Dispose();
+            ManagingObject?.Dispose();
         }
     }
 
@@ -292,24 +292,48 @@ internal sealed partial class WmiObjectWrapper13 : System.ComponentModel.Compone
     }
 }
 
-internal sealed class LoggerBase : BaseHandler
+internal partial class WmiObjectWrapper13
 {
-    private readonly Action<string, object[]> onACQUIRE_VSS_RELEASE_LOCK;
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
 
-    private readonly Action<string, object[]> onACQUIRE_VSS_SNAPSHOT_NoWriters;
+    private const string CreatedClassName = null;
 
-    private readonly Action<string, object[]> onSNAPSHOT_DELETION;
-
-    private readonly Action<string, object[]> onVSS_REQUESTOR_FREEZE_BEGIN;
-
-    private readonly Action<string, object[]> onVSS_REQUESTOR_FREEZE_END;
-
-    public LoggerBase(Action<string, object[]> onACQUIRE_VSS_RELEASE_LOCK, Action<string, object[]> onACQUIRE_VSS_SNAPSHOT_NoWriters, Action<string, object[]> onSNAPSHOT_DELETION, Action<string, object[]> onVSS_REQUESTOR_FREEZE_BEGIN, Action<string, object[]> onVSS_REQUESTOR_FREEZE_END)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        this.onACQUIRE_VSS_RELEASE_LOCK = onACQUIRE_VSS_RELEASE_LOCK;
-        this.onACQUIRE_VSS_SNAPSHOT_NoWriters = onACQUIRE_VSS_SNAPSHOT_NoWriters;
-        this.onSNAPSHOT_DELETION = onSNAPSHOT_DELETION;
-        this.onVSS_REQUESTOR_FREEZE_BEGIN = onVSS_REQUESTOR_FREEZE_BEGIN;
-        this.onVSS_REQUESTOR_FREEZE_END = onVSS_REQUESTOR_FREEZE_END;
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException();
+        }
+
+        ManagingObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        PrivateSystemProperties = new ObjectProperties(ManagingObject);
+        curObj = ManagingObject;
     }
+
+    private void Initialize()
+    {
+        AutoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string keyDeviceObject)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "DeviceObject", keyDeviceObject);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+
+    public string Caption => (string)curObj["Caption"];
+
+    public string Name => (string)curObj["Name"];
+
+    public string DeviceObject => (string)curObj["DeviceObject"];
+
+    /// <summary>
+    /// Path of the object, as a resource that a virtual machine's drive can be pointed at.
+    /// </summary>
+    public string abnv => ManagingObject.Path.Path;
+
+    public static ObjectCollection dfd(ManagementScope mgmtScope, string condition)
+        => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
 }

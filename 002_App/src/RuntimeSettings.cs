@@ -1,0 +1,8 @@
+internal static partial class RuntimeSettings {
+    
+    private static int settingValue;
+    
+    static RuntimeSettings() {
+        ehm();
+    }
+}
