@@ -3,7 +3,6 @@ using System.Linq;
 using System.Management;
 using System.Runtime.Versioning;
 using System.Text;
-using System.Threading.Tasks;
 
 /// <summary>
 /// Windows-only marking; calling these members from code that may run on other platforms raises
@@ -62,10 +61,4 @@ internal static class WmiHelpers
 
         return managementClass.CreateInstance();
     }
-
-    /// <summary>
-    /// Runs a WMI method off the calling thread.
-    /// </summary>
-    internal static Task<ManagementBaseObject> InvokeMethodAsync(this ManagementObject obj, string methodName, ManagementBaseObject inParams, InvokeMethodOptions options)
-        => Task.Run(() => obj.InvokeMethod(methodName, inParams, options));
 }

@@ -200,7 +200,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     public async System.Threading.Tasks.Task<uint> InvokeUintMethodAsync() {
         if ((this.isEmbedded == false)) {
             System.Management.ManagementBaseObject inParams = null;
-            System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828427), inParams, null).ConfigureAwait(false);
+            System.Management.ManagementBaseObject outParams = await System.Threading.Tasks.Task.Run(() => this.lateBoundObject.InvokeMethod(ResourceStrings.tds(114828427), inParams, null)).ConfigureAwait(false);
             return System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114828441)].Value);
         }
         else {
@@ -211,7 +211,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     public async System.Threading.Tasks.Task<uint> InvokeStatusAsync() {
         if ((this.isEmbedded == false)) {
             System.Management.ManagementBaseObject inParams = null;
-            System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828523), inParams, null).ConfigureAwait(false);
+            System.Management.ManagementBaseObject outParams = await System.Threading.Tasks.Task.Run(() => this.lateBoundObject.InvokeMethod(ResourceStrings.tds(114828523), inParams, null)).ConfigureAwait(false);
             return System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114828441)].Value);
         }
         else {
@@ -305,7 +305,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
             System.Management.ManagementBaseObject inParams = null;
             inParams = this.lateBoundObject.GetMethodParameters(ResourceStrings.tds(114828534));
             inParams[ResourceStrings.tds(114828496)] = ((uint)(itemIndex));
-            System.Management.ManagementBaseObject outParams = await this.lateBoundObject.InvokeMethodAsync(ResourceStrings.tds(114828534), inParams, null).ConfigureAwait(false);
+            System.Management.ManagementBaseObject outParams = await System.Threading.Tasks.Task.Run(() => this.lateBoundObject.InvokeMethod(ResourceStrings.tds(114828534), inParams, null)).ConfigureAwait(false);
             return new System.ValueTuple<uint, uint, uint, uint, uint, uint>(
                 System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114826022)].Value),
                 System.Convert.ToUInt32(outParams.Properties[ResourceStrings.tds(114825997)].Value),
