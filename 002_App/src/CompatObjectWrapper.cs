@@ -235,7 +235,7 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
                 privObjEnum = objEnum;
             }
 
-            public object Current => new CompatObjectWrapper(privObjEnum.Current);
+            public object Current => new CompatObjectWrapper((System.Management.ManagementObject)privObjEnum.Current);
 
             public bool MoveNext()
             {
@@ -248,4 +248,36 @@ internal sealed partial class CompatObjectWrapper : System.ComponentModel.Compon
             }
         }
     }
+}
+
+internal partial class CompatObjectWrapper
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException();
+        }
+
+        currentObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        privateLateBoundObject = new CompatEmbeddedObject(currentObject);
+        currentClass = currentObject;
+    }
+
+    private void Initialize()
+    {
+        isPathSet = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string keyValue)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Value", keyValue);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }
