@@ -4,5 +4,6 @@
 /// </summary>
 internal enum RecordKind
 {
+    VolumeHeader = 1,
     StoreBlockRangesList = 5,
 }

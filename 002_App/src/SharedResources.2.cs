@@ -5,12 +5,81 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 
-internal static class SharedResources
+internal static partial class SharedResources
 {
     /// <summary>
     /// Every chain block is read as one unit of this size.
     /// </summary>
     private const int BlockSize = 16384;
+
+    /// <summary>
+    /// The shadow-copy volume header sits at this offset of an NTFS volume.
+    /// </summary>
+    private const long VolumeHeaderOffset = 0x1E00;
+
+    /// <summary>
+    /// Reads the shadow-copy catalog of a volume and yields its stores in catalog order. A volume
+    /// without a volume header, or with an empty catalog, yields nothing.
+    /// </summary>
+    public static IEnumerable<FileEntry> EnumerateFileEntries(Stream stream)
+    {
+        var buffer = new byte[BlockSize];
+
+        stream.Position = VolumeHeaderOffset;
+        if (stream.ReadAtLeast(buffer, VssRecordHeader.GetSize(), false) < VssRecordHeader.GetSize())
+        {
+            yield break;
+        }
+
+        var volumeHeader = MemoryMarshal.Read<VolumeSnapshotHeader>(buffer);
+        if (volumeHeader.RecordType != RecordKind.VolumeHeader)
+        {
+            yield break;
+        }
+
+        var visited = new HashSet<long>();
+        var offset = volumeHeader.CatalogOffset;
+        Context? info = null;
+
+        while (offset != 0 && visited.Add(offset))
+        {
+            stream.Position = offset;
+            if (stream.ReadAtLeast(buffer, BlockSize, false) < BlockSize)
+            {
+                yield break;
+            }
+
+            // 128-byte entries follow the block header. A store is a type 2 entry (volume size,
+            // creation time) followed by a type 3 entry (the offsets of its chains).
+            for (var position = VssRecordHeader.GetSize(); position < BlockSize; position += 128)
+            {
+                var entry = buffer.AsSpan(position);
+                switch (MemoryMarshal.Read<long>(entry))
+                {
+                    case 2:
+                        info = MemoryMarshal.Read<Context>(entry);
+                        break;
+
+                    case 3 when info.HasValue:
+                        var store = MemoryMarshal.Read<StoreRecord>(entry);
+                        var snapshot = default(ShadowStoreRecord);
+                        if (store.StoreHeaderOffset != 0)
+                        {
+                            var header = new byte[BlockSize];
+                            stream.Position = store.StoreHeaderOffset;
+                            stream.ReadAtLeast(header, header.Length, false);
+                            snapshot = MemoryMarshal.Read<ShadowStoreRecord>(header);
+                        }
+
+                        yield return new FileEntry((store.StoreHeaderOffset, info.Value.VolumeSize), info.Value, store, snapshot);
+                        info = null;
+                        break;
+                }
+            }
+
+            offset = MemoryMarshal.Read<VssRecordHeader>(buffer).NextBlockOffset;
+        }
+    }
 
     public static IEnumerable<ByteBuffer2> EnumerateBlockRangeLists(IStoreRecord2 store, Stream stream)
     {
@@ -273,10 +342,10 @@ internal static class SharedResources
                     yield break;
                 }
 
-                var header = MemoryMarshal.Read<BitmapBlock>(buffer);
+                var header = MemoryMarshal.Read<VssRecordHeader>(buffer);
 
                 // Aliases the rented buffer, so it is only valid until the next step.
-                yield return buffer.AsMemory(BitmapBlock.GetSize());
+                yield return buffer.AsMemory(VssRecordHeader.GetSize());
 
                 offset = header.NextBlockOffset;
             }
@@ -310,9 +379,9 @@ internal static class SharedResources
                     yield break;
                 }
 
-                var header = MemoryMarshal.Read<BitmapBlock>(buffer);
+                var header = MemoryMarshal.Read<VssRecordHeader>(buffer);
 
-                yield return buffer.AsMemory(BitmapBlock.GetSize());
+                yield return buffer.AsMemory(VssRecordHeader.GetSize());
 
                 offset = header.NextBlockOffset;
             }
@@ -430,7 +499,7 @@ internal static class SharedResources
                     yield break;
                 }
 
-                var header = MemoryMarshal.Read<BitmapBlock>(buffer.AsSpan(0, BlockSize));
+                var header = MemoryMarshal.Read<VssRecordHeader>(buffer.AsSpan(0, BlockSize));
 
                 offset = header.NextBlockOffset;
             }
@@ -454,7 +523,7 @@ internal static class SharedResources
                     yield break;
                 }
 
-                var header = MemoryMarshal.Read<BitmapBlock>(buffer.AsSpan(0, BlockSize));
+                var header = MemoryMarshal.Read<VssRecordHeader>(buffer.AsSpan(0, BlockSize));
 
                 offset = header.NextBlockOffset;
             }

@@ -1,4 +1,4 @@
-internal static class SharedResources
+internal static partial class SharedResources
 {
     private static readonly System.Guid providerGuid = new System.Guid(ResourceStrings.GetString(114833169));
 }

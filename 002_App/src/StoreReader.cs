@@ -14,7 +14,7 @@ using Ralverio.ImageMounter.IO.Devices;
 
 static internal class StoreReader
 {
-    public static System.Collections.Generic.IEnumerable<BlockRangeList> GetBlockRangeLists(this StoreCatalogEntry entry, Stream stream)
+    public static System.Collections.Generic.IEnumerable<ByteBuffer2> GetBlockRangeLists(this IStoreRecord2 entry, Stream stream)
     {
         var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
         try
@@ -27,10 +27,10 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                var rangeList = new BlockRangeList(buffer.AsMemory(0, 16384));
+                var rangeList = new ByteBuffer2(buffer.AsMemory(0, 16384));
                 // A block of any other record type ends the chain, even if earlier blocks were
                 // valid.
-                if (rangeList.GetHeader().RecordType != BlockRecordType.StoreBlockRangesList)
+                if (rangeList.GetHeader().RecordType != RecordKind.StoreBlockRangesList)
                     yield break;
                 yield return rangeList;
                 offset = rangeList.GetHeader().NextBlockOffset;
@@ -42,7 +42,7 @@ static internal class StoreReader
         }
     }
 
-    public static System.Collections.Generic.IEnumerable<RecordSequence> GetBlockLists(this StoreCatalogEntry entry, Stream stream)
+    public static System.Collections.Generic.IEnumerable<ByteSegment> GetBlockLists(this IStoreRecord2 entry, Stream stream)
     {
         var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
         try
@@ -53,7 +53,7 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                var blockList = new RecordSequence(buffer.AsMemory(0, 16384));
+                var blockList = new ByteSegment(buffer.AsMemory(0, 16384));
                 yield return blockList;
                 offset = blockList.GetHeader().NextBlockOffset;
             }
@@ -69,9 +69,9 @@ static internal class StoreReader
     /// collapse into one record whose bitmap is the OR of theirs. Record order is kept, because a
     /// held record is always yielded before the record that displaces it.
     /// </summary>
-    internal static IEnumerable<ExtentRecord> MergeOverlays(this IEnumerable<ExtentRecord> extents)
+    internal static IEnumerable<DiskExtent2> MergeOverlays(this IEnumerable<DiskExtent2> extents)
     {
-        ExtentRecord? pending = null;
+        DiskExtent2? pending = null;
 
         foreach (var extent in extents)
         {
@@ -82,7 +82,7 @@ static internal class StoreReader
                     pending.Value.GetOriginalOffset() == extent.GetOriginalOffset() &&
                     pending.Value.GetStoreOffset() == extent.GetStoreOffset())
                 {
-                    pending = new ExtentRecord(
+                    pending = new DiskExtent2(
                         extent.GetOriginalOffset(),
                         extent.GetRelativeOffset(),
                         extent.GetStoreOffset(),
@@ -102,7 +102,7 @@ static internal class StoreReader
                 continue;
             }
 
-            ExtentRecord merged;
+            DiskExtent2 merged;
             if (pending.HasValue &&
                 pending.Value.GetOriginalOffset() == extent.GetOriginalOffset() &&
                 pending.Value.GetStoreOffset() == extent.GetStoreOffset() &&
@@ -110,7 +110,7 @@ static internal class StoreReader
             {
                 // Relative offset and flags come from the later record, and only the bitmaps are
                 // combined.
-                merged = new ExtentRecord(
+                merged = new DiskExtent2(
                     extent.GetOriginalOffset(),
                     extent.GetRelativeOffset(),
                     extent.GetStoreOffset(),
@@ -121,7 +121,7 @@ static internal class StoreReader
                 // bitmap. For example, 0x0000FFFF | 0xFFFF0000 gives uint.MaxValue and becomes
                 // flags 0, bitmap 0.
                 if (merged.GetBitmap() == uint.MaxValue)
-                    merged = new ExtentRecord(extent.GetOriginalOffset(), extent.GetRelativeOffset(), extent.GetStoreOffset(), 0, 0);
+                    merged = new DiskExtent2(extent.GetOriginalOffset(), extent.GetRelativeOffset(), extent.GetStoreOffset(), 0, 0);
 
                 yield return merged;
                 pending = null;
@@ -143,7 +143,7 @@ static internal class StoreReader
         }
     }
 
-    public static IEnumerable<StoreNamedEntry> GetNamedEntries(this StoreCatalogEntry entry, Stream stream)
+    public static IEnumerable<LookupKey2> GetNamedEntries(this IStoreRecord2 entry, Stream stream)
     {
         var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
         try
@@ -154,8 +154,8 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                var header = MemoryMarshal.Read<StoreHeader>(buffer);
-                var position = StoreHeader.GetSize();
+                var header = MemoryMarshal.Read<ShadowStoreRecord>(buffer);
+                var position = ShadowStoreRecord.GetSize();
                 // After the header come two names, each stored as a ushort byte count followed by
                 // UTF-16 text. A count of 10 decodes to 5 characters.
                 var length = MemoryMarshal.Read<ushort>(buffer.AsSpan(position));
@@ -165,7 +165,7 @@ static internal class StoreReader
                 length = MemoryMarshal.Read<ushort>(buffer.AsSpan(position));
                 position += 2;
                 var secondName = Encoding.Unicode.GetString(buffer, position, length);
-                yield return new StoreNamedEntry(offset, header, firstName, secondName);
+                yield return new LookupKey2(offset, header, firstName, secondName);
                 offset = header.NextBlockOffset;
             }
         }
@@ -175,7 +175,7 @@ static internal class StoreReader
         }
     }
 
-    public static IEnumerable<ReadOnlyMemory<byte>> GetPreviousBitmaps(this StoreCatalogEntry entry, Stream stream)
+    public static IEnumerable<ReadOnlyMemory<byte>> GetPreviousBitmaps(this IStoreRecord2 entry, Stream stream)
     {
         var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
         try
@@ -186,11 +186,11 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                var header = MemoryMarshal.Read<BitmapBlockHeader>(buffer);
+                var header = MemoryMarshal.Read<VssRecordHeader>(buffer);
                 // The yielded memory is a view of the rented buffer. The next read overwrites it,
                 // and it goes back to the pool when enumeration ends, so callers must copy it
                 // before advancing.
-                yield return buffer.AsMemory(BitmapBlockHeader.GetSize());
+                yield return buffer.AsMemory(VssRecordHeader.GetSize());
                 offset = header.NextBlockOffset;
             }
         }
@@ -200,7 +200,7 @@ static internal class StoreReader
         }
     }
 
-    public static IEnumerable<ReadOnlyMemory<byte>> GetCurrentBitmaps(this StoreCatalogEntry entry, Stream stream)
+    public static IEnumerable<ReadOnlyMemory<byte>> GetCurrentBitmaps(this IStoreRecord2 entry, Stream stream)
     {
         var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
         try
@@ -211,8 +211,8 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                var header = MemoryMarshal.Read<BitmapBlockHeader>(buffer);
-                yield return buffer.AsMemory(BitmapBlockHeader.GetSize());
+                var header = MemoryMarshal.Read<VssRecordHeader>(buffer);
+                yield return buffer.AsMemory(VssRecordHeader.GetSize());
                 offset = header.NextBlockOffset;
             }
         }
@@ -222,7 +222,7 @@ static internal class StoreReader
         }
     }
 
-    public static IEnumerable<long> GetBlockOffsets(this StoreCatalogEntry entry, Stream stream)
+    public static IEnumerable<long> GetBlockOffsets(this IStoreRecord2 entry, Stream stream)
     {
         var buffer = System.Buffers.ArrayPool<byte>.Shared.Rent(16384);
         try
@@ -238,7 +238,7 @@ static internal class StoreReader
                 // A short read ends the whole enumeration, including the chains not yet walked.
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                offset = MemoryMarshal.Read<StoreHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
+                offset = MemoryMarshal.Read<ShadowStoreRecord>(buffer.AsSpan(0, 16384)).NextBlockOffset;
             }
 
             // Chains are walked in a fixed order: headers, block lists, range lists, current
@@ -250,7 +250,7 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                offset = new RecordSequence(buffer.AsMemory(0, 16384)).GetHeader().NextBlockOffset;
+                offset = new ByteSegment(buffer.AsMemory(0, 16384)).GetHeader().NextBlockOffset;
             }
 
             offset = entry.StoreBlockRangeListOffset;
@@ -260,7 +260,7 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                offset = new BlockRangeList(buffer.AsMemory(0, 16384)).GetHeader().NextBlockOffset;
+                offset = new ByteBuffer2(buffer.AsMemory(0, 16384)).GetHeader().NextBlockOffset;
             }
 
             offset = entry.StoreCurrentBitmapOffset;
@@ -270,7 +270,7 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                offset = MemoryMarshal.Read<BitmapBlockHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
+                offset = MemoryMarshal.Read<VssRecordHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
             }
 
             offset = entry.StorePreviousBitmapOffset;
@@ -280,7 +280,7 @@ static internal class StoreReader
                 stream.Position = offset;
                 if (stream.Read(buffer, 0, 16384) < 16384)
                     yield break;
-                offset = MemoryMarshal.Read<BitmapBlockHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
+                offset = MemoryMarshal.Read<VssRecordHeader>(buffer.AsSpan(0, 16384)).NextBlockOffset;
             }
         }
         finally

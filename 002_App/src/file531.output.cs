@@ -36,6 +36,102 @@ internal sealed record ClusterBitmap(FileEntry Header, LookupKey2 Footer, Contex
 		return Header.GetSnapshot().ShadowCopyIdentifier.ToString();
 	}
 
+	/// <summary>
+	/// Builds one layer per store in catalog order, each the child of the one before: the store's
+	/// block descriptors by original offset, its forwarded blocks by target offset, and its current
+	/// bitmap.
+	/// </summary>
+	public static ClusterBitmap[] Open(Stream volume, IEnumerable<FileEntry> entries)
+	{
+		var layers = new List<ClusterBitmap>();
+		ClusterBitmap parent = null;
+
+		foreach (FileEntry entry in entries)
+		{
+			var blockMap = new Dictionary<long, IReadOnlyCollection<DiskExtent2>>();
+			var chunkIndex = new Dictionary<long, DiskExtent2>();
+
+			foreach (DiskExtent2 extent in SharedResources.MergeOverlays(SharedResources.EnumerateBlockLists(entry.Store, volume).SelectMany(block => block.GetExtents())))
+			{
+				if (!blockMap.TryGetValue(extent.GetOriginalOffset(), out IReadOnlyCollection<DiskExtent2> list))
+				{
+					blockMap.Add(extent.GetOriginalOffset(), list = new List<DiskExtent2>());
+				}
+
+				((List<DiskExtent2>)list).Add(extent);
+
+				if (extent.GetKind() == ExtentKind.Forwarder)
+				{
+					chunkIndex[extent.GetTargetOffset()] = extent;
+				}
+			}
+
+			var bitmap = new MemoryStream();
+			foreach (ReadOnlyMemory<byte> block in SharedResources.EnumerateCurrentBitmaps(entry.Store, volume))
+			{
+				bitmap.Write(block.Span);
+			}
+
+			LookupKey2 footer = SharedResources.EnumerateHeaders(entry.Store, volume).FirstOrDefault();
+			parent = new ClusterBitmap(entry, footer, entry.Info, blockMap, chunkIndex, bitmap.ToArray(), parent);
+			layers.Add(parent);
+		}
+
+		return layers.ToArray();
+	}
+
+	/// <summary>
+	/// A read-only stream of the volume as it was when this layer's snapshot was made.
+	/// </summary>
+	public Stream OpenStream(Stream volume) => new SnapshotStream(this, volume);
+
+	private sealed class SnapshotStream(ClusterBitmap layer, Stream volume) : Stream
+	{
+		private long position;
+
+		public override bool CanRead => true;
+
+		public override bool CanSeek => true;
+
+		public override bool CanWrite => false;
+
+		public override long Length => layer.Geometry.VolumeSize;
+
+		public override long Position { get => position; set => position = value; }
+
+		public override void Flush()
+		{
+		}
+
+		public override long Seek(long offset, SeekOrigin origin) => position = origin switch
+		{
+			SeekOrigin.Current => position + offset,
+			SeekOrigin.End => Length + offset,
+			_ => offset,
+		};
+
+		public override void SetLength(long value) => throw new NotSupportedException();
+
+		public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+
+		/// <summary>
+		/// Layers are read in whole 16 KB blocks, so the request is widened to block boundaries
+		/// and the asked-for part copied out.
+		/// </summary>
+		public override int Read(byte[] buffer, int offset, int count)
+		{
+			count = (int)Math.Min(count, Math.Max(0L, Length - position));
+			long start = position & ~(long)(ChunkSize - 1);
+			int skip = (int)(position - start);
+			byte[] blocks = new byte[(skip + count + ChunkSize - 1) & ~(ChunkSize - 1)];
+			int read = layer.ReadBlocksAsync(volume, blocks, layer.Depth, start, CancellationToken.None).AsTask().GetAwaiter().GetResult();
+			count = Math.Max(0, Math.Min(count, read - skip));
+			blocks.AsSpan(skip, count).CopyTo(buffer.AsSpan(offset));
+			position += count;
+			return count;
+		}
+	}
+
 	internal async ValueTask<int> ReadBlocksAsync(Stream stream, Memory<byte> data, int depth, long offset, CancellationToken cancellationToken)
 	{
 		// Offset must fall on a 16 KB boundary: 32768 passes, 33000 throws.
