@@ -199,9 +199,9 @@ internal sealed partial class Md4Hasher
     /// </summary>
     public static void ComputeMd4Into(ReadOnlySpan<byte> input, Span<byte> destination)
     {
-        // This path runs whenever advapi32 loads, and also when neither library loads. The
-        // state-based path below runs only when libcrypto alone is present.
-        if (hasAdvapi32 || !hasLibCrypto)
+        // The one-shot libcrypto path runs only when libcrypto alone is present. The state-based
+        // path below goes through advapi32.
+        if (!hasAdvapi32 && hasLibCrypto)
         {
             ref byte pointer = ref MemoryMarshal.GetReference(input);
             var size = input.Length;
@@ -222,7 +222,7 @@ internal sealed partial class Md4Hasher
 
     public static byte[] ComputeMd4Hash(ReadOnlySpan<byte> input)
     {
-        if (hasAdvapi32 || !hasLibCrypto)
+        if (!hasAdvapi32 && hasLibCrypto)
         {
             var hash = new byte[16];
             ComputeMd4Native(in MemoryMarshal.GetReference(input), input.Length, out hash[0]);
@@ -233,6 +233,41 @@ internal sealed partial class Md4Hasher
         UpdateState(ref context, in MemoryMarshal.GetReference(input), input.Length);
         FinalizeState(ref context);
         return context.GetDigest().AsSpan().ToArray();
+    }
+
+    private static unsafe void ComputeMd4Native(in byte data, int size, out byte digest)
+    {
+        digest = 0;
+        fixed (byte* input = &data, output = &digest)
+        {
+            MD4(input, size, output);
+        }
+    }
+
+    private static unsafe void InitializeState(out Md4State context)
+    {
+        context = default;
+        fixed (Md4State* state = &context)
+        {
+            MD4Init(state);
+        }
+    }
+
+    private static unsafe void UpdateState(ref Md4State context, in byte input, int size)
+    {
+        fixed (Md4State* state = &context)
+        fixed (byte* data = &input)
+        {
+            MD4Update(state, data, size);
+        }
+    }
+
+    private static unsafe void FinalizeState(ref Md4State context)
+    {
+        fixed (Md4State* state = &context)
+        {
+            MD4Final(state);
+        }
     }
 
     /// <summary>

@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of key a descriptor header describes.
+/// </summary>
+public enum KeyDescriptor
+{
+}
