@@ -13,7 +13,7 @@ internal sealed class OffsetStream : System.IO.Stream
     private long baseOffset;
 
     public OffsetStream(System.IO.Stream aBaseStream, long iBaseStreamOffset)
-    { if (aBaseStream == null) { throw new System.ArgumentNullException(ResourceStrings.GetString(115030870)); }; baseStream = aBaseStream; baseOffset = iBaseStreamOffset; baseStream.Seek(baseOffset, System.IO.SeekOrigin.Current); }
+    { if (aBaseStream == null) { throw new System.ArgumentNullException(ResourceStrings.GetString(115030870)); }; baseStream = aBaseStream; baseOffset = iBaseStreamOffset; baseStream.Seek(baseOffset, System.IO.SeekOrigin.Begin); }
 
     public override bool CanRead => baseStream.CanRead;
 

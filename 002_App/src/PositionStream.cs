@@ -108,4 +108,9 @@ internal sealed partial class PositionStream : Stream
 		streamPosition = checked(basePosition + offset);
 		return streamPosition;
 	}
+
+	private static Stream GetBaseStream(Stream stream)
+	{
+		return stream is PositionStream positionStream ? positionStream.baseStream : stream;
+	}
 }
