@@ -50,7 +50,7 @@ namespace Ralverio.ImageMounter.IO.Devices
                 }
 
                 var error = Marshal.GetLastWin32Error();
-                if (error is not 122 and not 234 || size > 1 << 24)
+                if (error is not 122 and not 234 || size > 1 << 28)
                 {
                     return null;
                 }
@@ -186,8 +186,8 @@ namespace Ralverio.ImageMounter.IO.Devices
             get
             {
                 // STORAGE_PROPERTY_QUERY: PropertyId 0 (device), QueryType 0 (standard).
-                ulong query = 0;
-                var buffer = ControlGrowing(NativeFileIO.IOCTL_STORAGE_QUERY_PROPERTY, &query, 12, 1024);
+                uint* query = stackalloc uint[3] { 0, 0, 0 };
+                var buffer = ControlGrowing(NativeFileIO.IOCTL_STORAGE_QUERY_PROPERTY, query, 12, 1024);
                 if (buffer is null || buffer.Length < 36)
                 {
                     return null;
@@ -219,9 +219,9 @@ namespace Ralverio.ImageMounter.IO.Devices
             {
                 // STORAGE_PROPERTY_QUERY: PropertyId 8 (trim), QueryType 0. DEVICE_TRIM_DESCRIPTOR:
                 // Version, Size, TrimEnabled.
-                ulong query = 8;
+                uint* query = stackalloc uint[3] { 8, 0, 0 };
                 byte* descriptor = stackalloc byte[12];
-                return Control(NativeFileIO.IOCTL_STORAGE_QUERY_PROPERTY, &query, 12, descriptor, 12) ? descriptor[8] != 0 : null;
+                return Control(NativeFileIO.IOCTL_STORAGE_QUERY_PROPERTY, query, 12, descriptor, 12) ? descriptor[8] != 0 : null;
             }
         }
 
