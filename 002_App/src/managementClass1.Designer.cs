@@ -121,7 +121,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     
     protected override void Dispose(bool disposing) {
         if ((disposing == true)) {
-            ((System.IDisposable)(this.lateBoundObject)).Dispose();
+            this.lateBoundObject?.Dispose();
         }
     }
     
@@ -183,7 +183,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
             
             public object Current {
                 get {
-                    return new ManagementObjectComponent(this.privateEnumerator.Current);
+                    return new ManagementObjectComponent(((System.Management.ManagementObject)(this.privateEnumerator.Current)));
                 }
             }
             
@@ -320,29 +320,6 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     }
 }
 
-internal static partial class RuntimeSettings {
-    
-    private static int settingValue;
-    
-    static RuntimeSettings() {
-        ehm();
-    }
-}
-
-internal sealed partial class AttributedFileInfo : DescriptorBase {
-    
-    private System.IO.FileAttributes attributes;
-    
-    internal EnumKind Kind;
-    
-    public override string ToString() {
-        System.Text.StringBuilder builder = new System.Text.StringBuilder(ResourceStrings.tds(114846452));
-        builder.Append(EnumHelper.erj(this.Kind)).Append(' ');
-        builder.Append(this.ehp());
-        return builder.ToString();
-    }
-}
-
 internal readonly struct ColumnLayout {
 
     public readonly int Value0;
@@ -368,3 +345,39 @@ internal readonly struct ColumnLayout {
 }
 
 #pragma warning restore 1591
+
+internal partial class ManagementObjectComponent
+{
+    private void ahny()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private void ahob(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    {
+        ahny();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, className))
+        {
+            throw new System.ArgumentException();
+        }
+
+        this.lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        this.systemProperties = new ObjectHolder(this.lateBoundObject);
+        this.currentObject = this.lateBoundObject;
+    }
+
+    private bool eda(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, className);
+
+    private static string eda(string key)
+        => WmiHelpers.KeyPath(wmiNamespace + ":" + className, "DeviceID", key);
+
+    public System.Management.ManagementBaseObject LateBoundObject => currentObject;
+
+    /// <summary>
+    /// Protection status: 2 and above while the volume is locked.
+    /// </summary>
+    public uint abvl => (uint)currentObject["ProtectionStatus"];
+
+    public string abvd => (string)currentObject["DeviceID"];
+}
