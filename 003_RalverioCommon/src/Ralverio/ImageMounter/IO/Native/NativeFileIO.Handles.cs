@@ -123,7 +123,7 @@ namespace Ralverio.ImageMounter.IO.Native
 
         private static unsafe string QueryObjectString(nint handle, int informationClass)
         {
-            var buffer = new byte[2048];
+            var buffer = new byte[8192];
             fixed (byte* ptr = buffer)
             {
                 if (NtQueryObject(handle, informationClass, ptr, buffer.Length, out _) < 0)
