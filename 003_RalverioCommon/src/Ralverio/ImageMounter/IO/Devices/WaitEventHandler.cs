@@ -1,9 +1,10 @@
 using Microsoft.Win32.SafeHandles;
+using Ralverio.ImageMounter.IO.Native;
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-namespace Ralverio.ImageMounter.IO.Native
+namespace Ralverio.ImageMounter.IO.Devices
 {
     /// <summary>
     /// Raises Signalled each time a wait handle is signalled, until disposed. With ownsHandle,
