@@ -2,12 +2,14 @@ using System.Buffers.Binary;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using DiscUtils.Partitions;
 using LorreVan.Utils.Mounter;
 using Ralverio.ImageMounter.Devio;
 using Ralverio.ImageMounter.Devio.Client;
 using Ralverio.ImageMounter.Devio.Server.GenericProviders;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
 using Ralverio.ImageMounter.Devio.Server.Services;
+using Ralverio.ImageMounter.IO.Native;
 using Xunit;
 
 namespace Security.Tests;
@@ -200,5 +202,19 @@ public class DevioTests
         Assert.True(service.IsDisposed);
         Assert.Equal(1, stopped);
         Assert.Throws<ObjectDisposedException>(() => ((DevioProviderFromStream)service.Provider).BaseStream.ReadByte());
+    }
+
+    [Fact]
+    public async Task BlankDisk_GetsOnePartitionTableOfTheChosenStyle()
+    {
+        foreach (var (style, tableType) in new[] { (PARTITION_STYLE.MBR, typeof(BiosPartitionTable)), (PARTITION_STYLE.GPT, typeof(GuidPartitionTable)) })
+        {
+            using var disk = DiscUtils.Raw.Disk.Initialize(new MemoryStream(), DiscUtils.Streams.Ownership.Dispose, 8L << 20);
+
+            await DiscUtilsInteraction.InitializeVirtualDiskAsync(disk, disk.Geometry, style, InitializeFileSystem.None, null, CancellationToken.None);
+
+            Assert.IsType(tableType, disk.Partitions);
+            Assert.Single(disk.Partitions.Partitions);
+        }
     }
 }
