@@ -53,7 +53,7 @@ namespace App.Dialogs
             {
                 // Neither radio starts checked in the markup, so this throws until SetAccess,
                 // SetReadWriteChecked(true), UpdateReadOnlyState or a click selects one.
-                throw new System.InvalidOperationException(Localization.LocalizedMessages.AccessModeDlgUnhandledCase);
+                throw new System.InvalidOperationException(ResourceStrings.tds(114896055));
             }
         }
 
@@ -74,7 +74,7 @@ namespace App.Dialogs
 
                 default:
                     throw new System.InvalidOperationException(
-                        string.Format(Localization.LocalizedMessages.AccessModeDlgUnhandledYCaseFormat, new_value));
+                        ResourceStrings.tds(114896112) + new_value);
             }
         }
 

@@ -116,7 +116,7 @@ public sealed partial class DiskAccessWindow : Window
         }
         if (partitionRadio.IsChecked ?? false)
         {
-            return DevioServiceFactory.VirtualDiskAccess.WriteableFileSystem;
+            return DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem;
         }
         throw new InvalidOperationException(ResourceStrings.tds(114896055));
     }
@@ -141,7 +141,7 @@ public sealed partial class DiskAccessWindow : Window
                 wholeDiskRadio.IsChecked = true;
                 break;
 
-            case DevioServiceFactory.VirtualDiskAccess.WriteableFileSystem:
+            case DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem:
                 partitionRadio.IsChecked = true;
                 break;
 
@@ -194,7 +194,7 @@ public sealed partial class DiskAccessWindow : Window
                     wholeDiskPanel.IsEnabled = true;
                     break;
 
-                case DevioServiceFactory.VirtualDiskAccess.WriteableFileSystem:
+                case DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem:
                     partitionRadio.IsEnabled = true;
                     partitionLabel.IsEnabled = true;
                     break;

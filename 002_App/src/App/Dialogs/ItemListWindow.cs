@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -84,6 +85,30 @@ namespace App.Dialogs
             }
 
             return default;
+        }
+
+        /// <summary>
+        /// Columns follow the row type's attributes: Browsable(false) hides a property,
+        /// DisplayName names its column and ReadOnly(true) locks it.
+        /// </summary>
+        private void ItemGrid_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
+        {
+            if (GetPropertyAttribute(e.PropertyDescriptor, BrowsableAttribute.Default)?.Browsable == false)
+            {
+                e.Cancel = true;
+                return;
+            }
+
+            var displayName = GetPropertyAttribute(e.PropertyDescriptor, DisplayNameAttribute.Default);
+            if (displayName != null)
+            {
+                e.Column.Header = displayName.DisplayName;
+            }
+
+            if (GetPropertyAttribute(e.PropertyDescriptor, ReadOnlyAttribute.Default)?.IsReadOnly == true)
+            {
+                e.Column.IsReadOnly = true;
+            }
         }
 
         private void ItemGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -184,6 +184,28 @@ namespace App.Dialogs
             return default;
         }
 
+        /// <summary>
+        /// Columns follow VSCMountItem's attributes: Browsable(false) hides a property,
+        /// DisplayName names its column and ReadOnly(true) locks it.
+        /// </summary>
+        private void MountGrid_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
+        {
+            if (FindAttribute(e.PropertyDescriptor, BrowsableAttribute.Default)?.Browsable == false)
+            {
+                e.Cancel = true;
+                return;
+            }
+            DisplayNameAttribute displayName = FindAttribute(e.PropertyDescriptor, DisplayNameAttribute.Default);
+            if (displayName != null)
+            {
+                e.Column.Header = displayName.DisplayName;
+            }
+            if (FindAttribute(e.PropertyDescriptor, ReadOnlyAttribute.Default)?.IsReadOnly == true)
+            {
+                e.Column.IsReadOnly = true;
+            }
+        }
+
         private void SelectAllButton_Click(object sender, RoutedEventArgs e)
         {
             if (MountItems == null)
@@ -281,7 +303,7 @@ namespace App.Dialogs
             }
             if (AccessElevenRadio.IsChecked == true)
             {
-                return DevioServiceFactory.VirtualDiskAccess.WriteOverlayFileSystem;
+                return DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem;
             }
             throw new InvalidOperationException(ResourceStrings.tds(114896055));
         }
@@ -296,7 +318,7 @@ namespace App.Dialogs
                 case DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem:
                     AccessNineRadio.IsChecked = true;
                     break;
-                case DevioServiceFactory.VirtualDiskAccess.WriteOverlayFileSystem:
+                case DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem:
                     AccessElevenRadio.IsChecked = true;
                     break;
                 default:
@@ -322,7 +344,7 @@ namespace App.Dialogs
                         AccessNineRadio.IsEnabled = true;
                         AccessNinePanel.IsEnabled = true;
                         break;
-                    case DevioServiceFactory.VirtualDiskAccess.WriteOverlayFileSystem:
+                    case DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem:
                         AccessElevenRadio.IsEnabled = true;
                         AccessElevenLabel.IsEnabled = true;
                         break;
