@@ -4,24 +4,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-public sealed class DataGridBinder<T> : App.Dialogs.ItemListWindow where T : class
-{
-    public void SetItems(global::System.Collections.Generic.IList<T> items)
-    {
-        ItemGrid.ItemsSource = items;
-    }
-
-    public T GetSelectedItem()
-    {
-        return this.ItemGrid.SelectedItem as T;
-    }
-
-    public void SetSelectedItem(T item)
-    {
-        ItemGrid.SelectedItem = item;
-    }
-}
-
 internal partial struct WeakArrayHolder<T>
 {
     private BufferHandle handle;

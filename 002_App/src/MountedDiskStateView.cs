@@ -195,5 +195,9 @@ public sealed partial class MountedDiskStateView : DiskStateView
         public static Converter<string, TextValue> volumeMessageConverter;
         public static Converter<string, MountEntry> mountPointLinkConverter;
         public static readonly StringConverters instance = new StringConverters();
+
+        public TextValue ToTextValue(string value) => new TextValue(value);
+
+        public MountEntry ToMountEntry(string value) => new MountEntry { MountPoint = value };
     }
 }
