@@ -87,7 +87,7 @@ partial class GuidEditorForm
     private void InitializeComponent()
     {
         components = new System.ComponentModel.Container();
-        var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Fill, Padding = new Padding(8) };
+        var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Top, Padding = new Padding(8) };
         var buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom, Padding = new Padding(8) };
         CaptionLabel = new Label { AutoSize = true, MaximumSize = new System.Drawing.Size(480, 0) };
         // The facts about the item are shown, not edited.
