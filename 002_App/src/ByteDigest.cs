@@ -1,6 +1,7 @@
 using System.Buffers.Binary;
 using System.Numerics;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System;
 using LTRData.Extensions.Buffers;
 using LTRData.Extensions.Formatting;
@@ -14,6 +15,8 @@ public unsafe partial struct ByteDigest : IEquatable<ByteDigest>
     {
         bytes.CopyTo(AsSpan());
     }
+
+    public Span<byte> AsSpan() => MemoryMarshal.CreateSpan(ref buffer[0], 20);
 
     public readonly bool Equals(ByteDigest other) => this.BinaryEqual(other);
 

@@ -14,6 +14,21 @@ internal partial struct CompositeKey
         kind = aType;
     }
 
+    private void SetState(int aState)
+    {
+        state = aState;
+    }
+
+    private readonly int GetState()
+    {
+        return state;
+    }
+
+    private readonly bool IsEqual(CompositeKey aEvent)
+    {
+        return state == aEvent.state && kind == aEvent.kind;
+    }
+
     public override bool Equals(object other)
     {
         if (other is CompositeKey)

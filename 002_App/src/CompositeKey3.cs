@@ -35,6 +35,15 @@ internal readonly partial struct CompositeKey3 : IEquatable<CompositeKey3>
         return sb.ToString();
     }
 
+    private bool Init(System.Text.StringBuilder builder)
+    {
+        builder.Append("SpecialFile = ").Append(SpecialFile)
+            .Append(", RegularFile = ").Append(RegularFile)
+            .Append(", ReadOnly = ").Append(ReadOnly)
+            .Append(", Remote = ").Append(Remote);
+        return true;
+    }
+
     public static bool operator !=(CompositeKey3 left, CompositeKey3 right)
     {
         return !(left == right);

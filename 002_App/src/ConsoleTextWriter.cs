@@ -17,7 +17,7 @@ internal sealed class ConsoleTextWriter : NullTextWriter
 	{
 		get
 		{
-			Encoding result = base.Encoding;
+			Encoding result = Console.OutputEncoding;
 			Encoding value = result;
 			Console.OutputEncoding = value;
 			return result;

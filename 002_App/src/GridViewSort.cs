@@ -36,6 +36,31 @@ internal partial struct WeakArrayHolder<T>
         return false;
     }
 
+    private T[] ResolveArray()
+    {
+        lock (WeakArrayHolder<T>.syncRoot)
+        {
+            if (TryGetTarget(out T[] array))
+            {
+                return array;
+            }
+            BufferStateHolder state = handle.Buffer.State;
+            if ((state == null))
+            {
+                return null;
+            }
+            lock (state.SyncRoot)
+            {
+                array = state.Snapshot as T[];
+            }
+            if ((array != null))
+            {
+                Attach(array);
+            }
+            return array;
+        }
+    }
+
     public T[] GetArray()
     {
         return ResolveArray();

@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
+using Ralverio.ImageMounter.Devio.Server.Services;
 using LTRData.Extensions.Formatting;
 
 public partial interface IDisposableChildren
 {
+    ConcurrentBag<IDisposableChildren> Children { get; }
+
+    IVirtualDiskService? GetVirtualDiskService();
+
     public void DisposeChildren()
     {
         // Each child is removed before its disposal, so a failing child is traced and the loop

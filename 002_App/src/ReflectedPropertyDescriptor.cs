@@ -20,6 +20,10 @@ internal sealed partial class ReflectedPropertyDescriptor : PropertyDescriptor
         this.propertyInfo = propertyInfo;
     }
 
+    public static IEnumerable<PropertyDescriptor> GetPropertyDescriptors(Type type, Func<object?, object?>? objectresolver)
+        => type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Select(propertyInfo => new ReflectedPropertyDescriptor(propertyInfo, objectresolver));
+
     public override Type ComponentType => this.GetType();
 
     public override bool IsReadOnly => !propertyInfo.CanWrite;
