@@ -10,4 +10,6 @@ public readonly partial struct StringValue : IEquatable<StringValue>
         // The init-only setter means Value can be assigned only during initialization.
         init => _value = value;
     }
+
+    public bool Equals(StringValue other) => string.Equals(_value, other._value, StringComparison.Ordinal);
 }

@@ -1,6 +1,5 @@
 using Ralverio.ImageMounter;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
-using LorreVan.IO.Native;
 using DiscUtils;
 using Microsoft.Win32;
 using System;
@@ -14,9 +13,7 @@ using System.Windows.Forms;
 using Ralverio.ImageMounter.Collections;
 using Ralverio.ImageMounter.IO;
 using static Ralverio.ImageMounter.Devio.Server.Interaction.DevioServiceFactory;
-using static LorreVan.Misc;
 using LTRData.Extensions.Buffers;
-using Ralverio.ImageMounter.IO.Generic;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 using LorreVan.Utils.ViewClass;

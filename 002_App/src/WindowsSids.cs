@@ -10,4 +10,10 @@ internal static partial class WindowsSids
     private static readonly SecurityIdentifier AdministratorsSid = new SecurityIdentifier(sidType: WellKnownSidType.BuiltinAdministratorsSid, domainSid: null);
 
     private static readonly SecurityIdentifier CurrentUserSid = GetCurrentUserSid();
+
+    private static SecurityIdentifier GetCurrentUserSid()
+    {
+        using WindowsIdentity identity = WindowsIdentity.GetCurrent();
+        return identity.User;
+    }
 }
