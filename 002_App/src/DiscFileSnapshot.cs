@@ -50,4 +50,10 @@ internal readonly partial struct DiscFileSnapshot : IEquatable<DiscFileSnapshot>
                EqualityComparer<IReadOnlyCollection<FileEntry>>.Default.Equals(entries, other.entries) &&
                EqualityComparer<IReadOnlyCollection<LookupKey>>.Default.Equals(lookupKeys, other.lookupKeys);
     }
+
+    private bool PrintMembers(StringBuilder builder)
+    {
+        builder.Append($"Stream = {stream}, FileSystemInfo = {fileSystemInfo}, FileSystem = {fileSystem}, Entries = {entries}, LookupKeys = {lookupKeys}");
+        return true;
+    }
 }

@@ -1,4 +1,5 @@
 using System.Text;
+using System.IO;
 using System.Text.Encodings.Web;
 
 internal sealed partial class HtmlEncodedWriter : NullTextWriter
@@ -11,6 +12,10 @@ internal sealed partial class HtmlEncodedWriter : NullTextWriter
 
         writer.WriteLine($"<RegistryKey Name=\"{HtmlEncoder.Default.Encode(rootname)}\">");
     }
+
+    public TextWriter GetDestination() => _writer;
+
+    private static string Encode(string text) => HtmlEncoder.Default.Encode(text);
 
     public override void Close()
     {
@@ -39,7 +44,7 @@ internal sealed partial class HtmlEncodedWriter : NullTextWriter
 
             if (isvalue)
             {
-                buffer = buffer.TrimEnd(';');
+                buffer = buffer.TrimEnd(':');
             }
 
             buffer = Encode(buffer);

@@ -24,4 +24,15 @@ public sealed partial class DiskIdentity
         return GetIdentifier().ToString();
     }
 
+    public string? Name
+    {
+        get => name;
+        set => name = value;
+    }
+
+    public string? GetName() => name;
+
+    public string? GetDescription() => originalName;
+
+    public Guid GetIdentifier() => id;
 }

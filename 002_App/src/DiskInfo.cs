@@ -4,31 +4,31 @@ using System.Text;
 
 internal partial struct DiskInfo : System.IEquatable<DiskInfo>
 {
-    private bool isOffline;
+    private bool isOpticalImage;
 
-    private bool isReadOnly;
+    private bool isWritable;
 
     private long diskSize;
 
     private uint sectorSize;
 
-    private bool isRemovable;
+    private bool isPhysicalDisk;
 
-    private bool isMounted;
+    private bool supportsFileSystem;
 
     private int partitionCount;
 
     private System.Collections.Generic.IReadOnlyCollection<LookupKey> keys;
 
-    public DiskInfo(bool isOffline, bool isReadOnly, long diskSize, uint sectorSize, bool isRemovable, bool isMounted, int partitionCount,
+    public DiskInfo(bool isOpticalImage, bool isWritable, long diskSize, uint sectorSize, bool isPhysicalDisk, bool supportsFileSystem, int partitionCount,
         System.Collections.Generic.IReadOnlyCollection<LookupKey> keys)
     {
-        this.isOffline = isOffline;
-        this.isReadOnly = isReadOnly;
+        this.isOpticalImage = isOpticalImage;
+        this.isWritable = isWritable;
         this.diskSize = diskSize;
         this.sectorSize = sectorSize;
-        this.isRemovable = isRemovable;
-        this.isMounted = isMounted;
+        this.isPhysicalDisk = isPhysicalDisk;
+        this.supportsFileSystem = supportsFileSystem;
         this.partitionCount = partitionCount;
         this.keys = keys;
     }
@@ -74,12 +74,12 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
     public override readonly int GetHashCode()
     {
         ref readonly DiskInfo self = ref this;
-        return ((((((((System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(self.isOffline) * -1521134295 +
-                      System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isReadOnly)) * -1521134295 +
+        return ((((((((System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(self.isOpticalImage) * -1521134295 +
+                      System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isWritable)) * -1521134295 +
                      System.Collections.Generic.EqualityComparer<long>.Default.GetHashCode(this.diskSize)) * -1521134295 +
                     System.Collections.Generic.EqualityComparer<uint>.Default.GetHashCode(this.sectorSize)) * -1521134295 +
-                   System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isRemovable)) * -1521134295 +
-                  System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isMounted)) * -1521134295 +
+                   System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isPhysicalDisk)) * -1521134295 +
+                  System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.supportsFileSystem)) * -1521134295 +
                  System.Collections.Generic.EqualityComparer<int>.Default.GetHashCode(this.partitionCount)) * -1521134295 +
                 System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyCollection<LookupKey>>
                     .Default.GetHashCode(this.keys)));
@@ -98,18 +98,43 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
 
     public readonly bool Equals(DiskInfo other)
     {
-        if (System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isOffline, other.isOffline) &&
-            System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isReadOnly, other.isReadOnly))
+        if (System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isOpticalImage, other.isOpticalImage) &&
+            System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isWritable, other.isWritable))
         {
             return System.Collections.Generic.EqualityComparer<long>.Default.Equals(this.diskSize, other.diskSize) &&
                    System.Collections.Generic.EqualityComparer<uint>.Default.Equals(this.sectorSize, other.sectorSize) &&
-                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isRemovable, other.isRemovable) &&
-                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isMounted, other.isMounted) &&
+                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPhysicalDisk, other.isPhysicalDisk) &&
+                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.supportsFileSystem, other.supportsFileSystem) &&
                    System.Collections.Generic.EqualityComparer<int>.Default.Equals(this.partitionCount, other.partitionCount) &&
                    System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyCollection<LookupKey>>
                        .Default.Equals(this.keys, other.keys);
         }
 
         return false;
+    }
+
+    public readonly bool IsOpticalImage() => isOpticalImage;
+
+    public readonly bool IsWritable() => isWritable;
+
+    public readonly bool mxi() => isWritable;
+
+    public readonly uint GetSectorSize() => sectorSize;
+
+    /// <summary>
+    /// True when the image holds a recognised partition table.
+    /// </summary>
+    public readonly bool IsPhysicalDisk() => isPhysicalDisk;
+
+    public readonly bool SupportsFileSystem() => supportsFileSystem;
+
+    public readonly bool mxj() => supportsFileSystem;
+
+    public readonly System.Collections.Generic.IReadOnlyCollection<LookupKey> GetDetails() => keys;
+
+    private readonly bool PrintMembers(System.Text.StringBuilder builder)
+    {
+        builder.Append($"IsOpticalImage = {isOpticalImage}, IsWritable = {isWritable}, DiskSize = {diskSize}, SectorSize = {sectorSize}, IsPhysicalDisk = {isPhysicalDisk}, SupportsFileSystem = {supportsFileSystem}, PartitionCount = {partitionCount}, Keys = {keys}");
+        return true;
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using DiscUtils;
+using Ralverio.ImageMounter.Devio.Server.Interaction;
 using Ralverio.ImageMounter.IO.Native;
 
 [Serializable]
@@ -18,6 +19,13 @@ internal sealed partial class VirtualDiskFileInfo : System.IO.FileSystemInfo
         _FullName = path;
         _OpenFunction = openFunction ?? OpenRead;
     }
+
+    public VirtualDiskFileInfo(string path)
+        : this(path, null)
+    {
+    }
+
+    private VirtualDisk OpenRead(FileAccess access) => DevioServiceFactory.GetDiscUtilsVirtualDisk(_FullName, access);
 
     public override string Name
     {
