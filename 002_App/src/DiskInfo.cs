@@ -1,6 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
+using DiscUtils;
+using DiscUtils.Iso9660;
+using DiscUtils.Streams;
+using Ralverio.ImageMounter.Devio.Server.GenericProviders;
+using Ralverio.ImageMounter.Devio.Server.Interaction;
+using Ralverio.ImageMounter.Devio.Server.SpecializedProviders;
+using Ralverio.ImageMounter.IO.Streams;
 
 internal partial struct DiskInfo : System.IEquatable<DiskInfo>
 {
@@ -136,5 +145,68 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
     {
         builder.Append($"IsOpticalImage = {isOpticalImage}, IsWritable = {isWritable}, DiskSize = {diskSize}, SectorSize = {sectorSize}, IsPhysicalDisk = {isPhysicalDisk}, SupportsFileSystem = {supportsFileSystem}, PartitionCount = {partitionCount}, Keys = {keys}");
         return true;
+    }
+
+    /// <summary>
+    /// Opens the image with the provider that its type selects. Multi-part raw images continue in
+    /// files whose numeric extension counts up from the given one.
+    /// </summary>
+    private static IDevioProvider OpenProvider(string imagePath, DevioServiceFactory.ProviderType providerType, FileAccess access)
+    {
+        var share = access.HasFlag(FileAccess.Write) ? FileShare.Read : FileShare.ReadWrite | FileShare.Delete;
+
+        switch (providerType)
+        {
+            case DevioServiceFactory.ProviderType.None:
+                return new DevioProviderFromStream(new FileStream(imagePath, FileMode.Open, access, share), true);
+
+            case DevioServiceFactory.ProviderType.DiscUtils:
+                var disk = DevioServiceFactory.GetDiscUtilsVirtualDisk(imagePath, access);
+                return new DevioProviderFromStream(disk.Content, true)
+                {
+                    SectorSize = (uint)disk.SectorSize
+                };
+
+            case DevioServiceFactory.ProviderType.MultiPartRaw:
+                var extension = Path.GetExtension(imagePath).TrimStart('.');
+                var parts = new List<Stream>();
+                for (long number = long.Parse(extension); ; number++)
+                {
+                    var partPath = Path.ChangeExtension(imagePath, number.ToString().PadLeft(extension.Length, '0'));
+                    if (!File.Exists(partPath))
+                        break;
+                    parts.Add(new FileStream(partPath, FileMode.Open, access, share));
+                }
+                return new DevioProviderFromStream(new CombinedSeekStream(access.HasFlag(FileAccess.Write), parts.ToArray()), true);
+
+            case DevioServiceFactory.ProviderType.LibEwf:
+                // 1 is libewf's read access flag.
+                return new DevioProviderLibEwf([imagePath], access.HasFlag(FileAccess.Write) ? DevioProviderLibEwf.AccessFlagsWrite : 1);
+
+            default:
+                throw new NotSupportedException($"No {providerType} provider is part of this program");
+        }
+    }
+
+    /// <summary>
+    /// Reads what the mount dialog needs to know about an image: size and sector size, whether it
+    /// is an optical image, can be written, holds a partition table and a file system.
+    /// </summary>
+    internal static DiskInfo FromImage(string imagePath, DevioServiceFactory.ProviderType providerType)
+    {
+        using var provider = OpenProvider(imagePath, providerType, FileAccess.Read);
+        using var stream = DevioServiceFactory.OpenImageAsStream(provider, FileAccess.Read);
+
+        var isOptical = CDReader.Detect(stream);
+        var isWritable = DevioServiceFactory.GetSupportedVirtualDiskAccess(providerType, imagePath).Contains(DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal);
+
+        using var disk = new DiscUtils.Raw.Disk(stream, Ownership.None);
+        var partitions = disk.IsPartitioned ? disk.Partitions.Partitions : [];
+
+        var supportsFileSystem = isOptical
+            || FileSystemManager.DetectFileSystems(stream).Length > 0
+            || partitions.Any(partition => FileSystemManager.DetectFileSystems(partition.Open()).Length > 0);
+
+        return new DiskInfo(isOptical, isWritable, provider.Length, provider.SectorSize, disk.IsPartitioned, supportsFileSystem, partitions.Count, null);
     }
 }

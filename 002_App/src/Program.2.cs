@@ -23,7 +23,7 @@ internal static partial class DiskImageTasks
     /// </summary>
     private static readonly Guid ComponentGuid = new Guid(ResourceStrings.GetString(114833592));
 
-    static async Task<string> BackupFileAsync(IWin32Window parentWindow, string fileName)
+    internal static async Task<string> BackupFileAsync(IWin32Window parentWindow, string fileName)
     {
         // Loops until a path is initialized or the user gives up; every exit returns either the
         // accepted path or null.
@@ -179,7 +179,7 @@ internal static partial class DiskImageTasks
         return disk;
     }
 
-    static async ValueTask<bool> InstallDriver(IWin32Window parentform, Func<CancellationToken, Task<string>> getSetupPath, CancellationToken cancellationToken)
+    internal static async ValueTask<bool> InstallDriver(IWin32Window parentform, Func<CancellationToken, Task<string>> getSetupPath, CancellationToken cancellationToken)
     {
         // Returns true without prompting when a driver version is already detected.
         if (DiskImageHelpers.DriverVersion != null)
@@ -205,300 +205,71 @@ internal static partial class DiskImageTasks
         return DiskImageHelpers.DriverVersion != null;
     }
 
-    private static KeyValuePair<string, StreamBuilder> Convert(KeyValuePair<string, CDBuilder> entry) =>
-        new KeyValuePair<string, StreamBuilder>(entry.Key, entry.Value);
+    internal static Guid GetSaveDialogGuid() => ComponentGuid;
 
-    private static bool HasStream(DiskImageRecord record) => record.FileSystem is not null;
-
-    private static (string, Stream, IFileSystem) SelectEntry(DiskImageRecord record) =>
-        (record.Name, record.Stream, record.FileSystem);
-
-    private sealed class ModalDialogHandler<T> where T : IWin32Window, ISynchronizeInvoke
+    /// <summary>
+    /// Asks for an image file path, starting from <paramref name="fileName"/>. Cancelling the
+    /// dialog throws <see cref="OperationCanceledException"/>.
+    /// </summary>
+    internal static void PromptForPath(IWin32Window parentWindow, ref string fileName)
     {
-        public T Owner;
-
-        internal void HandleRequest(object sender, MountStatusEventArgs e)
+        using var dialog = new SaveFileDialog
         {
-            // Missing text throws before any dialog is shown.
-            ArgumentNullException.ThrowIfNull(e.Caption);
-            ArgumentNullException.ThrowIfNull(e.Message);
-            ArgumentNullException.ThrowIfNull(e.Details);
+            FileName = fileName,
+            OverwritePrompt = false,
+            ClientGuid = ComponentGuid
+        };
 
-            using var dialog = new MainForm
-            {
-                Caption = e.Caption,
-                Message = e.Message,
-                Details = e.Details,
-                StartPosition = FormStartPosition.CenterParent
-            };
+        if (dialog.ShowDialog(parentWindow) != DialogResult.OK)
+            throw new OperationCanceledException();
 
-            // Invoke runs the dialog on the owner's interface thread and blocks this thread until
-            // it closes.
-            var result = (DialogResult?)Owner.Invoke(new Func<DialogResult>(() => dialog.ShowDialog(Owner)), null);
-
-            // Yes stands for ignore-all; closing the dialog any other way aborts.
-            e.Result = result switch
-            {
-                DialogResult.Retry => ResultChoice.Retry,
-                DialogResult.Ignore => ResultChoice.Ignore,
-                DialogResult.Yes => ResultChoice.IgnoreAll,
-                _ => ResultChoice.Abort
-            };
-        }
+        fileName = dialog.FileName;
     }
 
-    private sealed class DeviceParameterBuilder<T> where T : IWin32Window, ISynchronizeInvoke
-    {
-        public DiscUtils.VirtualDisk DiskImage;
-        public string Path;
-        public FileSystemParameters FileSystemOptions;
-        public bool ReadOnly;
+    private static FileStream OpenImageFile(FileInfo file) =>
+        file.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
 
-        internal VirtualDiskHost BuildServiceArgs(DiskServiceKey key)
+    /// <summary>
+    /// Creates the image file if it does not exist; an existing file is kept as it is.
+    /// </summary>
+    private static void InitializeImageFile(FileInfo file)
+    {
+        using var stream = file.Open(FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+    }
+
+    /// <summary>
+    /// Opens the service that serves the image and creates its disk on the adapter.
+    /// </summary>
+    internal static async Task<DevioServiceBase> CreateDiskCoreAsync(
+        ScsiAdapter adapter,
+        string path,
+        DevioServiceFactory.VirtualDiskAccess access,
+        DevioServiceFactory.ProviderType proxy,
+        bool isRemovable,
+        DeviceFlags flags,
+        uint blocksize,
+        string writeOverlayImage,
+        bool isCdrom,
+        bool isWritable,
+        bool isRemote,
+        bool forceNew,
+        Action<string> progress)
+    {
+        if (proxy != DevioServiceFactory.ProviderType.None)
+            throw new NotSupportedException($"No service that serves a {proxy} provider to the adapter is part of this program");
+
+        var length = await Task.Run(() => new FileInfo(path).Length).ConfigureAwait(false);
+
+        var service = new DevioNoneService(path, length, access)
         {
-            // An image that cannot be written is exposed as a read-only file system with the
-            // read-only flag; both variants are removable.
-            if (!DiskImage.Content.CanWrite)
-            {
-                return new VirtualDiskHost
-                {
-                    ServiceName = key.ServiceName,
-                    Provider = key.Provider,
-                    ImagePath = Path,
-                    Parameters = FileSystemOptions,
-                    ReadOnly = ReadOnly,
-                    BlockSize = key.BlockSize,
-                    Access = DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem,
-                    Flags = DeviceFlags.ReadOnly | DeviceFlags.Removable
-                };
-            }
+            SectorSize = blocksize,
+            WriteOverlayImageName = writeOverlayImage,
+            AdditionalFlags = flags | (isRemovable ? DeviceFlags.Removable : 0) | (isCdrom ? DeviceFlags.DeviceTypeCD : 0)
+        };
 
-            return new VirtualDiskHost
-            {
-                ServiceName = key.ServiceName,
-                Provider = key.Provider,
-                ImagePath = Path,
-                Parameters = FileSystemOptions,
-                ReadOnly = ReadOnly,
-                BlockSize = key.BlockSize,
-                Access = DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem,
-                Flags = DeviceFlags.Removable
-            };
-        }
-    }
-
-    private sealed class FileSystemMountHandler<T> where T : IWin32Window, ISynchronizeInvoke
-    {
-        public DiskSourceOptions Source;
-        public Action<string> OnProgress;
-        public CancellationToken Cancellation;
-
-        internal VirtualDiskHost CreateFileSystemArgs((string, Stream, IFileSystem) entry) =>
-            CreateFileSystemHost(entry, Source.Image.FullName, Source.GetFileSystemParameters(), Source.MountPoint, OnProgress, Cancellation);
-    }
-
-    private sealed class ScsiEnumerationHandler<T> where T : IWin32Window, ISynchronizeInvoke
-    {
-        public ScsiAdapter Adapter;
-        public T Owner;
-        public Action<string> OnProgress;
-        public CancellationToken Cancellation;
-
-        internal IEnumerable<VirtualDiskHost> EnumerateDevices(DiskSourceOptions options) =>
-            EnumerateScsiDevices(Adapter, options, Owner, OnProgress, Cancellation);
-    }
-
-    private sealed class DiskEnumerationHandler<T> where T : IWin32Window, ISynchronizeInvoke
-    {
-        public T Owner;
-        public Action<string> OnProgress;
-        public CancellationToken Cancellation;
-
-        internal IEnumerable<VirtualDiskHost> EnumerateDisks(DiskSourceOptions options) =>
-            EnumerateDiskDevices(options, Owner, OnProgress, Cancellation);
-    }
-
-    private sealed class CancelableActionHandler<T> where T : IWin32Window, ISynchronizeInvoke
-    {
-        public CancellationToken Cancellation;
-        public bool Cancelled;
-        public T Owner;
-
-        internal void HandleAction(object sender, FileSystemCreationArgs e)
+        using (service)
         {
-            // The token is checked before the Cancelled flag, so it throws even after the user has
-            // cancelled the dialogs.
-            Cancellation.ThrowIfCancellationRequested();
-
-            // After a Cancel choice every later item is skipped without another dialog.
-            if (Cancelled)
-            {
-                e.Skip = true;
-                return;
-            }
-
-            var result = DialogResult.None;
-
-            // The result is captured by the lambda; Invoke is synchronous, so it is set before the
-            // switch reads it.
-            Owner.Invoke(new Func<DialogResult>(() => result = ShowOptionsDialog()), null);
-
-            switch (result)
-            {
-                // Ignore skips only this item, Cancel skips this and all later ones, and Abort
-                // stops the whole operation; any other result carries on.
-                case DialogResult.Ignore:
-                    e.Skip = true;
-                    return;
-
-                case DialogResult.Cancel:
-                    Cancelled = true;
-                    e.Skip = true;
-                    return;
-
-                case DialogResult.Abort:
-                    throw new OperationCanceledException();
-
-                default:
-                    return;
-            }
-
-            DialogResult ShowOptionsDialog()
-            {
-                using var form = new GuidEditorForm
-                {
-                    HasExistingKey = e.ExistingKey.HasValue,
-                    HasParentKey = e.ParentKey.HasValue,
-                    ParentId = e.ParentKey?.Id,
-                    HasDefaultKey = e.DefaultKey.HasValue,
-                    Overwrite = e.Overwrite,
-                    Skip = e.Skip,
-                    PreserveAttributes = e.PreserveAttributes,
-                    PreserveTimes = e.PreserveTimes,
-                    Recursive = e.Recursive
-                };
-
-                if (e.IsDirectory)
-                    form.Caption = ResourceStrings.GetString(114935194) + e.Name + ResourceStrings.GetString(114912614);
-                else
-                    form.Caption = ResourceStrings.GetString(114912535) + e.Name + ResourceStrings.GetString(114912614);
-
-                var dialogResult = form.ShowDialog();
-
-                // Edited options are copied back to the event only on OK; otherwise the values it
-                // came with stay.
-                if (dialogResult == DialogResult.OK)
-                {
-                    e.Overwrite = form.Overwrite;
-                    e.Skip = form.Skip;
-                    e.PreserveAttributes = form.PreserveAttributes;
-                    e.PreserveTimes = form.PreserveTimes;
-                    e.Recursive = form.Recursive;
-                }
-
-                return dialogResult;
-            }
-        }
-    }
-
-    private sealed class PathPromptHandler<T> where T : IWin32Window, ISynchronizeInvoke
-    {
-        public CancellationToken Cancellation;
-        public bool Cancelled;
-        public string Path;
-        public T Owner;
-
-        internal void HandlePathPrompt(object sender, PathPrompt e)
-        {
-            Cancellation.ThrowIfCancellationRequested();
-
-            // Once cancelled, later prompts return without touching the value.
-            if (Cancelled)
-                return;
-
-            // Prefills with the remembered value, so a shown dialog starts with it.
-            e.Value ??= Path;
-
-            // The first request reuses a remembered value without asking; a retry always asks,
-            // because the last value was rejected.
-            if (!e.IsRetry && Path != null)
-                return;
-
-            Func<(DialogResult, string)> showDialog;
-
-            // Retries and new values use masked input; the plain prompt also shows the detail
-            // text.
-            if (e.IsRetry)
-            {
-                showDialog = () =>
-                {
-                    using var form = new InputForm
-                    {
-                        UsePasswordChar = true,
-                        InputText = e.Value,
-                        PromptText = $"{ResourceStrings.GetString(114935537)}{e.ItemName}{ResourceStrings.GetString(114935494)}{e.Location}{ResourceStrings.GetString(114935083)}"
-                    };
-
-                    var dialogResult = form.ShowDialog();
-                    return (dialogResult, form.InputText);
-                };
-            }
-            else if (e.IsNewValue)
-            {
-                showDialog = () =>
-                {
-                    using var form = new InputForm
-                    {
-                        UsePasswordChar = true,
-                        InputText = e.Value,
-                        PromptText = $"{ResourceStrings.GetString(114935090)}{e.ItemName}{ResourceStrings.GetString(114935494)}{e.Location}{ResourceStrings.GetString(114935043)}"
-                    };
-
-                    var dialogResult = form.ShowDialog();
-                    return (dialogResult, form.InputText);
-                };
-            }
-            else
-            {
-                showDialog = () =>
-                {
-                    using var form = new InputForm
-                    {
-                        UsePasswordChar = false,
-                        InputText = e.Value,
-                        PromptText = $"{ResourceStrings.GetString(114935090)}{e.ItemName}{ResourceStrings.GetString(114935494)}{e.Location}{ResourceStrings.GetString(114935136)}{e.Detail}{ResourceStrings.GetString(114935212)}"
-                    };
-
-                    var dialogResult = form.ShowDialog();
-                    return (dialogResult, form.InputText);
-                };
-            }
-
-            (DialogResult, string) result = default;
-
-            Owner.Invoke(new Func<(DialogResult, string)>(() => result = showDialog()), null);
-
-            // Cleared so that only an OK result supplies a value; OK also remembers it for later
-            // prompts.
-            e.Value = null;
-
-            switch (result.Item1)
-            {
-                case DialogResult.OK:
-                    Path = e.Value = result.Item2;
-                    return;
-
-                case DialogResult.Cancel:
-                    // Later prompts then return without a dialog.
-                    Cancelled = true;
-                    return;
-
-                case DialogResult.Abort:
-                    throw new OperationCanceledException();
-
-                default:
-                    return;
-            }
+            throw new NotSupportedException($"The adapter driver's create-disk call is not part of this program; {adapter.DevicePath} gets no disk for {path}");
         }
     }
 }
