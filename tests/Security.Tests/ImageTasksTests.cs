@@ -1,0 +1,80 @@
+using DiscUtils.Iso9660;
+using DiscUtils.Partitions;
+using Ralverio.ImageMounter.Devio.Server.Interaction;
+using Xunit;
+
+namespace Security.Tests;
+
+public sealed class ImageTasksTests : IDisposable
+{
+    private readonly string folder = Directory.CreateTempSubdirectory().FullName;
+
+    public void Dispose() => Directory.Delete(folder, true);
+
+    [Fact]
+    public void RawImageWithPartitionTableReadsAsPartitionedWritableDisk()
+    {
+        var path = Path.Join(folder, "disk.img");
+        using (var file = File.Create(path))
+        using (var disk = DiscUtils.Raw.Disk.Initialize(file, DiscUtils.Streams.Ownership.None, 8 << 20))
+        {
+            BiosPartitionTable.Initialize(disk, WellKnownPartitionType.WindowsFat);
+        }
+
+        var info = DiskInfo.FromImage(path, DevioServiceFactory.ProviderType.None);
+
+        Assert.Equal(8L << 20, info.DiskSize);
+        Assert.Equal(512u, info.GetSectorSize());
+        Assert.True(info.IsPhysicalDisk());
+        Assert.True(info.IsWritable());
+        Assert.False(info.IsOpticalImage());
+        Assert.False(info.SupportsFileSystem());
+    }
+
+    [Fact]
+    public void OpticalImageReadsAsOpticalWithFileSystem()
+    {
+        var path = Path.Join(folder, "cd.iso");
+        var builder = new CDBuilder { VolumeIdentifier = "TEST" };
+        builder.AddFile("README.TXT", "hello"u8.ToArray());
+        builder.Build(path);
+
+        var info = DiskInfo.FromImage(path, DevioServiceFactory.ProviderType.None);
+
+        Assert.True(info.IsOpticalImage());
+        Assert.True(info.SupportsFileSystem());
+        Assert.False(info.IsPhysicalDisk());
+    }
+
+    [Fact]
+    public void MultiPartRawImageJoinsPartsByCountingExtension()
+    {
+        File.WriteAllBytes(Path.Join(folder, "disk.001"), new byte[4096]);
+        File.WriteAllBytes(Path.Join(folder, "disk.002"), new byte[2048]);
+        File.WriteAllBytes(Path.Join(folder, "disk.004"), new byte[512]);
+
+        var info = DiskInfo.FromImage(Path.Join(folder, "disk.001"), DevioServiceFactory.ProviderType.MultiPartRaw);
+
+        Assert.Equal(6144L, info.DiskSize);
+    }
+
+    [Fact]
+    public void MissingFileAndProviderWithoutImplementationFail()
+    {
+        Assert.Throws<FileNotFoundException>(() => DiskInfo.FromImage(Path.Join(folder, "none.img"), DevioServiceFactory.ProviderType.None));
+
+        File.WriteAllBytes(Path.Join(folder, "disk.qcow2"), new byte[512]);
+        Assert.Throws<NotSupportedException>(() => DiskInfo.FromImage(Path.Join(folder, "disk.qcow2"), DevioServiceFactory.ProviderType.LibQcow));
+    }
+
+    [Fact]
+    public void DiskInfoEqualityComparesEveryField()
+    {
+        var first = new DiskInfo(false, true, 1024, 512, true, true, 1, null);
+
+        Assert.Equal(first, new DiskInfo(false, true, 1024, 512, true, true, 1, null));
+        Assert.Equal(first.GetHashCode(), new DiskInfo(false, true, 1024, 512, true, true, 1, null).GetHashCode());
+        Assert.NotEqual(first, new DiskInfo(false, true, 1024, 4096, true, true, 1, null));
+        Assert.True(first != new DiskInfo(false, true, 1024, 512, true, true, 2, null));
+    }
+}
