@@ -4,6 +4,7 @@ using Microsoft.Management.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Management;
 using System.Diagnostics.CodeAnalysis;
 
 internal sealed partial class DiskLengthCache : ConnectionOptions
@@ -88,5 +89,24 @@ internal sealed partial class DiskLengthCache : ConnectionOptions
         {
             yield return new("" + path, path + "");
         }
+    }
+
+    /// <summary>
+    /// The volume behind a file that stands for a volume under one of the alias names that
+    /// <see cref="GetVolumeInfo"/> makes, with <see cref="DiskImageFormat.None"/> as its format;
+    /// (null, None) for any other file.
+    /// </summary>
+    public static (string, DiskImageFormat) GetBackingDisk(string path)
+    {
+        if (caseInsensitiveNames.IsEmpty)
+        {
+            foreach (var _ in GetVolumeInfo())
+            {
+            }
+        }
+
+        return spanLookup.TryGetValue(System.IO.Path.GetFileName(path.AsSpan()), out var volume)
+            ? (volume.TrimEnd('\\'), DiskImageFormat.None)
+            : (null, DiskImageFormat.None);
     }
 }
