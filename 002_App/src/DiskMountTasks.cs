@@ -11,6 +11,15 @@ using System.Windows;
 
 internal static partial class DiskMountTasks
 {
+    private static readonly SemaphoreSlim LogFileSemaphore = new(1, 1);
+
+    internal static readonly string LogFilePath = Path.Join(Path.GetTempPath(), "Security.log");
+
+    /// <summary>
+    /// Writes the log entry before it returns, for callers that are not async.
+    /// </summary>
+    internal static void WriteLog(string message) => WriteLogFileAsync(message, CancellationToken.None).GetAwaiter().GetResult();
+
     /// <summary>
     /// Waits for a newly attached disk's volumes, brings each online, gives it a free drive letter
     /// if it has no mount point, and runs the unlock tool where one applies. Returns the volumes
@@ -131,7 +140,7 @@ internal static partial class DiskMountTasks
     /// </summary>
     internal static async Task DetachVirtualDiskAsync(IDisposableChildren disk, Window owner)
     {
-        var service = disk.GetService();
+        var service = disk.GetVirtualDiskService();
         if (service is null)
             return;
 
@@ -142,7 +151,7 @@ internal static partial class DiskMountTasks
                 try
                 {
                     // Only a missing drive is ignored; any other error leaves this method.
-                    child.GetService().RemoveDeviceSafe();
+                    child.GetVirtualDiskService().RemoveDeviceSafe();
                 }
                 catch (DriveNotFoundException)
                 {
