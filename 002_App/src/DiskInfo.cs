@@ -1,34 +1,43 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
+using DiscUtils;
+using DiscUtils.Iso9660;
+using DiscUtils.Streams;
+using Ralverio.ImageMounter.Devio.Server.GenericProviders;
+using Ralverio.ImageMounter.Devio.Server.Interaction;
+using Ralverio.ImageMounter.Devio.Server.SpecializedProviders;
+using Ralverio.ImageMounter.IO.Streams;
 
 internal partial struct DiskInfo : System.IEquatable<DiskInfo>
 {
-    private bool isOffline;
+    private bool isOpticalImage;
 
-    private bool isReadOnly;
+    private bool isWritable;
 
     private long diskSize;
 
     private uint sectorSize;
 
-    private bool isRemovable;
+    private bool isPhysicalDisk;
 
-    private bool isMounted;
+    private bool supportsFileSystem;
 
     private int partitionCount;
 
     private System.Collections.Generic.IReadOnlyCollection<LookupKey> keys;
 
-    public DiskInfo(bool isOffline, bool isReadOnly, long diskSize, uint sectorSize, bool isRemovable, bool isMounted, int partitionCount,
+    public DiskInfo(bool isOpticalImage, bool isWritable, long diskSize, uint sectorSize, bool isPhysicalDisk, bool supportsFileSystem, int partitionCount,
         System.Collections.Generic.IReadOnlyCollection<LookupKey> keys)
     {
-        this.isOffline = isOffline;
-        this.isReadOnly = isReadOnly;
+        this.isOpticalImage = isOpticalImage;
+        this.isWritable = isWritable;
         this.diskSize = diskSize;
         this.sectorSize = sectorSize;
-        this.isRemovable = isRemovable;
-        this.isMounted = isMounted;
+        this.isPhysicalDisk = isPhysicalDisk;
+        this.supportsFileSystem = supportsFileSystem;
         this.partitionCount = partitionCount;
         this.keys = keys;
     }
@@ -74,12 +83,12 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
     public override readonly int GetHashCode()
     {
         ref readonly DiskInfo self = ref this;
-        return ((((((((System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(self.isOffline) * -1521134295 +
-                      System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isReadOnly)) * -1521134295 +
+        return ((((((((System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(self.isOpticalImage) * -1521134295 +
+                      System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isWritable)) * -1521134295 +
                      System.Collections.Generic.EqualityComparer<long>.Default.GetHashCode(this.diskSize)) * -1521134295 +
                     System.Collections.Generic.EqualityComparer<uint>.Default.GetHashCode(this.sectorSize)) * -1521134295 +
-                   System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isRemovable)) * -1521134295 +
-                  System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isMounted)) * -1521134295 +
+                   System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.isPhysicalDisk)) * -1521134295 +
+                  System.Collections.Generic.EqualityComparer<bool>.Default.GetHashCode(this.supportsFileSystem)) * -1521134295 +
                  System.Collections.Generic.EqualityComparer<int>.Default.GetHashCode(this.partitionCount)) * -1521134295 +
                 System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyCollection<LookupKey>>
                     .Default.GetHashCode(this.keys)));
@@ -98,18 +107,106 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
 
     public readonly bool Equals(DiskInfo other)
     {
-        if (System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isOffline, other.isOffline) &&
-            System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isReadOnly, other.isReadOnly))
+        if (System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isOpticalImage, other.isOpticalImage) &&
+            System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isWritable, other.isWritable))
         {
             return System.Collections.Generic.EqualityComparer<long>.Default.Equals(this.diskSize, other.diskSize) &&
                    System.Collections.Generic.EqualityComparer<uint>.Default.Equals(this.sectorSize, other.sectorSize) &&
-                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isRemovable, other.isRemovable) &&
-                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isMounted, other.isMounted) &&
+                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.isPhysicalDisk, other.isPhysicalDisk) &&
+                   System.Collections.Generic.EqualityComparer<bool>.Default.Equals(this.supportsFileSystem, other.supportsFileSystem) &&
                    System.Collections.Generic.EqualityComparer<int>.Default.Equals(this.partitionCount, other.partitionCount) &&
                    System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyCollection<LookupKey>>
                        .Default.Equals(this.keys, other.keys);
         }
 
         return false;
+    }
+
+    public readonly bool IsOpticalImage() => isOpticalImage;
+
+    public readonly bool IsWritable() => isWritable;
+
+    public readonly bool mxi() => isWritable;
+
+    public readonly uint GetSectorSize() => sectorSize;
+
+    /// <summary>
+    /// True when the image holds a recognised partition table.
+    /// </summary>
+    public readonly bool IsPhysicalDisk() => isPhysicalDisk;
+
+    public readonly bool SupportsFileSystem() => supportsFileSystem;
+
+    public readonly bool mxj() => supportsFileSystem;
+
+    public readonly System.Collections.Generic.IReadOnlyCollection<LookupKey> GetDetails() => keys;
+
+    private readonly bool PrintMembers(System.Text.StringBuilder builder)
+    {
+        builder.Append($"IsOpticalImage = {isOpticalImage}, IsWritable = {isWritable}, DiskSize = {diskSize}, SectorSize = {sectorSize}, IsPhysicalDisk = {isPhysicalDisk}, SupportsFileSystem = {supportsFileSystem}, PartitionCount = {partitionCount}, Keys = {keys}");
+        return true;
+    }
+
+    /// <summary>
+    /// Opens the image with the provider that its type selects. Multi-part raw images continue in
+    /// files whose numeric extension counts up from the given one.
+    /// </summary>
+    private static IDevioProvider OpenProvider(string imagePath, DevioServiceFactory.ProviderType providerType, FileAccess access)
+    {
+        var share = access.HasFlag(FileAccess.Write) ? FileShare.Read : FileShare.ReadWrite | FileShare.Delete;
+
+        switch (providerType)
+        {
+            case DevioServiceFactory.ProviderType.None:
+                return new DevioProviderFromStream(new FileStream(imagePath, FileMode.Open, access, share), true);
+
+            case DevioServiceFactory.ProviderType.DiscUtils:
+                var disk = DevioServiceFactory.GetDiscUtilsVirtualDisk(imagePath, access);
+                return new DevioProviderFromStream(disk.Content, true)
+                {
+                    SectorSize = (uint)disk.SectorSize
+                };
+
+            case DevioServiceFactory.ProviderType.MultiPartRaw:
+                var extension = Path.GetExtension(imagePath).TrimStart('.');
+                var parts = new List<Stream>();
+                for (long number = long.Parse(extension); ; number++)
+                {
+                    var partPath = Path.ChangeExtension(imagePath, number.ToString().PadLeft(extension.Length, '0'));
+                    if (!File.Exists(partPath))
+                        break;
+                    parts.Add(new FileStream(partPath, FileMode.Open, access, share));
+                }
+                return new DevioProviderFromStream(new CombinedSeekStream(access.HasFlag(FileAccess.Write), parts.ToArray()), true);
+
+            case DevioServiceFactory.ProviderType.LibEwf:
+                // 1 is libewf's read access flag.
+                return new DevioProviderLibEwf([imagePath], access.HasFlag(FileAccess.Write) ? DevioProviderLibEwf.AccessFlagsWrite : 1);
+
+            default:
+                throw new NotSupportedException($"No {providerType} provider is part of this program");
+        }
+    }
+
+    /// <summary>
+    /// Reads what the mount dialog needs to know about an image: size and sector size, whether it
+    /// is an optical image, can be written, holds a partition table and a file system.
+    /// </summary>
+    internal static DiskInfo FromImage(string imagePath, DevioServiceFactory.ProviderType providerType)
+    {
+        using var provider = OpenProvider(imagePath, providerType, FileAccess.Read);
+        using var stream = DevioServiceFactory.OpenImageAsStream(provider, FileAccess.Read);
+
+        var isOptical = CDReader.Detect(stream);
+        var isWritable = DevioServiceFactory.GetSupportedVirtualDiskAccess(providerType, imagePath).Contains(DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal);
+
+        using var disk = new DiscUtils.Raw.Disk(stream, Ownership.None);
+        var partitions = disk.IsPartitioned ? disk.Partitions.Partitions : [];
+
+        var supportsFileSystem = isOptical
+            || FileSystemManager.DetectFileSystems(stream).Length > 0
+            || partitions.Any(partition => FileSystemManager.DetectFileSystems(partition.Open()).Length > 0);
+
+        return new DiskInfo(isOptical, isWritable, provider.Length, provider.SectorSize, disk.IsPartitioned, supportsFileSystem, partitions.Count, null);
     }
 }
