@@ -8,7 +8,7 @@ using System.Windows;
 using Ralverio.ImageMounter.Dialogs;
 using LTRData.Extensions.Formatting;
 
-namespace ImageMounterGui
+namespace App.Dialogs
 {
     public sealed partial class MainWindow : System.Windows.Window, global::System.Windows.Forms.IWin32Window, global::System.Windows.Interop.IWin32Window
     {
