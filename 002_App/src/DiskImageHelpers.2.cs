@@ -231,7 +231,7 @@ internal static partial class DiskImageHelpers
 										}
 										else
 										{
-											statusAwaiter = layout.GetConversionStatusAsync(0u).ConfigureAwait(false).GetAwaiter();
+											statusAwaiter = layout.ReadSixValuesAsync(0u).ConfigureAwait(false).GetAwaiter();
 											if (!statusAwaiter.IsCompleted)
 											{
 												num = State = 0;
@@ -280,7 +280,7 @@ internal static partial class DiskImageHelpers
 									}
 
 									fveAwaiter.GetResult();
-									layout.Instance.Refresh();
+									Validator.Reload(layout.LateBoundObject);
 									index++;
 								}
 							}
@@ -550,7 +550,7 @@ internal static partial class DiskImageHelpers
 										isCovered = Destination != null && Extents != null && DiskImageHelpers.IsRangeInExtents(Extents, remaining, hashContext.Count);
 										if (isCovered)
 										{
-											var compareResult = DiskImageHelpers.ContentEqualsAsync(Destination, writeBuffer.AsMemory(0, hashContext.Count), remaining, Cancel).ConfigureAwait(continueOnCapturedContext: false).GetAwaiter();
+											var compareResult = DiskImageHelpers.IsZeroBlockAsync(Destination, remaining, writeBuffer.AsMemory(0, hashContext.Count), Cancel).ConfigureAwait(continueOnCapturedContext: false).GetAwaiter();
 											if (!compareResult.IsCompleted)
 											{
 												num = State = 1;

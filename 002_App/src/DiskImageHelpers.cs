@@ -61,7 +61,7 @@ internal static partial class DiskImageHelpers
 		private long elapsedTicks;
 	}
 
-	private sealed class ReportContext
+	private sealed partial class ReportContext
 	{
 		public string SourcePath;
 
@@ -197,7 +197,7 @@ internal static partial class DiskImageHelpers
 		// copied into it; it is taken from the source stream when the result is assembled.
 		var sparseBuffer = new SparseMemoryStream();
 
-		var disk = await DiscUtils.Vhdx.Disk.InitializeFixedAsync(sparseBuffer, Ownership.None, stream.Length, Geometry.FromCapacity(sparseBuffer.Length, bytesPerSector), cancel).ConfigureAwait(false);
+		var disk = await DiscUtils.Vhdx.Disk.InitializeFixedAsync(sparseBuffer, Ownership.None, stream.Length, Geometry.FromCapacity(stream.Length, bytesPerSector), cancel).ConfigureAwait(false);
 
 		var layer = (DiscUtils.Vhdx.DiskImageFile)disk.Layers.First();
 
@@ -327,7 +327,7 @@ internal static partial class DiskImageHelpers
 		// As a last resort the geometry is derived from capacity alone.
 		geometry ??= Geometry.FromCapacity(diskSize.Value);
 
-		var stream = disk.Content;
+		Stream stream = disk.Content;
 		Stream? rawStream = null;
 		List<ImageExtent>? extents = null;
 

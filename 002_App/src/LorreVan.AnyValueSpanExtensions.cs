@@ -11,6 +11,11 @@ internal static class BitLockerNative
     private static readonly ManagementScope scope = new ManagementScope(ResourceStrings.tds(114828619));
 
     /// <summary>
+    /// The BitLocker object of a volume, by its volume name.
+    /// </summary>
+    public static ManagementObjectComponent GetEncryptableVolume(string volume) => new ManagementObjectComponent(scope, volume);
+
+    /// <summary>
     /// Key protector types.
     /// </summary>
     public enum KeyProtectorType : uint

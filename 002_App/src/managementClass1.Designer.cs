@@ -380,4 +380,23 @@ internal partial class ManagementObjectComponent
     public uint abvl => (uint)currentObject["ProtectionStatus"];
 
     public string abvd => (string)currentObject["DeviceID"];
+
+    /// <summary>
+    /// True when the volume has no BitLocker object.
+    /// </summary>
+    public bool IsEmpty
+    {
+        get
+        {
+            try
+            {
+                lateBoundObject?.Get();
+                return lateBoundObject is null;
+            }
+            catch (System.Management.ManagementException ex) when (ex.ErrorCode == System.Management.ManagementStatus.NotFound)
+            {
+                return true;
+            }
+        }
+    }
 }

@@ -106,6 +106,16 @@ public partial class DevioProviderLibEwf : IDevioProvider
         Check(libewf_handle_set_utf8_header_value(handle, id, id.Length, data, data.Length, out var error), error);
     }
 
+    /// <summary>
+    /// Stores a hash value (e.g. "md5") in the image being written.
+    /// </summary>
+    public void SetHashValue(string identifier, string value)
+    {
+        var id = Encoding.UTF8.GetBytes(identifier);
+        var data = Encoding.UTF8.GetBytes(value);
+        Check(libewf_handle_set_utf8_hash_value(handle, id, id.Length, data, data.Length, out var error), error);
+    }
+
     public unsafe int Read(Span<byte> buffer, long fileOffset)
     {
         fixed (byte* ptr = buffer)
@@ -197,6 +207,9 @@ public partial class DevioProviderLibEwf : IDevioProvider
 
     [LibraryImport(LibEwf)]
     private static partial int libewf_handle_set_maximum_segment_size(IntPtr handle, ulong maximumSegmentSize, out IntPtr error);
+
+    [LibraryImport(LibEwf)]
+    private static partial int libewf_handle_set_utf8_hash_value(IntPtr handle, byte[] identifier, nint identifierLength, byte[] value, nint valueLength, out IntPtr error);
 
     [LibraryImport(LibEwf)]
     private static partial int libewf_handle_set_utf8_header_value(IntPtr handle, byte[] identifier, nint identifierLength, byte[] value, nint valueLength, out IntPtr error);
