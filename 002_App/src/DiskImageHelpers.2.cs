@@ -23,178 +23,6 @@ using LTRData.Extensions.Native;
 
 internal static partial class DiskImageHelpers
 {
-	private sealed partial class VolumeEnumerator : IEnumerable<ValueTuple<string, Stream, IFileSystem>>, IEnumerable, IEnumerator<ValueTuple<string, Stream, IFileSystem>>, IEnumerator, IDisposable
-	{
-		[DebuggerHidden]
-		public VolumeEnumerator(int state)
-		{
-			this.state = state;
-			initialThreadId = Environment.CurrentManagedThreadId;
-		}
-
-		bool IEnumerator.MoveNext()
-		{
-			var result = false;
-			var completed = false;
-			try
-			{
-				switch (state)
-				{
-					case 0:
-						state = -1;
-						count = 0;
-						state = -3;
-						// Yields a single item: the file system built from source, with a null
-						// name and stream. Freeze runs only after all entries are added, and the
-						// next MoveNext runs Cleanup and ends.
-						var fileSystem = DiskImageHelpers.CreateVirtualFileSystem(fileSystemOptions, (Stream)null);
-						DiskImageHelpers.AddFileSystemEntries(source, fileSystem, filter, streams, progress, log, cancellationToken);
-						fileSystem.Freeze();
-						count++;
-						current = new ValueTuple<string, Stream, IFileSystem>(null, null, fileSystem);
-						state = 1;
-						result = true;
-						break;
-					case 1:
-						state = -3;
-						Cleanup();
-						break;
-				}
-
-				completed = true;
-			}
-			finally
-			{
-				if (!completed)
-				{
-					((IDisposable)this).Dispose();
-				}
-			}
-
-			return result;
-		}
-	}
-
-	private sealed partial class WimImageEnumerator : IEnumerable<WimFileSystem>, IEnumerable, IEnumerator<WimFileSystem>, IEnumerator, IDisposable
-	{
-		[DebuggerHidden]
-		public WimImageEnumerator(int state)
-		{
-			this.state = state;
-			initialThreadId = Environment.CurrentManagedThreadId;
-		}
-
-		bool IEnumerator.MoveNext()
-		{
-			switch (state)
-			{
-				case 0:
-					state = -1;
-					// The WIM file is opened on the first MoveNext, not at construction. Images
-					// are yielded from index 0 to ImageCount - 1, so a file with no images yields
-					// nothing.
-					wimFile = new WimFile(File.OpenRead(path));
-					index = 0;
-					break;
-				case 1:
-					state = -1;
-					index++;
-					break;
-				default:
-					return false;
-			}
-
-			if (index < wimFile.ImageCount)
-			{
-				current = wimFile.GetImage(index);
-				state = 1;
-				return true;
-			}
-
-			return false;
-		}
-	}
-
-	private sealed partial class IsoBuildEnumerator : IEnumerable<KeyValuePair<string, CDBuilder>>, IEnumerable, IEnumerator<KeyValuePair<string, CDBuilder>>, IEnumerator, IDisposable
-	{
-		[DebuggerHidden]
-		public IsoBuildEnumerator(int state)
-		{
-			this.state = state;
-			initialThreadId = Environment.CurrentManagedThreadId;
-		}
-
-		bool IEnumerator.MoveNext()
-		{
-			var result = false;
-			var completed = false;
-			try
-			{
-				switch (state)
-				{
-					case 0:
-						state = -1;
-						modified = false;
-						images = DiskImageHelpers.EnumerateWimImages(options.SourceFile.FullName).GetEnumerator();
-						state = -3;
-						break;
-					case 1:
-						state = -3;
-						break;
-					default:
-						completed = true;
-						return false;
-				}
-
-				if (images.MoveNext())
-				{
-					WimFileSystem image = images.Current;
-					cancellationToken.ThrowIfCancellationRequested();
-					CDBuilder cdBuilder = DiskImageHelpers.CreateCdBuilder(image.VolumeLabel);
-					// Each image gets its own stream map, while modified is shared across all
-					// images.
-					DiskImageHelpers.AddDirectoryEntries(cdBuilder, image.Root, new Dictionary<long, Stream>(), ref modified, filter, log, cancellationToken);
-					if (!string.IsNullOrWhiteSpace(options.GetBootImagePath()))
-					{
-						log.Invoke(ResourceStrings.GetString(114833638));
-						// The boot image file is opened again for each image, so each builder
-						// holds its own stream.
-						cdBuilder.SetBootImage(File.OpenRead(options.GetBootImagePath()), options.GetBootEmulation(), 0);
-					}
-					current = new KeyValuePair<string, CDBuilder>(image.VolumeLabel, cdBuilder);
-					state = 1;
-					result = true;
-				}
-				else
-				{
-					DisposeImages();
-					images = null;
-				}
-
-				completed = true;
-			}
-			finally
-			{
-				if (!completed)
-				{
-					((IDisposable)this).Dispose();
-				}
-			}
-
-			return result;
-		}
-	}
-
-	private sealed partial class PendingItemEnumerator : IEnumerable<DiskServiceKey>, IEnumerable, IEnumerator<DiskServiceKey>, IEnumerator, IDisposable
-	{
-		[DebuggerHidden]
-		public PendingItemEnumerator(int state)
-		{
-			this.state = state;
-			initialThreadId = Environment.CurrentManagedThreadId;
-		}
-	}
-
 	private sealed partial class FileSystemDetector : IEnumerable<DiscFileSnapshot>, IEnumerable, IEnumerator<DiscFileSnapshot>, IEnumerator, IDisposable
 	{
 		[DebuggerHidden]
@@ -331,16 +159,6 @@ internal static partial class DiskImageHelpers
 		}
 	}
 
-	private sealed partial class ExtentEnumerator : IEnumerable<DiskImageRecord>, IEnumerable, IEnumerator<DiskImageRecord>, IEnumerator, IDisposable
-	{
-		[DebuggerHidden]
-		public ExtentEnumerator(int state)
-		{
-			this.state = state;
-			initialThreadId = Environment.CurrentManagedThreadId;
-		}
-	}
-
 	[StructLayout(LayoutKind.Auto)]
 	private partial struct DiskCombineMachine : IAsyncStateMachine
 	{
@@ -413,7 +231,7 @@ internal static partial class DiskImageHelpers
 										}
 										else
 										{
-											statusAwaiter = layout.GetConversionStatusAsync(0u).ConfigureAwait(false).GetAwaiter();
+											statusAwaiter = layout.ReadSixValuesAsync(0u).ConfigureAwait(false).GetAwaiter();
 											if (!statusAwaiter.IsCompleted)
 											{
 												num = State = 0;
@@ -462,7 +280,7 @@ internal static partial class DiskImageHelpers
 									}
 
 									fveAwaiter.GetResult();
-									layout.Instance.Refresh();
+									Validator.Reload(layout.LateBoundObject);
 									index++;
 								}
 							}
@@ -732,7 +550,7 @@ internal static partial class DiskImageHelpers
 										isCovered = Destination != null && Extents != null && DiskImageHelpers.IsRangeInExtents(Extents, remaining, hashContext.Count);
 										if (isCovered)
 										{
-											var compareResult = DiskImageHelpers.ContentEqualsAsync(Destination, writeBuffer.AsMemory(0, hashContext.Count), remaining, Cancel).ConfigureAwait(continueOnCapturedContext: false).GetAwaiter();
+											var compareResult = DiskImageHelpers.IsZeroBlockAsync(Destination, remaining, writeBuffer.AsMemory(0, hashContext.Count), Cancel).ConfigureAwait(continueOnCapturedContext: false).GetAwaiter();
 											if (!compareResult.IsCompleted)
 											{
 												num = State = 1;
@@ -994,61 +812,6 @@ internal static partial class DiskImageHelpers
 			}
 
 			return false;
-		}
-	}
-
-	private sealed partial class CdBuildImageEnumerator : IEnumerable<KeyValuePair<string, CDBuilder>>, IEnumerable, IEnumerator<KeyValuePair<string, CDBuilder>>, IEnumerator, IDisposable
-	{
-		[DebuggerHidden]
-		public CdBuildImageEnumerator(int state)
-		{
-			this.state = state;
-			initialThreadId = Environment.CurrentManagedThreadId;
-		}
-
-		bool IEnumerator.MoveNext()
-		{
-			var result = false;
-			var completed = false;
-			try
-			{
-				switch (state)
-				{
-					case 0:
-						state = -1;
-						count = 0;
-						state = -3;
-						// Yields one builder with a null key. Here the boot image is set before
-						// the entries are added.
-						CDBuilder cdBuilder = DiskImageHelpers.CreateCdBuilder(source.GetVolumeLabel());
-						if (!string.IsNullOrWhiteSpace(options.GetBootImagePath()))
-						{
-							log.Invoke(ResourceStrings.GetString(114833638));
-							cdBuilder.SetBootImage(File.OpenRead(options.GetBootImagePath()), options.GetBootEmulation(), 0);
-						}
-						DiskImageHelpers.AddFileSystemEntries(source, cdBuilder, filter, streams, progress, log, cancellationToken);
-						count++;
-						current = new KeyValuePair<string, CDBuilder>(null, cdBuilder);
-						state = 1;
-						result = true;
-						break;
-					case 1:
-						state = -3;
-						Cleanup();
-						break;
-				}
-
-				completed = true;
-			}
-			finally
-			{
-				if (!completed)
-				{
-					((IDisposable)this).Dispose();
-				}
-			}
-
-			return result;
 		}
 	}
 
