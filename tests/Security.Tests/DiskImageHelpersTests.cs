@@ -1,0 +1,81 @@
+using System.Security.Cryptography;
+using Ralverio.ImageMounter.IO.Streams;
+using Xunit;
+
+namespace Security.Tests;
+
+public sealed class DiskImageHelpersTests : IDisposable
+{
+    private readonly string folder = Directory.CreateTempSubdirectory().FullName;
+
+    public void Dispose() => Directory.Delete(folder, true);
+
+    [Fact]
+    public async Task CopyWithHashesSkipsZeroBlocksAndKeepsContent()
+    {
+        // Data, zeros, data, zeros: the zero blocks are seeked over, the trailing one by the
+        // final length.
+        var data = new byte[4 * 4096];
+        Random.Shared.NextBytes(data.AsSpan(0, 4096));
+        Random.Shared.NextBytes(data.AsSpan(8192, 4096));
+        using var source = new MemoryStream(data);
+        using var target = new MemoryStream();
+        var hashes = new Dictionary<string, byte[]> { ["SHA256"] = null };
+        var progress = new CompletionPosition(data.Length);
+        var stats = new DiskImageHelpers.TransferStatistics();
+
+        await DiskImageHelpers.uot(source, target, null, null, data.Length, 4096, true, true, hashes, progress, stats, CancellationToken.None);
+
+        Assert.Equal(data, target.ToArray());
+        Assert.Equal(SHA256.HashData(data), hashes["SHA256"]);
+        Assert.Equal(8192L, stats.urd());
+        Assert.Equal(8192L, stats.urf());
+        Assert.Equal(50d, stats.ajtx());
+        Assert.Equal(data.Length, progress.LengthComplete);
+    }
+
+    [Fact]
+    public async Task CopyWithUnknownHashNameFailsBeforeWriting()
+    {
+        using var source = new MemoryStream(new byte[4096]);
+        using var target = new MemoryStream();
+        var hashes = new Dictionary<string, byte[]> { ["no-such-hash"] = null };
+
+        await Assert.ThrowsAsync<NotSupportedException>(() => DiskImageHelpers.uot(source, target, null, null, 4096, 4096, false, false, hashes, null, new DiskImageHelpers.TransferStatistics(), CancellationToken.None));
+
+        Assert.Equal(0L, target.Length);
+    }
+
+    [Fact]
+    public void RangeCountsAsCoveredOnlyInsideAnExtentOverFreeClusters()
+    {
+        // Clusters of 4096 bytes from offset 1 MiB; cluster 2 is in use.
+        var extents = new[] { new DiskImageHelpers.ImageExtent(1 << 20, 8 * 4096, 4096, new byte[] { 0b0000_0100 }) };
+
+        Assert.True(DiskImageHelpers.IsRangeInExtents(extents, (1 << 20) + 4096, 4096));
+        Assert.False(DiskImageHelpers.IsRangeInExtents(extents, (1 << 20) + 4096, 8192));
+        Assert.False(DiskImageHelpers.IsRangeInExtents(extents, 0, 4096));
+        Assert.False(DiskImageHelpers.IsRangeInExtents(extents, (1 << 20) + 7 * 4096, 8192));
+    }
+
+    [Fact]
+    public void DetectionYieldsNothingAndKeepsTheStreamOpenWithoutAFileSystem()
+    {
+        using var stream = new MemoryStream(new byte[1 << 20]);
+
+        Assert.Empty(DiskImageHelpers.DetectFileSystems(stream, null, null, null));
+        Assert.True(stream.CanRead);
+    }
+
+    [Fact]
+    public async Task SavingAnImageToAnUnknownFormatFails()
+    {
+        var path = Path.Join(folder, "source.img");
+        File.WriteAllBytes(path, new byte[1 << 20]);
+        var target = Path.Join(folder, "copy.unknown");
+
+        await Assert.ThrowsAsync<NotSupportedException>(() => DiskImageHelpers.ReportVolumeAsync(null, path, _ => true, false, null, null, target, "tag", CancellationToken.None));
+
+        Assert.False(File.Exists(target));
+    }
+}
