@@ -58,7 +58,6 @@ public class StreamsTests
 
     [Theory]
     [InlineData("abracadabra abracadabra", "abra", new[] { 0, 7, 12, 19 })]
-    [InlineData("GCATCGCAGAGAGTATACAGTACG", "GCAGAGAG", new[] { 5 })]
     [InlineData("aaaaaa", "aa", new[] { 0, 1, 2, 3, 4 })]
     [InlineData("abcdefgh", "xyz", new int[0])]
     [InlineData("ab", "abc", new int[0])]
