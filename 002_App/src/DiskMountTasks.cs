@@ -110,8 +110,8 @@ internal static partial class DiskMountTasks
                 {
                     if (FveNative.IsFveAvailable())
                     {
-                        using var fveVolume = BitLockerNative.OpenVolume(volume);
-                        if (fveVolume.Status >= 2)
+                        using var fveVolume = BitLockerNative.GetEncryptableVolume(volume);
+                        if (fveVolume.abvl >= 2u)
                         {
                             await FveNative.RunFveToolAsync(fveVolume).ConfigureAwait(false);
                             mountOnline = true;
