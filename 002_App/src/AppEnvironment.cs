@@ -64,6 +64,20 @@ internal static partial class AppEnvironment
         ConfigNames = [ResourceStrings.GetString(114898123), ResourceStrings.GetString(114898116)];
     }
 
+    private static Assembly? GetEntryAssembly() => entryAssembly;
+
+    private static string? GetFileVersionString() => fileVersionString;
+
+    /// <summary>
+    /// The program's version: its file version, else its assembly version.
+    /// </summary>
+    internal static Version? aitg() => fileVersion ?? assemblyVersion;
+
+    /// <summary>
+    /// Product name and version, as the licence box shows them.
+    /// </summary>
+    internal static string GetProductText() => $"{productName} {aitg()}";
+
     private static void InitializeCachedTexts(ref CachedText first, ref CachedText second)
     {
         var arguments = new object[] { first, second };

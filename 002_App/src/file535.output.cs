@@ -21,4 +21,15 @@ internal static class ResourceLoader
 		Stream stream = SingletonProvider.GetResourceStream();
 		handle.Execute(stream, "n$]X2Za-j>", null);
 	}
+
+	/// <summary>
+	/// When the licence file with this suffix was last written. The licence data is read by the
+	/// hidden runtime code, which is not rebuilt: no licence is ever found, so this is null.
+	/// </summary>
+	internal static DateTime? LatestLicenseTime(string suffix) => null;
+
+	/// <summary>
+	/// The licence held under this name; none is ever found (see LatestLicenseTime), so null.
+	/// </summary>
+	internal static string GetLicenseInformation(string name) => null;
 }

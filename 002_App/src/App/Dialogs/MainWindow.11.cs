@@ -243,7 +243,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         }
         catch (Exception ex)
         {
-            DiskMountTasks.ailo(ExceptionFormatter.Format(ex));
+            DiskMountTasks.WriteLog(ExceptionFormatter.Format(ex));
             System.Windows.MessageBox.Show(this, ResourceStrings.tds(114943676) + ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 
@@ -267,7 +267,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         catch (Exception ex2)
         {
             cancelled = true;
-            DiskMountTasks.ailo(ExceptionFormatter.Format(ex2));
+            DiskMountTasks.WriteLog(ExceptionFormatter.Format(ex2));
             System.Windows.MessageBox.Show(this, ResourceStrings.tds(114943711) + ex2.JoinMessages(), ex2.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Exclamation);
         }
 

@@ -599,7 +599,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					catch (Exception ex)
 					{
 						string text = "Create device failed.\n\n" + ExceptionFormatter.Format(ex);
-						DiskMountTasks.ailo(text);
+						DiskMountTasks.WriteLog(text);
 						MessageBox.Show(mainWindow, text, "Windows Mounter Service", MessageBoxButton.OK, MessageBoxImage.Warning);
 					}
 				}
@@ -747,7 +747,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 								if (!runContext.CancelToken.IsCancellationRequested && !ex.Enumerate().OfType<OperationCanceledException>().Any())
 								{
 									string value = ExceptionFormatter.Format(ex);
-									DiskMountTasks.ailo(value);
+									DiskMountTasks.WriteLog(value);
 									MessageBox.Show(mainWindow, value, "Windows Mounter Service", MessageBoxButton.OK, MessageBoxImage.Hand);
 								}
 							}

@@ -722,7 +722,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                     string text = ExceptionFormatter.Format(ex);
                     // The exception is formatted once and the same text goes to both the log call
                     // and the box.
-                    DiskMountTasks.ailo(text);
+                    DiskMountTasks.WriteLog(text);
                     MessageBox.Show(owner, text, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }

@@ -89,7 +89,7 @@ namespace App.Dialogs
                 catch (Exception ex)
                 {
                     string message = ResourceStrings.tds(114919128) + ExceptionFormatter.Format(ex);
-                    DiskMountTasks.ailo(message);
+                    DiskMountTasks.WriteLog(message);
                     System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114895891),
                         MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
@@ -146,7 +146,7 @@ namespace App.Dialogs
             }
             catch (Exception ex)
             {
-                DiskMountTasks.ailo(ExceptionFormatter.Format(ex));
+                DiskMountTasks.WriteLog(ExceptionFormatter.Format(ex));
                 System.Windows.MessageBox.Show(this, ResourceStrings.tds(114919323) + imagePath + ResourceStrings.tds(114895849) + ExceptionFormatter.Format(ex), ResourceStrings.tds(114895891),
                     MessageBoxButton.OK, MessageBoxImage.Error);
             }

@@ -171,7 +171,7 @@ namespace App.Dialogs
                 catch (Exception ex) when (!Token.IsCancellationRequested)
                 {
                     string text = ex.JoinMessages();
-                    DiskMountTasks.ailo(ResourceStrings.tds(114929828) + name + ResourceStrings.tds(114895999) + text);
+                    DiskMountTasks.WriteLog(ResourceStrings.tds(114929828) + name + ResourceStrings.tds(114895999) + text);
                     System.Windows.Forms.MessageBox.Show((System.Windows.Forms.IWin32Window)Reporter, text, ResourceStrings.tds(114895891), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     return (name, ex.HResult);
                 }

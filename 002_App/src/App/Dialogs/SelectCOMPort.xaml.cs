@@ -59,7 +59,7 @@ public sealed partial class SettingsWindow : Window, System.Windows.Forms.IWin32
         }
         catch (Exception ex)
         {
-            DiskMountTasks.ailo(ResourceStrings.tds(114893759) + ExceptionFormatter.Format(ex));
+            DiskMountTasks.WriteLog(ResourceStrings.tds(114893759) + ExceptionFormatter.Format(ex));
             ModeComboBox.SelectedIndex = 0;
             // If the setting can't be read, the box is locked on the first mode.
             ModeComboBox.IsEnabled = false;
@@ -92,7 +92,7 @@ public sealed partial class SettingsWindow : Window, System.Windows.Forms.IWin32
         }
         catch (Exception ex)
         {
-            DiskMountTasks.ailo(ResourceStrings.tds(114893355) + ExceptionFormatter.Format(ex));
+            DiskMountTasks.WriteLog(ResourceStrings.tds(114893355) + ExceptionFormatter.Format(ex));
             EnabledCheckBox.IsChecked = true;
             EnabledCheckBox.IsEnabled = false;
         }
