@@ -38,7 +38,7 @@ internal static partial class AppEnvironment
 
     [LibraryImport("kernel32")]
     [SupportedOSPlatform("windows")]
-    private static partial nint GetConsoleWindow();
+    internal static partial nint GetConsoleWindow();
 
     [DllImport("user32", ExactSpelling = true)]
     internal static extern int EnableWindow(nint hWnd, int enable);

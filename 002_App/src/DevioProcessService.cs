@@ -55,7 +55,7 @@ internal sealed partial class DevioProcessService : DevioNoneService
             parameters.Add($"--vhd-geometry={device_guid.Value}");
         // A console window forces --stdout. Output is redirected only when there is no console
         // window.
-        bool hasConsoleWindow = (nuint)GetConsoleWindow() > 0;
+        bool hasConsoleWindow = (nuint)AppEnvironment.GetConsoleWindow() > 0;
         if (hasConsoleWindow)
             stdout = true;
         if (stdout)
@@ -143,4 +143,9 @@ internal sealed partial class DevioProcessService : DevioNoneService
             process?.Dispose();
         }
     }
+
+    /// <summary>
+    /// The helper serves the disk: once it exits there is nothing left to serve.
+    /// </summary>
+    private void Process_Exited(object sender, EventArgs e) => Dispose();
 }

@@ -82,7 +82,7 @@ internal sealed partial class WorkerProcessService : DevioNoneService
 
         // With a console attached, the worker's output appears there directly, so verbose is
         // forced and stdout is not redirected.
-        var hasConsoleWindow = GetConsoleWindow() != 0;
+        var hasConsoleWindow = AppEnvironment.GetConsoleWindow() != 0;
         if (hasConsoleWindow)
         {
             verbose = true;
@@ -210,5 +210,19 @@ internal sealed partial class WorkerProcessService : DevioNoneService
                 ((IDisposable)process).Dispose();
             }
         }
+    }
+
+    /// <summary>
+    /// Sync file of the running worker; kept until the worker exits.
+    /// </summary>
+    private string? processToNullOnExit;
+
+    /// <summary>
+    /// The worker serves the disk: once it exits there is nothing left to serve.
+    /// </summary>
+    private void OnProcessExited(object? sender, EventArgs e)
+    {
+        processToNullOnExit = null;
+        Dispose();
     }
 }
