@@ -165,6 +165,29 @@ internal sealed partial class WmiObject4 : Component
     }
 }
 
+internal sealed partial class WmiObject4
+{
+    // The generated half that named the WMI class is lost, and nothing calls this wrapper: it
+    // takes any class, as the other uncalled wrappers do (WmiHelpers.IsClass with null).
+    private void Initialize()
+    {
+        AutoCommitProp = true;
+        isEmbedded = false;
+    }
+
+    private void Initialize(ManagementScope mgmtScope, ManagementPath path, ObjectGetOptions getOptions)
+    {
+        Initialize();
+        PrivateLateBoundObject = new ManagementObject(mgmtScope, path, getOptions);
+        rdProperties = new WmiObjectProperties(PrivateLateBoundObject);
+        curObj = PrivateLateBoundObject;
+    }
+
+    private static string ParseKeyPath(string keyPath) => keyPath;
+
+    private bool CheckIfProperClass(ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, null);
+}
+
 #endregion /Generated wrapper class WmiObject4
 
 #region Structure GptHeader
@@ -207,6 +230,8 @@ internal sealed partial class DisposableHandle : IDisposable
         Dispose(true);
         GC.SuppressFinalize(this);
     }
+
+    private void Dispose(bool disposing) => disposed = true;
 }
 
 public static class VolumeMounter
