@@ -260,57 +260,6 @@ internal sealed class SecureStringHolder : DisposableBase, IDisposable
     }
 }
 
-public sealed class VirtualDiskHost : IDisposableChildren
-{
-	public VirtualDiskHost()
-	{
-		this.createdUtc = DateTime.UtcNow;
-		this.children = new ConcurrentBag<IDisposableChildren>();
-		this.sessions = new ConcurrentDictionary<Guid, Session2>();
-		this.process = new WeakReference<Process>(null);
-	}
-
-	private IVirtualDiskService service;
-
-	private string imagePath;
-
-	private DevioServiceFactory.VirtualDiskAccess diskAccess;
-
-	private bool readOnly;
-
-	private DeviceFlags deviceFlags;
-
-	private bool fakeMbr;
-
-	private bool autoDelete;
-
-	private int sectorSize;
-
-	private string providerName;
-
-	private int port;
-
-	private string writeOverlayPath;
-
-	private bool isRunning;
-
-	private int deviceNumber;
-
-	private bool hasExited;
-
-	private long diskSize;
-
-	private StringDictionary properties;
-
-	private readonly DateTime createdUtc;
-
-	private readonly ConcurrentBag<IDisposableChildren> children;
-
-	private readonly ConcurrentDictionary<Guid, Session2> sessions;
-
-	private readonly WeakReference<Process> process;
-}
-
 [GeneratedCode("mgmtclassgen", "")]
 internal sealed partial class ManagedObjectWrapper : Component
 {
