@@ -8,7 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using Ralverio.ImageMounter.Data;
+using Ralverio.ImageMounter.Views;
 using Ralverio.ImageMounter.Dialogs;
 using Ralverio.ImageMounter.IO.Devices;
 using Ralverio.ImageMounter.IO.Native;

@@ -161,19 +161,20 @@ namespace App.Dialogs
 
                     descriptor = MemoryMarshal.Read<ProxyDiskDescriptor>(buffer);
 
-                    // Images of 1048576 bytes (1 MiB) or less are ignored.
+                    IPEndPoint sender = (IPEndPoint)result.RemoteEndPoint;
+
+                    // Images of 1048576 bytes (1 MiB) or less are ignored, and so is the same
+                    // announcement again from the same server.
                     if (!descriptor.IsValid()
                         || descriptor.DiskSize <= 1048576L
-                        || (descriptor == lastDescriptor && !receiveEndPoint.Address.Equals(lastAddress)))
+                        || (descriptor == lastDescriptor && sender.Address.Equals(lastAddress)))
                     {
                         await Task.Delay(4000);
                         continue;
                     }
 
                     lastDescriptor = descriptor;
-                    lastAddress = receiveEndPoint.Address;
-
-                    IPEndPoint sender = (IPEndPoint)result.RemoteEndPoint;
+                    lastAddress = sender.Address;
 
                     string question = $"{ResourceStrings.GetString(114943287)}{sender.Address}{ResourceStrings.GetString(114943339)}{descriptor.ImageName}{ResourceStrings.GetString(114943309)}{SizeFormatting.FormatBytes(descriptor.DiskSize)}{ResourceStrings.GetString(114943303)}";
 

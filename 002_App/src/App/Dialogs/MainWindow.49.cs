@@ -387,34 +387,6 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         }
     }
 
-    [StructLayout(LayoutKind.Auto)]
-    private partial struct ConfirmDialogState : IAsyncStateMachine
-    {
-        public int State;
-
-        public AsyncTaskMethodBuilder Builder;
-
-        public MainWindow Owner;
-
-        private DialogOptions Options;
-
-        private ConfirmOptions DialogContext;
-
-        private TaskAwaiter Awaiter;
-
-        private AsyncMessageBox MessageBox;
-
-        private TaskAwaiter<string> PathAwaiter;
-
-        private ValueTaskAwaiter<bool> ConfirmAwaiter;
-
-        [DebuggerHidden]
-        void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
-        {
-            Builder.SetStateMachine(stateMachine);
-        }
-    }
-
     /// <summary>
     /// Awaits ygd and shows any failure in a box, so the fire-and-forget caller never sees an
     /// exception.
@@ -624,50 +596,6 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         }
     }
 
-    [StructLayout(LayoutKind.Auto)]
-    private partial struct ExportFileState : IAsyncStateMachine
-    {
-        public int State;
-
-        public AsyncTaskMethodBuilder Builder;
-
-        private PhysicalDiskClosure SaveContext;
-
-        public MainWindow Owner;
-
-        private string SavePath;
-
-        private string ExportPath;
-
-        private bool IncludeSlackRegions;
-
-        private bool IncludeMetadata;
-
-        private System.Windows.Forms.SaveFileDialog SaveDialog;
-
-        private TaskAwaiter DialogAwaiter;
-
-        private TaskAwaiter<(string[], bool, bool)> OptionsAwaiter;
-
-        private AsyncMessageBox MessageBox;
-
-        private int FileIndex;
-
-        private IEnumerator<string> PathEnumerator;
-
-        private ManagementObjectComponent CurrentImage;
-
-        private TaskAwaiter<(uint, uint, uint, uint, uint, uint)> ExportAwaiter;
-
-        private TaskAwaiter<int> CountAwaiter;
-
-        [DebuggerHidden]
-        void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
-        {
-            Builder.SetStateMachine(stateMachine);
-        }
-    }
-
     /// <summary>
     /// Runs the closure's work off the UI thread and reports any failure both through ailo and in a
     /// box.
@@ -753,21 +681,5 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public Stream Stream;
 
         public CancellationToken CancelToken;
-
-        [StructLayout(LayoutKind.Auto)]
-        internal partial struct ReportBuildStateMachine : IAsyncStateMachine
-        {
-            public int State;
-
-            public AsyncTaskMethodBuilder<string> Builder;
-
-            public MountContext2 Owner;
-
-            private StringWriter Writer;
-
-            private HtmlEncodedWriter Source;
-
-            private ConfiguredTaskAwaitable.ConfiguredTaskAwaiter Awaiter;
-        }
     }
 }

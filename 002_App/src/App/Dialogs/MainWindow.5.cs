@@ -229,14 +229,14 @@ namespace App.Dialogs
                 if (service != null)
                 {
                     var host = new VirtualDiskHost();
-                    host.vhr(info.fileSystem);
-                    host.vht(info.fileSystem);
-                    host.vhu(true);
-                    host.vhr(DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal);
-                    host.vhr(true);
-                    host.vhr(DeviceFlags.None);
-                    host.vhr(service);
-                    host.vht(false);
+                    host.SetDisplayName(info.fileSystem);
+                    host.SetImagePath(info.fileSystem);
+                    host.SetIsMounted(true);
+                    host.SetAccess(DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal);
+                    host.SetIsPhysicalDisk(true);
+                    host.SetDeviceFlags(DeviceFlags.None);
+                    host.SetService(service);
+                    host.SetFakeDiskSignature(false);
                     ygb(host);
                     ygc(host);
                 }

@@ -33,24 +33,14 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		};
 	}
 
-	[AsyncStateMachine(typeof(ViewRefreshMachine))]
+	// Its state machine (ViewRefreshMachine) is lost and no surviving job fits it (README).
 	private void OnOpenClickAsync(object sender, RoutedEventArgs e)
 	{
-		ViewRefreshMachine stateMachine = default(ViewRefreshMachine);
-		stateMachine.Builder = AsyncVoidMethodBuilder.Create();
-		stateMachine.Owner = this;
-		stateMachine.State = -1;
-		stateMachine.Builder.Start(ref stateMachine);
 	}
 
-	[AsyncStateMachine(typeof(MessageBoxFlow))]
 	private static Task RunStartupAsync()
 	{
-		MessageBoxFlow stateMachine = default(MessageBoxFlow);
-		stateMachine.builder = AsyncTaskMethodBuilder.Create();
-		stateMachine.state = -1;
-		stateMachine.builder.Start(ref stateMachine);
-		return stateMachine.builder.Task;
+		return EnsureRegistryValuesLoadedAsync();
 	}
 
 	private void OpenMountPoint(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
@@ -80,34 +70,24 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		stateMachine.Builder.Start(ref stateMachine);
 	}
 
-	[AsyncStateMachine(typeof(MountVolumesState))]
+	[AsyncStateMachine(typeof(RunItemsStateMachine))]
 	private void OnMountCommandAsync(object sender, RoutedEventArgs e)
 	{
-		MountVolumesState stateMachine = default(MountVolumesState);
+		RunItemsStateMachine stateMachine = default(RunItemsStateMachine);
 		stateMachine.Builder = AsyncVoidMethodBuilder.Create();
 		stateMachine.Owner = this;
 		stateMachine.State = -1;
 		stateMachine.Builder.Start(ref stateMachine);
 	}
 
-	[AsyncStateMachine(typeof(AttachDiskStateMachine))]
+	// Its state machine (AttachDiskStateMachine) is lost and no surviving job fits it (README).
 	private void OnDismountCommandAsync(object sender, RoutedEventArgs e)
 	{
-		AttachDiskStateMachine stateMachine = default(AttachDiskStateMachine);
-		stateMachine.Builder = AsyncVoidMethodBuilder.Create();
-		stateMachine.Owner = this;
-		stateMachine.State = -1;
-		stateMachine.Builder.Start(ref stateMachine);
 	}
 
-	[AsyncStateMachine(typeof(bqc))]
+	// Its state machine (bqc) is lost and no surviving job fits it (README).
 	private void OnRefreshCommandAsync(object sender, RoutedEventArgs e)
 	{
-		bqc stateMachine = default(bqc);
-		stateMachine.zso = AsyncVoidMethodBuilder.Create();
-		stateMachine.zsp = this;
-		stateMachine.zsn = -1;
-		stateMachine.zso.Start(ref stateMachine);
 	}
 
 	private void OnCommandInvoked(object sender)

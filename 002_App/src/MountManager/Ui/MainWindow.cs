@@ -19,7 +19,7 @@ namespace App.Dialogs
         /// ConcurrentQueue lets items be added and taken from different threads without extra
         /// locking.
         /// </summary>
-        private readonly ConcurrentQueue<bdj> pendingItems;
+        private readonly ConcurrentQueue<VirtualDiskHost> pendingItems;
         private EventWaitHandle refreshEvent;
         /// <summary>
         /// Volatile, so a write on one thread is seen by reads on another without taking a lock.
