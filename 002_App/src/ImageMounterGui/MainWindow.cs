@@ -46,7 +46,7 @@ namespace App.Dialogs
                     context.zqh = item.DevicePath;
                 }
 
-                MountDialog? dialog = null;
+                PreviewWindow? dialog = null;
 
                 try
                 {
@@ -96,7 +96,7 @@ namespace App.Dialogs
                         }
                     }
 
-                    dialog = await MountDialog.xzj(ResourceStrings.tds(114917487), default);
+                    dialog = await PreviewWindow.OpenAsync(ResourceStrings.tds(114917487), default);
 
                     var progress = new ProgressDialog();
                     progress.iks(ResourceStrings.tds(114917490));
@@ -111,7 +111,7 @@ namespace App.Dialogs
 
                         progress.ikr(dialog, cancellation);
 
-                        dialog.ahdi = await Task.Run<string>(context.zqk, context.zqj);
+                        dialog.HtmlContent = await Task.Run<string>(context.zqk, context.zqj);
                     }
                 }
                 catch (Exception ex)

@@ -151,7 +151,7 @@ namespace App.Dialogs
                         {
                             var message = string.Concat(ResourceStrings.Get(114949089), directoryPath, ResourceStrings.Get(114895849), ExceptionFormatter.Format(ex));
                             Trace.WriteLine(message);
-                            await DiskMountTasks.LogMessageAsync(message, default);
+                            await DiskMountTasks.WriteLogFileAsync(message, default);
                         }
 
                         // Progress counts bytes read from the compressed source, not bytes
@@ -202,7 +202,7 @@ namespace App.Dialogs
                 {
                     var message = string.Concat(ResourceStrings.Get(114948708), ExceptionFormatter.Format(ex));
                     Trace.WriteLine(message);
-                    await DiskMountTasks.LogMessageAsync(message, default);
+                    await DiskMountTasks.WriteLogFileAsync(message, default);
 
                     MessageBox.Show(this, message, ResourceStrings.Get(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
@@ -220,7 +220,7 @@ namespace App.Dialogs
                     {
                         var message = string.Concat(ResourceStrings.Get(114948673), directoryPath, ResourceStrings.Get(114895849), ExceptionFormatter.Format(deleteException));
                         Trace.WriteLine(message);
-                        await DiskMountTasks.LogMessageAsync(message, default);
+                        await DiskMountTasks.WriteLogFileAsync(message, default);
                     }
                 }
 

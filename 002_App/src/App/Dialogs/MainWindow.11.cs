@@ -27,13 +27,13 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
     {
         var context = new BatchContext();
         context.vmItem = item;
-        var scope = WmiDiskHelper.dcs((string)null);
+        var scope = WmiDiskHelper.GetScope(null);
 
         using var cancellationSource = new CancellationTokenSource();
 
         using (context.session = new MainForm2())
         {
-            using var operation = WmiDiskHelper.dcs(scope, context.vmItem.GetId());
+            using var operation = WmiDiskHelper.GetVirtualMachine(scope, context.vmItem.GetId().ToString());
 
             if (operation == null)
             {
@@ -92,26 +92,26 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                         return;
                     }
 
-                    var record = WmiDiskHelper.dcs(operation, 1);
-                    var pendingState = record == null ? null : WmiDiskHelper.dcs(record, 1);
+                    var record = WmiDiskHelper.GetController(operation, ResourceStrings.tds(114926115), 1);
+                    var pendingState = record == null ? null : WmiDiskHelper.GetChildResource(record, 1);
 
                     // If no pending record exists yet, it is created and then read again. If it is
                     // still null, the final step is skipped.
                     if (pendingState == null)
                     {
-                        await WmiOperations.jcp(operation, ResourceStrings.tds(114926115), 1, 1, ResourceStrings.tds(114931125), null, handler, state.volumeClosure.cancellationToken);
+                        await WmiOperations.AttachWithPathsAsync(operation, ResourceStrings.tds(114926115), 1, 1, ResourceStrings.tds(114931125), null, handler, state.volumeClosure.cancellationToken);
 
-                        record = WmiDiskHelper.dcs(operation, 1);
-                        pendingState = record == null ? null : WmiDiskHelper.dcs(record, 1);
+                        record = WmiDiskHelper.GetController(operation, ResourceStrings.tds(114926115), 1);
+                        pendingState = record == null ? null : WmiDiskHelper.GetChildResource(record, 1);
                     }
                     else
                     {
-                        await WmiOperations.jcp(pendingState, handler, state.volumeClosure.cancellationToken);
+                        await WmiOperations.EnumerateAndRemoveAsync(pendingState, handler, state.volumeClosure.cancellationToken);
                     }
 
                     if (pendingState != null)
                     {
-                        await WmiOperations.jcp(operation, pendingState, ResourceStrings.tds(114926099), resultState.abnv, handler, state.volumeClosure.cancellationToken);
+                        await WmiOperations.ExecuteQueryAsync(operation, ResourceStrings.tds(114926099), pendingState, resultState.abnv, handler, state.volumeClosure.cancellationToken);
                     }
 
                     // Skips the checks below, which apply only to the other device path prefix.
@@ -191,10 +191,10 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                 Trace.WriteLine($"{ResourceStrings.tds(114927571)}{diskNumber}{ResourceStrings.tds(114927166)}{targetName}{ResourceStrings.tds(114927211)}{targetIndex}{ResourceStrings.tds(114909087)}{targetOffset}");
 
-                using var service = WmiDiskHelper.dcs(operation.abzv, diskNumber)
+                using var service = WmiDiskHelper.GetPhysicalDisk(operation.Scope, diskNumber)
                     ?? throw new DriveNotFoundException(ResourceStrings.tds(114927204));
 
-                await WmiOperations.jcp(operation, targetName, targetIndex, targetOffset, ResourceStrings.tds(114927892), service.qru().Path, handler, state.volumeClosure.cancellationToken);
+                await WmiOperations.AttachWithPathsAsync(operation, targetName, targetIndex, targetOffset, ResourceStrings.tds(114927892), service.GetPath().Path, handler, state.volumeClosure.cancellationToken);
             }
         }
     }
@@ -335,7 +335,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             }
                             catch (Exception ex)
                             {
-                                DiskMountTasks.lhx($"{ResourceStrings.tds(114927687)}{text}{ResourceStrings.tds(114927801)}{currentPath}{ResourceStrings.tds(114895849)}{ExceptionFormatter.Format(ex)}", default(CancellationToken));
+                                DiskMountTasks.WriteLogFileAsync($"{ResourceStrings.tds(114927687)}{text}{ResourceStrings.tds(114927801)}{currentPath}{ResourceStrings.tds(114895849)}{ExceptionFormatter.Format(ex)}", default(CancellationToken));
                             }
                         }
                     }

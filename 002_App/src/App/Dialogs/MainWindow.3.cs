@@ -10,6 +10,7 @@ using Ralverio.ImageMounter.Devio;
 using Ralverio.ImageMounter.Dialogs;
 using Ralverio.ImageMounter.IO.Net;
 using LTRData.Extensions.Formatting;
+using LorreVan.Utils.Mounter;
 
 namespace App.Dialogs
 {
@@ -99,14 +100,14 @@ namespace App.Dialogs
         {
             // The token is read once. After cancellation, the receive loop ends and errors are no
             // longer logged.
-            CancellationToken cancellationToken = cancellationTokenSource.Token;
+            CancellationToken cancellationToken = cancellationSource.Token;
 
             try
             {
                 // An empty descriptor serves as the request. Its size also sets the buffer length
                 // that every reply must fill.
-                ProxyDiskDescriptor descriptor = new(0L, null, IMDPROXY_FLAGS.None);
-                byte[] buffer = descriptor.AsSpan().ToArray();
+                RemoteMountBroadcastMessage descriptor = new(0L, null, IMDPROXY_FLAGS.None);
+                byte[] buffer = descriptor.AsBytes().ToArray();
 
                 using Socket socket = new(AddressFamily.InterNetworkV6, SocketType.Dgram, ProtocolType.Udp);
 
@@ -130,7 +131,7 @@ namespace App.Dialogs
                     catch (Exception ex) when (!cancellationToken.IsCancellationRequested)
                     {
                         string message = $"{ResourceStrings.GetString(114943374)}{localAddress}{ResourceStrings.GetString(114895999)}{ExceptionFormatter.Format(ex)}";
-                        DiskMountTasks.WriteLogAsync(message, default);
+                        DiskMountTasks.WriteLogFileAsync(message, default);
                     }
                 }
 
@@ -144,7 +145,7 @@ namespace App.Dialogs
                     socket.SetSocketOption(SocketOptionLevel.IPv6, SocketOptionName.AddMembership, membership);
                 }
 
-                ProxyDiskDescriptor lastDescriptor = default;
+                RemoteMountBroadcastMessage lastDescriptor = default;
                 IPAddress lastAddress = null;
 
                 while (!cancellationToken.IsCancellationRequested)
@@ -159,13 +160,13 @@ namespace App.Dialogs
                         continue;
                     }
 
-                    descriptor = MemoryMarshal.Read<ProxyDiskDescriptor>(buffer);
+                    descriptor = MemoryMarshal.Read<RemoteMountBroadcastMessage>(buffer);
 
                     IPEndPoint sender = (IPEndPoint)result.RemoteEndPoint;
 
                     // Images of 1048576 bytes (1 MiB) or less are ignored, and so is the same
                     // announcement again from the same server.
-                    if (!descriptor.IsValid()
+                    if (!descriptor.SignatureOk
                         || descriptor.DiskSize <= 1048576L
                         || (descriptor == lastDescriptor && sender.Address.Equals(lastAddress)))
                     {
@@ -176,7 +177,7 @@ namespace App.Dialogs
                     lastDescriptor = descriptor;
                     lastAddress = sender.Address;
 
-                    string question = $"{ResourceStrings.GetString(114943287)}{sender.Address}{ResourceStrings.GetString(114943339)}{descriptor.ImageName}{ResourceStrings.GetString(114943309)}{SizeFormatting.FormatBytes(descriptor.DiskSize)}{ResourceStrings.GetString(114943303)}";
+                    string question = $"{ResourceStrings.GetString(114943287)}{sender.Address}{ResourceStrings.GetString(114943339)}{descriptor.Model}{ResourceStrings.GetString(114943309)}{SizeFormatting.FormatBytes(descriptor.DiskSize)}{ResourceStrings.GetString(114943303)}";
 
                     if (MessageBox.Show(this, question, ResourceStrings.GetString(114895891), MessageBoxButton.YesNo, MessageBoxImage.Information) != MessageBoxResult.Yes)
                     {
@@ -194,7 +195,7 @@ namespace App.Dialogs
                 if (!cancellationToken.IsCancellationRequested)
                 {
                     string message = ResourceStrings.GetString(114943315) + ExceptionFormatter.Format(ex);
-                    DiskMountTasks.WriteLogAsync(message, default);
+                    DiskMountTasks.WriteLogFileAsync(message, default);
                 }
             }
         }

@@ -197,7 +197,7 @@ namespace App.Dialogs
 
                 holder.Value = WmiDiskHelper.GetShortName(WmiDiskHelper.GetDiskName(Volume, VolumeName, 0, 0));
 
-                Validator.Check(Table.Source);
+                Validator.Reload(Table.LateBoundObject);
 
                 var names = Table.Names;
 
@@ -210,7 +210,7 @@ namespace App.Dialogs
                     Table.Names = names;
                 }
 
-                await WmiOperations.ApplyAsync(Table, Handler, Token).ConfigureAwait(false);
+                await WmiOperations.GetInstanceByPathAsync(Table, Handler, Token).ConfigureAwait(false);
             }
         }
 

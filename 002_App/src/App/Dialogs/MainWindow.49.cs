@@ -141,7 +141,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             }
                             else
                             {
-                                resultAwaiter = CurrentItem.eec().GetAwaiter();
+                                resultAwaiter = CurrentItem.InvokeUintMethodAsync().GetAwaiter();
                                 if (!resultAwaiter.IsCompleted)
                                 {
                                     num = State = 2;
@@ -210,7 +210,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                                                 }
                                                 else
                                                 {
-                                                    statusAwaiter = CurrentItem.eep(1u).GetAwaiter();
+                                                    statusAwaiter = CurrentItem.ReadSixValuesAsync(1u).GetAwaiter();
                                                     if (!statusAwaiter.IsCompleted)
                                                     {
                                                         num = State = 3;

@@ -82,7 +82,7 @@ namespace App.Dialogs
                 if (!cancelToken.IsCancellationRequested)
                 {
                     var message = ResourceStrings.GetString(114943315) + ExceptionFormatter.Format(ex);
-                    DiskMountTasks.ReportError(message, default(CancellationToken));
+                    DiskMountTasks.WriteLogFileAsync(message, default(CancellationToken));
                 }
             }
         }

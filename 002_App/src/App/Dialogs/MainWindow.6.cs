@@ -114,14 +114,14 @@ namespace App.Dialogs
                     }
                     catch (Exception ex)
                     {
-                        DiskMountTasks.LogMessage(ResourceStrings.GetString(114923782) + ex.JoinMessages());
+                        DiskMountTasks.WriteLog(ResourceStrings.GetString(114923782) + ex.JoinMessages());
                     }
                 }
             }
             catch (Exception ex)
             {
                 var message = ExceptionFormatter.Format(ex);
-                DiskMountTasks.LogMessage(ResourceStrings.GetString(114923893) + message);
+                DiskMountTasks.WriteLog(ResourceStrings.GetString(114923893) + message);
                 MessageBox.Show(this, ResourceStrings.GetString(114923942) + message, ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Hand);
                 Close();
             }

@@ -160,7 +160,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                                 // If the query is still pending, state 2 and its awaiter are
                                 // saved.
-                                queryAwaiter = current.eei().GetAwaiter();
+                                queryAwaiter = current.InvokeStatusAsync().GetAwaiter();
                                 if (!queryAwaiter.IsCompleted)
                                 {
                                     state = State = 2;

@@ -18,12 +18,6 @@ namespace App.Dialogs;
 public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Window, System.Windows.Interop.IWin32Window, IComponentConnector, IStyleConnector
 {
 	/// <summary>
-	/// Not a named DeviceFlags member. It is set from the dialog's GetReadOnlyValue and read back
-	/// when SetFakeDiskSignature is decided.
-	/// </summary>
-	private const DeviceFlags FakeDiskSignatureFlag = (DeviceFlags)0x20000;
-
-	/// <summary>
 	/// Picks a provider from the file extension, asks for access options, then either mounts a file
 	/// system directly or opens a block service and adds the disk to the list. Every cancel or
 	/// refused check returns quietly without adding an entry.
@@ -219,7 +213,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
 			if (dialog.GetReadOnlyValue())
 			{
-				deviceFlags |= FakeDiskSignatureFlag;
+				deviceFlags |= DeviceFlags.FakeDiskSignatureIfZero;
 			}
 
 			if (dialog.IsReadOnlyChecked())
@@ -365,7 +359,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 						}
 						catch (Exception ex)
 						{
-							DiskMountTasks.LogMessage(string.Concat(ResourceStrings.Get(114928114), ExceptionFormatter.Format(ex)));
+							DiskMountTasks.WriteLog(string.Concat(ResourceStrings.Get(114928114), ExceptionFormatter.Format(ex)));
 						}
 					}
 
@@ -377,7 +371,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					diskHost.SetIsPhysicalDisk(config.IsPhysicalDisk());
 					diskHost.SetDeviceFlags(deviceFlags);
 					diskHost.SetService(request.serviceBase);
-					diskHost.SetFakeDiskSignature(confirmed || (deviceFlags & FakeDiskSignatureFlag) == FakeDiskSignatureFlag);
+					diskHost.SetFakeDiskSignature(confirmed || (deviceFlags & DeviceFlags.FakeDiskSignatureIfZero) == DeviceFlags.FakeDiskSignatureIfZero);
 					diskHost.SetDetails(config.GetDetails());
 
 					// With no matching parent handle, the entry is still added to the top-level
@@ -402,7 +396,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 				ExtensionMethods.QueueDispose(request.serviceBase);
 			}
 
-			DiskMountTasks.LogMessage(ExceptionFormatter.Format(ex));
+			DiskMountTasks.WriteLog(ExceptionFormatter.Format(ex));
 			MessageBox.Show(this, ResourceStrings.Get(114949208) + ex.JoinMessages(), ResourceStrings.Get(114949274), MessageBoxButton.OK, MessageBoxImage.Exclamation);
 		}
 		catch (Exception ex)
@@ -412,7 +406,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 				ExtensionMethods.QueueDispose(request.serviceBase);
 			}
 
-			DiskMountTasks.LogMessage(ExceptionFormatter.Format(ex));
+			DiskMountTasks.WriteLog(ExceptionFormatter.Format(ex));
 
 			// A cancellation anywhere in the chain is logged but not shown to the user.
 			if (!ex.Enumerate().OfType<OperationCanceledException>().Any())

@@ -49,7 +49,7 @@ namespace App.Dialogs
                     // steps still run.
                     try
                     {
-                        Validator.gfg(Volume.abzu);
+                        Validator.Reload(Volume.abzu);
 
                         // This first step is skipped when acal is 3. The second step below always
                         // runs.
@@ -61,7 +61,7 @@ namespace App.Dialogs
                             // shutdown moves on.
                             using (var cancellation = new CancellationTokenSource(TimeSpan.FromSeconds(10)))
                             {
-                                uint result = await WmiOperations.jcp(Volume, ProviderType2.NTFS, (Func<WmiObject3, CancellationToken, Task>)null, cancellation.Token).ConfigureAwait(false);
+                                uint result = await WmiOperations.ApplyProviderAsync(Volume, ProviderType2.NTFS, (Func<WmiObject3, CancellationToken, Task>)null, cancellation.Token).ConfigureAwait(false);
                                 // A nonzero result is only logged as hex. It does not stop the
                                 // next step.
                                 if (result != 0)
@@ -92,7 +92,7 @@ namespace App.Dialogs
                         // This step gets a longer limit of 40 seconds.
                         using (var cancellation = new CancellationTokenSource(TimeSpan.FromSeconds(40)))
                         {
-                            uint result = await WmiOperations.jcp(Volume, (Func<WmiObject3, CancellationToken, Task>)null, cancellation.Token).ConfigureAwait(false);
+                            uint result = await WmiOperations.GetPathAsync(Volume, (Func<WmiObject3, CancellationToken, Task>)null, cancellation.Token).ConfigureAwait(false);
                             if (result != 0)
                             {
                                 Trace.WriteLine(ResourceStrings.tds(114930838) + ServiceName + ResourceStrings.tds(114889927) + result.ToString(ResourceStrings.tds(114887481)) + ResourceStrings.tds(114899216));
@@ -132,7 +132,7 @@ namespace App.Dialogs
 
                 // This runs even when the steps above failed, because every catch swallows its
                 // exception. TryRemove tolerates a key that is already absent.
-                DeviceContext.aglv.TryRemove(new Guid(Volume.acbe), out _);
+                DeviceContext.aglv.TryRemove(new Guid(Volume.Name), out _);
 
                 Trace.WriteLine(ResourceStrings.tds(114930814) + ServiceName + ResourceStrings.tds(114928464));
 
@@ -179,39 +179,39 @@ namespace App.Dialogs
 
             internal async Task PrepareVolumeAsync()
             {
-                WmiInstanceWrapper result = await WmiOperations.jcp(Scope, ServiceName, ImageFile, (string)null, Offset, Index, Handler, Token).ConfigureAwait(continueOnCapturedContext: false);
+                WmiInstanceWrapper result = await WmiOperations.QueryAndExecuteAsync(Scope, ServiceName, ImageFile, (string)null, Offset, Index, Handler, Token).ConfigureAwait(continueOnCapturedContext: false);
                 // Everything below depends on Volume and Table, so a missing object stops
                 // preparation before anything is changed.
                 Volume = result ?? throw new InvalidOperationException(ResourceStrings.tds(114929795));
-                Table = WmiDiskHelper.ahjx(Volume) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114929914));
+                Table = WmiDiskHelper.GetSystemSettings(Volume) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114929914));
                 Table.actr = false;
                 Table.actz = WmiRecord3.CheckpointMode.Disable;
                 Table.acuc = false;
 
                 // The Table changes are applied before its related objects are read below.
-                await WmiOperations.jcp(Table, Handler, Token).ConfigureAwait(continueOnCapturedContext: false);
+                await WmiOperations.GetInstanceByPathAsync(Table, Handler, Token).ConfigureAwait(continueOnCapturedContext: false);
 
-                WmiObjectWrapper adapter = WmiDiskHelper.ahkd(Table) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114931490));
+                WmiObjectWrapper adapter = WmiDiskHelper.GetProcessorSettings(Table) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114931490));
                 // Only this object may be null, so every use of it below is guarded.
                 WmiServiceInstance instance = WmiDiskHelper.ahka(Table);
                 WmiInstance4 processor = WmiDiskHelper.ahkc(Table) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114931566));
                 ManagedClass managed = WmiDiskHelper.ahkb(Table) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114931621));
-                ManagementObjectWrapper15 memory = WmiDiskHelper.ahkf(Table) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114931698));
-                memory.adxk[ResourceStrings.tds(114931249)] = true;
-                memory.adxk[ResourceStrings.tds(114931228)] = Offset;
-                memory.adxk[ResourceStrings.tds(114931298)] = Offset;
+                ManagementObjectWrapper15 memory = WmiDiskHelper.GetMemorySettings(Table) ?? throw new MissingWmiObjectException(ResourceStrings.tds(114931698));
+                memory.LateBoundObject[ResourceStrings.tds(114931249)] = true;
+                memory.LateBoundObject[ResourceStrings.tds(114931228)] = Offset;
+                memory.LateBoundObject[ResourceStrings.tds(114931298)] = Offset;
                 // The long literal keeps the product in 64-bit arithmetic. For example, an Offset
                 // of 4096 gives 409600.
-                memory.adxk[ResourceStrings.tds(114931316)] = 100L * Offset;
+                memory.LateBoundObject[ResourceStrings.tds(114931316)] = 100L * Offset;
                 if (Host.czi())
                 {
-                    adapter.aekn[ResourceStrings.tds(114931264)] = true;
+                    adapter.LateBoundObject[ResourceStrings.tds(114931264)] = true;
                 }
                 // This applies only to an x64 process on a CPU with CET support, and only when
                 // machines is non-null and has a matching entry.
                 if (RuntimeInformation.ProcessArchitecture == Architecture.X64 && NativeStruct.HostCpuSupportsCet && Host.abjy.acib is { } machines && machines.Any(PredicateCache.Instance.zir))
                 {
-                    adapter.aekn[ResourceStrings.tds(114931365)] = true;
+                    adapter.LateBoundObject[ResourceStrings.tds(114931365)] = true;
                 }
                 // instance and processor always receive the same value for this key.
                 if (Host.ahip())
@@ -242,17 +242,17 @@ namespace App.Dialogs
                 // exists.
                 List<ManagementBaseObject> list = new List<ManagementBaseObject>
                 {
-                    adapter.aekn,
+                    adapter.LateBoundObject,
                     processor.abfl,
                     managed.abkc,
-                    memory.adxk
+                    memory.LateBoundObject
                 };
                 if (instance is { })
                 {
                     list.Add(instance.afef);
                 }
 
-                await WmiOperations.jcp(Scope, list.ToArray(), Handler, Token).ConfigureAwait(false);
+                await WmiOperations.ExecuteBatchAsync(Scope, list.ToArray(), Handler, Token).ConfigureAwait(false);
 
                 if (Host.czg())
                 {
@@ -262,11 +262,11 @@ namespace App.Dialogs
                     ImageMountObject image = WmiDiskHelper.ahjw(Volume)[0];
                     image.adzx[ResourceStrings.tds(114931455)] = new string[1] { DevicePath };
 
-                    await WmiOperations.jcp(Scope, new ManagementBaseObject[1] { image.adzx }, Handler, Token).ConfigureAwait(false);
+                    await WmiOperations.ExecuteBatchAsync(Scope, new ManagementBaseObject[1] { image.adzx }, Handler, Token).ConfigureAwait(false);
                 }
 
                 Trace.WriteLine(ResourceStrings.tds(114931392));
-                ManagementObjectWrapper13 profile = await WmiOperations.aifc(Volume, Handler, Token).ConfigureAwait(false);
+                ManagementObjectWrapper13 profile = await WmiOperations.CreateInstanceAsync(Volume, Handler, Token).ConfigureAwait(false);
 
                 WmiObjectWrapper17 report = null;
                 // report is fetched only for G1. Otherwise it stays null, and the settings fall
@@ -274,7 +274,7 @@ namespace App.Dialogs
                 if (ImageFile == ConnectMode.G1)
                 {
                     Trace.WriteLine(ResourceStrings.tds(114931412));
-                    report = await WmiOperations.aifd(Volume, Handler, Token).ConfigureAwait(false);
+                    report = await WmiOperations.CreateObjectAsync(Volume, Handler, Token).ConfigureAwait(false);
                 }
 
                 // When Settings is null, no settings are applied.
@@ -293,13 +293,13 @@ namespace App.Dialogs
                     }
                     Trace.WriteLine(ResourceStrings.tds(114931018));
 
-                    await WmiOperations.jcp(Volume, path, Settings, Handler, Token).ConfigureAwait(false);
+                    await WmiOperations.CloneAndRunAsync(Volume, path, Settings, Handler, Token).ConfigureAwait(false);
                 }
 
                 Trace.WriteLine(ResourceStrings.tds(114931112));
-                await WmiOperations.aifb(Volume, Handler, Token).ConfigureAwait(false);
+                await WmiOperations.CloneObjectAsync(Volume, Handler, Token).ConfigureAwait(false);
 
-                await WmiOperations.jcp(Volume, VolumeName, 1, 1, ResourceStrings.tds(114931125), (string)null, Handler, Token).ConfigureAwait(false);
+                await WmiOperations.AttachWithPathsAsync(Volume, VolumeName, 1, 1, ResourceStrings.tds(114931125), (string)null, Handler, Token).ConfigureAwait(false);
             }
         }
     }

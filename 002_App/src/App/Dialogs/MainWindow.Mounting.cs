@@ -46,7 +46,7 @@ partial class MainWindow
                     {
                         // A failure to delete user data is only logged. The remaining devices are
                         // still removed.
-                        DiskMountTasks.LogMessage(ResourceStrings.GetString(114926791) + userDataPath + ResourceStrings.GetString(114895849) + LTRData.Extensions.Formatting.ExceptionExtensions.JoinMessages(ex));
+                        DiskMountTasks.WriteLog(ResourceStrings.GetString(114926791) + userDataPath + ResourceStrings.GetString(114895849) + LTRData.Extensions.Formatting.ExceptionExtensions.JoinMessages(ex));
                     }
                 }
             }
@@ -65,12 +65,12 @@ partial class MainWindow
 
         // Only completion matters here. A fault in sizeTask stops the call before WMI is invoked.
         await sizeTask.ConfigureAwait(continueOnCapturedContext: false);
-        await WmiOperations.InvokeAsync(state.errorClosure.Volume, state.errorClosure.VolumeName, state.index, 0, ResourceStrings.GetString(114927936), state.errorClosure.TargetPath, state.errorClosure.Handler, state.errorClosure.Token).ConfigureAwait(continueOnCapturedContext: false);
+        await WmiOperations.AttachWithPathsAsync(state.errorClosure.Volume, state.errorClosure.VolumeName, state.index, 0, ResourceStrings.GetString(114927936), state.errorClosure.TargetPath, state.errorClosure.Handler, state.errorClosure.Token).ConfigureAwait(continueOnCapturedContext: false);
     }
 
     private async void ShowAboutOrRefresh(object sender, EventArgs e)
     {
-        if (!AppEnvironment.IsRegistered)
+        if (!AppEnvironment.aeri)
         {
             AboutWindow2.OpenAbout(this);
             return;

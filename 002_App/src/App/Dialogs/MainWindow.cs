@@ -25,6 +25,14 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		};
 	}
 
+	public DiskAccessDialog CreateDiskAccessDialog()
+	{
+		return new DiskAccessDialog
+		{
+			Owner = this
+		};
+	}
+
 	public DataGridBinder<T> CreateOwnedDialog<T>() where T : class
 	{
 		return new DataGridBinder<T>
@@ -113,7 +121,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
 	private Task ShowDialogAsync(VirtualDiskHost host)
 	{
-		return DiskMountTasks.lhx(this, host);
+		return DiskMountTasks.DetachVirtualDiskAsync(host, this);
 	}
 
 	[DebuggerHidden]
