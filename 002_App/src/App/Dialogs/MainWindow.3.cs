@@ -51,7 +51,7 @@ namespace App.Dialogs
             }
             finally
             {
-                UpdateControlStates();
+                ygm();
             }
 
             try
@@ -73,7 +73,7 @@ namespace App.Dialogs
             }
             finally
             {
-                UpdateControlStates();
+                ygm();
             }
         }
 
@@ -88,7 +88,7 @@ namespace App.Dialogs
             }
             finally
             {
-                UpdateControlStates();
+                ygm();
             }
         }
 

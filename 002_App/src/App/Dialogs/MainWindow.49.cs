@@ -20,6 +20,36 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 {
     private partial struct ProgressPollingState : IAsyncStateMachine
     {
+        public int State;
+
+        public AsyncTaskMethodBuilder Builder;
+
+        public MainWindow Owner;
+
+        private ManagementObjectComponent[] Items;
+
+        private int ItemIndex;
+
+        private ManagementObjectComponent CurrentItem;
+
+        private ManagementObjectComponent CurrentItemResource;
+
+        private TaskAwaiter<int> RefreshAwaiter;
+
+        private TaskAwaiter DelayAwaiter;
+
+        private TaskAwaiter<uint> ResultAwaiter;
+
+        private CancellationTokenSource CancelSource;
+
+        private CancellationToken CancelToken;
+
+        private MainForm2 Progress;
+
+        private string LastProgressText;
+
+        private TaskAwaiter<(uint, uint, uint, uint, uint, uint)> VerifyAwaiter;
+
         /// <summary>
         /// Walks the selected items one at a time. Each item may first need the tool run and a
         /// refresh, then must start successfully, and is then polled until it stops. State holds 0

@@ -65,7 +65,7 @@ namespace App.Dialogs
             }
             finally
             {
-                UpdateButtonStates();
+                ygm();
             }
         }
 
@@ -135,7 +135,7 @@ namespace App.Dialogs
             }
             finally
             {
-                UpdateButtonStates();
+                ygm();
             }
         }
     }

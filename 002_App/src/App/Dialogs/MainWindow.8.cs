@@ -377,8 +377,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					// With no matching parent handle, the entry is still added to the top-level
 					// list.
 					diskHandle?.Children.Add(diskHost);
-					AddDiskEntry(diskHost);
-					SelectDiskEntry(diskHost);
+					ygb(diskHost);
+					ygc(diskHost);
 				}
 			}
 			catch (Exception ex)

@@ -14,7 +14,7 @@ partial class MainWindow
 {
     private async void RemoveAllDevices()
     {
-        MountedDiskStateView[] devices = GetMountedDevices();
+        MountedDiskStateView[] devices = akdr();
 
         try
         {
@@ -55,7 +55,7 @@ partial class MainWindow
         {
             // This runs even when a removal throws partway through the loop, so the list always
             // reflects the devices that were actually removed.
-            RefreshAfterRemoval();
+            ygm();
         }
     }
 
