@@ -83,7 +83,7 @@ namespace App.Dialogs
 
                 // The window may have started closing during the load, so the list is not updated
                 // then.
-                if (IsShuttingDown())
+                if (isClosing)
                 {
                     return;
                 }
@@ -92,9 +92,9 @@ namespace App.Dialogs
 
                 for (; ; )
                 {
-                    await GetDeviceChangeEvent().WaitAsync();
+                    await akdo().WaitAsync();
 
-                    if (IsShuttingDown())
+                    if (isClosing)
                     {
                         return;
                     }
@@ -105,7 +105,7 @@ namespace App.Dialogs
                     {
                         items = await Task.Run(PredicateCache.OlFactory2 ??= PredicateCache.Instance.ReloadMountedImages);
 
-                        if (IsShuttingDown())
+                        if (isClosing)
                         {
                             return;
                         }

@@ -21,6 +21,26 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 {
     private partial struct MountSelectedDisksStateMachine : IAsyncStateMachine
     {
+        public int State;
+
+        public AsyncVoidMethodBuilder Builder;
+
+        public MainWindow Owner;
+
+        private ManagementObjectComponent[] disks;
+
+        private int diskIndex;
+
+        private ManagementObjectComponent current;
+
+        private ManagementObjectComponent currentDisposable;
+
+        private TaskAwaiter<uint> sizeAwaiter;
+
+        private TaskAwaiter awaiter;
+
+        private TaskAwaiter<int> countAwaiter;
+
         /// <summary>
         /// Resumable body of the action that mounts the selected disks. State -1 means running or
         /// not yet started, 0 waits on the drive-encryption helper, 1 on the pause, 2 on the eei()
@@ -173,7 +193,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             // The uint result is read as a BitLockerResult. 0 is success; any
                             // other value appears in the error message by its enum name, or by its
                             // number if undefined.
-                            BitLockerResult result = (BitLockerResult)queryAwaiter.GetResult();
+                            BitLockerNative.BitLockerResult result = (BitLockerNative.BitLockerResult)queryAwaiter.GetResult();
 
                             if ((uint)result == 0u)
                             {

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
@@ -97,5 +98,127 @@ partial class MainWindow
 		stateMachine.Owner = this;
 		stateMachine.State = -1;
 		stateMachine.Builder.Start(ref stateMachine);
+	}
+
+	// Mount from a DevIO server; with no end point, the user is asked for one.
+	[AsyncStateMachine(typeof(ConnectDevioStateMachine))]
+	private Task MountFromNetworkAsync(IPEndPoint endPoint)
+	{
+		ConnectDevioStateMachine stateMachine = default(ConnectDevioStateMachine);
+		stateMachine.Builder = AsyncTaskMethodBuilder.Create();
+		stateMachine.EndPoint = endPoint;
+		stateMachine.Owner = this;
+		stateMachine.State = -1;
+		stateMachine.Builder.Start(ref stateMachine);
+		return stateMachine.Builder.Task;
+	}
+
+	// The BitLocker action on the selected disks.
+	[AsyncStateMachine(typeof(MountSelectedDisksStateMachine))]
+	private void ygc(object sender, RoutedEventArgs e)
+	{
+		MountSelectedDisksStateMachine stateMachine = default(MountSelectedDisksStateMachine);
+		stateMachine.Builder = AsyncVoidMethodBuilder.Create();
+		stateMachine.Owner = this;
+		stateMachine.State = -1;
+		stateMachine.Builder.Start(ref stateMachine);
+	}
+
+	// The jobs below have no surviving tie to one menu item or button; each is put on a free
+	// one (README).
+	private void ygj(object sender, RoutedEventArgs e)
+	{
+		RemoveAllDevices();
+	}
+
+	private void ygl(object sender, RoutedEventArgs e)
+	{
+		RefreshDeviceListAndControls();
+	}
+
+	private void ygk(object sender, RoutedEventArgs e)
+	{
+		CreateDisk_Click(sender, e);
+	}
+
+	private async void ygf(object sender, RoutedEventArgs e)
+	{
+		await MountFromNetworkAsync(null);
+	}
+
+	private void ygg(object sender, RoutedEventArgs e)
+	{
+		ShowSelectedDiskPaths();
+	}
+
+	private void ygo(object sender, RoutedEventArgs e)
+	{
+		RunSetupSequence();
+	}
+
+	private void ygq(object sender, RoutedEventArgs e)
+	{
+		ProcessDisks_Click(sender, e);
+	}
+
+	private void ygh(object sender, RoutedEventArgs e)
+	{
+		MountSelectedVolumes();
+	}
+
+	private void ygx(object sender, RoutedEventArgs e)
+	{
+		InstallDriverAndScan();
+	}
+
+	private void ygm(object sender, RoutedEventArgs e)
+	{
+		RunDisabled_Click(sender, e);
+	}
+
+	private void ygu(object sender, RoutedEventArgs e)
+	{
+		ShowAboutOrRefresh(sender, e);
+	}
+
+	// No surviving job is left for these (README).
+	private void ygt(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void yha(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygy(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygp(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygr(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygz(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygw(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygv(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void yhc(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygs(object sender, RoutedEventArgs e)
+	{
 	}
 }
