@@ -14,7 +14,7 @@ namespace App.Dialogs
     {
         private async void MountSelectedVolumes()
         {
-            if (!Privileges.aeri)
+            if (!AppEnvironment.aeri)
             {
                 PrivilegeGuard.xxb(this);
                 return;
@@ -128,7 +128,7 @@ namespace App.Dialogs
 
         private async void ProcessDisks_Click(object sender, global::System.Windows.RoutedEventArgs e)
         {
-            if (!Privileges.aeri)
+            if (!AppEnvironment.aeri)
             {
                 ygi(sender, e);
                 return;
@@ -185,7 +185,7 @@ namespace App.Dialogs
 
         private async void RunDisabled_Click(object sender, global::System.Windows.RoutedEventArgs e)
         {
-            if (!Privileges.aeri)
+            if (!AppEnvironment.aeri)
             {
                 ygi(sender, e);
                 return;

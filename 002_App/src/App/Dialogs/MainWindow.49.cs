@@ -66,13 +66,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 if ((uint)num > 4u)
                 {
                     IEnumerable<MountedDiskStateView> views = owner.akds();
-                    Items = views
-                        .Where(PredicateCache.XqPredicate4 ??= PredicateCache.Instance.zis)
-                        .SelectMany(PredicateCache.XqToNames1 ??= PredicateCache.Instance.akex,
-                            PredicateCache.XqStringToZr1 ??= PredicateCache.Instance.zip)
-                        .Select(PredicateCache.ZrToAio1 ??= PredicateCache.Instance.zip)
-                        .Where(PredicateCache.AioPredicate1 ??= PredicateCache.Instance.zip)
-                        .Select(PredicateCache.AioToGu1 ??= PredicateCache.Instance.akfi)
+                    Items = GetEncryptableVolumes(views)
                         .ToArray();
                     ItemIndex = 0;
                 }

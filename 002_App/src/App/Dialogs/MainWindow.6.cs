@@ -19,16 +19,7 @@ namespace App.Dialogs
             {
                 var holder = new DiskArrayHolder();
 
-                // Keeps only mounted views, pairs each with each of its image paths and drops
-                // entries without a disk object.
-                holder.disks = MountedImagesList.SelectedItems.OfType<MountedDiskStateView>()
-                    .Where(PredicateCache.XqPredicate8 ??= PredicateCache.Instance.IsMountedView)
-                    .SelectMany(PredicateCache.XqToNames3 ??= PredicateCache.Instance.GetImagePaths,
-                        PredicateCache.XqStringToZr3 ??= PredicateCache.Instance.PairWithPath)
-                    .Select(PredicateCache.ZrToAio3 ??= PredicateCache.Instance.AttachDiskObject)
-                    .Where(PredicateCache.AioPredicate3 ??= PredicateCache.Instance.HasDiskObject)
-                    .Select(PredicateCache.AioToGu3 ??= PredicateCache.Instance.GetDiskObject)
-                    .ToArray();
+                holder.disks = GetEncryptableVolumes(akds()).ToArray();
 
                 string paths = await Task.Run(holder.BuildPathText);
 

@@ -62,16 +62,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                     // on first entry. Resumed states 0 to 2 skip this and reuse the saved array.
                     if ((uint)state > 2u)
                     {
-                        // Each delegate is created once and kept in a static field by ??=, so
-                        // later runs reuse the same instances.
-                        IEnumerable<ManagementObjectComponent> components = window.MountedImagesList.SelectedItems
-                            .OfType<MountedDiskStateView>()
-                            .Where(PredicateCache.XqPredicate7 ??= PredicateCache.Instance.ziv)
-                            .SelectMany(PredicateCache.XqToNames2 ??= PredicateCache.Instance.akfg,
-                                        PredicateCache.XqStringToZr2 ??= PredicateCache.Instance.ziq)
-                            .Select(PredicateCache.ZrToAio2 ??= PredicateCache.Instance.ziq)
-                            .Where(PredicateCache.AioPredicate2 ??= PredicateCache.Instance.ziq)
-                            .Select(PredicateCache.AioToGu2 ??= PredicateCache.Instance.akfq);
+                        IEnumerable<ManagementObjectComponent> components = GetEncryptableVolumes(window.akds());
 
                         // The selection is copied to an array, so changes to the list while
                         // awaiting do not affect the loop. With nothing selected the loop never

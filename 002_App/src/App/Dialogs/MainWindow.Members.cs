@@ -38,4 +38,28 @@ partial class MainWindow
 	{
 		return akds().ToArray();
 	}
+
+	// After a change the list is loaded again: the refresh loop waits on this event.
+	private void ygm()
+	{
+		akdo().Set();
+	}
+
+	// A host that this window mounted waits in the queue until the list is loaded again.
+	private void ygb(VirtualDiskHost host)
+	{
+		akdn().Enqueue(host);
+		ygm();
+	}
+
+	// The encryptable volumes on the given disks.
+	private static IEnumerable<ManagementObjectComponent> GetEncryptableVolumes(IEnumerable<MountedDiskStateView> views)
+	{
+		return from view in views
+			where view.Volumes != null
+			from volume in view.Volumes
+			let encryptable = BitLockerNative.GetEncryptableVolume(volume)
+			where encryptable != null
+			select encryptable;
+	}
 }
