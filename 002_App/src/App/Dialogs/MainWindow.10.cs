@@ -25,28 +25,29 @@ namespace App.Dialogs
                     // A null service is skipped without any log entry.
                     if (service != null)
                     {
-                        // FakeMBR ends up true if either the saved FakeMBR or the
-                        // FakeDiskSignatureIfZero flag is set.
-                        var options = new MountOptions
-                        {
-                            Imagefile = item.Imagefile,
-                            DiskAccess = item.DiskAccess,
-                            RecognizedPartitionTable = item.RecognizedPartitionTable,
-                            Flags = item.Flags,
-                            Service = service,
-                            FakeMBR = item.FakeMBR || (item.Flags & DeviceFlags.FakeDiskSignatureIfZero) == DeviceFlags.FakeDiskSignatureIfZero
-                        };
-
                         // A read-only entry with the WriteOverlay flag is passed on as
                         // ReadWriteOverlay; this is the only case where the saved access mode is
                         // changed.
-                        if (options.DiskAccess == VirtualDiskAccess.ReadOnly && (options.Flags & DeviceFlags.WriteOverlay) == DeviceFlags.WriteOverlay)
+                        var access = item.DiskAccess;
+                        if (access == VirtualDiskAccess.ReadOnly && (item.Flags & DeviceFlags.WriteOverlay) == DeviceFlags.WriteOverlay)
                         {
-                            options.DiskAccess = VirtualDiskAccess.ReadWriteOverlay;
+                            access = VirtualDiskAccess.ReadWriteOverlay;
                         }
 
-                        OnCommandInvoked(options);
-                        OnRefreshRequested(options);
+                        // The mounted disk joins the list as the blank-disk job's does.
+                        var host = new VirtualDiskHost();
+                        host.SetDisplayName(item.Imagefile);
+                        host.SetImagePath(item.Imagefile);
+                        host.SetIsMounted(true);
+                        host.SetAccess(access);
+                        host.SetIsPhysicalDisk(item.RecognizedPartitionTable);
+                        host.SetDeviceFlags(item.Flags);
+                        host.SetService(service);
+                        // FakeMBR ends up true if either the saved FakeMBR or the
+                        // FakeDiskSignatureIfZero flag is set.
+                        host.SetFakeDiskSignature(item.FakeMBR || (item.Flags & DeviceFlags.FakeDiskSignatureIfZero) == DeviceFlags.FakeDiskSignatureIfZero);
+                        ygb(host);
+                        ygc(host);
                     }
                 }
                 catch (Exception ex)

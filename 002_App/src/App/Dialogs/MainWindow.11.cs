@@ -304,7 +304,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
             foreach (var current in hosts)
             {
                 Settings.window.akdn().Enqueue(current);
-                Settings.window.OnRefreshRequested(current);
+                Settings.window.ygm();
 
                 // Only the first volume on the disk is considered.
                 var currentPath = NativeFileIO.EnumerateDiskVolumes(ResourceStrings.tds(114888752) + current.__nf318f587ca7d8a1075cde1a4().GetDiskDeviceName()).FirstOrDefault();

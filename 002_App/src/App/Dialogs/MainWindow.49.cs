@@ -140,7 +140,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                             delayAwaiter.GetResult();
 
-                            CurrentItem.abux.Refresh();
+                            Validator.Reload(CurrentItem.LateBoundObject);
 
                             // The same abvl threshold as above is checked again after the refresh.
                             // If it still holds, finished stops the whole loop, not just this

@@ -35,7 +35,7 @@ namespace App.Dialogs
             }
         }
 
-        private async void OnFileDrop(object sender, DragEventArgs e)
+        protected override async void OnDrop(DragEventArgs e)
         {
             HandleDrop(e);
 
@@ -51,7 +51,7 @@ namespace App.Dialogs
                 // Files are opened one after another, each awaited before the next.
                 foreach (var file in files)
                 {
-                    await OpenDroppedFileAsync(file);
+                    await MountImageFileAsync(file);
                 }
             }
             finally
@@ -122,7 +122,7 @@ namespace App.Dialogs
         {
             try
             {
-                await MountImageAsync(string.Empty);
+                await MountImageFileAsync(string.Empty);
             }
             finally
             {

@@ -154,8 +154,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                                     delayAwaiter.GetResult();
 
-                                    // abux is refreshed before abvl is tested a second time.
-                                    current.abux.Refresh();
+                                    // The object is read again before abvl is tested a second time.
+                                    Validator.Reload(current.LateBoundObject);
 
                                     // If the value is still 2 or more after the helper, the drive
                                     // is reported by current.abvd, the whole batch stops and the

@@ -62,4 +62,15 @@ partial class MainWindow
 			where encryptable != null
 			select encryptable;
 	}
+
+	private void ygc(VirtualDiskHost host)
+	{
+		MountedImagesList.SelectedItem = MountedImagesList.Items.OfType<MountedDiskStateView>().FirstOrDefault(view => view.ServiceListItem == host);
+	}
+
+	// A disk whose access mode could not be changed.
+	private void ygb(MountedDiskStateView disk, string message)
+	{
+		MessageBox.Show(this, message, disk.DevicePath, MessageBoxButton.OK, MessageBoxImage.Warning);
+	}
 }

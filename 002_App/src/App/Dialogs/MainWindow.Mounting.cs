@@ -76,7 +76,7 @@ partial class MainWindow
             return;
         }
 
-        await OnRefreshRequested((string?)null);
+        await OpenImageAsync(null);
     }
 
     private static async Task EnsureRegistryValuesLoadedAsync()
