@@ -209,7 +209,7 @@ namespace App.Dialogs
             try
             {
                 // A false result shows an error and skips the device scan.
-                if (!await DriveMounter.irm(this, ExtractDriverAsync, CancellationToken.None))
+                if (!await DiskImageTasks.InstallDriver(this, ExtractDriverAsync, CancellationToken.None))
                 {
                     global::System.Windows.MessageBox.Show(this, ResourceStrings.tds(114918262), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
                     return;

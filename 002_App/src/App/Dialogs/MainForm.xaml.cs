@@ -19,7 +19,7 @@ namespace App.Dialogs
     {
         private async Task ConvertAndMountAsync(string targetPath)
         {
-            var readOnly = await DiskImageTasks.QueryReadOnlyAsync(this, ygb, CancellationToken.None);
+            var readOnly = await DiskImageTasks.InstallDriver(this, ExtractDriverAsync, CancellationToken.None);
 
             if (string.IsNullOrWhiteSpace(targetPath) || !File.Exists(targetPath))
             {

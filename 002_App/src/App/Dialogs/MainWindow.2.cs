@@ -290,7 +290,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 						flag2 = access == VirtualDiskAccess.ReadOnlyFileSystem || access == VirtualDiskAccess.ReadWriteFileSystem;
 						if (flag2)
 						{
-							confirmTask = DiskImageTasks.irm(mainWindow, DelegateCache.getTokenFunc ?? (DelegateCache.getTokenFunc = new Func<CancellationToken, Task<string>>(MainWindow.ygb)), CancellationToken.None).GetAwaiter();
+							confirmTask = DiskImageTasks.InstallDriver(mainWindow, DelegateCache.getTokenFunc ?? (DelegateCache.getTokenFunc = new Func<CancellationToken, Task<string>>(MainWindow.ExtractDriverAsync)), CancellationToken.None).GetAwaiter();
 							if (!confirmTask.IsCompleted)
 							{
 								num3 = (State = 3);
