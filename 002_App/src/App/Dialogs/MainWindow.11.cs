@@ -280,10 +280,10 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         }
 
         // The pending task is signalled and awaited so that it finishes before the window closes.
-        if (ydh != null)
+        if (backgroundTask != null)
         {
             akdo().Set();
-            await ydh;
+            await backgroundTask;
         }
 
         akea(true);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -8,6 +10,42 @@ namespace App.Dialogs;
 
 partial class MainWindow
 {
+	public MainWindow()
+	{
+		cancellationSource = new CancellationTokenSource();
+		pendingItems = new ConcurrentQueue<VirtualDiskHost>();
+		refreshEvent = new EventWaitHandle(false, EventResetMode.AutoReset);
+		InitializeComponent();
+	}
+
+	// Start-up: the list's refresh loop and the search for DevIO servers on the network.
+	protected override void OnSourceInitialized(EventArgs e)
+	{
+		HandleSourceInitialized(e);
+		backgroundTask = RefreshMountedImagesAsync();
+		DiscoverNetworkImages();
+	}
+
+	// The window closes only after CloseWindowAsync has detached the disks and ended the loop.
+	protected override void OnClosing(CancelEventArgs e)
+	{
+		if (!isClosing)
+		{
+			e.Cancel = true;
+			if (!isBusy)
+			{
+				akdz(true);
+				_ = CloseWindowAsync();
+			}
+		}
+		else
+		{
+			cancellationSource.Cancel();
+		}
+
+		base.OnClosing(e);
+	}
+
 	private ConcurrentQueue<VirtualDiskHost> akdn()
 	{
 		return pendingItems;

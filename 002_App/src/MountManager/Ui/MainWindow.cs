@@ -52,9 +52,6 @@ namespace App.Dialogs
         /// One getter satisfies both the Windows Forms and WPF IWin32Window interfaces, since each
         /// declares a pointer-sized Handle, so this window can own dialogs from either framework.
         /// </summary>
-        public nint Handle
-        {
-            get;
-        }
+        public nint Handle => new System.Windows.Interop.WindowInteropHelper(this).Handle;
     }
 }
