@@ -257,7 +257,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
     private sealed class BatchItemState
     {
-        public MountedDiskStateView diskItem;
+        public Ralverio.ImageMounter.Views.DiskStateView diskItem;
 
         public BatchContext volumeClosure;
     }
