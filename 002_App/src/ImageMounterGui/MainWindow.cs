@@ -16,16 +16,16 @@ namespace App.Dialogs
         {
             if (!AppEnvironment.aeri)
             {
-                PrivilegeGuard.xxb(this);
+                AboutWindow2.OpenAbout(this);
                 return;
             }
 
-            foreach (var item in akdr().Where(a => a.IsChecked))
+            foreach (var item in akdr())
             {
-                var context = new MountContext();
-                context.zqg = item;
-                context.zqh = null;
-                context.zqi = null;
+                var context = new MountContext2();
+                context.Disk = item;
+                context.Title = null;
+                context.Stream = null;
 
                 // Source priority: an open image stream first, then the service target path when
                 // the device path has the given prefix, then the device path itself.
@@ -35,15 +35,15 @@ namespace App.Dialogs
 
                 if (stream is not null)
                 {
-                    context.zqi = stream;
+                    context.Stream = stream;
                 }
                 else if (item.ServiceListItem?.TargetPath is not null && item.DevicePath.StartsWith(ResourceStrings.tds(114917595), StringComparison.Ordinal))
                 {
-                    context.zqh = item.ServiceListItem.TargetPath;
+                    context.Title = item.ServiceListItem.TargetPath;
                 }
                 else
                 {
-                    context.zqh = item.DevicePath;
+                    context.Title = item.DevicePath;
                 }
 
                 PreviewWindow? dialog = null;
@@ -57,7 +57,7 @@ namespace App.Dialogs
                     {
                         var lockedAny = false;
 
-                        foreach (var volumePath in context.zqg.Volumes ?? Array.Empty<string>())
+                        foreach (var volumePath in context.Disk.Volumes ?? Array.Empty<string>())
                         {
                             try
                             {
@@ -98,7 +98,7 @@ namespace App.Dialogs
 
                     dialog = await PreviewWindow.OpenAsync(ResourceStrings.tds(114917487), default);
 
-                    var progress = new ProgressDialog();
+                    var progress = new MainForm2();
                     progress.iks(ResourceStrings.tds(114917490));
                     progress.ikr(ResourceStrings.tds(114917458));
 
@@ -107,11 +107,11 @@ namespace App.Dialogs
                     {
                         // The token is stored in the context before the task runs, so zqk can
                         // observe cancellation from the progress dialog.
-                        context.zqj = cancellation.Token;
+                        context.CancelToken = cancellation.Token;
 
                         progress.ikr(dialog, cancellation);
 
-                        dialog.HtmlContent = await Task.Run<string>(context.zqk, context.zqj);
+                        dialog.HtmlContent = await Task.Run<string>(context.zqk, context.CancelToken);
                     }
                 }
                 catch (Exception ex)
@@ -134,7 +134,7 @@ namespace App.Dialogs
                 return;
             }
 
-            foreach (var item in akdr().Where(a => a.IsChecked))
+            foreach (var item in akdr())
             {
                 DiskLease.aipu(item);
 
