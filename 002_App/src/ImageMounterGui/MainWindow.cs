@@ -14,18 +14,18 @@ namespace App.Dialogs
     {
         private async void MountSelectedVolumes()
         {
-            if (!Privileges.aeri)
+            if (!AppEnvironment.aeri)
             {
-                PrivilegeGuard.xxb(this);
+                AboutWindow2.OpenAbout(this);
                 return;
             }
 
-            foreach (var item in akdr().Where(a => a.IsChecked))
+            foreach (var item in akdr())
             {
-                var context = new MountContext();
-                context.zqg = item;
-                context.zqh = null;
-                context.zqi = null;
+                var context = new MountContext2();
+                context.Disk = item;
+                context.Title = null;
+                context.Stream = null;
 
                 // Source priority: an open image stream first, then the service target path when
                 // the device path has the given prefix, then the device path itself.
@@ -35,18 +35,18 @@ namespace App.Dialogs
 
                 if (stream is not null)
                 {
-                    context.zqi = stream;
+                    context.Stream = stream;
                 }
                 else if (item.ServiceListItem?.TargetPath is not null && item.DevicePath.StartsWith(ResourceStrings.tds(114917595), StringComparison.Ordinal))
                 {
-                    context.zqh = item.ServiceListItem.TargetPath;
+                    context.Title = item.ServiceListItem.TargetPath;
                 }
                 else
                 {
-                    context.zqh = item.DevicePath;
+                    context.Title = item.DevicePath;
                 }
 
-                MountDialog? dialog = null;
+                PreviewWindow? dialog = null;
 
                 try
                 {
@@ -57,7 +57,7 @@ namespace App.Dialogs
                     {
                         var lockedAny = false;
 
-                        foreach (var volumePath in context.zqg.Volumes ?? Array.Empty<string>())
+                        foreach (var volumePath in context.Disk.Volumes ?? Array.Empty<string>())
                         {
                             try
                             {
@@ -96,9 +96,9 @@ namespace App.Dialogs
                         }
                     }
 
-                    dialog = await MountDialog.xzj(ResourceStrings.tds(114917487), default);
+                    dialog = await PreviewWindow.OpenAsync(ResourceStrings.tds(114917487), default);
 
-                    var progress = new ProgressDialog();
+                    var progress = new MainForm2();
                     progress.iks(ResourceStrings.tds(114917490));
                     progress.ikr(ResourceStrings.tds(114917458));
 
@@ -107,11 +107,11 @@ namespace App.Dialogs
                     {
                         // The token is stored in the context before the task runs, so zqk can
                         // observe cancellation from the progress dialog.
-                        context.zqj = cancellation.Token;
+                        context.CancelToken = cancellation.Token;
 
                         progress.ikr(dialog, cancellation);
 
-                        dialog.ahdi = await Task.Run<string>(context.zqk, context.zqj);
+                        dialog.HtmlContent = await Task.Run<string>(context.zqk, context.CancelToken);
                     }
                 }
                 catch (Exception ex)
@@ -128,13 +128,13 @@ namespace App.Dialogs
 
         private async void ProcessDisks_Click(object sender, global::System.Windows.RoutedEventArgs e)
         {
-            if (!Privileges.aeri)
+            if (!AppEnvironment.aeri)
             {
                 ygi(sender, e);
                 return;
             }
 
-            foreach (var item in akdr().Where(a => a.IsChecked))
+            foreach (var item in akdr())
             {
                 DiskLease.aipu(item);
 
@@ -185,7 +185,7 @@ namespace App.Dialogs
 
         private async void RunDisabled_Click(object sender, global::System.Windows.RoutedEventArgs e)
         {
-            if (!Privileges.aeri)
+            if (!AppEnvironment.aeri)
             {
                 ygi(sender, e);
                 return;
@@ -209,7 +209,7 @@ namespace App.Dialogs
             try
             {
                 // A false result shows an error and skips the device scan.
-                if (!await DriveMounter.irm(this, ExtractDriverAsync, CancellationToken.None))
+                if (!await DiskImageTasks.InstallDriver(this, ExtractDriverAsync, CancellationToken.None))
                 {
                     global::System.Windows.MessageBox.Show(this, ResourceStrings.tds(114918262), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
                     return;

@@ -20,6 +20,36 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 {
     private partial struct ProgressPollingState : IAsyncStateMachine
     {
+        public int State;
+
+        public AsyncTaskMethodBuilder Builder;
+
+        public MainWindow Owner;
+
+        private ManagementObjectComponent[] Items;
+
+        private int ItemIndex;
+
+        private ManagementObjectComponent CurrentItem;
+
+        private ManagementObjectComponent CurrentItemResource;
+
+        private TaskAwaiter<int> RefreshAwaiter;
+
+        private TaskAwaiter DelayAwaiter;
+
+        private TaskAwaiter<uint> ResultAwaiter;
+
+        private CancellationTokenSource CancelSource;
+
+        private CancellationToken CancelToken;
+
+        private MainForm2 Progress;
+
+        private string LastProgressText;
+
+        private TaskAwaiter<(uint, uint, uint, uint, uint, uint)> VerifyAwaiter;
+
         /// <summary>
         /// Walks the selected items one at a time. Each item may first need the tool run and a
         /// refresh, then must start successfully, and is then polled until it stops. State holds 0
@@ -36,13 +66,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 if ((uint)num > 4u)
                 {
                     IEnumerable<MountedDiskStateView> views = owner.akds();
-                    Items = views
-                        .Where(PredicateCache.XqPredicate4 ??= PredicateCache.Instance.zis)
-                        .SelectMany(PredicateCache.XqToNames1 ??= PredicateCache.Instance.akex,
-                            PredicateCache.XqStringToZr1 ??= PredicateCache.Instance.zip)
-                        .Select(PredicateCache.ZrToAio1 ??= PredicateCache.Instance.zip)
-                        .Where(PredicateCache.AioPredicate1 ??= PredicateCache.Instance.zip)
-                        .Select(PredicateCache.AioToGu1 ??= PredicateCache.Instance.akfi)
+                    Items = GetEncryptableVolumes(views)
                         .ToArray();
                     ItemIndex = 0;
                 }
@@ -116,7 +140,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                             delayAwaiter.GetResult();
 
-                            CurrentItem.abux.Refresh();
+                            Validator.Reload(CurrentItem.LateBoundObject);
 
                             // The same abvl threshold as above is checked again after the refresh.
                             // If it still holds, finished stops the whole loop, not just this
@@ -141,7 +165,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             }
                             else
                             {
-                                resultAwaiter = CurrentItem.eec().GetAwaiter();
+                                resultAwaiter = CurrentItem.InvokeUintMethodAsync().GetAwaiter();
                                 if (!resultAwaiter.IsCompleted)
                                 {
                                     num = State = 2;
@@ -210,7 +234,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                                                 }
                                                 else
                                                 {
-                                                    statusAwaiter = CurrentItem.eep(1u).GetAwaiter();
+                                                    statusAwaiter = CurrentItem.ReadSixValuesAsync(1u).GetAwaiter();
                                                     if (!statusAwaiter.IsCompleted)
                                                     {
                                                         num = State = 3;
@@ -379,34 +403,6 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
             State = -2;
             Builder.SetResult();
         }
-
-        [DebuggerHidden]
-        void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
-        {
-            Builder.SetStateMachine(stateMachine);
-        }
-    }
-
-    [StructLayout(LayoutKind.Auto)]
-    private partial struct ConfirmDialogState : IAsyncStateMachine
-    {
-        public int State;
-
-        public AsyncTaskMethodBuilder Builder;
-
-        public MainWindow Owner;
-
-        private DialogOptions Options;
-
-        private ConfirmOptions DialogContext;
-
-        private TaskAwaiter Awaiter;
-
-        private AsyncMessageBox MessageBox;
-
-        private TaskAwaiter<string> PathAwaiter;
-
-        private ValueTaskAwaiter<bool> ConfirmAwaiter;
 
         [DebuggerHidden]
         void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
@@ -624,50 +620,6 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         }
     }
 
-    [StructLayout(LayoutKind.Auto)]
-    private partial struct ExportFileState : IAsyncStateMachine
-    {
-        public int State;
-
-        public AsyncTaskMethodBuilder Builder;
-
-        private PhysicalDiskClosure SaveContext;
-
-        public MainWindow Owner;
-
-        private string SavePath;
-
-        private string ExportPath;
-
-        private bool IncludeSlackRegions;
-
-        private bool IncludeMetadata;
-
-        private System.Windows.Forms.SaveFileDialog SaveDialog;
-
-        private TaskAwaiter DialogAwaiter;
-
-        private TaskAwaiter<(string[], bool, bool)> OptionsAwaiter;
-
-        private AsyncMessageBox MessageBox;
-
-        private int FileIndex;
-
-        private IEnumerator<string> PathEnumerator;
-
-        private ManagementObjectComponent CurrentImage;
-
-        private TaskAwaiter<(uint, uint, uint, uint, uint, uint)> ExportAwaiter;
-
-        private TaskAwaiter<int> CountAwaiter;
-
-        [DebuggerHidden]
-        void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
-        {
-            Builder.SetStateMachine(stateMachine);
-        }
-    }
-
     /// <summary>
     /// Runs the closure's work off the UI thread and reports any failure both through ailo and in a
     /// box.
@@ -753,21 +705,5 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public Stream Stream;
 
         public CancellationToken CancelToken;
-
-        [StructLayout(LayoutKind.Auto)]
-        internal partial struct ReportBuildStateMachine : IAsyncStateMachine
-        {
-            public int State;
-
-            public AsyncTaskMethodBuilder<string> Builder;
-
-            public MountContext2 Owner;
-
-            private StringWriter Writer;
-
-            private HtmlEncodedWriter Source;
-
-            private ConfiguredTaskAwaitable.ConfiguredTaskAwaiter Awaiter;
-        }
     }
 }

@@ -30,7 +30,7 @@ namespace App.Dialogs
     {
         #region private menus
 
-        private async void SetReadOnly_Click(object sender, RoutedEventArgs e)
+        private async void ygn(object sender, RoutedEventArgs e)
         {
             var state = new ControlState();
             bool readOnly;
@@ -76,12 +76,14 @@ namespace App.Dialogs
                             try
                             {
                                 (errorMessage, _) = await Task.Run(() => request.yhj());
+                                if (errorMessage != null)
+                                {
+                                    ygb(request.disk, errorMessage);
+                                }
                             }
                             catch (Win32Exception ex) when (!request.flagClosure.isEnabled && ex.NativeErrorCode == 19)
                             {
-                                // errorMessage is still null when the call throws, so the fallback
-                                // text is what gets reported.
-                                ygb(request.disk, errorMessage ?? ResourceStrings.tds(114919114));
+                                ygb(request.disk, ResourceStrings.tds(114919114));
                             }
                         }
                     }
@@ -229,14 +231,14 @@ namespace App.Dialogs
                 if (service != null)
                 {
                     var host = new VirtualDiskHost();
-                    host.vhr(info.fileSystem);
-                    host.vht(info.fileSystem);
-                    host.vhu(true);
-                    host.vhr(DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal);
-                    host.vhr(true);
-                    host.vhr(DeviceFlags.None);
-                    host.vhr(service);
-                    host.vht(false);
+                    host.SetDisplayName(info.fileSystem);
+                    host.SetImagePath(info.fileSystem);
+                    host.SetIsMounted(true);
+                    host.SetAccess(DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal);
+                    host.SetIsPhysicalDisk(true);
+                    host.SetDeviceFlags(DeviceFlags.None);
+                    host.SetService(service);
+                    host.SetFakeDiskSignature(false);
                     ygb(host);
                     ygc(host);
                 }

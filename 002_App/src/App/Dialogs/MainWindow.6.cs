@@ -13,96 +13,13 @@ namespace App.Dialogs
 {
     public sealed partial class MainWindow : Window
     {
-        /// <summary>
-        /// Broadcasts one empty descriptor as a probe, then takes replies until the window's
-        /// closing token is cancelled.
-        /// </summary>
-        private async void DiscoverNetworkImages()
-        {
-            CancellationToken cancelToken = closingCancellation.Token;
-            try
-            {
-                var descriptor = new ProxyDiskDescriptor(0L, null, default);
-                // The buffer is exactly one ProxyDiskDescriptor long, so the probe and every reply
-                // share the same size and buffer.
-                byte[] receiveBuffer = MemoryMarshal.AsBytes(MemoryMarshal.CreateReadOnlySpan(ref descriptor, 1)).ToArray();
-
-                using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-
-                socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, 1);
-                socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
-                // Replies are expected on the fixed port 9001; if it is already bound, this throws
-                // and the error is reported below.
-                socket.Bind(new IPEndPoint(IPAddress.Any, 9001));
-
-                await socket.SendToAsync(receiveBuffer, new IPEndPoint(IPAddress.Broadcast, 9000), cancelToken);
-
-                var remoteEndPoint = new IPEndPoint(IPAddress.Any, 0);
-
-                while (!cancelToken.IsCancellationRequested)
-                {
-                    SocketReceiveFromResult received = await socket.ReceiveFromAsync(receiveBuffer, remoteEndPoint, cancelToken);
-
-                    // A shorter datagram cannot hold a full descriptor, so it is skipped after a
-                    // 4-second pause.
-                    if (received.ReceivedBytes < receiveBuffer.Length)
-                    {
-                        await Task.Delay(4000);
-                        continue;
-                    }
-
-                    descriptor = MemoryMarshal.Read<ProxyDiskDescriptor>(receiveBuffer);
-
-                    // Disks of 1048576 bytes (1024 * 1024, 1 MiB) or less are ignored along with
-                    // invalid descriptors.
-                    if (!descriptor.IsValid() || descriptor.DiskSize <= 1048576L)
-                    {
-                        await Task.Delay(4000);
-                        continue;
-                    }
-
-                    var sender = (IPEndPoint)received.RemoteEndPoint;
-
-                    var message = $"{ResourceStrings.GetString(114943287)}{sender.Address}{ResourceStrings.GetString(114943339)}{descriptor.ImageName}{ResourceStrings.GetString(114943309)}{SizeFormatting.FormatBytes(descriptor.DiskSize)}{ResourceStrings.GetString(114943303)}";
-
-                    // The modal prompt holds up the loop, so later replies wait in the socket
-                    // until the user answers.
-                    var answer = MessageBox.Show(this, message, ResourceStrings.GetString(114895891), MessageBoxButton.YesNo, MessageBoxImage.Information);
-
-                    if (answer == MessageBoxResult.Yes)
-                    {
-                        await MountRemoteProxyAsync(sender);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                // Closing the window cancels the token and ends the pending receive with an
-                // exception, which is not reported.
-                if (!cancelToken.IsCancellationRequested)
-                {
-                    var message = ResourceStrings.GetString(114943315) + ExceptionFormatter.Format(ex);
-                    DiskMountTasks.ReportError(message, default(CancellationToken));
-                }
-            }
-        }
-
         private async void ShowSelectedDiskPaths()
         {
             try
             {
                 var holder = new DiskArrayHolder();
 
-                // Keeps only mounted views, pairs each with each of its image paths and drops
-                // entries without a disk object.
-                holder.disks = MountedImagesList.SelectedItems.OfType<MountedDiskStateView>()
-                    .Where(PredicateCache.XqPredicate8 ??= PredicateCache.Instance.IsMountedView)
-                    .SelectMany(PredicateCache.XqToNames3 ??= PredicateCache.Instance.GetImagePaths,
-                        PredicateCache.XqStringToZr3 ??= PredicateCache.Instance.PairWithPath)
-                    .Select(PredicateCache.ZrToAio3 ??= PredicateCache.Instance.AttachDiskObject)
-                    .Where(PredicateCache.AioPredicate3 ??= PredicateCache.Instance.HasDiskObject)
-                    .Select(PredicateCache.AioToGu3 ??= PredicateCache.Instance.GetDiskObject)
-                    .ToArray();
+                holder.disks = GetEncryptableVolumes(akds()).ToArray();
 
                 string paths = await Task.Run(holder.BuildPathText);
 
@@ -118,7 +35,7 @@ namespace App.Dialogs
             }
         }
 
-        private async void OnFileDrop(object sender, DragEventArgs e)
+        protected override async void OnDrop(DragEventArgs e)
         {
             HandleDrop(e);
 
@@ -134,12 +51,12 @@ namespace App.Dialogs
                 // Files are opened one after another, each awaited before the next.
                 foreach (var file in files)
                 {
-                    await OpenDroppedFileAsync(file);
+                    await MountImageFileAsync(file);
                 }
             }
             finally
             {
-                UpdateButtonStates();
+                ygm();
             }
         }
 
@@ -157,7 +74,7 @@ namespace App.Dialogs
 
                 // The window may have started closing during the load, so the list is not updated
                 // then.
-                if (IsShuttingDown())
+                if (isClosing)
                 {
                     return;
                 }
@@ -166,9 +83,9 @@ namespace App.Dialogs
 
                 for (; ; )
                 {
-                    await GetDeviceChangeEvent().WaitAsync();
+                    await akdo().WaitAsync();
 
-                    if (IsShuttingDown())
+                    if (isClosing)
                     {
                         return;
                     }
@@ -179,7 +96,7 @@ namespace App.Dialogs
                     {
                         items = await Task.Run(PredicateCache.OlFactory2 ??= PredicateCache.Instance.ReloadMountedImages);
 
-                        if (IsShuttingDown())
+                        if (isClosing)
                         {
                             return;
                         }
@@ -188,14 +105,14 @@ namespace App.Dialogs
                     }
                     catch (Exception ex)
                     {
-                        DiskMountTasks.LogMessage(ResourceStrings.GetString(114923782) + ex.JoinMessages());
+                        DiskMountTasks.WriteLog(ResourceStrings.GetString(114923782) + ex.JoinMessages());
                     }
                 }
             }
             catch (Exception ex)
             {
                 var message = ExceptionFormatter.Format(ex);
-                DiskMountTasks.LogMessage(ResourceStrings.GetString(114923893) + message);
+                DiskMountTasks.WriteLog(ResourceStrings.GetString(114923893) + message);
                 MessageBox.Show(this, ResourceStrings.GetString(114923942) + message, ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Hand);
                 Close();
             }
@@ -205,11 +122,11 @@ namespace App.Dialogs
         {
             try
             {
-                await MountImageAsync(string.Empty);
+                await MountImageFileAsync(string.Empty);
             }
             finally
             {
-                UpdateButtonStates();
+                ygm();
             }
         }
     }

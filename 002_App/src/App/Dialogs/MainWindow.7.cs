@@ -21,6 +21,26 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 {
     private partial struct MountSelectedDisksStateMachine : IAsyncStateMachine
     {
+        public int State;
+
+        public AsyncVoidMethodBuilder Builder;
+
+        public MainWindow Owner;
+
+        private ManagementObjectComponent[] disks;
+
+        private int diskIndex;
+
+        private ManagementObjectComponent current;
+
+        private ManagementObjectComponent currentDisposable;
+
+        private TaskAwaiter<uint> sizeAwaiter;
+
+        private TaskAwaiter awaiter;
+
+        private TaskAwaiter<int> countAwaiter;
+
         /// <summary>
         /// Resumable body of the action that mounts the selected disks. State -1 means running or
         /// not yet started, 0 waits on the drive-encryption helper, 1 on the pause, 2 on the eei()
@@ -42,16 +62,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                     // on first entry. Resumed states 0 to 2 skip this and reuse the saved array.
                     if ((uint)state > 2u)
                     {
-                        // Each delegate is created once and kept in a static field by ??=, so
-                        // later runs reuse the same instances.
-                        IEnumerable<ManagementObjectComponent> components = window.MountedImagesList.SelectedItems
-                            .OfType<MountedDiskStateView>()
-                            .Where(PredicateCache.XqPredicate7 ??= PredicateCache.Instance.ziv)
-                            .SelectMany(PredicateCache.XqToNames2 ??= PredicateCache.Instance.akfg,
-                                        PredicateCache.XqStringToZr2 ??= PredicateCache.Instance.ziq)
-                            .Select(PredicateCache.ZrToAio2 ??= PredicateCache.Instance.ziq)
-                            .Where(PredicateCache.AioPredicate2 ??= PredicateCache.Instance.ziq)
-                            .Select(PredicateCache.AioToGu2 ??= PredicateCache.Instance.akfq);
+                        IEnumerable<ManagementObjectComponent> components = GetEncryptableVolumes(window.akds());
 
                         // The selection is copied to an array, so changes to the list while
                         // awaiting do not affect the loop. With nothing selected the loop never
@@ -143,8 +154,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                                     delayAwaiter.GetResult();
 
-                                    // abux is refreshed before abvl is tested a second time.
-                                    current.abux.Refresh();
+                                    // The object is read again before abvl is tested a second time.
+                                    Validator.Reload(current.LateBoundObject);
 
                                     // If the value is still 2 or more after the helper, the drive
                                     // is reported by current.abvd, the whole batch stops and the
@@ -160,7 +171,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                                 // If the query is still pending, state 2 and its awaiter are
                                 // saved.
-                                queryAwaiter = current.eei().GetAwaiter();
+                                queryAwaiter = current.InvokeStatusAsync().GetAwaiter();
                                 if (!queryAwaiter.IsCompleted)
                                 {
                                     state = State = 2;
@@ -173,7 +184,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             // The uint result is read as a BitLockerResult. 0 is success; any
                             // other value appears in the error message by its enum name, or by its
                             // number if undefined.
-                            BitLockerResult result = (BitLockerResult)queryAwaiter.GetResult();
+                            BitLockerNative.BitLockerResult result = (BitLockerNative.BitLockerResult)queryAwaiter.GetResult();
 
                             if ((uint)result == 0u)
                             {
@@ -246,7 +257,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
     private sealed class BatchItemState
     {
-        public MountedDiskStateView diskItem;
+        public Ralverio.ImageMounter.Views.DiskStateView diskItem;
 
         public BatchContext volumeClosure;
     }

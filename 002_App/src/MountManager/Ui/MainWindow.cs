@@ -19,7 +19,7 @@ namespace App.Dialogs
         /// ConcurrentQueue lets items be added and taken from different threads without extra
         /// locking.
         /// </summary>
-        private readonly ConcurrentQueue<bdj> pendingItems;
+        private readonly ConcurrentQueue<VirtualDiskHost> pendingItems;
         private EventWaitHandle refreshEvent;
         /// <summary>
         /// Volatile, so a write on one thread is seen by reads on another without taking a lock.
@@ -52,9 +52,6 @@ namespace App.Dialogs
         /// One getter satisfies both the Windows Forms and WPF IWin32Window interfaces, since each
         /// declares a pointer-sized Handle, so this window can own dialogs from either framework.
         /// </summary>
-        public nint Handle
-        {
-            get;
-        }
+        public nint Handle => new System.Windows.Interop.WindowInteropHelper(this).Handle;
     }
 }
