@@ -25,7 +25,7 @@ partial class MainWindow
                 IDisposableChildren serviceListItem = device.ServiceListItem;
 
                 // Without a service object, the device is removed by its device number instead.
-                if (serviceListItem?.GetServiceObject() is null)
+                if (serviceListItem?.GetVirtualDiskService() is null)
                 {
                     await DiskMountTasks.RemoveAsync(this, device.DeviceProperties.DeviceNumber);
                     continue;
@@ -34,7 +34,7 @@ partial class MainWindow
                 string? userDataPath = serviceListItem.GetUserDataPath();
                 // The user data path is read before the item is removed, so it is still available
                 // for deletion afterwards.
-                await DiskMountTasks.RemoveAsync(this, serviceListItem);
+                await DiskMountTasks.DetachVirtualDiskAsync(serviceListItem, this);
 
                 if (!string.IsNullOrWhiteSpace(userDataPath))
                 {
