@@ -292,6 +292,20 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
     private sealed partial class MountPointAssigner
     {
+        public MountWorkClosure Settings;
+
+        public CancellationToken CancelToken;
+
+        // The last path reported by the work; the progress loop shows it.
+        public string Path;
+
+        public Action<string> Report;
+
+        internal void zwx(string path)
+        {
+            Path = path;
+        }
+
         internal async Task AssignMountPointsAsync()
         {
             var hosts = Settings.enumerateFunc(Settings.session, CancelToken, Report ??= new Action<string>(zwx));
@@ -342,7 +356,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 }
 
                 // The host is added whether or not a drive letter was assigned.
-                Settings.progressClosure?.aexi.Add((IDisposableChildren)current);
+                Settings.progressClosure?.Children.Add((IDisposableChildren)current);
             }
         }
     }

@@ -697,7 +697,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 								{
 									// If cancellation is requested before the work starts, the
 									// task ends as cancelled.
-									workTask = Task.Run(new Func<Task>(runContext.zwx), runContext.CancelToken);
+									workTask = Task.Run(new Func<Task>(runContext.AssignMountPointsAsync), runContext.CancelToken);
 								}
 								while (true)
 								{

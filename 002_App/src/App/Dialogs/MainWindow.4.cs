@@ -62,7 +62,7 @@ namespace App.Dialogs
 
             do
             {
-                closure.session.UpdateStatus(closure.imagePath);
+                closure.session.SetStatus(closure.imagePath);
 
                 // Waits 600 ms or until the task ends, whichever comes first. WhenAny does not
                 // throw for a faulted task, and the delay ignores cancellation, so this loop only

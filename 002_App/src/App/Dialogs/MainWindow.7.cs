@@ -819,5 +819,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
     private sealed class DiskHolder4
     {
         public MountedDiskStateView disk;
+
+        internal Task<(string[], bool, bool)> zsw() => DiskMountTasks.RefreshDiskDeviceVolumeInfoAsync(disk.DevicePath);
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
+using System.Threading;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
@@ -220,5 +222,19 @@ partial class MainWindow
 
 	private void ygs(object sender, RoutedEventArgs e)
 	{
+	}
+
+	// Runs a host generator in the background with a progress box that can stop it.
+	[AsyncStateMachine(typeof(ServiceRunStateMachine))]
+	private Task ygb(Func<MainForm2, CancellationToken, Action<string>, IEnumerable<VirtualDiskHost>> generator, IDisposableChildren callback)
+	{
+		ServiceRunStateMachine stateMachine = default(ServiceRunStateMachine);
+		stateMachine.Builder = AsyncTaskMethodBuilder.Create();
+		stateMachine.Owner = this;
+		stateMachine.Generator = generator;
+		stateMachine.Callback = callback;
+		stateMachine.State = -1;
+		stateMachine.Builder.Start(ref stateMachine);
+		return stateMachine.Builder.Task;
 	}
 }
