@@ -96,15 +96,51 @@ internal sealed partial class VirtualDiskService : IVirtualDiskService, IDisposa
             }
         }
 
-        // Runs only after the disk handle from the using block has been closed.
-        API.UnregisterWriteOverlayImage(this.GetOverlayImageName());
+        // The driver's write-overlay control call (UnregisterWriteOverlayImage) exists nowhere in
+        // this program, so the overlay can't be unregistered and the device isn't released.
+        throw new NotSupportedException("The virtual SCSI adapter driver's write-overlay control protocol (UnregisterWriteOverlayImage) is missing.");
+    }
 
-        this.ReleaseDevice(true);
+    public void RemoveDeviceSafe()
+    {
+        this.Dispose();
     }
 
     public void Dispose()
     {
         this.Dispose(true);
         GC.SuppressFinalize(this);
+    }
+
+    private string DeviceName => this.deviceName;
+
+    // Lets go of the disk once its device can no longer be opened.
+    private void OnDeviceRemoved(object sender, EventArgs e)
+    {
+        using (var handle = NativeFileIO.OpenDevice(ResourceStrings.GetString(114888752) + this.DeviceName, 0))
+        {
+            if (!handle.IsInvalid)
+            {
+                return;
+            }
+        }
+
+        this.Dispose();
+    }
+
+    private void Dispose(bool disposing)
+    {
+        if (this.disposed)
+        {
+            return;
+        }
+
+        if (disposing)
+        {
+            this.removeEventHandler.Signalled -= this.OnDeviceRemoved;
+            this.removeEventHandler.Dispose();
+        }
+
+        this.disposed = true;
     }
 }
