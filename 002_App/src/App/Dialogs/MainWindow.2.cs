@@ -245,8 +245,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 								// outer underscores are trimmed, and ".img" is added. So
 								// "host:9000" becomes "host_9000.img".
 								mountResult.driveLetter = $"{mountResult.driveLetter.Replace(' ', '_').AsSpan().Trim('_')}.img";
-								DiskImageTasks.irm(mainWindow, ref mountResult.driveLetter);
-								pathTask = DiskImageTasks.aieh(mainWindow, mountResult.driveLetter).GetAwaiter();
+								DiskImageTasks.PromptForPath(mainWindow, ref mountResult.driveLetter);
+								pathTask = DiskImageTasks.BackupFileAsync(mainWindow, mountResult.driveLetter).GetAwaiter();
 								if (!pathTask.IsCompleted)
 								{
 									num3 = (State = 2);
