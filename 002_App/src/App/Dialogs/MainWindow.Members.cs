@@ -111,4 +111,10 @@ partial class MainWindow
 	{
 		MessageBox.Show(this, message, disk.DevicePath, MessageBoxButton.OK, MessageBoxImage.Warning);
 	}
+
+	// The window's cached delegates (the compiler's lambda cache): each caller names its own here.
+	private sealed partial class PredicateCache
+	{
+		public static readonly PredicateCache Instance = new PredicateCache();
+	}
 }
