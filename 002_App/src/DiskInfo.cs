@@ -197,8 +197,17 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
         using var provider = OpenProvider(imagePath, providerType, FileAccess.Read);
         using var stream = DevioServiceFactory.OpenImageAsStream(provider, FileAccess.Read);
 
-        var isOptical = CDReader.Detect(stream);
         var isWritable = DevioServiceFactory.GetSupportedVirtualDiskAccess(providerType, imagePath).Contains(DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal);
+
+        return FromStream(stream, isWritable, provider.Length, provider.SectorSize);
+    }
+
+    /// <summary>
+    /// The same for an image that is already open as a stream, e.g. one served over TCP.
+    /// </summary>
+    internal static DiskInfo FromStream(Stream stream, bool isWritable, long length, uint sectorSize)
+    {
+        var isOptical = CDReader.Detect(stream);
 
         using var disk = new DiscUtils.Raw.Disk(stream, Ownership.None);
         var partitions = disk.IsPartitioned ? disk.Partitions.Partitions : [];
@@ -207,6 +216,6 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
             || FileSystemManager.DetectFileSystems(stream).Length > 0
             || partitions.Any(partition => FileSystemManager.DetectFileSystems(partition.Open()).Length > 0);
 
-        return new DiskInfo(isOptical, isWritable, provider.Length, provider.SectorSize, disk.IsPartitioned, supportsFileSystem, partitions.Count, null);
+        return new DiskInfo(isOptical, isWritable, length, sectorSize, disk.IsPartitioned, supportsFileSystem, partitions.Count, null);
     }
 }

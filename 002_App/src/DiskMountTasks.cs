@@ -2,6 +2,7 @@ using Ralverio.ImageMounter.IO.Devices;
 using Ralverio.ImageMounter.IO.Native;
 using LTRData.Extensions.Formatting;
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -207,4 +208,11 @@ internal static partial class DiskMountTasks
             LogFileSemaphore.Release();
         }
     }
+
+    // The hosts that this program has mounted.
+    private static readonly ConcurrentBag<VirtualDiskHost> Hosts = new();
+
+    internal static void AddHost(VirtualDiskHost host) => Hosts.Add(host);
+
+    internal static VirtualDiskHost[] ailh() => Hosts.ToArray();
 }

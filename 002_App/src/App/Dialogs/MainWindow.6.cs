@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using Ralverio.ImageMounter.Extensions;
+using Ralverio.ImageMounter.IO.Native;
 using LTRData.Extensions.Formatting;
 using MessageBox = System.Windows.MessageBox;
 namespace App.Dialogs
@@ -127,6 +128,93 @@ namespace App.Dialogs
             finally
             {
                 ygm();
+            }
+        }
+
+        // The list is being loaded.
+        private void BeginRefresh()
+        {
+            refreshState = 1;
+            ProgressBar.IsIndeterminate = true;
+        }
+
+        // Shows the disks. Each takes the host that serves it: one this window held before, or
+        // one mounted since the last load; the last one mounted is selected.
+        private Task DisplayDisksAsync(MountedDiskStateView[] items)
+        {
+            var hosts = MountedImagesList.Items.OfType<MountedDiskStateView>()
+                .Select(view => view.ServiceListItem)
+                .OfType<VirtualDiskHost>()
+                .ToList();
+
+            VirtualDiskHost mounted = null;
+
+            while (akdn().TryDequeue(out var host))
+            {
+                DiskMountTasks.AddHost(host);
+                hosts.Add(host);
+                mounted = host;
+            }
+
+            foreach (var item in items)
+            {
+                item.ServiceListItem = hosts.Find(host => host.GetVirtualDiskService() is { HasDiskDevice: true } service
+                    && string.Equals(service.GetDiskDeviceName(), item.DevicePath, StringComparison.OrdinalIgnoreCase));
+            }
+
+            MountedImagesList.ItemsSource = items;
+
+            if (mounted != null)
+            {
+                ygc(mounted);
+            }
+
+            ProgressBar.IsIndeterminate = false;
+            refreshState = 0;
+
+            return Task.CompletedTask;
+        }
+
+        private sealed partial class PredicateCache
+        {
+            public static Func<MountedDiskStateView[]> OlFactory1;
+
+            public static Func<MountedDiskStateView[]> OlFactory2;
+
+            // The disks on the adapter, with their volumes and where these are mounted. Without
+            // the adapter there are none.
+            internal MountedDiskStateView[] LoadMountedImages()
+            {
+                var adapter = DiskMountTasks.GetAdapter();
+
+                if (adapter == null)
+                {
+                    return [];
+                }
+
+                return adapter.GetDeviceList().Select(number =>
+                {
+                    string path;
+
+                    using (var device = Ralverio.ImageMounter.API.OpenDevice(number, 0))
+                    {
+                        path = device.DevicePath;
+                    }
+
+                    return new MountedDiskStateView
+                    {
+                        DeviceProperties = new DeviceProperties { DeviceNumber = number },
+                        DevicePath = path,
+                        DeviceName = System.IO.Path.GetFileName(path),
+                        Volumes = NativeFileIO.EnumerateDiskVolumes(path).ToArray(),
+                        MountPoints = NativeFileIO.EnumerateDiskVolumesMountPoints(path).ToArray()
+                    };
+                }).ToArray();
+            }
+
+            internal MountedDiskStateView[] ReloadMountedImages()
+            {
+                return LoadMountedImages();
             }
         }
     }

@@ -260,6 +260,14 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public Ralverio.ImageMounter.Views.DiskStateView diskItem;
 
         public BatchContext volumeClosure;
+
+        // Takes the disk offline so that the virtual machine can have it.
+        internal (string, bool) yib()
+        {
+            using var device = new Ralverio.ImageMounter.IO.Devices.DiskDevice(diskItem.DevicePath, FileAccess.ReadWrite);
+            device.DiskPolicyOffline = true;
+            return (diskItem.DevicePath, device.DiskPolicyOffline == true);
+        }
     }
 
     private sealed class MountClosure
@@ -333,6 +341,13 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public CancellationToken cancellationToken;
 
         public DevioMountClosure waitClosure;
+
+        // The final check after connecting: what the remote image holds and allows.
+        internal void yli()
+        {
+            var stream = waitClosure.tcpStream;
+            waitClosure.diskOptions = DiskInfo.FromStream(stream, stream.CanWrite, stream.Length, (uint)Math.Max(stream.RequiredAlignment, 512));
+        }
     }
 
     private sealed class PhysicalDiskClosure
@@ -355,6 +370,18 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public VMItem vmItem;
 
         public Func<KeyValuePair<Guid, Session2>, bool> entryFilter;
+
+        // A job's state, shown while the disks are attached.
+        internal void ymn(WmiObject3 job)
+        {
+            session.BeginInvoke(() => session.iku(((JobState)job.State).ToString()));
+        }
+
+        // The session of the chosen virtual machine.
+        internal bool ymn(KeyValuePair<Guid, Session2> entry)
+        {
+            return entry.Key == vmItem.GetId();
+        }
     }
 
     private sealed class DiskImageInfo
@@ -426,6 +453,16 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public bool useCache;
 
         public bool isVerified;
+
+        // The remote image would be served to the adapter here; the adapter driver's create-disk
+        // call is not part of this program (README).
+        internal IEnumerable<VirtualDiskHost> yqn(MainForm2 progress, CancellationToken cancellationToken, Action<string> report)
+        {
+            report(imagePath);
+            cancellationToken.ThrowIfCancellationRequested();
+            tcpStream.Dispose();
+            throw new NotSupportedException($"The adapter driver's create-disk call is not part of this program; {imagePath} gets no disk");
+        }
     }
 
     private sealed class DiskSelection
@@ -489,6 +526,12 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
     private sealed class DiskArrayHolder
     {
         public ManagementObjectComponent[] disks;
+
+        // One line a volume.
+        internal string BuildPathText()
+        {
+            return string.Join(Environment.NewLine, disks.Select(disk => disk.abvd));
+        }
     }
 
     private sealed class DiskSelectionClosure
@@ -600,6 +643,12 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public MainForm2 session;
 
         public CancellationTokenSource cancellationSource;
+
+        // The program is shutting down: the work stops.
+        internal void znu(object sender, EventArgs e)
+        {
+            cancellationSource.Cancel();
+        }
     }
 
     private sealed class ExceptionClosure
@@ -758,6 +807,14 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public MountedDiskStateView disk;
 
         public ControlState flagClosure;
+
+        // Sets the disk's read-only policy as chosen.
+        internal (string, bool) yhj()
+        {
+            using var device = new Ralverio.ImageMounter.IO.Devices.DiskDevice(disk.DevicePath, FileAccess.ReadWrite);
+            device.DiskPolicyReadOnly = disk.ForceReadOnly;
+            return (null, device.IsDiskWritable);
+        }
     }
 
     private sealed class ControlState

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Ralverio.ImageMounter.Extensions
@@ -17,6 +18,17 @@ namespace Ralverio.ImageMounter.Extensions
             });
 
             return await new ProcessAwaiter(process);
+        }
+
+        /// <summary>
+        /// Completes when the handle is signalled.
+        /// </summary>
+        public static Task WaitAsync(this WaitHandle handle)
+        {
+            var completion = new TaskCompletionSource();
+            var registration = ThreadPool.RegisterWaitForSingleObject(handle, (_, _) => completion.TrySetResult(), null, Timeout.Infinite, executeOnlyOnce: true);
+            completion.Task.ContinueWith(_ => registration.Unregister(null), TaskScheduler.Default);
+            return completion.Task;
         }
     }
 }
