@@ -32,21 +32,12 @@ internal readonly partial struct DiskServiceKey(IVirtualDiskService service, str
     public override bool Equals(object? obj) => obj is DiskServiceKey other && Equals(other);
 
     public bool Equals(DiskServiceKey other) => EqualityComparer<IVirtualDiskService>.Default.Equals(service, other.service) && EqualityComparer<string>.Default.Equals(name, other.name) && EqualityComparer<int>.Default.Equals(index, other.index);
-}
 
-internal class DiskEventArgs : EventArgs
-{
-    private int sequence;
-    private bool handled;
-    private FileRecord2 record;
-    private RecordKind2 kind;
-    private string path;
-    private long offset;
-    private long size;
-
-    internal DiskEventArgs(string path, RecordKind2 kind)
+    private bool PrintMembers(StringBuilder builder)
     {
-        this.path = path;
-        this.kind = kind;
+        builder.Append(nameof(service)).Append(" = ").Append(service)
+            .Append(", ").Append(nameof(name)).Append(" = ").Append(name)
+            .Append(", ").Append(nameof(index)).Append(" = ").Append(index);
+        return true;
     }
 }

@@ -246,3 +246,35 @@ internal sealed partial class WmiObjectWrapper12 : System.ComponentModel.Compone
         }
     }
 }
+
+internal partial class WmiObjectWrapper12
+{
+    // The WMI class and its namespace were named in the generated half, which is lost.
+    private const string CreatedWmiNamespace = null;
+
+    private const string CreatedClassName = null;
+
+    private void InitializeObject(System.Management.ManagementScope? mgmtScope, System.Management.ManagementPath? path, System.Management.ObjectGetOptions? getOptions)
+    {
+        Initialize();
+        if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
+        {
+            throw new System.ArgumentException("The object is not of the expected class.");
+        }
+
+        lateBoundObject = new System.Management.ManagementObject(mgmtScope, path, getOptions);
+        systemProperties = new WmiObjectHolder(lateBoundObject);
+        currentObject = lateBoundObject;
+    }
+
+    private void Initialize()
+    {
+        autoCommit = true;
+        isEmbedded = false;
+    }
+
+    private static string ConstructPath(string keyDeviceID, string keyDriveLetter, string keyDriveNumber, string keyPartitionNumber)
+        => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "DeviceID", keyDeviceID, "DriveLetter", keyDriveLetter, "DriveNumber", keyDriveNumber, "PartitionNumber", keyPartitionNumber);
+
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+}

@@ -37,43 +37,6 @@ internal sealed record DiscFileRecord
     }
 }
 
-internal sealed partial class KindDescriptor : DescriptorBase
-{
-    private char marker;
-
-    internal EnumKind Kind;
-
-    public override string ToString()
-    {
-        var builder = new StringBuilder(ResourceStrings.tds(114844370));
-        builder.Append(EnumHelper.erj(Kind)).Append(' ').Append(whz());
-        return builder.ToString();
-    }
-}
-
-/// <summary>
-/// Encode and Decode come in pairs: the int overloads take a length and return an int, and the
-/// array overloads work on count bytes starting at offset.
-/// </summary>
-internal abstract class ByteCodec : CodecBase
-{
-    public abstract void Configure(bool forEncoding, ByteBufferBase parameters);
-
-    public abstract int Encode(int length);
-
-    public abstract int Decode(int length);
-
-    public abstract byte[] Encode(byte[] buffer, int offset, int count);
-
-    public abstract byte[] Decode(byte[] buffer, int offset, int count);
-
-    /// <summary>
-    /// One zero-length array shared by every derived codec, so an empty result needs no new
-    /// allocation.
-    /// </summary>
-    protected static readonly byte[] EmptyBytes = new byte[0];
-}
-
 [SupportedOSPlatform("windows")]
 internal static class WmiCommandRunner
 {
@@ -101,21 +64,21 @@ internal static class WmiCommandRunner
         long? size = arguments.Count > 1 ? long.Parse(arguments[1]) : null;
         int? count = arguments.Count > 2 ? int.Parse(arguments[2]) : null;
 
-        using var instance = await WmiOperations.jcp(scope, name, ConnectMode.G1, (string)null, size, count, handler, token).ConfigureAwait(false);
+        using var instance = await WmiOperations.QueryAndExecuteAsync(scope, name, ConnectMode.G1, (string)null, size, count, handler, token).ConfigureAwait(false);
 
-        Console.WriteLine($"{ResourceStrings.tds(114862947)}{instance.acah}{ResourceStrings.tds(114862914)}{instance.acbe}{ResourceStrings.tds(114899216)}");
+        Console.WriteLine($"{ResourceStrings.tds(114862947)}{instance.ElementName}{ResourceStrings.tds(114862914)}{instance.Name}{ResourceStrings.tds(114899216)}");
 
         // The using declarations dispose in reverse order, so the wrapper goes first and the
         // instance last.
-        using var managementObject = await WmiOperations.aifc(instance, handler, token).ConfigureAwait(false);
+        using var managementObject = await WmiOperations.CreateInstanceAsync(instance, handler, token).ConfigureAwait(false);
 
         Console.WriteLine(string.Concat(ResourceStrings.tds(114862932), managementObject.acij, ResourceStrings.tds(114899216)));
 
-        using var wrapper = await WmiOperations.aifd(instance, handler, token).ConfigureAwait(false);
+        using var wrapper = await WmiOperations.CreateObjectAsync(instance, handler, token).ConfigureAwait(false);
 
         Console.WriteLine(string.Concat(ResourceStrings.tds(114863001), wrapper.acup, ResourceStrings.tds(114899216)));
 
-        await WmiOperations.jcp(instance, ResourceStrings.tds(114926115), 1, (int?)0, ResourceStrings.tds(114931125), (string)null, handler, token).ConfigureAwait(false);
+        await WmiOperations.ConfigureObjectAsync(instance, ResourceStrings.tds(114926115), 1, (int?)0, ResourceStrings.tds(114931125), (string)null, handler, token).ConfigureAwait(false);
 
         Console.WriteLine(ResourceStrings.tds(114863055));
 
@@ -123,7 +86,7 @@ internal static class WmiCommandRunner
         // name exists.
         if (int.TryParse(target, out var number))
         {
-            await WmiOperations.jcp(instance, ResourceStrings.tds(114926115), 0, (int?)0, number, handler, token).ConfigureAwait(false);
+            await WmiOperations.AttachByNumberAsync(instance, ResourceStrings.tds(114926115), 0, (int?)0, number, handler, token).ConfigureAwait(false);
 
             Console.WriteLine(string.Concat(ResourceStrings.tds(114862649), target, ResourceStrings.tds(114862620)));
         }
@@ -133,11 +96,11 @@ internal static class WmiCommandRunner
             // passed on.
             target = Path.GetFullPath(target);
 
-            await WmiOperations.jcp(instance, ResourceStrings.tds(114926115), 0, (int?)0, ResourceStrings.tds(114918374), (string)null, handler, token).ConfigureAwait(false);
+            await WmiOperations.ConfigureObjectAsync(instance, ResourceStrings.tds(114926115), 0, (int?)0, ResourceStrings.tds(114918374), (string)null, handler, token).ConfigureAwait(false);
 
             Console.WriteLine(ResourceStrings.tds(114862694));
 
-            await WmiOperations.jcp(instance, ResourceStrings.tds(114926115), 0, 0, ResourceStrings.tds(114927936), target, handler, token).ConfigureAwait(false);
+            await WmiOperations.AttachWithPathsAsync(instance, ResourceStrings.tds(114926115), 0, 0, ResourceStrings.tds(114927936), target, handler, token).ConfigureAwait(false);
 
             Console.WriteLine(string.Concat(ResourceStrings.tds(114862660), target, ResourceStrings.tds(114862620)));
         }
@@ -156,11 +119,11 @@ internal static class WmiCommandRunner
             throw new Exception(ResourceStrings.tds(114865383));
         }
 
-        // A null lookup result becomes an exception, so aifd never receives null.
-        using var instance = WmiDiskHelper.dcs(scope, arguments[0])
+        // A null lookup result becomes an exception, so CreateObjectAsync never receives null.
+        using var instance = WmiDiskHelper.GetVirtualMachine(scope, arguments[0])
             ?? throw new Exception(ResourceStrings.tds(114865371));
 
-        await WmiOperations.aifd(instance, handler, token).ConfigureAwait(false);
+        await WmiOperations.CreateObjectAsync(instance, handler, token).ConfigureAwait(false);
 
         return 0;
     }
@@ -180,7 +143,7 @@ internal static class WmiCommandRunner
 
         var objects = new WmiObjectWrapper9[] { WmiDiskHelper.ahjn(scope, name + ResourceStrings.tds(114862879)) };
 
-        await WmiOperations.jcp(scope, name, objects, handler, token).ConfigureAwait(false);
+        await WmiOperations.ExecuteWithPathsAsync(scope, name, objects, handler, token).ConfigureAwait(false);
 
         return 0;
     }
@@ -195,10 +158,10 @@ internal static class WmiCommandRunner
             throw new Exception(ResourceStrings.tds(114865383));
         }
 
-        using var instance = WmiDiskHelper.dcs(scope, arguments[0])
+        using var instance = WmiDiskHelper.GetVirtualMachine(scope, arguments[0])
             ?? throw new Exception(ResourceStrings.tds(114865371));
 
-        await WmiOperations.aifc(instance, handler, token).ConfigureAwait(false);
+        await WmiOperations.CreateInstanceAsync(instance, handler, token).ConfigureAwait(false);
 
         return 0;
     }
