@@ -207,4 +207,57 @@ internal static partial class DiskMountTasks
             LogFileSemaphore.Release();
         }
     }
+
+    /// <summary>
+    /// Removes the adapter's disk by its device number, for a list entry with no service object.
+    /// Forced removal is tried only after safe removal fails and the user picks Yes; the default
+    /// button is No.
+    /// </summary>
+    internal static async Task RemoveAsync(Window owner, uint deviceNumber)
+    {
+        try
+        {
+            try
+            {
+                await Task.Run(() => RemoveDeviceSafe(deviceNumber));
+                return;
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ExceptionFormatter.Format(ex));
+                if (MessageBox.Show(owner, ResourceStrings.GetString(114926620) + ex.JoinMessages() + ResourceStrings.GetString(114926762), ex.GetBaseException().GetType().Name, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
+                    return;
+            }
+
+            try
+            {
+                await Task.Run(() => RemoveDevice(deviceNumber));
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ExceptionFormatter.Format(ex));
+                MessageBox.Show(owner, ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+        finally
+        {
+            GC.Collect();
+        }
+    }
+
+    private static void RemoveDeviceSafe(uint deviceNumber) => RemoveDevice(deviceNumber, false);
+
+    private static void RemoveDevice(uint deviceNumber) => RemoveDevice(deviceNumber, true);
+
+    /// <summary>
+    /// Takes the disk's volumes offline (forced or not). The driver's remove-device control call
+    /// appears nowhere in this program, so the disk itself stays and this throws.
+    /// </summary>
+    private static void RemoveDevice(uint deviceNumber, bool force)
+    {
+        using (var device = Ralverio.ImageMounter.API.OpenDevice(deviceNumber, 0))
+            NativeFileIO.OfflineDiskVolumes(device.DevicePath, force);
+
+        throw new NotSupportedException("The virtual SCSI adapter driver's remove-device control call is missing.");
+    }
 }
