@@ -66,6 +66,8 @@ internal static partial class AppEnvironment
 
     private static Assembly? GetEntryAssembly() => entryAssembly;
 
+    internal static string GetCommonDataPath() => commonDataPath;
+
     private static string? GetFileVersionString() => fileVersionString;
 
     /// <summary>

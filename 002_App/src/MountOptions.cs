@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System.Text.Json;
 using Ralverio.ImageMounter;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
@@ -49,4 +51,29 @@ internal sealed class MountOptions
     /// ProviderType and DiskAccess appear as numeric values, not names.
     /// </summary>
     public override string ToString() => JsonSerializer.Serialize(this);
+
+    private static MountOptions[] saved;
+
+    /// <summary>
+    /// The saved options of the images that are mounted at start, one file each in the
+    /// program's common data folder.
+    /// </summary>
+    internal static MountOptions[] lsl()
+    {
+        if (saved == null)
+        {
+            Reload();
+        }
+
+        return saved;
+    }
+
+    internal static void Reload()
+    {
+        var directory = Path.Join(AppEnvironment.GetCommonDataPath(), nameof(MountOptions));
+
+        saved = Directory.Exists(directory)
+            ? Directory.EnumerateFiles(directory).Select(file => JsonSerializer.Deserialize<MountOptions>(File.ReadAllText(file))).ToArray()
+            : [];
+    }
 }

@@ -226,6 +226,22 @@ internal static partial class DiskImageTasks
         fileName = dialog.FileName;
     }
 
+    /// <summary>
+    /// Asks for an image file to open, starting from <paramref name="fileName"/>; null when the
+    /// user cancels.
+    /// </summary>
+    internal static string irm(IWin32Window parentWindow, string fileName)
+    {
+        using var dialog = new OpenFileDialog
+        {
+            FileName = fileName,
+            Filter = DiskMountTasks.ImageFileFilter,
+            ClientGuid = ComponentGuid
+        };
+
+        return dialog.ShowDialog(parentWindow) == DialogResult.OK ? dialog.FileName : null;
+    }
+
     private static FileStream OpenImageFile(FileInfo file) =>
         file.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
 

@@ -27,7 +27,7 @@ namespace App.Dialogs
                 {
                     Title = ResourceStrings.Get(114918867),
                     FileName = targetPath,
-                    ClientGuid = DialogClientGuid,
+                    ClientGuid = FileDialogClientGuid,
                     Filter = DiskMountTasks.ImageFileFilter
                 })
                 {

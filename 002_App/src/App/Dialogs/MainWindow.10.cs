@@ -21,7 +21,7 @@ namespace App.Dialogs
                 // continues with the next one.
                 try
                 {
-                    var service = await DiskImageTasks.CreateDiskCoreAsync(adapter, item.Imagefile, item.DiskAccess, item.ProviderType, item.FakeMBR, item.Flags, item.SectorSize, item.WriteOverlayImagefile, item.RecognizedPartitionTable, false, true, AppEnvironment.aitl(), null);
+                    var service = await DiskImageTasks.CreateDiskCoreAsync(adapter, item.Imagefile, item.DiskAccess, item.ProviderType, item.FakeMBR, item.Flags, item.SectorSize, item.WriteOverlayImagefile, item.RecognizedPartitionTable, false, true, AppEnvironment.GetSettings(), null);
                     // A null service is skipped without any log entry.
                     if (service != null)
                     {

@@ -321,7 +321,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 Settings.window.ygm();
 
                 // Only the first volume on the disk is considered.
-                var currentPath = NativeFileIO.EnumerateDiskVolumes(ResourceStrings.tds(114888752) + current.__nf318f587ca7d8a1075cde1a4().GetDiskDeviceName()).FirstOrDefault();
+                var currentPath = NativeFileIO.EnumerateDiskVolumes(ResourceStrings.tds(114888752) + current.GetVirtualDiskService().GetDiskDeviceName()).FirstOrDefault();
 
                 if (!string.IsNullOrWhiteSpace(currentPath))
                 {
@@ -358,6 +358,21 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 // The host is added whether or not a drive letter was assigned.
                 Settings.progressClosure?.Children.Add((IDisposableChildren)current);
             }
+        }
+    }
+
+    private sealed partial class PredicateCache
+    {
+        // A mount point that is a drive letter.
+        internal bool zir(string mountPoint)
+        {
+            return mountPoint.Length >= 2 && mountPoint[1] == ':';
+        }
+
+        // A host whose disk is still served.
+        internal bool ziq(VirtualDiskHost host)
+        {
+            return host.GetVirtualDiskService() is { IsDisposed: false };
         }
     }
 }

@@ -679,7 +679,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 							// Setup happens only on first entry. Each object is released in the
 							// finally blocks in reverse order: registration, cancellation source,
 							// then progress window.
-							registration = new RegisteredEventHandler(DiskMountTasks.ailk(), session.znu);
+							registration = new RegisteredEventHandler(DiskMountTasks.GetShutdownEvent(), session.znu);
 						}
 						try
 						{

@@ -92,6 +92,32 @@ namespace App.Dialogs
             }
         }
 
+        // The steps of the setup sequence are lost (README).
+        private static void RunPreparationTask()
+        {
+        }
+
+        private static void RunCompletionTask()
+        {
+        }
+
+        // The adapter's bus is scanned again (or, given a disk, that disk's properties read again);
+        // the list then reloads.
+        private static Task RefreshDeviceListAsync(string devicePath)
+        {
+            return Task.Run(() =>
+            {
+                if (string.IsNullOrEmpty(devicePath))
+                {
+                    DiskMountTasks.GetAdapter()?.RescanBus();
+                }
+                else
+                {
+                    Ralverio.ImageMounter.IO.Native.NativeFileIO.UpdateDiskProperties(devicePath);
+                }
+            });
+        }
+
         /// <summary>
         /// Sends discovery requests to all IPv6 link-local networks and offers
         /// to mount disk images announced by servers that answer.

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -116,7 +117,7 @@ namespace App.Dialogs
                 {
                     dialog0.Title = ResourceStrings.tds(114919195);
                     dialog0.Filter = this.ydz;
-                    dialog0.ClientGuid = MainWindow.yeb;
+                    dialog0.ClientGuid = DiskImageTasks.GetSaveDialogGuid();
                     dialog0.DefaultExt = defaultExt;
                     dialog0.OverwritePrompt = true;
                     if (dialog0.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
@@ -161,7 +162,7 @@ namespace App.Dialogs
             info.length = imageSize;
 
             // Checked before anything is created, so a failure here leaves no image file behind.
-            if (DiskMountTasks.ailf() == null)
+            if (DiskMountTasks.GetAdapter() == null)
             {
                 throw new InvalidOperationException();
             }
@@ -223,9 +224,9 @@ namespace App.Dialogs
                     }
                 }
 
-                var service = await DiskImageTasks.irm(DiskMountTasks.ailf(), this, providerType, DeviceFlags.None, info.fileSystem,
+                var service = await DiskImageTasks.irm(DiskMountTasks.GetAdapter(), this, providerType, DeviceFlags.None, info.fileSystem,
                     (uint)info.geometry.BytesPerSector, DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal,
-                    false, false, false, true, false, AppEnvironment.aitl(), true);
+                    false, false, false, true, false, AppEnvironment.GetSettings(), true);
 
                 // A null service means nothing was mounted, and no host is registered.
                 if (service != null)
@@ -245,6 +246,11 @@ namespace App.Dialogs
             }
         }
 
+        // The save dialog's filter: the image formats that a blank disk can be created as.
+        private string ydz => string.Join("|", new[] { 114924387, 114924413, 114924407, 114924467, 114924430, 114924441, 114924353, 114924379, 114924373, 114924463, 114924473 }
+            .Select(id => ResourceStrings.tds(id))
+            .Select(extension => $"{extension}|*.{extension}"));
+
         public async Task<string> MountVscItemAsync(
           bool isForced, vi.VSCMountItem vscMountItem, VirtualDiskHost options, string imagePath, CancellationToken token, MainForm2 statusReporter)
         {
@@ -255,7 +261,7 @@ namespace App.Dialogs
             request.path = imagePath;
             request.window = this;
 
-            if (DiskMountTasks.ailf() == null)
+            if (DiskMountTasks.GetAdapter() == null)
             {
                 throw new InvalidOperationException();
             }

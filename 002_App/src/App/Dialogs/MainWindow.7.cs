@@ -393,6 +393,19 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public long length;
 
         public DiscUtils.Geometry geometry;
+
+        // A new dynamic virtual disk of the format that the extension names.
+        internal DiscUtils.VirtualDisk ynh()
+        {
+            return DiscUtils.VirtualDisk.CreateDisk(devicePath, "dynamic", fileSystem, length, geometry, null)
+                ?? throw new NotSupportedException(devicePath);
+        }
+
+        // A new raw image of the disk's length.
+        internal DiscUtils.VirtualDisk akeg()
+        {
+            return DiscUtils.Raw.Disk.Initialize(new FileStream(fileSystem, FileMode.Create, FileAccess.ReadWrite, FileShare.None), DiscUtils.Streams.Ownership.Dispose, length, geometry);
+        }
     }
 
     private sealed class StreamClosure
@@ -485,6 +498,13 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public string path;
 
         public MainWindow window;
+
+        // Mounts the snapshot's file systems read-only under the snapshot's host.
+        internal void yum()
+        {
+            var virtualDisk = DevioServiceFactory.GetDiscUtilsVirtualDisk(mountItem.SnapshotDeviceObject, FileAccess.Read);
+            window.Dispatcher.Invoke(() => window.MountFileSystemAsync(virtualDisk, mountItem.SnapshotDeviceObject, true, path, volume, isMounted, null)).GetAwaiter().GetResult();
+        }
     }
 
     private sealed class DiskHolder
@@ -756,6 +776,23 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
     private sealed class DiskHolder3
     {
         public DiskSourceOptions disk;
+
+        // Serves the image to the adapter with the chosen access: one host for its disk.
+        internal IEnumerable<VirtualDiskHost> CreateHosts(MainForm2 progress, CancellationToken cancellationToken, Action<string> report)
+        {
+            var path = disk.VirtualDiskFile.FullName;
+            report(path);
+
+            var service = DiskImageTasks.CreateDiskCoreAsync(DiskMountTasks.GetAdapter(), path, disk.Access, DevioServiceFactory.ProviderType.None, false, Ralverio.ImageMounter.DeviceFlags.None, 512, null, false, false, false, false, report).GetAwaiter().GetResult();
+
+            var host = new VirtualDiskHost();
+            host.SetDisplayName(path);
+            host.SetImagePath(path);
+            host.SetIsMounted(true);
+            host.SetAccess(disk.Access);
+            host.SetService(service);
+            yield return host;
+        }
     }
 
     private sealed class DialogOptions

@@ -2,8 +2,11 @@ using System;
 using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace App.Dialogs;
@@ -22,8 +25,14 @@ partial class MainWindow
 	protected override void OnSourceInitialized(EventArgs e)
 	{
 		HandleSourceInitialized(e);
+		_ = RunStartupAsync();
 		backgroundTask = RefreshMountedImagesAsync();
 		DiscoverNetworkImages();
+
+		if (DiskMountTasks.GetAdapter() is { } adapter)
+		{
+			_ = AutoMountImagesAsync(adapter);
+		}
 	}
 
 	// The window closes only after CloseWindowAsync has detached the disks and ended the loop.
@@ -110,6 +119,53 @@ partial class MainWindow
 	private void ygb(MountedDiskStateView disk, string message)
 	{
 		MessageBox.Show(this, message, disk.DevicePath, MessageBoxButton.OK, MessageBoxImage.Warning);
+	}
+
+	// The list is loaded again, from the window's thread.
+	private void ygj()
+	{
+		ygm();
+	}
+
+	// The licensed job of MenuItem15 and ActionButton04: no surviving job fits it (README).
+	private Task yge()
+	{
+		return Task.CompletedTask;
+	}
+
+	// An image file chosen in the open dialog: unpacked where that helps, then mounted.
+	private Task OnCommandInvoked(string imagePath)
+	{
+		return ConvertAndMountAsync(imagePath);
+	}
+
+	private Task MountDiskSourceAsync(DiskSourceOptions source)
+	{
+		var holder = new DiskHolder3();
+		holder.disk = source;
+		return ygb(holder.CreateHosts, null);
+	}
+
+	// The sessions of the hosts that this program has mounted.
+	private static IEnumerable<KeyValuePair<Guid, Session2>> akdq()
+	{
+		return DiskMountTasks.ailh().SelectMany(host => host.aglv);
+	}
+
+	// Unpacking for the three kinds of compressed image the open job knows: gzip, bzip2 and xz.
+	private static Stream WrapStreamFormat1(Stream stream)
+	{
+		return new GZipStream(stream, CompressionMode.Decompress);
+	}
+
+	private static Stream WrapStreamFormat2(Stream stream)
+	{
+		return new SharpCompress.Compressors.BZip2.BZip2Stream(stream, SharpCompress.Compressors.CompressionMode.Decompress, false);
+	}
+
+	private static Stream WrapStreamFormat3(Stream stream)
+	{
+		return new SharpCompress.Compressors.Xz.XZStream(stream);
 	}
 
 	// The window's cached delegates (the compiler's lambda cache): each caller names its own here.

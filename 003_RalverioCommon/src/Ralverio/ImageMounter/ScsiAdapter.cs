@@ -26,6 +26,19 @@ namespace Ralverio.ImageMounter
 
         private const uint IOCTL_SCSI_GET_INQUIRY_DATA = 0x4100C;
 
+        private const uint IOCTL_SCSI_RESCAN_BUS = 0x4101C;
+
+        /// <summary>
+        /// Asks the SCSI port to look for the adapter's disks again.
+        /// </summary>
+        public unsafe void RescanBus()
+        {
+            if (!NativeFileIO.DeviceIoControl(SafeFileHandle, IOCTL_SCSI_RESCAN_BUS, null, 0, null, 0, out _, 0))
+            {
+                throw new Win32Exception();
+            }
+        }
+
         /// <summary>
         /// The device numbers (PathId &lt;&lt; 16 | TargetId &lt;&lt; 8 | Lun) of the disks on this
         /// adapter, as the SCSI port reports them.
