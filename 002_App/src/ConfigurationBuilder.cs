@@ -47,4 +47,106 @@ public sealed class ConfigurationBuilder
         sixthList = new List<string>();
         sizedEntries = new List<(string, long?)>();
     }
+
+    public MountedDiskStateView Disk => view;
+
+    /// <summary>
+    /// The disk's volumes, as \\?\Volume{...}\ names.
+    /// </summary>
+    public List<string> Volumes => firstList;
+
+    public List<string> MountPoints => secondList;
+
+    /// <summary>
+    /// The mount points that are drive letters (X:\).
+    /// </summary>
+    public List<string> DriveLetters => thirdList;
+
+    public bool NestedVirtualization
+    {
+        get => firstOption;
+        set => firstOption = value;
+    }
+
+    /// <summary>
+    /// A virtual machine already holds the disk.
+    /// </summary>
+    public bool VirtualMachineExists
+    {
+        get => secondOption;
+        set => secondOption = value;
+    }
+
+    public bool HasWritableVolumes
+    {
+        get => thirdOption;
+        set => thirdOption = value;
+    }
+
+    public bool UseDifferencingDisk
+    {
+        get => fourthOption;
+        set => fourthOption = value;
+    }
+
+    /// <summary>
+    /// The files that an operating system on the disk starts from.
+    /// </summary>
+    public List<string> BootFiles => fourthList;
+
+    /// <summary>
+    /// The id of a shadow copy that the disk's volumes already have, or null.
+    /// </summary>
+    public string ExistingSnapshot
+    {
+        get => text;
+        set => text = value;
+    }
+
+    /// <summary>
+    /// The virtual switches to offer, the first a placeholder with an empty id.
+    /// </summary>
+    public List<DiskIdentity> Switches => diskIdentities;
+
+    public string DevicePrefix
+    {
+        get => name;
+        set => name = value;
+    }
+
+    public VirtualDiskHost Service
+    {
+        get => host;
+        set => host = value;
+    }
+
+    /// <summary>
+    /// The unlocked volumes that BitLocker does not protect.
+    /// </summary>
+    public List<string> GetUnmanagedPaths() => fifthList;
+
+    public int DeviceNumber
+    {
+        get => count;
+        set => count = value;
+    }
+
+    /// <summary>
+    /// The unlocked volumes that BitLocker protects.
+    /// </summary>
+    public List<string> GetManagedPaths() => sixthList;
+
+    /// <summary>
+    /// Kernel path, machine type and version of each Windows installation found on the disk.
+    /// </summary>
+    public (string, IMAGE_FILE_MACHINE, Version)[] OperatingSystems
+    {
+        get => machineEntries;
+        set => machineEntries = value;
+    }
+
+    /// <summary>
+    /// The name (id) of the switch that a new machine is connected to by default.
+    /// </summary>
+    public string DefaultSwitch { get; set; }
 }

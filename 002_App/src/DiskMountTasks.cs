@@ -207,4 +207,74 @@ internal static partial class DiskMountTasks
             LogFileSemaphore.Release();
         }
     }
+
+    /// <summary>
+    /// Whether Hyper-V is installed but its hypervisor does not run, so it can be set to start
+    /// with Windows: the virtual machine management service exists and the CPU has hardware
+    /// virtualization.
+    /// </summary>
+    internal static bool CanEnableHypervisor()
+        => NativeStruct.HostCpuSupportsNestedVirtualization
+            && Array.Exists(System.ServiceProcess.ServiceController.GetServices(), service => service.ServiceName == "vmms");
+
+    /// <summary>
+    /// The disks mounted from this one (such as its shadow copies) that still run.
+    /// </summary>
+    internal static int CountRunningInstances(VirtualDiskHost service)
+        => service.Children.Count(child => child.GetVirtualDiskService() is { IsDisposed: false });
+
+    private static ManualResetEvent shutdownEvent;
+
+    /// <summary>
+    /// Set when Windows ends the session, so that long jobs stop in time.
+    /// </summary>
+    internal static WaitHandle GetShutdownEvent() => LazyInitializer.EnsureInitialized(ref shutdownEvent, CreateShutdownEvent);
+
+    private static ManualResetEvent CreateShutdownEvent()
+    {
+        var signal = new ManualResetEvent(false);
+        Microsoft.Win32.SystemEvents.SessionEnding += (_, _) => signal.Set();
+        return signal;
+    }
+
+    /// <summary>
+    /// Removes a disk that has no service object, found by its device number: its volumes are
+    /// taken offline. Forced removal is tried only after that fails and the user picks Yes.
+    /// </summary>
+    internal static async Task RemoveAsync(Window owner, uint deviceNumber)
+    {
+        string devicePath;
+        using (var device = Ralverio.ImageMounter.API.OpenDevice(deviceNumber, FileAccess.Read))
+        {
+            devicePath = device.DevicePath;
+        }
+
+        try
+        {
+            await Task.Run(() => NativeFileIO.OfflineDiskVolumes(devicePath, false));
+            return;
+        }
+        catch (Exception ex)
+        {
+            Trace.WriteLine(ExceptionFormatter.Format(ex));
+            if (MessageBox.Show(owner, ResourceStrings.GetString(114926620) + ex.JoinMessages() + ResourceStrings.GetString(114926762), ex.GetBaseException().GetType().Name, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
+                return;
+        }
+
+        try
+        {
+            await Task.Run(() => NativeFileIO.OfflineDiskVolumes(devicePath, true));
+        }
+        catch (Exception ex)
+        {
+            Trace.WriteLine(ExceptionFormatter.Format(ex));
+            MessageBox.Show(owner, ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
+        }
+    }
+
+    /// <summary>
+    /// How long to wait for filter drivers to stop reading a disk before its open handles are
+    /// listed.
+    /// </summary>
+    internal static TimeSpan? GetFilterDriversTimeout() => TimeSpan.FromSeconds(30);
 }

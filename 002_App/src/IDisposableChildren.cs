@@ -10,6 +10,11 @@ public partial interface IDisposableChildren
 
     IVirtualDiskService? GetVirtualDiskService();
 
+    /// <summary>
+    /// A file made for this mount alone, deleted once the disk is removed, or null.
+    /// </summary>
+    string? GetUserDataPath();
+
     public void DisposeChildren()
     {
         // Each child is removed before its disposal, so a failing child is traced and the loop

@@ -49,4 +49,9 @@ internal sealed class MountOptions
     /// ProviderType and DiskAccess appear as numeric values, not names.
     /// </summary>
     public override string ToString() => JsonSerializer.Serialize(this);
+
+    /// <summary>
+    /// Deletes a file that was made for one mount alone, such as its write overlay.
+    /// </summary>
+    public static void RemoveUserData(string path) => System.IO.File.Delete(path);
 }

@@ -86,4 +86,10 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	public void SetFakeDiskSignature(bool value) => fakeMbr = value;
 
 	public void SetDetails(IReadOnlyCollection<LookupKey> value) => details = value;
+
+	// The write overlay, when it is deleted with the disk.
+	public string GetUserDataPath() => autoDelete ? writeOverlayPath : null;
+
+	// The disk takes its writes in an overlay, so the image itself stays as it was.
+	public bool SupportsWriteOverlay() => (deviceFlags & DeviceFlags.WriteOverlay) == DeviceFlags.WriteOverlay;
 }

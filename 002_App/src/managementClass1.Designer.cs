@@ -399,4 +399,9 @@ internal partial class ManagementObjectComponent
             }
         }
     }
+
+    /// <summary>
+    /// True while BitLocker protection is on (ProtectionStatus 1).
+    /// </summary>
+    public bool IsManaged() => abvl == 1u;
 }

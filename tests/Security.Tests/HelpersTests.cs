@@ -86,6 +86,7 @@ public class HelpersTests
     {
         public ConcurrentBag<IDisposableChildren> Children { get; } = new();
         public IVirtualDiskService? GetVirtualDiskService() => service;
+        public string? GetUserDataPath() => null;
     }
 
     [Fact]

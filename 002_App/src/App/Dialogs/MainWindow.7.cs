@@ -477,6 +477,14 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
     private sealed class HandleEntryClosure
     {
         public SystemHandleTableEntryInformation? handleEntry;
+
+        // Logs the process whose handle holds up the name query.
+        internal void HandleStuckEntry()
+        {
+            var entry = handleEntry.Value;
+            using var process = Process.GetProcessById((int)entry.UniqueProcessId);
+            Trace.WriteLine($"{process.ProcessName} ({entry.UniqueProcessId}): {entry.HandleValue:X}");
+        }
     }
 
     private sealed class PathResultClosure
@@ -648,6 +656,22 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public Task task;
 
         public MountOperations resultClosure;
+
+        // The drive letters, whether a volume is writable, the kernels the systems start from,
+        // and a shadow copy that the volumes already have.
+        internal void ProcessVolumes()
+        {
+            var options = resultClosure.Options;
+            options.DriveLetters.AddRange(options.MountPoints.Where(mountPoint => mountPoint.Length == 3 && mountPoint[1] == ':'));
+            options.HasWritableVolumes = !options.Volumes.TrueForAll(global::MountOperations.IsReadOnlyPath);
+            options.BootFiles.AddRange(options.OperatingSystems.Select(system => system.Item1));
+
+            using var shadowCopies = WmiHelpers.GetInstances(null, @"root\cimv2", "Win32_ShadowCopy", null);
+            options.ExistingSnapshot = shadowCopies.Cast<ManagementObject>()
+                .Where(shadowCopy => options.Volumes.Contains((string)shadowCopy["VolumeName"], StringComparer.OrdinalIgnoreCase))
+                .Select(shadowCopy => (string)shadowCopy["ID"])
+                .FirstOrDefault();
+        }
     }
 
     private sealed class DiskHolder2
@@ -679,6 +703,10 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public DiskIdentity first;
 
         public DiskIdentity second;
+
+        internal bool IsFirst(DiskIdentity identity) => identity == first;
+
+        internal bool IsSecond(DiskIdentity identity) => identity == second;
     }
 
     private sealed class MountAllClosure

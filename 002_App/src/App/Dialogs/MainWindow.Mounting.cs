@@ -2,7 +2,11 @@
 
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Management;
+using System.Reflection.PortableExecutable;
 using System.Threading.Tasks;
 using Ralverio.ImageMounter.Collections;
 using Ralverio.ImageMounter.Dialogs;
@@ -102,11 +106,11 @@ partial class MainWindow
     {
         internal async Task ProcessDevicesAsync()
         {
-            using DisposableList<ManagementObjectComponent> disks = new(Options.GetDeviceKeys().Select(BitLockerNative.OpenDevice));
+            using DisposableList<ManagementObjectComponent> disks = new(Options.Volumes.Select(BitLockerNative.GetEncryptableVolume));
 
             bool processed = false;
 
-            foreach (ManagementObjectComponent disk in disks.Where(disk => !disk.Disposed))
+            foreach (ManagementObjectComponent disk in disks.Where(disk => disk.abvl >= 2u))
             {
                 if (Token.IsCancellationRequested)
                 {
@@ -119,26 +123,79 @@ partial class MainWindow
                 processed = true;
             }
 
-            // Disks are disposed only if at least one was processed. The lists below take only
-            // disposed disks, so after an early cancel only disks disposed before the loop are
-            // added.
+            // Disks are disposed only if at least one was processed, so that the lists below
+            // read each status again. They take only the volumes that are unlocked.
             if (processed)
             {
                 disks.ForEach(disk => disk.Dispose());
             }
 
             Options.GetUnmanagedPaths().AddRange(from disk in disks
-                                                 where !disk.IsManaged() && disk.Disposed
-                                                 select disk.Value);
+                                                 where !disk.IsManaged() && disk.abvl < 2u
+                                                 select disk.abvd);
             Options.GetManagedPaths().AddRange(from disk in disks
-                                               where disk.IsManaged() && disk.Disposed
-                                               select disk.Value);
+                                               where disk.IsManaged() && disk.abvl < 2u
+                                               select disk.abvd);
         }
 
         internal async Task<NativeFileIO.HandleTableEntryInformation[]> WaitForDiskIdleAsync()
         {
             await Task.Delay(200).ConfigureAwait(continueOnCapturedContext: false);
-            return await NativeFileIO.WaitForDiskIoIdleAsync(Options.GetDevice().DevicePath, 2, DiskMountTasks.GetFilterDriversTimeout(), Token).ConfigureAwait(continueOnCapturedContext: false);
+            return await NativeFileIO.WaitForDiskIoIdleAsync(Options.Disk.DevicePath, 2, DiskMountTasks.GetFilterDriversTimeout(), Token).ConfigureAwait(continueOnCapturedContext: false);
+        }
+
+        internal void OnShutdown(object sender, EventArgs e) => Cancellation.Cancel();
+
+        /// <summary>
+        /// A virtual machine already holds the disk when one of its drive settings names the
+        /// host's disk as its resource.
+        /// </summary>
+        internal void Initialize()
+        {
+            var scope = WmiDiskHelper.GetScope((string)null);
+            using var disk = WmiDiskHelper.GetPhysicalDisk(scope, Options.DeviceNumber);
+            var path = disk?.GetPath()?.RelativePath;
+            if (path is null)
+            {
+                return;
+            }
+
+            using var settings = WmiHelpers.GetInstances(scope, WmiHelpers.VirtualizationNamespace, "Msvm_ResourceAllocationSettingData", null);
+            Options.VirtualMachineExists = settings.Cast<ManagementObject>().Any(setting => setting["HostResource"] is string[] resources
+                && Array.Exists(resources, resource => string.Equals(WmiDiskHelper.GetShortName(resource), path, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        /// <summary>
+        /// Writes what the system holds for each volume to the disk.
+        /// </summary>
+        internal async Task FlushVolumesAsync()
+        {
+            foreach (string volume in Options.Volumes)
+            {
+                Token.ThrowIfCancellationRequested();
+                await using FileStream stream = new(NativeFileIO.OpenBackupHandle(volume.TrimEnd('\\'), FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete, FileMode.Open), FileAccess.ReadWrite);
+                stream.Flush(flushToDisk: true);
+            }
+        }
+
+        /// <summary>
+        /// The Windows installations on the disk's mount points: kernel path, machine type and
+        /// version.
+        /// </summary>
+        internal (string, IMAGE_FILE_MACHINE, Version)[] DetectOperatingSystems()
+        {
+            return Options.MountPoints
+                .Select(mountPoint => Path.Join(mountPoint, "Windows", "System32", "ntoskrnl.exe"))
+                .Where(File.Exists)
+                .Select(ReadKernelHeader)
+                .ToArray();
+        }
+
+        private static (string, IMAGE_FILE_MACHINE, Version) ReadKernelHeader(string path)
+        {
+            using PEReader reader = new(File.OpenRead(path));
+            FileVersionInfo version = FileVersionInfo.GetVersionInfo(path);
+            return (path, (IMAGE_FILE_MACHINE)reader.PEHeaders.CoffHeader.Machine, new Version(version.FileMajorPart, version.FileMinorPart, version.FileBuildPart, version.FilePrivatePart));
         }
     }
 }

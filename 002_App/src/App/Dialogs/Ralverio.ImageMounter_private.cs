@@ -73,7 +73,7 @@ namespace App.Dialogs
             session.Options.DeviceNumber = int.Parse(session.Options.Disk.DeviceName.AsSpan(session.Options.DevicePrefix.Length), NumberFormatInfo.InvariantInfo);
             session.Options.Service = session.Disk.ServiceListItem as VirtualDiskHost;
 
-            if (session.Options.Service?.GetAdapter() == null)
+            if (session.Options.Service?.GetVirtualDiskService() == null)
             {
                 throw new InvalidOperationException(ResourceStrings.Get(114921987));
             }
@@ -132,7 +132,7 @@ namespace App.Dialogs
                     }
 
                     progress.SetStatus(ResourceStrings.Get(114923482));
-                    var handlesTask = Task.Run<NativeFileIO.HandleTableEntryInformation[]>(session.GetOpenHandlesAsync, session.Token);
+                    var handlesTask = Task.Run<NativeFileIO.HandleTableEntryInformation[]>(session.WaitForDiskIdleAsync, session.Token);
 
                     // Polls at most every 4 s. If the last object name query started over 3000 ms
                     // of uptime ago, the entry is treated as stuck: it is handed off in the
@@ -180,16 +180,16 @@ namespace App.Dialogs
                         return null;
                     }
 
-                    // Started without awaiting so disk info collection overlaps mount point and OS
-                    // detection. It is awaited below.
-                    tasks.task = Task.Run(session.CollectDiskInfoAsync, session.Token);
+                    // Started without awaiting so unlocking the BitLocker volumes overlaps mount
+                    // point and OS detection. It is awaited below.
+                    tasks.task = Task.Run(session.ProcessDevicesAsync, session.Token);
 
                     if (session.Token.IsCancellationRequested)
                     {
                         return null;
                     }
 
-                    session.Options.MountPoints.AddRange(global::MountOperations.GetMountPoints(session.Disk.DevicePath));
+                    session.Options.MountPoints.AddRange(NativeFileIO.EnumerateDiskVolumesMountPoints(session.Disk.DevicePath));
 
                     progress.SetCaption(ResourceStrings.Get(114923200));
                     progress.SetStatus(ResourceStrings.Get(114922860));
@@ -305,6 +305,22 @@ namespace App.Dialogs
 
                 return session.Options;
             }
+        }
+
+        private sealed partial class PredicateCache
+        {
+            internal bool IsOtherProcessHandle(NativeFileIO.HandleTableEntryInformation entry) => entry.ProcessId != Environment.ProcessId;
+
+            internal string GetProcessDescription(NativeFileIO.HandleTableEntryInformation entry) => $"{entry.ProcessName} ({entry.ProcessId}): {entry.ObjectName}";
+
+            internal DiskIdentity ToDiskIdentity(ManagementWrapper4 virtualSwitch) => new DiskIdentity(Guid.Parse(virtualSwitch.Name), virtualSwitch.adio);
+
+            internal bool IsDefaultSwitch(DiskIdentity identity) => identity.GetIdentifier() == global::MountOperations.DefaultSwitchId;
+
+            // A switch that already carries a label's name takes that label's place.
+            internal bool MatchesFirstLabel(DiskIdentity identity) => string.Equals(identity.GetName(), ResourceStrings.Get(114932296), StringComparison.OrdinalIgnoreCase);
+
+            internal bool MatchesSecondLabel(DiskIdentity identity) => string.Equals(identity.GetName(), ResourceStrings.Get(114932315), StringComparison.OrdinalIgnoreCase);
         }
     }
 }
