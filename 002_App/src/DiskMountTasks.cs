@@ -260,4 +260,39 @@ internal static partial class DiskMountTasks
 
         throw new NotSupportedException("The virtual SCSI adapter driver's remove-device control call is missing.");
     }
+
+    /// <summary>
+    /// Whether Hyper-V is installed but its hypervisor does not run, so it can be set to start
+    /// with Windows: the virtual machine management service exists and the CPU has hardware
+    /// virtualization.
+    /// </summary>
+    internal static bool CanEnableHypervisor()
+        => NativeStruct.HostCpuSupportsNestedVirtualization
+            && Array.Exists(System.ServiceProcess.ServiceController.GetServices(), service => service.ServiceName == "vmms");
+
+    /// <summary>
+    /// The disks mounted from this one (such as its shadow copies) that still run.
+    /// </summary>
+    internal static int CountRunningInstances(VirtualDiskHost service)
+        => service.Children.Count(child => child.GetVirtualDiskService() is { IsDisposed: false });
+
+    private static ManualResetEvent shutdownEvent;
+
+    /// <summary>
+    /// Set when Windows ends the session, so that long jobs stop in time.
+    /// </summary>
+    internal static WaitHandle GetShutdownEvent() => LazyInitializer.EnsureInitialized(ref shutdownEvent, CreateShutdownEvent);
+
+    private static ManualResetEvent CreateShutdownEvent()
+    {
+        var signal = new ManualResetEvent(false);
+        Microsoft.Win32.SystemEvents.SessionEnding += (_, _) => signal.Set();
+        return signal;
+    }
+
+    /// <summary>
+    /// How long to wait for filter drivers to stop reading a disk before its open handles are
+    /// listed.
+    /// </summary>
+    internal static TimeSpan? GetFilterDriversTimeout() => TimeSpan.FromSeconds(30);
 }
