@@ -66,8 +66,6 @@ internal static partial class AppEnvironment
 
     private static Assembly? GetEntryAssembly() => entryAssembly;
 
-    internal static string GetCommonDataPath() => commonDataPath;
-
     private static string? GetFileVersionString() => fileVersionString;
 
     /// <summary>

@@ -1,5 +1,4 @@
-using System.IO;
-using System.Linq;
+using System.Collections.Generic;
 using System.Text.Json;
 using Ralverio.ImageMounter;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
@@ -52,28 +51,18 @@ internal sealed class MountOptions
     /// </summary>
     public override string ToString() => JsonSerializer.Serialize(this);
 
-    private static MountOptions[] saved;
+    /// <summary>
+    /// The saved options of the images that are mounted at start, as read at start.
+    /// </summary>
+    internal static List<MountOptions> lsl() => RegistryValueLoader.Values ?? [];
 
     /// <summary>
-    /// The saved options of the images that are mounted at start, one file each in the
-    /// program's common data folder.
+    /// Reads the saved options again.
     /// </summary>
-    internal static MountOptions[] lsl()
-    {
-        if (saved == null)
-        {
-            Reload();
-        }
+    internal static void Reload() => RegistryValueLoader.LoadAsync().GetAwaiter().GetResult();
 
-        return saved;
-    }
-
-    internal static void Reload()
-    {
-        var directory = Path.Join(AppEnvironment.GetCommonDataPath(), nameof(MountOptions));
-
-        saved = Directory.Exists(directory)
-            ? Directory.EnumerateFiles(directory).Select(file => JsonSerializer.Deserialize<MountOptions>(File.ReadAllText(file))).ToArray()
-            : [];
-    }
+    /// <summary>
+    /// Deletes a file that was made for one mount alone, such as its write overlay.
+    /// </summary>
+    public static void RemoveUserData(string path) => System.IO.File.Delete(path);
 }

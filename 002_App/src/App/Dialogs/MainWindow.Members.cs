@@ -21,17 +21,20 @@ partial class MainWindow
 		InitializeComponent();
 	}
 
-	// Start-up: the list's refresh loop and the search for DevIO servers on the network.
-	protected override void OnSourceInitialized(EventArgs e)
+	// Start-up: the list's refresh loop, the search for DevIO servers on the network and the
+	// saved mounts.
+	protected override async void OnSourceInitialized(EventArgs e)
 	{
 		HandleSourceInitialized(e);
-		_ = RunStartupAsync();
 		backgroundTask = RefreshMountedImagesAsync();
 		DiscoverNetworkImages();
 
+		// The saved mounts are read, then mounted again.
+		await RunStartupAsync();
+
 		if (DiskMountTasks.GetAdapter() is { } adapter)
 		{
-			_ = AutoMountImagesAsync(adapter);
+			await AutoMountImagesAsync(adapter);
 		}
 	}
 
