@@ -94,4 +94,9 @@ internal static partial class AppEnvironment
             second = (CachedText)arguments[1];
         }
     }
+
+    /// <summary>
+    /// The licence state, which the create-disk calls hand on to the service they open.
+    /// </summary>
+    internal static bool GetSettings() => aeri;
 }

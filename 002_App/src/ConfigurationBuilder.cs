@@ -47,4 +47,11 @@ public sealed class ConfigurationBuilder
         sixthList = new List<string>();
         sizedEntries = new List<(string, long?)>();
     }
+
+    /// <summary>
+    /// The operating systems found on the disk: name, machine type and version.
+    /// </summary>
+    public (string, IMAGE_FILE_MACHINE, Version)[] acib => machineEntries;
+
+    public string achs => text;
 }

@@ -14,4 +14,9 @@ public sealed class DataGridBinder<T> : App.Dialogs.ItemListWindow where T : cla
     {
         ItemGrid.SelectedItem = item;
     }
+
+    public void FocusGrid()
+    {
+        ItemGrid.Focus();
+    }
 }

@@ -207,4 +207,34 @@ internal static partial class DiskMountTasks
             LogFileSemaphore.Release();
         }
     }
+
+    /// <summary>
+    /// The virtual SCSI adapter that image disks are created on. Finding the driver's adapter is
+    /// not part of this program, so asking for it fails.
+    /// </summary>
+    internal static Ralverio.ImageMounter.ScsiAdapter GetAdapter() =>
+        throw new NotSupportedException("The adapter driver's adapter lookup is not part of this program");
+
+    /// <summary>
+    /// Above zero, mounting a disk too large for a fake disk signature asks first. The adapter
+    /// driver's query for it is not part of this program, so asking for it fails.
+    /// </summary>
+    internal static int GetWarningLevel() =>
+        throw new NotSupportedException("The adapter driver's warning-level query is not part of this program");
+
+    /// <summary>
+    /// The image-file dialog's filter: the extensions that an image mount recognises, then all
+    /// files.
+    /// </summary>
+    internal static string ImageFileFilter
+    {
+        get
+        {
+            int[] extensions = [114948369, 114948460, 114948455, 114948466, 114948429, 114948501, 114948440, 114948435, 114948526, 114948537, 114948532, 114948495, 114948591, 114948603, 114948575, 114948140, 114948599, 114948506, 114948547];
+            var patterns = string.Join(";", extensions.Select(id => "*" + ResourceStrings.GetString(id))
+                .Concat(DiscUtils.VirtualDiskManager.SupportedDiskFormats.Select(format => "*." + format)));
+
+            return $"{patterns}|{patterns}|*.*|*.*";
+        }
+    }
 }

@@ -1,3 +1,4 @@
 public sealed class PasswordFile
 {
+    public string Path { get; set; }
 }

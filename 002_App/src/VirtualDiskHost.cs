@@ -86,4 +86,19 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	public void SetFakeDiskSignature(bool value) => fakeMbr = value;
 
 	public void SetDetails(IReadOnlyCollection<LookupKey> value) => details = value;
+
+	/// <summary>
+	/// The program last started for this disk's machine, while it runs.
+	/// </summary>
+	public WeakReference<Process> RunningProcess => process;
+
+	/// <summary>
+	/// The machines running on this disk, by machine id.
+	/// </summary>
+	public ConcurrentDictionary<Guid, Session2> aglv => sessions;
+
+	/// <summary>
+	/// The machine's program is started again while a machine of this disk still runs.
+	/// </summary>
+	public bool NeedsRetry() => !sessions.IsEmpty;
 }

@@ -36,7 +36,7 @@ namespace App.Dialogs
                 driveLetter = path,
             };
 
-            if (DiskMountTasks.GetInstance() == null)
+            if (DiskMountTasks.GetAdapter() == null)
             {
                 throw new InvalidOperationException();
             }
@@ -172,7 +172,7 @@ namespace App.Dialogs
                     }
                     while (DeviceContext.NeedsRetry());
 
-                    await CompleteAsync().ConfigureAwait(false);
+                    await ShutdownVolumeAsync().ConfigureAwait(false);
                 }
                 catch (Exception ex)
                 {
@@ -212,6 +212,9 @@ namespace App.Dialogs
 
                 await WmiOperations.GetInstanceByPathAsync(Table, Handler, Token).ConfigureAwait(false);
             }
+
+            private MessageBoxResult ShowToolMissingMessage() =>
+                MessageBox.Show(Owner, new FileNotFoundException(null, Path.Join(Environment.SystemDirectory, ResourceStrings.GetString(114930735))).Message, ResourceStrings.GetString(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
         }
 
         private sealed class ReloadContext

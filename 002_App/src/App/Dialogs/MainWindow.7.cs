@@ -503,6 +503,9 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public FileAccess fileAccess;
 
         public MountRequest2 serviceClosure;
+
+        // Opens the image as a disk for a file-system mount, with the access the dialog chose.
+        internal DiscUtils.VirtualDisk OpenVirtualDisk() => DevioServiceFactory.GetDiscUtilsVirtualDisk(serviceClosure.imagePath, fileAccess);
     }
 
     private sealed class ErrorClosure
@@ -510,6 +513,9 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public Exception exception;
 
         public MountContext errorClosure;
+
+        // The external tool failed to start.
+        internal MessageBoxResult ShowError() => MessageBox.Show(errorClosure.Owner, ExceptionFormatter.Format(exception), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
     }
 
     private sealed class ServiceClosure
@@ -524,6 +530,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public string path;
 
         public MountContext errorClosure;
+
+        internal MessageBoxResult zev() => MessageBox.Show(errorClosure.Owner, path, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
     }
 
     private sealed class UintArrayHolder
@@ -607,6 +615,9 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public Exception exception;
 
         public MountContext errorClosure;
+
+        // The program run for the machine failed.
+        internal MessageBoxResult ShowError() => MessageBox.Show(errorClosure.Owner, ExceptionFormatter.Format(exception), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
     }
 
     private sealed class PathMountClosure
@@ -623,6 +634,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public string path;
 
         public MountContext errorClosure;
+
+        internal MessageBoxResult zoj() => MessageBox.Show(errorClosure.Owner, path, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
     }
 
     private sealed class DiskTaskClosure
@@ -658,6 +671,15 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
     private sealed class StringHolder2
     {
         public string value;
+
+        public string Value
+        {
+            get => value;
+            set => this.value = value;
+        }
+
+        // A boot entry matches when its path without server and namespace is the held name.
+        internal bool Matches(string name) => string.Equals(WmiDiskHelper.GetShortName(name), value, StringComparison.OrdinalIgnoreCase);
     }
 
     private sealed class StringListHolder
@@ -672,6 +694,12 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public DevioServiceFactory.ProviderType providerType;
 
         public DevioServiceBase serviceBase;
+
+        internal DiskInfo LoadDiskInfo() => DiskInfo.FromImage(imagePath, providerType);
+
+        // The temporary overlay is deleted while the service holds it open, so it goes when the
+        // service closes it.
+        internal void DeleteWriteOverlayImage() => File.Delete(serviceBase.WriteOverlayImageName);
     }
 
     private sealed class ServiceLabels
@@ -702,6 +730,16 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public Action<string> logAction;
 
         public EventHandler refreshHandler;
+
+        // Opens the snapshot read-only and mounts its file systems under the snapshot's entry;
+        // their mount points go to paths.
+        internal void MountAll()
+        {
+            var virtualDisk = DevioServiceFactory.GetDiscUtilsVirtualDisk(disk.VirtualDiskFile.FullName, FileAccess.Read);
+            var mountTask = window.Dispatcher.Invoke(() => window.MountFileSystemAsync(virtualDisk, disk.VirtualDiskFile.FullName, true, disk.VirtualDiskFile.FullName, volume, false, disk.FileSystemParameters));
+
+            paths.AddRange(mountTask.GetAwaiter().GetResult());
+        }
     }
 
     private sealed class DiskHolder3
@@ -751,6 +789,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public string path;
 
         public MountContext errorClosure;
+
+        internal MessageBoxResult zxz() => MessageBox.Show(errorClosure.Owner, path, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
     }
 
     private sealed class ReadOnlyRequest

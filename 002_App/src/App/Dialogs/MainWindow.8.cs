@@ -327,21 +327,21 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
 				using (var confirmBox = new AsyncMessageBox(this, ResourceStrings.Get(114904769)))
 				{
-					request.serviceBase = await DiskImageTasks.OpenServiceAsync(
-						DiskMountTasks.GetAdapter(),
+					request.serviceBase = await DiskImageTasks.CreateDiskAsync(
 						this,
-						request.providerType,
-						deviceFlags,
+						DiskMountTasks.GetAdapter(),
 						request.imagePath,
-						sectorSize,
 						access,
-						overlayPersist,
-						overlayDiscard,
+						request.providerType,
 						confirmed,
+						deviceFlags,
+						sectorSize,
 						config.IsPhysicalDisk(),
 						readOnlyFlag,
+						true,
 						AppEnvironment.GetSettings(),
-						true);
+						overlayDiscard,
+						overlayPersist);
 
 					// A null service means the open was abandoned, so no list entry is added.
 					if (request.serviceBase == null)
@@ -413,6 +413,56 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 			{
 				MessageBox.Show(this, ex.JoinMessages(ResourceStrings.Get(114917879)), ResourceStrings.Get(114949274), MessageBoxButton.OK, MessageBoxImage.Exclamation);
 			}
+		}
+	}
+
+	private static readonly Guid FileDialogClientGuid = typeof(MainWindow).GUID;
+
+	// The disk in the list whose mounted volumes hold the path. A disk mounted from an image on
+	// it becomes its child, so that it goes first when the parent is removed.
+	private IDisposableChildren FindDiskHandle(string path) =>
+		MountedImagesList.Items.OfType<MountedDiskStateView>()
+			.FirstOrDefault(view => view.MountPoints != null && view.MountPoints.Any(mountPoint => path.StartsWith(mountPoint, StringComparison.OrdinalIgnoreCase)))
+			?.ServiceListItem;
+
+	// Serving a disk's file systems as drives needs a file-system driver whose calls are not part
+	// of this program, so the mount fails here; the disk is closed first when it was handed over.
+	// The task gives the mount points.
+	private Task<string[]> MountFileSystemAsync(DiscUtils.VirtualDisk disk, string displayName, bool ownsDisk, string imagePath, IDisposableChildren parent, bool deleteOnClose, DiscUtils.FileSystemParameters parameters)
+	{
+		if (ownsDisk)
+		{
+			disk.Dispose();
+		}
+
+		return Task.FromException<string[]>(new NotSupportedException($"The file-system driver is not part of this program; {displayName} is not mounted"));
+	}
+
+	// The EnCase and other forensic formats are read through libewf.
+	private static class WindowsAccessCheck
+	{
+		public static bool Verify(Window owner) => VerifyProviderLibrary(owner, "libewf");
+	}
+
+	// The QEMU formats are read through libqcow.
+	private static class PrivilegeCheck
+	{
+		public static bool Verify(Window owner) => VerifyProviderLibrary(owner, "libqcow");
+	}
+
+	// The provider's native library must load; otherwise the loader's message is shown and the
+	// mount stops.
+	private static bool VerifyProviderLibrary(Window owner, string name)
+	{
+		try
+		{
+			System.Runtime.InteropServices.NativeLibrary.Free(System.Runtime.InteropServices.NativeLibrary.Load(name, typeof(MainWindow).Assembly, null));
+			return true;
+		}
+		catch (DllNotFoundException ex)
+		{
+			MessageBox.Show(owner, ex.Message, owner.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+			return false;
 		}
 	}
 }

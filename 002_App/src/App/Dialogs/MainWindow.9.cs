@@ -302,5 +302,11 @@ namespace App.Dialogs
                 await WmiOperations.AttachWithPathsAsync(Volume, VolumeName, 1, 1, ResourceStrings.tds(114931125), (string)null, Handler, Token).ConfigureAwait(false);
             }
         }
+
+        private sealed partial class PredicateCache
+        {
+            // A 32-bit x86 operating system.
+            internal bool zir((string, IMAGE_FILE_MACHINE, Version) machine) => machine.Item2 == IMAGE_FILE_MACHINE.I386;
+        }
     }
 }
