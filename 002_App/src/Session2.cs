@@ -5,16 +5,16 @@
 public sealed class Session2
 {
     private readonly bool exposeVirtualization;
-    private readonly bool setDevicePath;
+    private readonly bool connectSerialPort;
     private readonly bool componentsEnabled;
     private readonly int? componentSetting;
 
-    public Session2(ConfigurationBuilder abjy, Session2Options options, bool exposeVirtualization, bool setDevicePath, bool componentsEnabled, int? componentSetting)
+    public Session2(ConfigurationBuilder abjy, Session2Options options, bool exposeVirtualization, bool connectSerialPort, bool componentsEnabled, int? componentSetting)
     {
         this.abjy = abjy;
         Options = options;
         this.exposeVirtualization = exposeVirtualization;
-        this.setDevicePath = setDevicePath;
+        this.connectSerialPort = connectSerialPort;
         this.componentsEnabled = componentsEnabled;
         this.componentSetting = componentSetting;
     }
@@ -33,7 +33,7 @@ public sealed class Session2
 
     public bool czi() => exposeVirtualization;
 
-    public bool czg() => setDevicePath;
+    public bool czg() => connectSerialPort;
 
     public bool ahip() => componentsEnabled;
 
