@@ -209,4 +209,15 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
 
         return new DiskInfo(isOptical, isWritable, provider.Length, provider.SectorSize, disk.IsPartitioned, supportsFileSystem, partitions.Count, null);
     }
+
+    /// <summary>
+    /// Opens the image as a disk through the provider that its type selects; the disk owns the
+    /// provider.
+    /// </summary>
+    internal static VirtualDisk OpenVirtualDisk(string imagePath, DevioServiceFactory.ProviderType providerType, FileAccess access)
+    {
+        var provider = OpenProvider(imagePath, providerType, access);
+
+        return new DiscUtils.Raw.Disk(new Ralverio.ImageMounter.IO.Streams.AligningStream(new Ralverio.ImageMounter.Devio.Client.DevioDirectStream(provider, true), (int)provider.SectorSize, !access.HasFlag(FileAccess.Write), true), Ownership.Dispose);
+    }
 }

@@ -77,4 +77,19 @@ public sealed class ImageTasksTests : IDisposable
         Assert.NotEqual(first, new DiskInfo(false, true, 1024, 4096, true, true, 1, null));
         Assert.True(first != new DiskInfo(false, true, 1024, 512, true, true, 2, null));
     }
+
+    [Fact]
+    public void FileSystemMountOpensMultiPartImageAsOneDisk()
+    {
+        File.WriteAllBytes(Path.Join(folder, "disk.001"), Enumerable.Repeat((byte)1, 4096).ToArray());
+        File.WriteAllBytes(Path.Join(folder, "disk.002"), Enumerable.Repeat((byte)2, 2048).ToArray());
+
+        using var disk = DiskInfo.OpenVirtualDisk(Path.Join(folder, "disk.001"), DevioServiceFactory.ProviderType.MultiPartRaw, FileAccess.Read);
+        var sector = new byte[1024];
+        disk.Content.Position = 3584;
+        disk.Content.ReadExactly(sector);
+
+        Assert.Equal(6144L, disk.Capacity);
+        Assert.Equal([1, 2], new[] { sector[0], sector[512] });
+    }
 }

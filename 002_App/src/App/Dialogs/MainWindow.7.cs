@@ -505,7 +505,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public MountRequest2 serviceClosure;
 
         // Opens the image as a disk for a file-system mount, with the access the dialog chose.
-        internal DiscUtils.VirtualDisk OpenVirtualDisk() => DevioServiceFactory.GetDiscUtilsVirtualDisk(serviceClosure.imagePath, fileAccess);
+        internal DiscUtils.VirtualDisk OpenVirtualDisk() => DiskInfo.OpenVirtualDisk(serviceClosure.imagePath, serviceClosure.providerType, fileAccess);
     }
 
     private sealed class ErrorClosure
