@@ -416,6 +416,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		}
 	}
 
+	// The file dialogs keep their last folder under the window's own id.
 	private static readonly Guid FileDialogClientGuid = typeof(MainWindow).GUID;
 
 	// The disk in the list whose mounted volumes hold the path. A disk mounted from an image on
@@ -425,9 +426,9 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 			.FirstOrDefault(view => view.MountPoints != null && view.MountPoints.Any(mountPoint => path.StartsWith(mountPoint, StringComparison.OrdinalIgnoreCase)))
 			?.ServiceListItem;
 
-	// Serving a disk's file systems as drives needs a file-system driver whose calls are not part
-	// of this program, so the mount fails here; the disk is closed first when it was handed over.
-	// The task gives the mount points.
+	// Plain stand-in: serving a disk's file systems as drives needs a file-system driver whose
+	// calls are not part of this program, so the mount fails; a disk handed over is closed first.
+	// The task would give the mount points.
 	private Task<string[]> MountFileSystemAsync(DiscUtils.VirtualDisk disk, string displayName, bool ownsDisk, string imagePath, IDisposableChildren parent, bool deleteOnClose, DiscUtils.FileSystemParameters parameters)
 	{
 		if (ownsDisk)
