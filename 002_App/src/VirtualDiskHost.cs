@@ -92,4 +92,19 @@ public sealed class VirtualDiskHost : IDisposableChildren
 
 	// The disk takes its writes in an overlay, so the image itself stays as it was.
 	public bool SupportsWriteOverlay() => (deviceFlags & DeviceFlags.WriteOverlay) == DeviceFlags.WriteOverlay;
+
+	/// <summary>
+	/// The program last started for this disk's machine, while it runs.
+	/// </summary>
+	public WeakReference<Process> RunningProcess => process;
+
+	/// <summary>
+	/// The machines running on this disk, by machine id.
+	/// </summary>
+	public ConcurrentDictionary<Guid, Session2> aglv => sessions;
+
+	/// <summary>
+	/// The machine's program is started again while a machine of this disk still runs.
+	/// </summary>
+	public bool NeedsRetry() => !sessions.IsEmpty;
 }

@@ -209,7 +209,7 @@ namespace App.Dialogs
                 }
                 // This applies only to an x64 process on a CPU with CET support, and only when
                 // machines is non-null and has a matching entry.
-                if (RuntimeInformation.ProcessArchitecture == Architecture.X64 && NativeStruct.HostCpuSupportsCet && Host.abjy.acib is { } machines && machines.Any(PredicateCache.Instance.zir))
+                if (RuntimeInformation.ProcessArchitecture == Architecture.X64 && NativeStruct.HostCpuSupportsCet && Host.abjy.OperatingSystems is { } machines && machines.Any(PredicateCache.Instance.zir))
                 {
                     adapter.LateBoundObject[ResourceStrings.tds(114931365)] = true;
                 }
@@ -281,7 +281,7 @@ namespace App.Dialogs
                 if (Settings is { })
                 {
                     ManagementPath path;
-                    if (report is { } && Host.abjy.achs is { })
+                    if (report is { } && Host.abjy.ExistingSnapshot is { })
                     {
                         Trace.WriteLine(ResourceStrings.tds(114931007) + Settings.adio);
                         path = report.hgz();
@@ -301,6 +301,12 @@ namespace App.Dialogs
 
                 await WmiOperations.AttachWithPathsAsync(Volume, VolumeName, 1, 1, ResourceStrings.tds(114931125), (string)null, Handler, Token).ConfigureAwait(false);
             }
+        }
+
+        private sealed partial class PredicateCache
+        {
+            // A 32-bit x86 operating system.
+            internal bool zir((string, IMAGE_FILE_MACHINE, Version) machine) => machine.Item2 == IMAGE_FILE_MACHINE.I386;
         }
     }
 }
