@@ -178,7 +178,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                         .FirstOrDefault(state.volumeClosure.entryFilter ??= new Func<KeyValuePair<Guid, Session2>, bool>(state.volumeClosure.ymn))
                         .Value;
 
-                    if (session != null && !session.abjy.ahsm())
+                    if (session != null && !session.abjy.UseDifferencingDisk)
                     {
                         var messageBoxResult = System.Windows.MessageBox.Show(ResourceStrings.tds(114925973), Title, MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
 

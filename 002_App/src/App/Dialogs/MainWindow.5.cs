@@ -224,9 +224,9 @@ namespace App.Dialogs
                     }
                 }
 
-                var service = await DiskImageTasks.irm(DiskMountTasks.GetAdapter(), this, providerType, DeviceFlags.None, info.fileSystem,
-                    (uint)info.geometry.BytesPerSector, DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal,
-                    false, false, false, true, false, AppEnvironment.GetSettings(), true);
+                var service = await DiskImageTasks.CreateDiskAsync(this, DiskMountTasks.GetAdapter(), info.fileSystem,
+                    DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal, providerType, false, DeviceFlags.None,
+                    (uint)info.geometry.BytesPerSector, true, false, true, AppEnvironment.GetSettings(), false, false);
 
                 // A null service means nothing was mounted, and no host is registered.
                 if (service != null)
