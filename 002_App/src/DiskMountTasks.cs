@@ -207,4 +207,20 @@ internal static partial class DiskMountTasks
             LogFileSemaphore.Release();
         }
     }
+
+    /// <summary>
+    /// The failure of the driver query, or null where the driver answers it.
+    /// </summary>
+    internal static Exception lhx(Func<Version> query)
+    {
+        try
+        {
+            query();
+            return null;
+        }
+        catch (Exception ex)
+        {
+            return ex;
+        }
+    }
 }

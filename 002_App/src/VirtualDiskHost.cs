@@ -86,4 +86,6 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	public void SetFakeDiskSignature(bool value) => fakeMbr = value;
 
 	public void SetDetails(IReadOnlyCollection<LookupKey> value) => details = value;
+
+	public string GetImagePath() => imagePath;
 }

@@ -399,4 +399,9 @@ internal partial class ManagementObjectComponent
             }
         }
     }
+
+    /// <summary>
+    /// Halts the conversion that is running on the volume; its result code is not read.
+    /// </summary>
+    public void efo() => lateBoundObject.InvokeMethod("PauseConversion", null, null);
 }

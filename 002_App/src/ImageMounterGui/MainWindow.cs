@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -29,17 +30,17 @@ namespace App.Dialogs
 
                 // Source priority: an open image stream first, then the service target path when
                 // the device path has the given prefix, then the device path itself.
-                DiskImageHandle? handle = item.ServiceListItem?.Service as DiskImageHandle;
+                VirtualDiskService? handle = item.ServiceListItem?.GetVirtualDiskService() as VirtualDiskService;
 
-                Stream? stream = handle?.ajnl();
+                Stream? stream = handle?.OpenDiskStream(FileAccess.Read);
 
                 if (stream is not null)
                 {
                     context.Stream = stream;
                 }
-                else if (item.ServiceListItem?.TargetPath is not null && item.DevicePath.StartsWith(ResourceStrings.tds(114917595), StringComparison.Ordinal))
+                else if ((item.ServiceListItem as VirtualDiskHost)?.GetImagePath() is not null && item.DevicePath.StartsWith(ResourceStrings.tds(114917595), StringComparison.Ordinal))
                 {
-                    context.Title = item.ServiceListItem.TargetPath;
+                    context.Title = ((VirtualDiskHost)item.ServiceListItem).GetImagePath();
                 }
                 else
                 {
@@ -50,9 +51,9 @@ namespace App.Dialogs
 
                 try
                 {
-                    // Up to two passes. The first locks every in-use volume. The second re-checks,
-                    // and if any volume is still in use, it returns from the whole method, so the
-                    // remaining checked disks are not mounted.
+                    // Up to two passes. The first runs the unlock tool on every locked BitLocker
+                    // volume. The second re-checks, and if any volume is still locked, it returns
+                    // from the whole method, so the remaining selected disks are not previewed.
                     for (var pass = 0; pass <= 1; pass++)
                     {
                         var lockedAny = false;
@@ -61,11 +62,11 @@ namespace App.Dialogs
                         {
                             try
                             {
-                                using VolumeHandle volume = VolumeOpener.hqy(volumePath);
+                                using ManagementObjectComponent volume = BitLockerNative.GetEncryptableVolume(volumePath);
 
-                                // A volume counts as in use only when abvk is false and the sixth
-                                // element of the eep result is nonzero.
-                                var inUse = !volume.abvk && (await volume.eep(0u)).Item6 != 0;
+                                // A volume counts as locked only when it has a BitLocker object and
+                                // the sixth element (the status query's result code) is nonzero.
+                                var inUse = !volume.IsEmpty && (await volume.ReadSixValuesAsync(0u)).Item6 != 0;
 
                                 if (inUse)
                                 {
@@ -76,7 +77,7 @@ namespace App.Dialogs
                                         return;
                                     }
 
-                                    await VolumeLocker.aaca(volume);
+                                    await FveNative.RunFveToolAsync(volume);
 
                                     ygm();
                                 }
@@ -85,11 +86,11 @@ namespace App.Dialogs
                             {
                                 // A failure on one volume is logged and the loop moves on to the
                                 // next volume.
-                                DiskActions.ailo(ResourceStrings.tds(114917425) + ExceptionFormatter.Format(ex));
+                                DiskMountTasks.WriteLog(ResourceStrings.tds(114917425) + ExceptionFormatter.Format(ex));
                             }
                         }
 
-                        // No volume was in use on this pass, so no re-check is needed.
+                        // No volume was locked on this pass, so no re-check is needed.
                         if (!lockedAny)
                         {
                             break;
@@ -117,7 +118,7 @@ namespace App.Dialogs
                 catch (Exception ex)
                 {
                     var message = ExceptionFormatter.Format(ex);
-                    DiskActions.ailo(message);
+                    DiskMountTasks.WriteLog(message);
                     // Every failure is logged, but cancellations skip the message box.
                     if (!ex.Enumerate().OfType<OperationCanceledException>().Any()) global::System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Warning);
                     // The dialog is closed only when mounting fails.
@@ -136,7 +137,7 @@ namespace App.Dialogs
 
             foreach (var item in akdr())
             {
-                DiskLease.aipu(item);
+                Monitor.Enter(item);
 
                 try
                 {
@@ -144,21 +145,21 @@ namespace App.Dialogs
                     {
                         using AsyncMessageBox messageBox = new(this, ResourceStrings.tds(114904769));
 
-                        ygi();
+                        ygm();
 
-                        await DiskActions.lhx(this, item.DevicePath);
+                        await DiskMountTasks.RefreshDiskDeviceVolumeInfoAsync(item.DevicePath);
                     }
                     catch (Exception ex)
                     {
                         var message = ExceptionFormatter.Format(ex);
-                        DiskActions.ailo(message);
+                        DiskMountTasks.WriteLog(message);
                         if (!ex.Enumerate().OfType<OperationCanceledException>().Any()) global::System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114918766), MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 }
                 finally
                 {
                     // The lease is released even when the action throws.
-                    DiskLease.aipv(item);
+                    Monitor.Exit(item);
                 }
             }
         }
@@ -169,7 +170,7 @@ namespace App.Dialogs
             // package. A missing one throws NotSupportedException.
             var fileName = $"{ResourceStrings.tds(114923926)}{RuntimeInformation.OSArchitecture}{ResourceStrings.tds(114924003)}";
 
-            using var resource = typeof(ResourceAnchor).Assembly.GetManifestResourceStream(ResourceStrings.tds(114924030) + fileName)
+            using var resource = typeof(MainWindow).Assembly.GetManifestResourceStream(ResourceStrings.tds(114924030) + fileName)
                 ?? throw new NotSupportedException($"{ResourceStrings.tds(114923993)}{RuntimeInformation.OSArchitecture}{ResourceStrings.tds(114923574)}");
 
             var path = Path.Join(Path.GetTempPath(), fileName);
@@ -195,11 +196,11 @@ namespace App.Dialogs
 
             try
             {
-                await ygb();
+                await ygd();
             }
             finally
             {
-                // The window is re-enabled even when the refresh throws.
+                // The window is re-enabled even when the job throws.
                 IsEnabled = true;
             }
         }
@@ -216,20 +217,30 @@ namespace App.Dialogs
                 }
 
                 // A non-null result ends the method without the scan.
-                if (DiskActions.lhx(DelegateCache.zie ??= DelegateCache.DelegateFactory.zit) is not null)
+                if (DiskMountTasks.lhx(DelegateCache.versionFunc ??= PredicateCache.Instance.zit) is not null)
                 {
                     return;
                 }
 
                 // ??= builds each delegate once and reuses it afterwards.
-                await ygb(DelegateCache.zif ??= DelegateCache.DelegateFactory.zip, (ServiceEntry?)null);
+                await ygb(DelegateCache.zif ??= PredicateCache.Instance.zip, (IDisposableChildren?)null);
             }
             catch (Exception ex)
             {
                 var message = ExceptionFormatter.Format(ex);
-                DiskActions.lhx(message, default(CancellationToken));
+                DiskMountTasks.WriteLogFileAsync(message, default(CancellationToken));
                 global::System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
             }
+        }
+
+        private sealed partial class PredicateCache
+        {
+            // The adapter driver's version; the query throws while the driver does not answer.
+            internal Version zit() => DiskImageHelpers.DriverVersion;
+
+            // The adapter driver's scan for the disks it serves.
+            internal IEnumerable<VirtualDiskHost> zip(MainForm2 progress, CancellationToken cancellationToken, Action<string> report) =>
+                throw new NotSupportedException("The adapter driver's device scan is not part of this program");
         }
     }
 }

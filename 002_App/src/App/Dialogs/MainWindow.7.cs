@@ -578,6 +578,21 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public bool isEnabled;
 
         public string text;
+
+        // The program starts at logon, under the name text, while the item is checked.
+        internal void zle()
+        {
+            using var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
+
+            if (isEnabled)
+            {
+                key.SetValue(text, $"\"{Environment.ProcessPath}\"");
+            }
+            else
+            {
+                key.DeleteValue(text, false);
+            }
+        }
     }
 
     private sealed class ConfirmOptions
@@ -799,6 +814,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public static Action completedAction;
 
         public static Func<string, bool> stringFilter2;
+
+        public static Func<MainForm2, CancellationToken, Action<string>, IEnumerable<VirtualDiskHost>> zif;
     }
 
     private sealed class MountSessionClosure
