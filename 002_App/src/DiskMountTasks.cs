@@ -325,4 +325,20 @@ internal static partial class DiskMountTasks
             return $"{patterns}|{patterns}|*.*|*.*";
         }
     }
+
+    /// <summary>
+    /// The failure of the driver query, or null where the driver answers it.
+    /// </summary>
+    internal static Exception lhx(Func<Version> query)
+    {
+        try
+        {
+            query();
+            return null;
+        }
+        catch (Exception ex)
+        {
+            return ex;
+        }
+    }
 }

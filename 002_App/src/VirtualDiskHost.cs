@@ -107,4 +107,7 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	/// The machine's program is started again while a machine of this disk still runs.
 	/// </summary>
 	public bool NeedsRetry() => !sessions.IsEmpty;
+
+	// The image file the disk is served from.
+	public string GetImagePath() => imagePath;
 }

@@ -404,4 +404,9 @@ internal partial class ManagementObjectComponent
     /// True while BitLocker protection is on (ProtectionStatus 1).
     /// </summary>
     public bool IsManaged() => abvl == 1u;
+
+    /// <summary>
+    /// Halts the conversion that is running on the volume; its result code is not read.
+    /// </summary>
+    public void efo() => lateBoundObject.InvokeMethod("PauseConversion", null, null);
 }
