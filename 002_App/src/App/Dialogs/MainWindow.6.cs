@@ -158,8 +158,11 @@ namespace App.Dialogs
 
             foreach (var item in items)
             {
-                item.ServiceListItem = hosts.Find(host => host.GetVirtualDiskService() is { HasDiskDevice: true } service
+                var owner = hosts.Find(host => host.GetVirtualDiskService() is { HasDiskDevice: true } service
                     && string.Equals(service.GetDiskDeviceName(), item.DevicePath, StringComparison.OrdinalIgnoreCase));
+
+                item.ServiceListItem = owner;
+                item.ImagePath = owner?.GetImagePath();
             }
 
             MountedImagesList.ItemsSource = items;
