@@ -159,31 +159,40 @@ internal static partial class DiskMountTasks
                 }
             }
 
-            try
-            {
-                await Task.Run(service.RemoveDeviceSafe);
-                return;
-            }
-            catch (Exception ex)
-            {
-                Trace.WriteLine(ExceptionFormatter.Format(ex));
-                if (MessageBox.Show(owner, ResourceStrings.GetString(114926620) + ex.JoinMessages() + ResourceStrings.GetString(114926762), ex.GetBaseException().GetType().Name, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
-                    return;
-            }
-
-            try
-            {
-                await Task.Run(service.RemoveDevice);
-            }
-            catch (Exception ex)
-            {
-                Trace.WriteLine(ExceptionFormatter.Format(ex));
-                MessageBox.Show(owner, ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
-            }
+            await RemoveAsync(owner, service.RemoveDeviceSafe, service.RemoveDevice);
         }
         finally
         {
             GC.Collect();
+        }
+    }
+
+    /// <summary>
+    /// Safe removal first; forced removal only after it fails and the user picks Yes (the default
+    /// button is No).
+    /// </summary>
+    private static async Task RemoveAsync(Window owner, Action removeSafe, Action remove)
+    {
+        try
+        {
+            await Task.Run(removeSafe);
+            return;
+        }
+        catch (Exception ex)
+        {
+            Trace.WriteLine(ExceptionFormatter.Format(ex));
+            if (MessageBox.Show(owner, ResourceStrings.GetString(114926620) + ex.JoinMessages() + ResourceStrings.GetString(114926762), ex.GetBaseException().GetType().Name, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
+                return;
+        }
+
+        try
+        {
+            await Task.Run(remove);
+        }
+        catch (Exception ex)
+        {
+            Trace.WriteLine(ExceptionFormatter.Format(ex));
+            MessageBox.Show(owner, ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
     }
 
@@ -225,37 +234,13 @@ internal static partial class DiskMountTasks
     {
         try
         {
-            try
-            {
-                await Task.Run(() => RemoveDeviceSafe(deviceNumber));
-                return;
-            }
-            catch (Exception ex)
-            {
-                Trace.WriteLine(ExceptionFormatter.Format(ex));
-                if (MessageBox.Show(owner, ResourceStrings.GetString(114926620) + ex.JoinMessages() + ResourceStrings.GetString(114926762), ex.GetBaseException().GetType().Name, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) != MessageBoxResult.Yes)
-                    return;
-            }
-
-            try
-            {
-                await Task.Run(() => RemoveDevice(deviceNumber));
-            }
-            catch (Exception ex)
-            {
-                Trace.WriteLine(ExceptionFormatter.Format(ex));
-                MessageBox.Show(owner, ex.JoinMessages(), ex.GetBaseException().GetType().Name, MessageBoxButton.OK, MessageBoxImage.Warning);
-            }
+            await RemoveAsync(owner, () => RemoveDevice(deviceNumber, false), () => RemoveDevice(deviceNumber, true));
         }
         finally
         {
             GC.Collect();
         }
     }
-
-    private static void RemoveDeviceSafe(uint deviceNumber) => RemoveDevice(deviceNumber, false);
-
-    private static void RemoveDevice(uint deviceNumber) => RemoveDevice(deviceNumber, true);
 
     /// <summary>
     /// Takes the disk's volumes offline (forced or not). The driver's remove-device control call

@@ -105,8 +105,6 @@ public class LibraryIoTests
         buffer[0] = 2;
         buffer[4] = 2;
         BitConverter.GetBytes(20).CopyTo(buffer, 8);
-        buffer[12] = 0;
-        BitConverter.GetBytes(0).CopyTo(buffer, 16);
         buffer[20] = 1; buffer[21] = 2; buffer[22] = 3;
         BitConverter.GetBytes(36).CopyTo(buffer, 28);
         buffer[36] = 0; buffer[37] = 5; buffer[38] = 0;
