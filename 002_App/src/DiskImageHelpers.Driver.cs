@@ -3,9 +3,7 @@ using System;
 internal static partial class DiskImageHelpers
 {
 	/// <summary>
-	/// Version of the installed virtual SCSI adapter driver. The driver's version query is not
-	/// part of this program's sources, so asking for it fails.
+	/// Version of the installed virtual SCSI adapter driver.
 	/// </summary>
-	public static Version DriverVersion =>
-		throw new NotSupportedException("The adapter driver's version query is not part of this program");
+	public static Version DriverVersion => Ralverio.ImageMounter.ScsiAdapter.DriverVersion;
 }

@@ -151,7 +151,7 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
     /// Opens the image with the provider that its type selects. Multi-part raw images continue in
     /// files whose numeric extension counts up from the given one.
     /// </summary>
-    private static IDevioProvider OpenProvider(string imagePath, DevioServiceFactory.ProviderType providerType, FileAccess access)
+    internal static IDevioProvider OpenProvider(string imagePath, DevioServiceFactory.ProviderType providerType, FileAccess access)
     {
         var share = access.HasFlag(FileAccess.Write) ? FileShare.Read : FileShare.ReadWrite | FileShare.Delete;
 

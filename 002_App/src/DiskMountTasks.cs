@@ -243,16 +243,10 @@ internal static partial class DiskMountTasks
     }
 
     /// <summary>
-    /// Takes the disk's volumes offline (forced or not). The driver's remove-device control call
-    /// appears nowhere in this program, so the disk itself stays and this throws.
+    /// Removes the disk through the adapter, forced or not: the stand-in adapter's disks have no
+    /// volumes of this machine to take offline first.
     /// </summary>
-    private static void RemoveDevice(uint deviceNumber, bool force)
-    {
-        using (var device = Ralverio.ImageMounter.API.OpenDevice(deviceNumber, 0))
-            NativeFileIO.OfflineDiskVolumes(device.DevicePath, force);
-
-        throw new NotSupportedException("The virtual SCSI adapter driver's remove-device control call is missing.");
-    }
+    private static void RemoveDevice(uint deviceNumber, bool force) => GetAdapter().RemoveDevice(deviceNumber);
 
     /// <summary>
     /// Whether Hyper-V is installed but its hypervisor does not run, so it can be set to start
@@ -289,19 +283,18 @@ internal static partial class DiskMountTasks
     /// </summary>
     internal static TimeSpan? GetFilterDriversTimeout() => TimeSpan.FromSeconds(30);
 
-    /// <summary>
-    /// The virtual SCSI adapter that image disks are created on, or null where there is none.
-    /// Plain stand-in for the adapter driver's lookup, which is not part of this program: no
-    /// adapter is ever found (README).
-    /// </summary>
-    internal static Ralverio.ImageMounter.ScsiAdapter GetAdapter() => null;
+    private static readonly Ralverio.ImageMounter.ScsiAdapter Adapter = new();
 
     /// <summary>
-    /// Above zero, mounting a disk too large for a fake disk signature asks first. The adapter
-    /// driver's query for it is not part of this program, so asking for it fails.
+    /// The virtual SCSI adapter that image disks are created on, over the stand-in for its driver
+    /// (stubs/ScsiAdapterDriver.cs).
     /// </summary>
-    internal static int GetWarningLevel() =>
-        throw new NotSupportedException("The adapter driver's warning-level query is not part of this program");
+    internal static Ralverio.ImageMounter.ScsiAdapter GetAdapter() => Adapter;
+
+    /// <summary>
+    /// Above zero, mounting a disk too large for a fake disk signature asks first.
+    /// </summary>
+    internal static int GetWarningLevel() => Ralverio.ImageMounter.ScsiAdapter.WarningLevel;
 
     /// <summary>
     /// The image-file dialog's filter: the extensions that an image mount recognises, then all

@@ -130,10 +130,10 @@ internal static partial class DiskImageTasks
         string path,
         DevioServiceFactory.VirtualDiskAccess access,
         DevioServiceFactory.ProviderType proxy,
-        bool isRemovable,
+        bool fakeMbr,
         DeviceFlags flags,
         uint blocksize,
-        bool isCdrom,
+        bool recognizedPartitionTable,
         bool isWritable,
         bool isRemote,
         bool forceNew,
@@ -174,7 +174,7 @@ internal static partial class DiskImageTasks
             flags |= DeviceFlags.ReadOnly | DeviceFlags.WriteOverlay;
         }
 
-        var disk = await CreateDiskCoreAsync(adapter, path, access, proxy, isRemovable, flags, blocksize, backing, isCdrom, isWritable, isRemote, forceNew, null).ConfigureAwait(false);
+        var disk = await CreateDiskCoreAsync(adapter, path, access, proxy, fakeMbr, flags, blocksize, backing, recognizedPartitionTable, isWritable, isRemote, forceNew, null).ConfigureAwait(false);
 
         return disk;
     }
@@ -254,38 +254,47 @@ internal static partial class DiskImageTasks
     }
 
     /// <summary>
-    /// Opens the service that serves the image and creates its disk on the adapter.
+    /// Opens the image with the provider that its type selects, puts it in a service and creates
+    /// the service's disk on the adapter. A fake MBR is asked for as the fake disk signature flag.
     /// </summary>
     internal static async Task<DevioServiceBase> CreateDiskCoreAsync(
         ScsiAdapter adapter,
         string path,
         DevioServiceFactory.VirtualDiskAccess access,
         DevioServiceFactory.ProviderType proxy,
-        bool isRemovable,
+        bool fakeMbr,
         DeviceFlags flags,
         uint blocksize,
         string writeOverlayImage,
-        bool isCdrom,
+        bool recognizedPartitionTable,
         bool isWritable,
         bool isRemote,
         bool forceNew,
         Action<string> progress)
     {
-        if (proxy != DevioServiceFactory.ProviderType.None)
-            throw new NotSupportedException($"No service that serves a {proxy} provider to the adapter is part of this program");
+        progress?.Invoke(path);
 
-        var length = await Task.Run(() => new FileInfo(path).Length).ConfigureAwait(false);
+        var fileAccess = access is DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal or DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem
+            ? FileAccess.ReadWrite : FileAccess.Read;
 
-        var service = new DevioNoneService(path, length, access)
+        var provider = await Task.Run(() => DiskInfo.OpenProvider(path, proxy, fileAccess)).ConfigureAwait(false);
+
+        var service = new DevioProviderService(path, provider, access)
         {
             SectorSize = blocksize,
             WriteOverlayImageName = writeOverlayImage,
-            AdditionalFlags = flags | (isRemovable ? DeviceFlags.Removable : 0) | (isCdrom ? DeviceFlags.DeviceTypeCD : 0)
+            AdditionalFlags = flags | (fakeMbr ? DeviceFlags.FakeDiskSignatureIfZero : 0)
         };
 
-        using (service)
+        try
         {
-            throw new NotSupportedException($"The adapter driver's create-disk call is not part of this program; {adapter.DevicePath} gets no disk for {path}");
+            adapter.CreateDevice(service);
+            return service;
+        }
+        catch
+        {
+            service.Dispose();
+            throw;
         }
     }
 }

@@ -96,10 +96,16 @@ internal sealed partial class VirtualDiskService : IVirtualDiskService, IDisposa
             }
         }
 
-        // The driver's write-overlay control call (UnregisterWriteOverlayImage) exists nowhere in
-        // this program, so the overlay can't be unregistered and the device isn't released.
-        throw new NotSupportedException("The virtual SCSI adapter driver's write-overlay control protocol (UnregisterWriteOverlayImage) is missing.");
+        // Runs only after the disk handle from the using block has been closed.
+        API.UnregisterWriteOverlayImage(this.GetOverlayImageName());
+
+        this.ReleaseDevice(true);
     }
+
+    // The image that takes the disk's writes.
+    private string GetOverlayImageName() => this.imageFile;
+
+    private void ReleaseDevice(bool disposing) => this.Dispose(disposing);
 
     public void RemoveDeviceSafe()
     {

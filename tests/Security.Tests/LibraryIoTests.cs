@@ -95,20 +95,4 @@ public class LibraryIoTests
         Assert.Equal(307200, NativeStruct.GetOffsetByFileExt(@"C:\images\disc.NRG"));
         Assert.Equal(0, NativeStruct.GetOffsetByFileExt("disk.vhdx"));
     }
-
-    // The mounted-disk list is read from the SCSI port's inquiry data: two buses, the first with
-    // a chain of two units, the second with none.
-    [Fact]
-    public void AdapterInquiryDataGivesEachUnitsDeviceNumber()
-    {
-        var buffer = new byte[64];
-        buffer[0] = 2;
-        buffer[4] = 2;
-        BitConverter.GetBytes(20).CopyTo(buffer, 8);
-        buffer[20] = 1; buffer[21] = 2; buffer[22] = 3;
-        BitConverter.GetBytes(36).CopyTo(buffer, 28);
-        buffer[36] = 0; buffer[37] = 5; buffer[38] = 0;
-
-        Assert.Equal([0x010203u, 0x000500u], Ralverio.ImageMounter.ScsiAdapter.ParseInquiryData(buffer));
-    }
 }

@@ -238,9 +238,34 @@ namespace App.Dialogs
             // The adapter driver's version; the query throws while the driver does not answer.
             internal Version zit() => DiskImageHelpers.DriverVersion;
 
-            // The adapter driver's scan for the disks it serves.
-            internal IEnumerable<VirtualDiskHost> zip(MainForm2 progress, CancellationToken cancellationToken, Action<string> report) =>
-                throw new NotSupportedException("The adapter driver's device scan is not part of this program");
+            // The adapter driver's scan for the disks it serves that the window does not hold yet.
+            internal IEnumerable<VirtualDiskHost> zip(MainForm2 progress, CancellationToken cancellationToken, Action<string> report)
+            {
+                var adapter = DiskMountTasks.GetAdapter();
+                var held = DiskMountTasks.ailh().Select(host => host.GetVirtualDiskService()).ToList();
+
+                foreach (var number in adapter.GetDeviceList())
+                {
+                    cancellationToken.ThrowIfCancellationRequested();
+
+                    var disk = adapter.QueryDevice(number);
+                    if (disk.Service is not Ralverio.ImageMounter.Devio.Server.Services.DevioServiceBase service || held.Contains(service))
+                    {
+                        continue;
+                    }
+
+                    report(disk.ImagePath);
+
+                    var host = new VirtualDiskHost();
+                    host.SetDisplayName(disk.ImagePath);
+                    host.SetImagePath(disk.ImagePath);
+                    host.SetIsMounted(true);
+                    host.SetAccess(service.DiskAccess);
+                    host.SetDeviceFlags(service.AdditionalFlags);
+                    host.SetService(service);
+                    yield return host;
+                }
+            }
         }
     }
 }

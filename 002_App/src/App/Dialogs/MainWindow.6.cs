@@ -162,7 +162,7 @@ namespace App.Dialogs
                     && string.Equals(service.GetDiskDeviceName(), item.DevicePath, StringComparison.OrdinalIgnoreCase));
 
                 item.ServiceListItem = owner;
-                item.ImagePath = owner?.GetImagePath();
+                item.ImagePath = owner?.GetImagePath() ?? item.ImagePath;
             }
 
             MountedImagesList.ItemsSource = items;
@@ -184,33 +184,27 @@ namespace App.Dialogs
 
             public static Func<MountedDiskStateView[]> OlFactory2;
 
-            // The disks on the adapter, with their volumes and where these are mounted. Without
-            // the adapter there are none.
+            // The disks on the adapter, with their image, size and access. The stand-in adapter's
+            // disks hold no volumes of this machine.
             internal MountedDiskStateView[] LoadMountedImages()
             {
                 var adapter = DiskMountTasks.GetAdapter();
 
-                if (adapter == null)
-                {
-                    return [];
-                }
-
                 return adapter.GetDeviceList().Select(number =>
                 {
-                    string path;
-
-                    using (var device = Ralverio.ImageMounter.API.OpenDevice(number, 0))
-                    {
-                        path = device.DevicePath;
-                    }
+                    var disk = adapter.QueryDevice(number);
+                    var access = (disk.Service as Ralverio.ImageMounter.Devio.Server.Services.DevioServiceBase)?.DiskAccess ?? default;
 
                     return new MountedDiskStateView
                     {
-                        DeviceProperties = new DeviceProperties { DeviceNumber = number },
-                        DevicePath = path,
-                        DeviceName = System.IO.Path.GetFileName(path),
-                        Volumes = NativeFileIO.EnumerateDiskVolumes(path).ToArray(),
-                        MountPoints = NativeFileIO.EnumerateDiskVolumesMountPoints(path).ToArray()
+                        DeviceProperties = new DeviceProperties { DeviceNumber = number, DiskSize = disk.DiskSize, WriteOverlayImageFile = disk.WriteOverlayImagePath },
+                        DevicePath = disk.DevicePath,
+                        DeviceName = System.IO.Path.GetFileName(disk.DevicePath),
+                        ImagePath = disk.ImagePath,
+                        DiskAccess = access,
+                        DiskAccessString = access.ToString(),
+                        Volumes = [],
+                        MountPoints = []
                     };
                 }).ToArray();
             }

@@ -9,7 +9,9 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using Ralverio.ImageMounter;
 using Ralverio.ImageMounter.Devio.Client;
+using Ralverio.ImageMounter.Devio.Server.GenericProviders;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
 using Ralverio.ImageMounter.Devio.Server.Services;
 using Ralverio.ImageMounter.IO.Native;
@@ -467,14 +469,49 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
         public bool isVerified;
 
-        // The remote image would be served to the adapter here; the adapter driver's create-disk
-        // call is not part of this program (README).
+        // Serves the connected image to the adapter as a disk, as the file mounts do. An overlay
+        // takes the writes of an image that is itself opened read-only. Where the dialog asked to
+        // remember the mount or mount it at start-up, it joins the saved mounts.
         internal IEnumerable<VirtualDiskHost> yqn(MainForm2 progress, CancellationToken cancellationToken, Action<string> report)
         {
             report(imagePath);
             cancellationToken.ThrowIfCancellationRequested();
-            tcpStream.Dispose();
-            throw new NotSupportedException($"The adapter driver's create-disk call is not part of this program; {imagePath} gets no disk");
+
+            var access = diskAccess == DevioServiceFactory.VirtualDiskAccess.ReadWriteOverlay ? DevioServiceFactory.VirtualDiskAccess.ReadOnly : diskAccess;
+            var flags = diskAccess == DevioServiceFactory.VirtualDiskAccess.ReadWriteOverlay ? DeviceFlags.ReadOnly | DeviceFlags.WriteOverlay : DeviceFlags.None;
+
+            var service = new DevioProviderService(imagePath, new DevioProviderFromStream(tcpStream, true) { SectorSize = sectorSize }, access)
+            {
+                SectorSize = sectorSize,
+                WriteOverlayImageName = driveLetter,
+                AdditionalFlags = flags
+            };
+
+            try
+            {
+                DiskMountTasks.GetAdapter().CreateDevice(service);
+            }
+            catch
+            {
+                service.Dispose();
+                throw;
+            }
+
+            if (isReadOnly || isRemovable)
+            {
+                RegistryValueLoader.Values?.Add(new MountOptions(DevioServiceFactory.ProviderType.None, flags, imagePath, driveLetter, sectorSize, access, diskOptions.IsPhysicalDisk(), false));
+            }
+
+            var host = new VirtualDiskHost();
+            host.SetDisplayName(imagePath);
+            host.SetImagePath(imagePath);
+            host.SetIsMounted(true);
+            host.SetAccess(diskAccess);
+            host.SetIsPhysicalDisk(diskOptions.IsPhysicalDisk());
+            host.SetDeviceFlags(flags);
+            host.SetService(service);
+            host.SetDetails(diskOptions.GetDetails());
+            yield return host;
         }
     }
 

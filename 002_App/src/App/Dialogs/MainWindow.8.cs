@@ -426,17 +426,51 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 			.FirstOrDefault(view => view.MountPoints != null && view.MountPoints.Any(mountPoint => path.StartsWith(mountPoint, StringComparison.OrdinalIgnoreCase)))
 			?.ServiceListItem;
 
-	// Plain stand-in: serving a disk's file systems as drives needs a file-system driver whose
-	// calls are not part of this program, so the mount fails; a disk handed over is closed first.
-	// The task would give the mount points.
-	private Task<string[]> MountFileSystemAsync(DiscUtils.VirtualDisk disk, string displayName, bool ownsDisk, string imagePath, IDisposableChildren parent, bool deleteOnClose, DiscUtils.FileSystemParameters parameters)
+	// Plain stand-in for the file-system driver that serves a disk's file systems as drives, whose
+	// calls are not part of this program. It finds the file systems with DiscUtils (none fails),
+	// registers the disk's host, with a service over its content that closes a disk handed over,
+	// and gives the mount points it could serve: none, without the driver.
+	private async Task<string[]> MountFileSystemAsync(DiscUtils.VirtualDisk disk, string displayName, bool ownsDisk, string imagePath, IDisposableChildren parent, bool deleteOnClose, DiscUtils.FileSystemParameters parameters)
 	{
-		if (ownsDisk)
+		var found = await Task.Run(() => new DiscUtils.VolumeManager(disk).GetLogicalVolumes().Any(volume => DiscUtils.FileSystemManager.DetectFileSystems(volume).Length > 0));
+
+		if (!found)
 		{
-			disk.Dispose();
+			if (ownsDisk)
+			{
+				disk.Dispose();
+			}
+
+			throw new NotSupportedException($"No file system found in {displayName}");
 		}
 
-		return Task.FromException<string[]>(new NotSupportedException($"The file-system driver is not part of this program; {displayName} is not mounted"));
+		var access = disk.Content.CanWrite ? DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem : DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem;
+		var service = new Ralverio.ImageMounter.Devio.Server.Services.DevioProviderService(imagePath,
+			new Ralverio.ImageMounter.Devio.Server.GenericProviders.DevioProviderFromStream(disk.Content, false) { SectorSize = (uint)disk.SectorSize }, access);
+
+		service.ServiceShutdown += (_, _) =>
+		{
+			if (ownsDisk)
+			{
+				disk.Dispose();
+			}
+
+			if (deleteOnClose)
+			{
+				File.Delete(imagePath);
+			}
+		};
+
+		var host = new VirtualDiskHost();
+		host.SetDisplayName(displayName);
+		host.SetImagePath(imagePath);
+		host.SetIsMounted(true);
+		host.SetAccess(access);
+		host.SetService(service);
+		parent?.Children.Add(host);
+		ygb(host);
+
+		return [];
 	}
 
 	// The EnCase and other forensic formats are read through libewf.

@@ -14,8 +14,8 @@ namespace Ralverio.ImageMounter
         private const uint IOCTL_SCSI_GET_ADDRESS = 0x41018;
 
         /// <summary>
-        /// Opens the disk with a device number, which packs its SCSI address as
-        /// PathId &lt;&lt; 16 | TargetId &lt;&lt; 8 | Lun.
+        /// Opens the adapter's disk with a device number, which packs its SCSI address on the
+        /// adapter's port as PathId &lt;&lt; 16 | TargetId &lt;&lt; 8 | Lun.
         /// </summary>
         public static unsafe DiskDevice OpenDevice(uint deviceNumber, FileAccess access)
         {
@@ -34,7 +34,8 @@ namespace Ralverio.ImageMounter
                     }
                 }
 
-                if ((uint)(address[5] << 16 | address[6] << 8 | address[7]) == deviceNumber)
+                if (address[4] == ScsiAdapter.PortNumber
+                    && (uint)(address[5] << 16 | address[6] << 8 | address[7]) == deviceNumber)
                 {
                     return new DiskDevice(path, access);
                 }
@@ -42,5 +43,11 @@ namespace Ralverio.ImageMounter
 
             throw new DriveNotFoundException(FormattableString.Invariant($"No disk with device number {deviceNumber:X6}"));
         }
+
+        /// <summary>
+        /// Stops sending a disk's writes to the overlay image.
+        /// </summary>
+        public static void UnregisterWriteOverlayImage(string writeOverlayImagePath) =>
+            ScsiAdapterDriver.UnregisterWriteOverlayImage(writeOverlayImagePath);
     }
 }

@@ -1,92 +1,74 @@
-using Microsoft.Win32.SafeHandles;
-using Ralverio.ImageMounter.IO.Native;
+using Ralverio.ImageMounter.Devio.Client;
+using Ralverio.ImageMounter.Devio.Server.GenericProviders;
+using Ralverio.ImageMounter.Devio.Server.Interaction;
+using Ralverio.ImageMounter.Devio.Server.Services;
 using System;
-using System.Buffers.Binary;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 
 namespace Ralverio.ImageMounter
 {
     /// <summary>
-    /// An open handle to the virtual SCSI adapter that the driver creates; the disks the program
-    /// mounts are devices on this adapter.
+    /// The virtual SCSI adapter that the driver creates; the disks the program mounts are devices
+    /// on this adapter. The driver's own calls go to its stand-in (stubs/ScsiAdapterDriver.cs).
     /// </summary>
     public partial class ScsiAdapter : IDisposable
     {
-        public ScsiAdapter(string devicePath)
-        {
-            DevicePath = devicePath;
-            SafeFileHandle = NativeFileIO.OpenBackupHandle(devicePath, FileAccess.ReadWrite, FileShare.ReadWrite, FileMode.Open);
-        }
-
-        public string DevicePath { get; }
-
-        public SafeFileHandle SafeFileHandle { get; }
-
-        private const uint IOCTL_SCSI_GET_INQUIRY_DATA = 0x4100C;
-
-        private const uint IOCTL_SCSI_RESCAN_BUS = 0x4101C;
+        public string DevicePath => ScsiAdapterDriver.AdapterPath;
 
         /// <summary>
-        /// Asks the SCSI port to look for the adapter's disks again.
+        /// The adapter's SCSI port number, the part of a disk's address that its device number
+        /// leaves out.
         /// </summary>
-        public unsafe void RescanBus()
+        public static byte PortNumber => ScsiAdapterDriver.PortNumber;
+
+        public static Version DriverVersion => ScsiAdapterDriver.Version;
+
+        public static int WarningLevel => ScsiAdapterDriver.WarningLevel;
+
+        /// <summary>
+        /// Asks the adapter to look for its disks again. The stand-in's table is always current,
+        /// so there is nothing to find.
+        /// </summary>
+        public void RescanBus()
         {
-            if (!NativeFileIO.DeviceIoControl(SafeFileHandle, IOCTL_SCSI_RESCAN_BUS, null, 0, null, 0, out _, 0))
-            {
-                throw new Win32Exception();
-            }
         }
 
         /// <summary>
-        /// The device numbers (PathId &lt;&lt; 16 | TargetId &lt;&lt; 8 | Lun) of the disks on this
-        /// adapter, as the SCSI port reports them.
+        /// The device numbers of the disks on this adapter.
         /// </summary>
-        public unsafe uint[] GetDeviceList()
+        public uint[] GetDeviceList() => ScsiAdapterDriver.GetDeviceList();
+
+        public ScsiAdapterDriver.Disk QueryDevice(uint deviceNumber) => ScsiAdapterDriver.QueryDevice(deviceNumber);
+
+        /// <summary>
+        /// Creates a disk that the service's provider serves; its reads and writes go to the
+        /// provider. The service gets the disk's device number and its disk goes when it stops.
+        /// </summary>
+        public void CreateDevice(DevioServiceBase service)
         {
-            var buffer = new byte[65536];
+            var access = service.Provider.CanWrite
+                && service.DiskAccess is DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal or DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem
+                ? FileAccess.ReadWrite : FileAccess.Read;
 
-            fixed (byte* data = buffer)
-            {
-                if (!NativeFileIO.DeviceIoControl(SafeFileHandle, IOCTL_SCSI_GET_INQUIRY_DATA, null, 0, data, buffer.Length, out _, 0))
-                {
-                    throw new Win32Exception();
-                }
-            }
+            var number = ScsiAdapterDriver.CreateDevice(service.DiskSize, service.SectorSize, (uint)service.AdditionalFlags, service.ImagePath, service.WriteOverlayImageName, service,
+                DevioServiceFactory.OpenImageAsStream(service.Provider, access));
 
-            return ParseInquiryData(buffer);
+            service.Adapter = this;
+            service.DiskDeviceNumber = number;
+            service.ServiceShutdown += (_, _) => RemoveDevice(number);
         }
 
         /// <summary>
-        /// Reads SCSI_ADAPTER_BUS_INFO: a bus count, then per bus (8 bytes from offset 4) a unit
-        /// count and the offset of its first SCSI_INQUIRY_DATA (PathId, TargetId, Lun,
-        /// DeviceClaimed, InquiryDataLength, NextInquiryDataOffset; 0 ends the chain).
+        /// Removes the disk and stops its service.
         /// </summary>
-        internal static uint[] ParseInquiryData(ReadOnlySpan<byte> buffer)
-        {
-            var devices = new List<uint>();
+        public void RemoveDevice(uint deviceNumber) => ScsiAdapterDriver.RemoveDevice(deviceNumber);
 
-            for (var bus = 0; bus < buffer[0]; bus++)
-            {
-                var busData = buffer.Slice(4 + 8 * bus, 8);
-                var offset = BinaryPrimitives.ReadInt32LittleEndian(busData.Slice(4));
+        /// <summary>
+        /// The disk's contents as a stream of its own; writable where the disk is.
+        /// </summary>
+        public Stream OpenDevice(uint deviceNumber) =>
+            new DevioDirectStream(new DevioProviderFromStream(QueryDevice(deviceNumber).Stream, false), true);
 
-                for (var unit = 0; unit < busData[0] && offset != 0; unit++)
-                {
-                    var inquiry = buffer.Slice(offset, 12);
-                    devices.Add((uint)(inquiry[0] << 16 | inquiry[1] << 8 | inquiry[2]));
-                    offset = BinaryPrimitives.ReadInt32LittleEndian(inquiry.Slice(8));
-                }
-            }
-
-            return devices.ToArray();
-        }
-
-        public void Dispose()
-        {
-            SafeFileHandle.Dispose();
-            GC.SuppressFinalize(this);
-        }
+        public void Dispose() => GC.SuppressFinalize(this);
     }
 }

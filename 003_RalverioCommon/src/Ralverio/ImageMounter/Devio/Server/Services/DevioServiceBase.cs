@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Ralverio.ImageMounter.Devio.Server.GenericProviders;
 using Ralverio.ImageMounter.IO.Devices;
-using Ralverio.ImageMounter.IO.Native;
 using static Ralverio.ImageMounter.Devio.Server.Interaction.DevioServiceFactory;
 
 namespace Ralverio.ImageMounter.Devio.Server.Services;
@@ -11,8 +10,7 @@ namespace Ralverio.ImageMounter.Devio.Server.Services;
 /// An image served to the virtual SCSI adapter as a disk: the driver creates the disk with
 /// <see cref="DiskSize"/>, <see cref="SectorSize"/>, <see cref="Offset"/> and
 /// <see cref="AdditionalFlags"/> and reads it through the proxy at <see cref="DevicePath"/>. The
-/// disk lasts as long as the proxy serves it, so removing the disk takes its volumes offline and
-/// then stops the service.
+/// disk lasts as long as the service serves it.
 /// </summary>
 public abstract class DevioServiceBase : IVirtualDiskService
 {
@@ -66,34 +64,28 @@ public abstract class DevioServiceBase : IVirtualDiskService
 
     public bool HasDiskDevice => DiskDeviceNumber.HasValue && !IsDisposed;
 
+    /// <summary>
+    /// The adapter that holds the disk, set with <see cref="DiskDeviceNumber"/>.
+    /// </summary>
+    public ScsiAdapter Adapter { get; set; }
+
     public event EventHandler ServiceShutdown;
 
-    private DiskDevice OpenDiskDevice(FileAccess access) =>
-        API.OpenDevice(DiskDeviceNumber ?? throw new InvalidOperationException("Disk is not mounted"), access);
+    private uint DeviceNumber => DiskDeviceNumber ?? throw new InvalidOperationException("Disk is not mounted");
 
-    public Stream OpenDiskStream(FileAccess access) => OpenDiskDevice(access).GetRawDiskStream();
+    public Stream OpenDiskStream(FileAccess access) => Adapter.OpenDevice(DeviceNumber);
 
     public Stream OpenVolumeStream(string volumeName, FileAccess access) => new DiskDevice(volumeName, access).GetRawDiskStream();
 
-    public string GetDiskDeviceName()
-    {
-        using var device = OpenDiskDevice(0);
-        return device.DevicePath;
-    }
+    public string GetDiskDeviceName() => Adapter.QueryDevice(DeviceNumber).DevicePath;
 
-    public void RemoveDevice() => RemoveDevice(true);
+    /// <summary>
+    /// The disk's volumes are none of this machine's, so removing it, forced or not, stops the
+    /// service, which takes the disk off the adapter.
+    /// </summary>
+    public void RemoveDevice() => Dispose();
 
-    public void RemoveDeviceSafe() => RemoveDevice(false);
-
-    private void RemoveDevice(bool force)
-    {
-        if (HasDiskDevice)
-        {
-            NativeFileIO.OfflineDiskVolumes(GetDiskDeviceName(), force);
-        }
-
-        Dispose();
-    }
+    public void RemoveDeviceSafe() => Dispose();
 
     protected virtual void Dispose(bool disposing)
     {
