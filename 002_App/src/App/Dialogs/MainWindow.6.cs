@@ -165,7 +165,15 @@ namespace App.Dialogs
                 item.ImagePath = owner?.GetImagePath();
             }
 
+            // The disks that were selected and are still there stay selected.
+            var selected = akds().Select(view => view.DevicePath).ToList();
+
             MountedImagesList.ItemsSource = items;
+
+            foreach (var item in items.Where(item => selected.Contains(item.DevicePath, StringComparer.OrdinalIgnoreCase)))
+            {
+                MountedImagesList.SelectedItems.Add(item);
+            }
 
             if (mounted != null)
             {

@@ -18,10 +18,14 @@ partial class MainWindow
 		MountNewImage();
 	}
 
-	// The list's selection decides which commands are enabled.
+	// The list's selection decides which commands are enabled: those that act on the selected disks.
 	private void ygb(object sender, SelectionChangedEventArgs e)
 	{
-		ygm();
+		bool selected = MountedImagesList.SelectedItems.Count != 0;
+		foreach (UIElement command in new UIElement[] { MenuItem02, MenuItem05, MenuItem07, MenuItem09, MenuItem14, MenuItem17, MenuItem18, MenuItem19, MenuItem20, MenuItem34, ActionButton07 })
+		{
+			command.IsEnabled = selected;
+		}
 	}
 
 	private void ygb(object sender, MouseButtonEventArgs e)
