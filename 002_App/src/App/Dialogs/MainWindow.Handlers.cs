@@ -45,8 +45,10 @@ partial class MainWindow
 		}
 	}
 
+	// The toolbar lock image: the BitLocker job of MenuItem02.
 	private void ygc(object sender, MouseButtonEventArgs e)
 	{
+		ygc(sender, (RoutedEventArgs)e);
 	}
 
 	// Click 34 and the lock icons of the item template: the BitLocker job on the selected disks.
