@@ -31,7 +31,7 @@ namespace App.Dialogs
     {
         #region private menus
 
-        private async void ygn(object sender, RoutedEventArgs e)
+        private async void SetReadOnly_Click(object sender, RoutedEventArgs e)
         {
             var state = new ControlState();
             bool readOnly;

@@ -89,10 +89,21 @@ partial class MainWindow
 		return akds().ToArray();
 	}
 
+	// All the disks in the list.
+	private MountedDiskStateView[] GetMountedDevices()
+	{
+		return MountedImagesList.Items.OfType<MountedDiskStateView>().ToArray();
+	}
+
 	// After a change the list is loaded again: the refresh loop waits on this event.
 	private void ygm()
 	{
 		akdo().Set();
+	}
+
+	private void RefreshAfterRemoval()
+	{
+		ygm();
 	}
 
 	// A host that this window mounted waits in the queue until the list is loaded again.
