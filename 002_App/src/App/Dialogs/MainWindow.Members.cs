@@ -120,7 +120,7 @@ partial class MainWindow
 			where view.Volumes != null
 			from volume in view.Volumes
 			let encryptable = BitLockerNative.GetEncryptableVolume(volume)
-			where encryptable != null
+			where !encryptable.IsEmpty
 			select encryptable;
 	}
 
