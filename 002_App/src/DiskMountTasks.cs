@@ -246,7 +246,7 @@ internal static partial class DiskMountTasks
     /// Takes the disk's volumes offline (forced or not). The driver's remove-device control call
     /// appears nowhere in this program, so the disk itself stays and this throws.
     /// </summary>
-    private static void RemoveDevice(uint deviceNumber, bool force)
+    internal static void RemoveDevice(uint deviceNumber, bool force)
     {
         using (var device = Ralverio.ImageMounter.API.OpenDevice(deviceNumber, 0))
             NativeFileIO.OfflineDiskVolumes(device.DevicePath, force);

@@ -92,13 +92,24 @@ namespace App.Dialogs
             }
         }
 
-        // The steps of the setup sequence are lost (README).
+        // Step one removes all the adapter's disks safely; step two, once the user chose to go on,
+        // removes the rest by force.
         private static void RunPreparationTask()
         {
+            RemoveAdapterDevices(false);
         }
 
         private static void RunCompletionTask()
         {
+            RemoveAdapterDevices(true);
+        }
+
+        private static void RemoveAdapterDevices(bool force)
+        {
+            foreach (uint deviceNumber in DiskMountTasks.GetAdapter()?.GetDeviceList() ?? [])
+            {
+                DiskMountTasks.RemoveDevice(deviceNumber, force);
+            }
         }
 
         // The adapter's bus is scanned again (or, given a disk, that disk's properties read again);
