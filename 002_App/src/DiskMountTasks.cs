@@ -246,7 +246,7 @@ internal static partial class DiskMountTasks
     /// Removes the disk through the adapter, forced or not: the stand-in adapter's disks have no
     /// volumes of this machine to take offline first.
     /// </summary>
-    private static void RemoveDevice(uint deviceNumber, bool force) => GetAdapter().RemoveDevice(deviceNumber);
+    internal static void RemoveDevice(uint deviceNumber, bool force) => GetAdapter().RemoveDevice(deviceNumber);
 
     /// <summary>
     /// Whether Hyper-V is installed but its hypervisor does not run, so it can be set to start

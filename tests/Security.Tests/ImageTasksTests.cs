@@ -92,4 +92,50 @@ public sealed class ImageTasksTests : IDisposable
         Assert.Equal(6144L, disk.Capacity);
         Assert.Equal([1, 2], new[] { sector[0], sector[512] });
     }
+
+    // A raw image and a multi-part raw image are mounted on the adapter, read back through the
+    // disk and removed by device number, as the window's Remove job does.
+    [Fact]
+    public async Task ImageMountedOnAdapterIsListedReadAndRemoved()
+    {
+        var image = new byte[8192];
+        new Random(1).NextBytes(image);
+        File.WriteAllBytes(Path.Join(folder, "disk.img"), image);
+        File.WriteAllBytes(Path.Join(folder, "disk.001"), image[..4096]);
+        File.WriteAllBytes(Path.Join(folder, "disk.002"), image[4096..]);
+        var adapter = DiskMountTasks.GetAdapter();
+
+        foreach (var (providerType, name) in new[] { (DevioServiceFactory.ProviderType.None, "disk.img"), (DevioServiceFactory.ProviderType.MultiPartRaw, "disk.001") })
+        {
+            var service = await DiskImageTasks.CreateDiskCoreAsync(adapter, Path.Join(folder, name), DevioServiceFactory.VirtualDiskAccess.ReadOnly, providerType,
+                false, Ralverio.ImageMounter.DeviceFlags.None, 512, null, false, false, true, false, null);
+            var number = service.DiskDeviceNumber.Value;
+
+            Assert.Contains(number, adapter.GetDeviceList());
+            Assert.Equal(8192L, adapter.QueryDevice(number).DiskSize);
+            using (var disk = service.OpenDiskStream(FileAccess.Read))
+            {
+                var read = new byte[image.Length];
+                disk.ReadExactly(read);
+                Assert.Equal(image, read);
+            }
+
+            DiskMountTasks.RemoveDevice(number, false);
+
+            Assert.DoesNotContain(number, adapter.GetDeviceList());
+            Assert.True(service.IsDisposed);
+        }
+    }
+
+    [Fact]
+    public async Task MissingImageFailsAndLeavesNoDisk()
+    {
+        var adapter = DiskMountTasks.GetAdapter();
+        var before = adapter.GetDeviceList();
+
+        await Assert.ThrowsAsync<FileNotFoundException>(() => DiskImageTasks.CreateDiskCoreAsync(adapter, Path.Join(folder, "missing.img"),
+            DevioServiceFactory.VirtualDiskAccess.ReadOnly, DevioServiceFactory.ProviderType.None, false, Ralverio.ImageMounter.DeviceFlags.None, 512, null, false, false, true, false, null));
+
+        Assert.Equal(before, adapter.GetDeviceList());
+    }
 }

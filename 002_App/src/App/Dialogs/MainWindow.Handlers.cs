@@ -18,10 +18,14 @@ partial class MainWindow
 		MountNewImage();
 	}
 
-	// The list's selection decides which commands are enabled.
+	// The list's selection decides which commands are enabled: those that act on the selected disks.
 	private void ygb(object sender, SelectionChangedEventArgs e)
 	{
-		ygm();
+		bool selected = MountedImagesList.SelectedItems.Count != 0;
+		foreach (UIElement command in new UIElement[] { MenuItem02, MenuItem05, MenuItem07, MenuItem09, MenuItem14, MenuItem17, MenuItem18, MenuItem19, MenuItem20, MenuItem34, ActionButton07 })
+		{
+			command.IsEnabled = selected;
+		}
 	}
 
 	private void ygb(object sender, MouseButtonEventArgs e)
@@ -41,8 +45,10 @@ partial class MainWindow
 		}
 	}
 
+	// The toolbar lock image: the BitLocker job of MenuItem02.
 	private void ygc(object sender, MouseButtonEventArgs e)
 	{
+		ygc(sender, (RoutedEventArgs)e);
 	}
 
 	// Click 34 and the lock icons of the item template: the BitLocker job on the selected disks.
