@@ -243,10 +243,14 @@ internal static partial class DiskMountTasks
     }
 
     /// <summary>
-    /// Removes the disk through the adapter, forced or not: the stand-in adapter's disks have no
-    /// volumes of this machine to take offline first.
+    /// Takes the disk's volumes offline (forced or not), then removes it through the adapter.
     /// </summary>
-    internal static void RemoveDevice(uint deviceNumber, bool force) => GetAdapter().RemoveDevice(deviceNumber);
+    internal static void RemoveDevice(uint deviceNumber, bool force)
+    {
+        NativeFileIO.OfflineDiskVolumes(GetAdapter().QueryDevice(deviceNumber).DevicePath, force);
+
+        GetAdapter().RemoveDevice(deviceNumber);
+    }
 
     /// <summary>
     /// Whether Hyper-V is installed but its hypervisor does not run, so it can be set to start

@@ -192,8 +192,8 @@ namespace App.Dialogs
 
             public static Func<MountedDiskStateView[]> OlFactory2;
 
-            // The disks on the adapter, with their image, size and access. The stand-in adapter's
-            // disks hold no volumes of this machine.
+            // The disks on the adapter, with their image, size, access and volumes, and where
+            // these are mounted.
             internal MountedDiskStateView[] LoadMountedImages()
             {
                 var adapter = DiskMountTasks.GetAdapter();
@@ -211,8 +211,8 @@ namespace App.Dialogs
                         ImagePath = disk.ImagePath,
                         DiskAccess = access,
                         DiskAccessString = access.ToString(),
-                        Volumes = [],
-                        MountPoints = []
+                        Volumes = NativeFileIO.EnumerateDiskVolumes(disk.DevicePath).ToArray(),
+                        MountPoints = NativeFileIO.EnumerateDiskVolumesMountPoints(disk.DevicePath).ToArray()
                     };
                 }).ToArray();
             }

@@ -286,6 +286,13 @@ namespace Ralverio.ImageMounter.IO.Native
         /// </summary>
         public static IEnumerable<string> EnumerateDiskVolumes(string devicePath)
         {
+            // The adapter driver's stand-in holds disks that are no devices of this machine, so
+            // none of its volumes lie on them.
+            if (devicePath.Contains(ScsiAdapterDriver.AdapterPath, StringComparison.Ordinal))
+            {
+                yield break;
+            }
+
             var diskNumber = GetStorageDeviceNumber(devicePath);
             foreach (var volume in EnumerateVolumes())
             {

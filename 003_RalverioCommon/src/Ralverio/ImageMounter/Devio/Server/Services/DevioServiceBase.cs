@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Ralverio.ImageMounter.Devio.Server.GenericProviders;
 using Ralverio.ImageMounter.IO.Devices;
+using Ralverio.ImageMounter.IO.Native;
 using static Ralverio.ImageMounter.Devio.Server.Interaction.DevioServiceFactory;
 
 namespace Ralverio.ImageMounter.Devio.Server.Services;
@@ -10,7 +11,8 @@ namespace Ralverio.ImageMounter.Devio.Server.Services;
 /// An image served to the virtual SCSI adapter as a disk: the driver creates the disk with
 /// <see cref="DiskSize"/>, <see cref="SectorSize"/>, <see cref="Offset"/> and
 /// <see cref="AdditionalFlags"/> and reads it through the proxy at <see cref="DevicePath"/>. The
-/// disk lasts as long as the service serves it.
+/// disk lasts as long as the service serves it, so removing the disk takes its volumes offline and
+/// then stops the service.
 /// </summary>
 public abstract class DevioServiceBase : IVirtualDiskService
 {
@@ -79,13 +81,21 @@ public abstract class DevioServiceBase : IVirtualDiskService
 
     public string GetDiskDeviceName() => Adapter.QueryDevice(DeviceNumber).DevicePath;
 
-    /// <summary>
-    /// The disk's volumes are none of this machine's, so removing it, forced or not, stops the
-    /// service, which takes the disk off the adapter.
-    /// </summary>
-    public void RemoveDevice() => Dispose();
+    public void RemoveDevice() => RemoveDevice(true);
 
-    public void RemoveDeviceSafe() => Dispose();
+    public void RemoveDeviceSafe() => RemoveDevice(false);
+
+    // Takes the disk's volumes offline, then stops the service, which takes the disk off the
+    // adapter.
+    private void RemoveDevice(bool force)
+    {
+        if (HasDiskDevice)
+        {
+            NativeFileIO.OfflineDiskVolumes(GetDiskDeviceName(), force);
+        }
+
+        Dispose();
+    }
 
     protected virtual void Dispose(bool disposing)
     {
