@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Management;
@@ -34,6 +35,16 @@ internal sealed class WmiInstanceWrapper : WmiObjectBase
     public ManagementObject abzu => (ManagementObject)LateBoundObject;
 
     public ushort acal => (ushort)LateBoundObject["EnabledState"];
+
+    /// <summary>
+    /// How long the machine has run since it was started; zero while it is off.
+    /// </summary>
+    public TimeSpan OnTime => TimeSpan.FromMilliseconds((ulong?)LateBoundObject["OnTimeInMilliseconds"] ?? 0);
+
+    /// <summary>
+    /// When the machine was made.
+    /// </summary>
+    public DateTime InstallDate => LateBoundObject["InstallDate"] is string date ? ManagementDateTimeConverter.ToDateTime(date) : default;
 
     public uint RequestStateChange(ushort requestedState, out ManagementPath job)
     {

@@ -88,9 +88,27 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		stateMachine.Builder.Start(ref stateMachine);
 	}
 
-	// Its state machine (AttachDiskStateMachine) is lost and no surviving job fits it (README).
-	private void OnDismountCommandAsync(object sender, RoutedEventArgs e)
+	// MenuItem24: the selected disks are attached to the virtual machine picked from the host's.
+	private async void OnDismountCommandAsync(object sender, RoutedEventArgs e)
 	{
+		try
+		{
+			var disks = akds().ToArray();
+			var dialog = CreateOwnedDialog<LorreVan.Utils.ViewClass.VMItem>();
+			dialog.SetItems(new SortableBindingList<LorreVan.Utils.ViewClass.VMItem>(await Task.Run(ListVirtualMachines)));
+
+			if (dialog.ShowDialog() == true && dialog.GetSelectedItem() is { } machine)
+			{
+				await ProcessDisksAsync(machine, disks);
+			}
+		}
+		catch (OperationCanceledException)
+		{
+		}
+		finally
+		{
+			ygj();
+		}
 	}
 
 	// Its state machine (bqc) is lost and no surviving job fits it (README).
