@@ -27,6 +27,8 @@ internal sealed partial class VirtualDiskFileInfo : System.IO.FileSystemInfo
 
     private VirtualDisk OpenRead(FileAccess access) => DevioServiceFactory.GetDiscUtilsVirtualDisk(_FullName, access);
 
+    public VirtualDisk OpenVirtualDisk(FileAccess access) => _OpenFunction(access);
+
     public override string Name
     {
         get

@@ -81,6 +81,19 @@ internal sealed record ClusterBitmap(FileEntry Header, LookupKey2 Footer, Contex
 	}
 
 	/// <summary>
+	/// The row of the snapshot-mount list for this layer: the volume it was taken of, when, its id,
+	/// and a stream of the volume as it was, over the volume that openVolume opens. A store being
+	/// removed has no header block, so no record names its snapshot.
+	/// </summary>
+	public LorreVan.Utils.ViewClass.VSCMountItem ToMountItem(string volumeName, Func<Stream> openVolume) => new()
+	{
+		OriginalVolumeName = volumeName,
+		CreationTimestamp = Geometry.CreationTime,
+		SnapshotId = Header.Extent.Offset != 0 ? Header.GetSnapshot().ShadowCopyIdentifier : Guid.Empty,
+		OpenAsStream = () => OpenStream(openVolume()),
+	};
+
+	/// <summary>
 	/// A read-only stream of the volume as it was when this layer's snapshot was made.
 	/// </summary>
 	public Stream OpenStream(Stream volume) => new SnapshotStream(this, volume);

@@ -130,4 +130,24 @@ public class ShadowCopyTests
         Assert.Equal(volume.AsSpan(2 * Block, Block).ToArray(), data.AsSpan(2 * Block).ToArray());
         Assert.Equal(8L * Block, snapshot.Length);
     }
+
+    [Fact]
+    public void SnapshotRows_ListTheVolumesStoresAndReadEachSnapshot()
+    {
+        var volume = Volume();
+        // A store without a header block, whose id is then unknown.
+        Longs(volume, Block + 256 + 32, 0);
+        var stream = new MemoryStream(volume);
+
+        var layer = Assert.Single(ClusterBitmap.Open(stream, SharedResources.EnumerateFileEntries(stream).ToArray()));
+        var row = layer.ToMountItem(@"\\?\Volume{1}\", () => new MemoryStream(volume));
+
+        Assert.Equal(@"\\?\Volume{1}\", row.OriginalVolumeName);
+        Assert.Equal(new DateTime(1601, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddTicks(1234), row.CreationTimestamp);
+        var data = new byte[3 * Block];
+        row.OpenAsStream().ReadExactly(data);
+        Assert.All(data.AsSpan(0, Block).ToArray(), b => Assert.Equal(0, b));
+        Assert.All(data.AsSpan(Block, Block).ToArray(), b => Assert.Equal(0x77, b));
+        Assert.Equal(volume.AsSpan(2 * Block, Block).ToArray(), data.AsSpan(2 * Block).ToArray());
+    }
 }

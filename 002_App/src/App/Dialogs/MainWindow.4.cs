@@ -42,7 +42,7 @@ namespace App.Dialogs
             }
 
             closure.disk = new DiskSourceOptions(
-                new VirtualDiskFileInfo(item.SnapshotDeviceObject),
+                new VirtualDiskFileInfo(item.SnapshotDeviceObject ?? ResourceStrings.GetString(114946912) + item.SnapshotId + ResourceStrings.GetString(114946943), access => OpenSnapshot(item)),
                 null,
                 BootDeviceEmulation.NoEmulation,
                 DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem,

@@ -502,7 +502,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         // Mounts the snapshot's file systems read-only under the snapshot's host.
         internal void yum()
         {
-            var virtualDisk = DevioServiceFactory.GetDiscUtilsVirtualDisk(mountItem.SnapshotDeviceObject, FileAccess.Read);
+            var virtualDisk = OpenSnapshot(mountItem);
             window.Dispatcher.Invoke(() => window.MountFileSystemAsync(virtualDisk, mountItem.SnapshotDeviceObject, true, path, volume, isMounted, null)).GetAwaiter().GetResult();
         }
     }
@@ -719,6 +719,19 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         public ServiceClosure serviceClosure;
 
         public Func<ClusterBitmap, VSCMountItem> mapFunc;
+
+        // The volume is read through the disk's service where it has one.
+        private Stream OpenVolume() => serviceClosure.virtualDiskService?.OpenVolumeStream(path.TrimEnd('\\'), FileAccess.Read)
+            ?? new Ralverio.ImageMounter.IO.Devices.DiskDevice(path.TrimEnd('\\'), FileAccess.Read).GetRawDiskStream();
+
+        // The snapshots in the volume's shadow-copy stores, oldest first.
+        internal VSCMountItem[] ListShadowCopies()
+        {
+            using var volume = OpenVolume();
+            return ClusterBitmap.Open(volume, SharedResources.EnumerateFileEntries(volume).ToArray())
+                .Select(mapFunc ??= layer => layer.ToMountItem(path, OpenVolume))
+                .ToArray();
+        }
     }
 
     private sealed class PathErrorClosure2
@@ -847,7 +860,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         // their mount points go to paths.
         internal void MountAll()
         {
-            var virtualDisk = DevioServiceFactory.GetDiscUtilsVirtualDisk(disk.VirtualDiskFile.FullName, FileAccess.Read);
+            var virtualDisk = ((VirtualDiskFileInfo)disk.VirtualDiskFile).OpenVirtualDisk(FileAccess.Read);
             var mountTask = window.Dispatcher.Invoke(() => window.MountFileSystemAsync(virtualDisk, disk.VirtualDiskFile.FullName, true, disk.VirtualDiskFile.FullName, volume, false, disk.FileSystemParameters));
 
             paths.AddRange(mountTask.GetAwaiter().GetResult());

@@ -183,6 +183,11 @@ partial class MainWindow
 		ShowAboutOrRefresh(sender, e);
 	}
 
+	private void ygp(object sender, RoutedEventArgs e)
+	{
+		MountShadowCopies();
+	}
+
 	// No surviving job is left for these (README).
 	private void ygt(object sender, RoutedEventArgs e)
 	{
@@ -193,10 +198,6 @@ partial class MainWindow
 	}
 
 	private void ygy(object sender, RoutedEventArgs e)
-	{
-	}
-
-	private void ygp(object sender, RoutedEventArgs e)
 	{
 	}
 

@@ -37,4 +37,85 @@ partial class MainWindow
 
 		return items;
 	}
+
+	// The shadow copies that the selected disk's volumes hold are read from their stores and
+	// listed; the chosen ones are mounted with the chosen access.
+	private async void MountShadowCopies()
+	{
+		var entry = new VmEntryClosure { disk = akds().FirstOrDefault(), window = this };
+
+		if (entry.disk?.Volumes == null)
+		{
+			return;
+		}
+
+		var host = entry.disk.ServiceListItem as VirtualDiskHost;
+		var session = new MountSessionClosure { vmEntryClosure = entry, disks = new SortableBindingList<VSCMountItem>() };
+		var service = new ServiceClosure { virtualDiskService = host?.GetVirtualDiskService(), serviceInfo = session };
+
+		try
+		{
+			using (session.cancellationSource = new CancellationTokenSource())
+			{
+				using (var progress = new MainForm2())
+				{
+					progress.ShowProgress(this, session.cancellationSource);
+
+					foreach (var path in entry.disk.Volumes)
+					{
+						progress.SetStatus(path);
+						session.disks.AddRange2(await Task.Run(new PathMountClosure { path = path, serviceClosure = service }.ListShadowCopies, session.cancellationSource.Token));
+					}
+				}
+
+				var dialog = new MountItemsWindow { Owner = this };
+				dialog.BindItems(session.disks);
+				dialog.SetModeOneVisible(true);
+
+				if (dialog.ShowDialog() != true)
+				{
+					return;
+				}
+
+				var access = dialog.GetSelectedAccess();
+				session.flagA = access == DevioServiceFactory.VirtualDiskAccess.ReadOnly;
+				session.flagB = access == DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem;
+				session.flagC = access == DevioServiceFactory.VirtualDiskAccess.ReadWriteOverlay;
+
+				using (var progress = new MainForm2())
+				{
+					progress.ShowProgress(this, session.cancellationSource);
+
+					// The file systems of each chosen snapshot are mounted under the disk; with a
+					// write overlay, what is written goes when it is closed.
+					foreach (var item in session.disks.Where(entry.mountItemFilter ??= row => row.Selected).ToArray())
+					{
+						progress.SetStatus(item.ToString());
+
+						if (session.flagB)
+						{
+							await LoadPathAsync(progress, session.cancellationSource.Token, host, this, null, item);
+						}
+						else
+						{
+							await MountVscItemAsync(session.flagC, item, host, item.OriginalVolumeName, session.cancellationSource.Token, progress);
+						}
+					}
+				}
+			}
+		}
+		catch (OperationCanceledException)
+		{
+		}
+		finally
+		{
+			ygj();
+		}
+	}
+
+	// A snapshot read from its store is opened through its stream; one that this machine serves,
+	// by its object name.
+	private static DiscUtils.VirtualDisk OpenSnapshot(VSCMountItem item) => item.OpenAsStream is { } open
+		? new DiscUtils.Raw.Disk(open(), DiscUtils.Streams.Ownership.Dispose)
+		: DevioServiceFactory.GetDiscUtilsVirtualDisk(item.SnapshotDeviceObject, FileAccess.Read);
 }
