@@ -188,6 +188,11 @@ partial class MainWindow
 		MountShadowCopies();
 	}
 
+	private void ygr(object sender, RoutedEventArgs e)
+	{
+		RunVirtualMachine();
+	}
+
 	// No surviving job is left for these (README).
 	private void ygt(object sender, RoutedEventArgs e)
 	{
@@ -198,10 +203,6 @@ partial class MainWindow
 	}
 
 	private void ygy(object sender, RoutedEventArgs e)
-	{
-	}
-
-	private void ygr(object sender, RoutedEventArgs e)
 	{
 	}
 

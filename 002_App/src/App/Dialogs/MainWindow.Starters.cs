@@ -113,6 +113,89 @@ partial class MainWindow
 		}
 	}
 
+	// A virtual machine is made from the selected disk and started: the disk is prepared, the
+	// machine defined with the disk as its first drive, and the host's program for it launched;
+	// when that program ends the machine is stopped and removed (MountContext.LaunchProcesses).
+	// The dialog that chose the machine's settings is lost: the prepared defaults are taken.
+	private async void RunVirtualMachine()
+	{
+		var context = new MountContext { Owner = this, Disk = akds().FirstOrDefault() };
+
+		if (context.Disk == null)
+		{
+			return;
+		}
+
+		try
+		{
+			var options = await PrepareVirtualMachineAsync(context.Disk);
+
+			if (options == null)
+			{
+				return;
+			}
+
+			context.Host = new Session2(options, new Session2Options(null), options.NestedVirtualization, false, false, null);
+			context.DeviceContext = options.Service;
+			context.Scope = WmiDiskHelper.GetScope(null);
+			context.ServiceName = Path.GetFileNameWithoutExtension(options.Service.GetImagePath()) ?? context.Disk.DeviceName;
+			// A quarter of this machine's memory, in MiB, and all its processors.
+			context.Offset = (long)(CimSessionHolder.GetMemorySize() >> 12);
+			context.Index = Environment.ProcessorCount;
+			context.Settings = WmiDiskHelper.GetSwitches(context.Scope).FirstOrDefault(virtualSwitch => string.Equals(virtualSwitch.Name, options.DefaultSwitch, StringComparison.OrdinalIgnoreCase));
+
+			// A disk with a GUID partition table starts in a second-generation machine, on its
+			// SCSI controller; others in the first, on its IDE controller. A disk passed through
+			// must be offline on this machine.
+			using (var device = new DiskDevice(context.Disk.DevicePath, FileAccess.ReadWrite))
+			{
+				context.ImageFile = device.DriveLayoutEx?.DriveLayoutInformation.PartitionStyle == PARTITION_STYLE.GPT ? ConnectMode.G2 : ConnectMode.G1;
+
+				if (!options.UseDifferencingDisk)
+				{
+					device.DiskPolicyOffline = true;
+				}
+			}
+
+			context.VolumeName = ResourceStrings.tds(context.ImageFile == ConnectMode.G1 ? 114926115 : 114925987);
+
+			using (context.Cancellation = new CancellationTokenSource())
+			using (context.Reporter = new MainForm2())
+			{
+				context.Token = context.Cancellation.Token;
+				context.Handler = WmiOperations.jcp(new BatchContext { session = context.Reporter }.ymn, 200);
+				context.Reporter.SetCaption(context.ServiceName);
+				context.Reporter.ShowProgress(this, context.Cancellation);
+
+				await context.PrepareVolumeAsync();
+
+				context.DeviceContext.aglv[new Guid(context.Volume.Name)] = context.Host;
+
+				if (options.UseDifferencingDisk)
+				{
+					context.TargetPath = Path.Join(Path.GetTempPath(), context.Volume.Name + ".vhdx");
+					await CreateDifferencingDiskAsync(options.Service.GetImagePath(), Task.FromResult(0u), new DiskOfflineState { errorClosure = context });
+				}
+				else
+				{
+					await WmiOperations.AttachByNumberAsync(context.Volume, context.VolumeName, 0, 0, options.DeviceNumber, context.Handler, context.Token);
+				}
+
+				await context.ReorderAndApplyAsync();
+				await WmiOperations.ApplyProviderAsync(context.Volume, ProviderType2.Running, context.Handler, context.Token);
+			}
+
+			context.LaunchProcesses();
+		}
+		catch (OperationCanceledException)
+		{
+		}
+		finally
+		{
+			ygj();
+		}
+	}
+
 	// A snapshot read from its store is opened through its stream; one that this machine serves,
 	// by its object name.
 	private static DiscUtils.VirtualDisk OpenSnapshot(VSCMountItem item) => item.OpenAsStream is { } open
