@@ -183,6 +183,11 @@ partial class MainWindow
 		ShowAboutOrRefresh(sender, e);
 	}
 
+	private void ygt(object sender, RoutedEventArgs e)
+	{
+		EditPasswordFiles();
+	}
+
 	private void ygp(object sender, RoutedEventArgs e)
 	{
 		MountShadowCopies();
@@ -194,10 +199,6 @@ partial class MainWindow
 	}
 
 	// No surviving job is left for these (README).
-	private void ygt(object sender, RoutedEventArgs e)
-	{
-	}
-
 	private void yha(object sender, RoutedEventArgs e)
 	{
 	}

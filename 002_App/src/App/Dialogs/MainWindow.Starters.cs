@@ -16,6 +16,9 @@ namespace App.Dialogs;
 // The starters of the jobs whose own starting code is lost, each put on a menu item (README).
 partial class MainWindow
 {
+	// The saved password and key files, kept while the program runs.
+	private readonly SortableBindingList<PasswordFile> passwordFiles = new();
+
 	// The host's virtual machines, as rows of the pick list. The host's own computer system has
 	// no Guid for its name and is left out.
 	private static List<VMItem> ListVirtualMachines()
@@ -194,6 +197,20 @@ partial class MainWindow
 		{
 			ygj();
 		}
+	}
+
+	// The saved password and key files: added from the template, added, or edited.
+	private void EditPasswordFiles()
+	{
+		var context = new ReloadContext { Owner = this, Model = CreateOwnedDialog<PasswordFile>(), Collection = passwordFiles };
+		context.Model.SetItems(context.Collection);
+		context.FirstButton = context.Model.AddButton("Add from template");
+		context.FirstButton.Click += context.AddFromTemplate;
+		context.SecondButton = context.Model.AddButton("Add");
+		context.SecondButton.Click += context.AddNew;
+		context.ThirdButton = context.Model.AddButton("Edit");
+		context.ThirdButton.Click += context.EditSelected;
+		context.Model.ShowDialog();
 	}
 
 	// A snapshot read from its store is opened through its stream; one that this machine serves,
