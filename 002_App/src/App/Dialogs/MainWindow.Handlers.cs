@@ -188,6 +188,12 @@ partial class MainWindow
 		EditPasswordFiles();
 	}
 
+	private void ygy(object sender, RoutedEventArgs e)
+	{
+		using var form = new GuidEditorForm();
+		form.ShowDialog(this);
+	}
+
 	private void ygp(object sender, RoutedEventArgs e)
 	{
 		MountShadowCopies();
@@ -198,24 +204,22 @@ partial class MainWindow
 		RunVirtualMachine();
 	}
 
+	private void ygw(object sender, RoutedEventArgs e)
+	{
+		new SettingsWindow { Owner = this }.ShowDialog();
+	}
+
+	private void ygv(object sender, RoutedEventArgs e)
+	{
+		CreateDialog().ShowDialog();
+	}
+
 	// No surviving job is left for these (README).
 	private void yha(object sender, RoutedEventArgs e)
 	{
 	}
 
-	private void ygy(object sender, RoutedEventArgs e)
-	{
-	}
-
 	private void ygz(object sender, RoutedEventArgs e)
-	{
-	}
-
-	private void ygw(object sender, RoutedEventArgs e)
-	{
-	}
-
-	private void ygv(object sender, RoutedEventArgs e)
 	{
 	}
 
