@@ -189,36 +189,43 @@ partial class MainWindow
 		ShowAboutOrRefresh(sender, e);
 	}
 
-	// No surviving job is left for these (README).
 	private void ygt(object sender, RoutedEventArgs e)
 	{
-	}
-
-	private void yha(object sender, RoutedEventArgs e)
-	{
+		EditPasswordFiles();
 	}
 
 	private void ygy(object sender, RoutedEventArgs e)
 	{
+		using var form = new GuidEditorForm();
+		form.ShowDialog(this);
 	}
 
 	private void ygp(object sender, RoutedEventArgs e)
 	{
+		MountShadowCopies();
 	}
 
 	private void ygr(object sender, RoutedEventArgs e)
 	{
-	}
-
-	private void ygz(object sender, RoutedEventArgs e)
-	{
+		RunVirtualMachine();
 	}
 
 	private void ygw(object sender, RoutedEventArgs e)
 	{
+		new SettingsWindow { Owner = this }.ShowDialog();
 	}
 
 	private void ygv(object sender, RoutedEventArgs e)
+	{
+		CreateDialog().ShowDialog();
+	}
+
+	// No surviving job is left for these (README).
+	private void yha(object sender, RoutedEventArgs e)
+	{
+	}
+
+	private void ygz(object sender, RoutedEventArgs e)
 	{
 	}
 
