@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Diagnostics;
+using System.Linq;
 using Ralverio.ImageMounter;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
 using Ralverio.ImageMounter.Devio.Server.Services;
@@ -104,9 +105,10 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	public ConcurrentDictionary<Guid, Session2> aglv => sessions;
 
 	/// <summary>
-	/// The machine's program is started again while a machine of this disk still runs.
+	/// The machine's program is started again while a machine of this disk still runs (its
+	/// EnabledState is 2).
 	/// </summary>
-	public bool NeedsRetry() => !sessions.IsEmpty;
+	public bool NeedsRetry() => sessions.Keys.Any(id => WmiDiskHelper.GetVirtualMachine(WmiDiskHelper.GetScope(null), id.ToString())?.acal == 2);
 
 	// The image file the disk is served from.
 	public string GetImagePath() => imagePath;
