@@ -20,6 +20,10 @@ namespace App.Dialogs
         {
             base.OnStartup(e);
 
+            // DiscUtils finds only the file systems whose readers are registered.
+            DiscUtils.Setup.SetupHelper.RegisterAssembly(typeof(DiscUtils.Iso9660.CDReader).Assembly);
+            DiscUtils.Setup.SetupHelper.RegisterAssembly(typeof(DiscUtils.Udf.UdfReader).Assembly);
+
             try
             {
                 FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata { DefaultValue = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag) });
