@@ -138,4 +138,26 @@ public sealed class ImageTasksTests : IDisposable
 
         Assert.Equal(before, adapter.GetDeviceList());
     }
+
+    // A disk whose service stops goes off the adapter, and the next disk takes the lowest free
+    // device number.
+    [Fact]
+    public async Task StoppedServiceFreesItsDeviceNumberForTheNextDisk()
+    {
+        var path = Path.Join(folder, "disk.img");
+        File.WriteAllBytes(path, new byte[4096]);
+        var adapter = DiskMountTasks.GetAdapter();
+
+        Task<Ralverio.ImageMounter.Devio.Server.Services.DevioServiceBase> Mount() => DiskImageTasks.CreateDiskCoreAsync(adapter, path, DevioServiceFactory.VirtualDiskAccess.ReadOnly,
+            DevioServiceFactory.ProviderType.None, false, Ralverio.ImageMounter.DeviceFlags.None, 512, null, false, false, true, false, null);
+
+        using var first = await Mount();
+        using var second = await Mount();
+        first.RemoveDeviceSafe();
+
+        Assert.DoesNotContain(first.DiskDeviceNumber.Value, adapter.GetDeviceList());
+        using var third = await Mount();
+        Assert.Equal(first.DiskDeviceNumber, third.DiskDeviceNumber);
+        Assert.NotEqual(second.DiskDeviceNumber, third.DiskDeviceNumber);
+    }
 }
