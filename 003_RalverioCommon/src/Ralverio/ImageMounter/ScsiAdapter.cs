@@ -11,10 +11,8 @@ namespace Ralverio.ImageMounter
     /// The virtual SCSI adapter that the driver creates; the disks the program mounts are devices
     /// on this adapter. The driver's own calls go to its stand-in (stubs/ScsiAdapterDriver.cs).
     /// </summary>
-    public partial class ScsiAdapter : IDisposable
+    public class ScsiAdapter
     {
-        public string DevicePath => ScsiAdapterDriver.AdapterPath;
-
         /// <summary>
         /// The adapter's SCSI port number, the part of a disk's address that its device number
         /// leaves out.
@@ -68,7 +66,5 @@ namespace Ralverio.ImageMounter
         /// </summary>
         public Stream OpenDevice(uint deviceNumber) =>
             new DevioDirectStream(new DevioProviderFromStream(QueryDevice(deviceNumber).Stream, false), true);
-
-        public void Dispose() => GC.SuppressFinalize(this);
     }
 }
