@@ -282,8 +282,9 @@ internal static partial class DiskMountTasks
     }
 
     /// <summary>
-    /// How long to wait for filter drivers to stop reading a disk before its open handles are
-    /// listed.
+    /// Stand-in for the driver's setting (README): how long to wait for filter drivers to stop
+    /// reading a disk before its open handles are listed. The fixed 30 s is a choice, not a value
+    /// read from the driver.
     /// </summary>
     internal static TimeSpan? GetFilterDriversTimeout() => TimeSpan.FromSeconds(30);
 

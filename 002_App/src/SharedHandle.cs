@@ -1,5 +1,5 @@
 // Stand-in for the obfuscator's runtime: its hidden method bodies live, encrypted, in a resource
-// that the first commit does not hold, and no decoder for them is written. A handle runs nothing,
+// that the code does not hold, and no decoder for them is written. A handle runs nothing,
 // so the callers' fields keep the values they had; no hidden code runs and no text is decoded.
 using System.IO;
 

@@ -61,9 +61,4 @@ internal sealed partial class TransformingStream : Stream
     public override long Seek(long offset, SeekOrigin origin) => BaseStream.Seek(offset, origin);
 
     public override void SetLength(long value) => BaseStream.SetLength(value);
-
-    /// <summary>
-    /// XORs the byte with the key byte that its position selects, so the same call undoes it.
-    /// </summary>
-    private byte TransformByte(byte value, long position) => (byte)(value ^ (key >> (int)(position % 4) * 8));
 }

@@ -45,7 +45,8 @@ internal static partial class WmiDiskHelper
     }
 
     /// <summary>
-    /// The bus type's Guid bytes were lost with the rest of this class; nothing reads the field.
+    /// Stand-in for the system's bus type Guid (README): its bytes were lost with the rest of this
+    /// class, so these are zero bytes; nothing reads the field.
     /// </summary>
     private static byte[] GetBusTypeGuidData() => new byte[16];
 

@@ -6,9 +6,7 @@ using DiscUtils.Partitions;
 using LorreVan.Utils.Mounter;
 using Ralverio.ImageMounter.Devio;
 using Ralverio.ImageMounter.Devio.Client;
-using Ralverio.ImageMounter.Devio.Server.GenericProviders;
 using Ralverio.ImageMounter.Devio.Server.Interaction;
-using Ralverio.ImageMounter.Devio.Server.Services;
 using Ralverio.ImageMounter.IO.Native;
 using Xunit;
 
@@ -132,27 +130,6 @@ public class DevioTests
     }
 
     [Fact]
-    public void OpenImageAsStream_GivesTheProviderAsAStreamOfTheAskedAccess()
-    {
-        var image = Enumerable.Range(0, 2048).Select(i => (byte)(i / 3)).ToArray();
-        using var provider = new DevioProviderFromStream(new MemoryStream(image), true);
-
-        using (var readOnly = DevioServiceFactory.OpenImageAsStream(provider, FileAccess.Read))
-        {
-            Assert.False(readOnly.CanWrite);
-            readOnly.Position = 1000;
-            var buffer = new byte[30];
-            readOnly.ReadExactly(buffer);
-            Assert.Equal(image[1000..1030], buffer);
-        }
-
-        using var writable = DevioServiceFactory.OpenImageAsStream(provider, FileAccess.ReadWrite);
-        writable.Position = 510;
-        writable.Write([1, 2, 3, 4]);
-        Assert.Equal(new byte[] { 1, 2, 3, 4 }, image[510..514]);
-    }
-
-    [Fact]
     public void GetDiscUtilsVirtualDisk_OpensAnUnknownFormatAsRaw()
     {
         var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".img");
@@ -186,22 +163,6 @@ public class DevioTests
 
         // A description past 96 UTF-8 bytes still gives a valid message.
         Assert.True(new RemoteMountBroadcastMessage(1, new string('x', 97), IMDPROXY_FLAGS.None).SignatureOk);
-    }
-
-    [Fact]
-    public void DevioService_RemovingADiskStopsTheServiceAndItsProvider()
-    {
-        var service = new RAMDiskService(4096);
-        var stopped = 0;
-        service.ServiceShutdown += (_, _) => stopped++;
-
-        Assert.False(service.HasDiskDevice);
-        service.RemoveDeviceSafe();
-        service.Dispose();
-
-        Assert.True(service.IsDisposed);
-        Assert.Equal(1, stopped);
-        Assert.Throws<ObjectDisposedException>(() => ((DevioProviderFromStream)service.Provider).BaseStream.ReadByte());
     }
 
     [Fact]

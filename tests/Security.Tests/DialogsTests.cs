@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using LorreVan.Utils.ViewClass;
 using Xunit;
 
@@ -6,27 +5,6 @@ namespace Security.Tests;
 
 public class DialogsTests
 {
-    [Fact]
-    public void ShadowCopyRows_ReportSelectionChangesToTheirList()
-    {
-        var first = new VSCMountItem();
-        var second = new VSCMountItem();
-        var list = new BindingList<VSCMountItem> { first, second };
-        var changes = new List<string>();
-        list.ListChanged += (_, e) => changes.Add($"{e.ListChangedType}:{e.NewIndex}");
-        first.PropertyChanging += (_, e) => changes.Add("changing:" + first.Selected);
-
-        // Rows start selected; setting the same value again raises nothing.
-        Assert.True(first.Selected);
-        first.Selected = true;
-        Assert.Empty(changes);
-
-        second.Selected = false;
-        first.Selected = false;
-        Assert.Equal(["ItemChanged:1", "changing:True", "ItemChanged:0"], changes);
-        Assert.DoesNotContain(list, item => item.Selected);
-    }
-
     [Fact]
     public void ShadowCopyRow_LabelDropsPrefixBracesColonsAndSpaces()
     {

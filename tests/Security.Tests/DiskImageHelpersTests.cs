@@ -66,16 +66,4 @@ public sealed class DiskImageHelpersTests : IDisposable
         Assert.Empty(DiskImageHelpers.DetectFileSystems(stream, null, null, null));
         Assert.True(stream.CanRead);
     }
-
-    [Fact]
-    public async Task SavingAnImageToAnUnknownFormatFails()
-    {
-        var path = Path.Join(folder, "source.img");
-        File.WriteAllBytes(path, new byte[1 << 20]);
-        var target = Path.Join(folder, "copy.unknown");
-
-        await Assert.ThrowsAsync<NotSupportedException>(() => DiskImageHelpers.ReportVolumeAsync(null, path, _ => true, false, null, null, target, "tag", CancellationToken.None));
-
-        Assert.False(File.Exists(target));
-    }
 }

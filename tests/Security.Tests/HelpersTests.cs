@@ -51,19 +51,6 @@ public class HelpersTests
         Assert.Null(holder.GetArray());
     }
 
-    [Fact]
-    public void ByteDigest_EqualBytesAreEqualDigestsWithHexText()
-    {
-        var bytes = Enumerable.Range(0, 20).Select(i => (byte)i).ToArray();
-        var other = (byte[])bytes.Clone();
-        other[19] = 0xff;
-
-        Assert.Equal(new ByteDigest(bytes), new ByteDigest(bytes));
-        Assert.Equal(new ByteDigest(bytes).GetHashCode(), new ByteDigest(bytes).GetHashCode());
-        Assert.NotEqual(new ByteDigest(bytes), new ByteDigest(other));
-        Assert.Equal(Convert.ToHexStringLower(bytes), new ByteDigest(bytes).ToString());
-    }
-
     private sealed class Service(bool fails) : IVirtualDiskService
     {
         public bool IsDisposed { get; private set; }

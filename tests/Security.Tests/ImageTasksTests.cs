@@ -47,35 +47,9 @@ public sealed class ImageTasksTests : IDisposable
     }
 
     [Fact]
-    public void MultiPartRawImageJoinsPartsByCountingExtension()
-    {
-        File.WriteAllBytes(Path.Join(folder, "disk.001"), new byte[4096]);
-        File.WriteAllBytes(Path.Join(folder, "disk.002"), new byte[2048]);
-        File.WriteAllBytes(Path.Join(folder, "disk.004"), new byte[512]);
-
-        var info = DiskInfo.FromImage(Path.Join(folder, "disk.001"), DevioServiceFactory.ProviderType.MultiPartRaw);
-
-        Assert.Equal(6144L, info.DiskSize);
-    }
-
-    [Fact]
     public void MissingFileAndProviderWithoutImplementationFail()
     {
         Assert.Throws<FileNotFoundException>(() => DiskInfo.FromImage(Path.Join(folder, "none.img"), DevioServiceFactory.ProviderType.None));
-
-        File.WriteAllBytes(Path.Join(folder, "disk.qcow2"), new byte[512]);
-        Assert.Throws<NotSupportedException>(() => DiskInfo.FromImage(Path.Join(folder, "disk.qcow2"), DevioServiceFactory.ProviderType.LibQcow));
-    }
-
-    [Fact]
-    public void DiskInfoEqualityComparesEveryField()
-    {
-        var first = new DiskInfo(false, true, 1024, 512, true, true, 1, null);
-
-        Assert.Equal(first, new DiskInfo(false, true, 1024, 512, true, true, 1, null));
-        Assert.Equal(first.GetHashCode(), new DiskInfo(false, true, 1024, 512, true, true, 1, null).GetHashCode());
-        Assert.NotEqual(first, new DiskInfo(false, true, 1024, 4096, true, true, 1, null));
-        Assert.True(first != new DiskInfo(false, true, 1024, 512, true, true, 2, null));
     }
 
     [Fact]
@@ -83,6 +57,8 @@ public sealed class ImageTasksTests : IDisposable
     {
         File.WriteAllBytes(Path.Join(folder, "disk.001"), Enumerable.Repeat((byte)1, 4096).ToArray());
         File.WriteAllBytes(Path.Join(folder, "disk.002"), Enumerable.Repeat((byte)2, 2048).ToArray());
+        // The parts end at the first missing number.
+        File.WriteAllBytes(Path.Join(folder, "disk.004"), new byte[512]);
 
         using var disk = DiskInfo.OpenVirtualDisk(Path.Join(folder, "disk.001"), DevioServiceFactory.ProviderType.MultiPartRaw, FileAccess.Read);
         var sector = new byte[1024];

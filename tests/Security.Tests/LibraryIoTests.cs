@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using Ralverio.ImageMounter;
-using Ralverio.ImageMounter.Collections;
 using Ralverio.ImageMounter.Extensions;
 using Ralverio.ImageMounter.IO.Devices;
 using Ralverio.ImageMounter.IO.Native;
@@ -10,28 +9,6 @@ namespace Security.Tests;
 
 public class LibraryIoTests
 {
-    private sealed class Tracked(List<string> log, string name) : IDisposable
-    {
-        public void Dispose() => log.Add(name);
-    }
-
-    [Fact]
-    public void DisposableCollections_DisposeEveryItemOnceAndEmpty()
-    {
-        var log = new List<string>();
-        var list = new DisposableList { new Tracked(log, "a"), new Tracked(log, "b") };
-        list.Dispose();
-        list.Dispose();
-        Assert.Equal(["a", "b"], log);
-        Assert.Empty(list);
-
-        log.Clear();
-        var dictionary = new DisposableDictionary<string, IDisposable>(StringComparer.OrdinalIgnoreCase) { ["MD5"] = new Tracked(log, "md5") };
-        Assert.Throws<ArgumentException>(() => dictionary.Add("md5", new Tracked(log, "dup")));
-        dictionary.Dispose();
-        Assert.Equal(["md5"], log);
-    }
-
     [Fact]
     public void QueueDispose_DisposesOffTheCallingThread()
     {

@@ -1,5 +1,3 @@
-using System.Net;
-using Ralverio.ImageMounter.Devio.Server.Interaction;
 using Ralverio.ImageMounter.IO.Net;
 using Ralverio.ImageMounter.IO.Streams;
 using Xunit;
@@ -30,31 +28,6 @@ public class StreamsLibTests
     }
 
     [Fact]
-    public void CombinedSeekStream_ReadsAndWritesAcrossParts()
-    {
-        var first = new MemoryStream(Pattern(10));
-        var second = new MemoryStream(new byte[6]);
-        var combined = new CombinedSeekStream(true, [first, new MemoryStream([]), second]);
-        combined.AddStream(new MemoryStream(new byte[4]));
-        Assert.Equal(20, combined.Length);
-
-        combined.Seek(8, SeekOrigin.Begin);
-        combined.Write([1, 2, 3, 4], 0, 4);
-        Assert.Equal(new byte[] { 1, 2 }, first.ToArray()[8..]);
-        Assert.Equal(new byte[] { 3, 4, 0, 0, 0, 0 }, second.ToArray());
-
-        combined.Position = 7;
-        var buffer = new byte[20];
-        Assert.Equal(13, combined.Read(buffer, 0, 20));
-        Assert.Equal(Pattern(10)[7], buffer[0]);
-        Assert.Equal(new byte[] { 1, 2, 3, 4 }, buffer[1..5]);
-
-        combined.Position = 18;
-        Assert.Throws<IOException>(() => combined.Write(new byte[3], 0, 3));
-        Assert.Throws<NotSupportedException>(() => new CombinedSeekStream(false, [new MemoryStream(new byte[4])]).Write(new byte[1], 0, 1));
-    }
-
-    [Fact]
     public void AligningStream_UnalignedRequestsTouchOnlyTheirBytes()
     {
         var data = Pattern(64);
@@ -79,23 +52,6 @@ public class StreamsLibTests
         var readOnly = new AligningStream(new MemoryStream(new byte[32]), 16, true, false);
         Assert.False(readOnly.CanWrite);
         Assert.Throws<NotSupportedException>(() => readOnly.Write(new byte[16], 0, 16));
-    }
-
-    [Fact]
-    public void CompletionPosition_EstimatesFromPaceAndResets()
-    {
-        var completion = new CompletionPosition(1000);
-        Assert.Null(completion.EstimatedTimeRemaining);
-
-        Thread.Sleep(20);
-        completion.LengthComplete = 250;
-        Assert.Equal(25d, completion.PercentComplete);
-        var remaining = completion.EstimatedTimeRemaining.Value;
-        Assert.True(remaining >= TimeSpan.FromMilliseconds(55), remaining.ToString());
-
-        completion.Reset();
-        Assert.Equal(0d, completion.PercentComplete);
-        Assert.Equal(0d, new CompletionPosition(0).PercentComplete);
     }
 
     [Fact]

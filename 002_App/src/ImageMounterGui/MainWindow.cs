@@ -121,7 +121,7 @@ namespace App.Dialogs
                     DiskMountTasks.WriteLog(message);
                     // Every failure is logged, but cancellations skip the message box.
                     if (!ex.Enumerate().OfType<OperationCanceledException>().Any()) global::System.Windows.MessageBox.Show(this, message, ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Warning);
-                    // The dialog is closed only when mounting fails.
+                    // The preview window is closed when its content fails.
                     dialog?.Close();
                 }
             }

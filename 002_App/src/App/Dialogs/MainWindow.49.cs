@@ -481,7 +481,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
     }
 
     /// <summary>
-    /// Runs the closure's work off the UI thread and reports any failure both through ailo and in a
+    /// Runs the closure's work off the UI thread and reports any failure both in the log and in a
     /// box.
     /// </summary>
     [StructLayout(LayoutKind.Auto)]

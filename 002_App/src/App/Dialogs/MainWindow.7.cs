@@ -44,8 +44,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         private TaskAwaiter<int> countAwaiter;
 
         /// <summary>
-        /// Resumable body of the action that mounts the selected disks. State -1 means running or
-        /// not yet started, 0 waits on the drive-encryption helper, 1 on the pause, 2 on the eei()
+        /// Resumable body of the BitLocker action on the selected disks. State -1 means running or
+        /// not yet started, 0 waits on the drive-encryption helper, 1 on the pause, 2 on the status
         /// query, and -2 means finished. When an await is not yet complete, its awaiter is saved in
         /// a field, the state is stored and the method returns. The builder then calls MoveNext
         /// again once it completes.

@@ -473,13 +473,13 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		return [];
 	}
 
-	// The EnCase and other forensic formats are read through libewf.
+	// The Expert Witness (E01) and other forensic formats are read through libewf.
 	private static class WindowsAccessCheck
 	{
 		public static bool Verify(Window owner) => VerifyProviderLibrary(owner, "libewf");
 	}
 
-	// The QEMU formats are read through libqcow.
+	// The QCOW formats are read through libqcow.
 	private static class PrivilegeCheck
 	{
 		public static bool Verify(Window owner) => VerifyProviderLibrary(owner, "libqcow");

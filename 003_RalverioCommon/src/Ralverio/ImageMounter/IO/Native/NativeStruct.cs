@@ -16,7 +16,7 @@ namespace Ralverio.ImageMounter.IO.Native
         public static DeviceFlags GetDeviceType(DeviceFlags flags) => flags & DeviceFlags.DeviceTypeMask;
 
         /// <summary>
-        /// Where the disk data starts in an image file, by its extension. Nero images (.nrg) keep
+        /// Where the disk data starts in an image file, by its extension. NRG disc images (.nrg) keep
         /// a 300 KiB header before the data; every other format starts at zero.
         /// </summary>
         public static long GetOffsetByFileExt(string imagePath)
