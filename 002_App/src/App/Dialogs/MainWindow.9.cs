@@ -128,11 +128,12 @@ namespace App.Dialogs
                             Owner.Dispatcher.Invoke<MessageBoxResult>(failure.zxz);
                         }
                     }
-                }
 
-                // This runs even when the steps above failed, because every catch swallows its
-                // exception. TryRemove tolerates a key that is already absent.
-                DeviceContext.aglv.TryRemove(new Guid(Volume.Name), out _);
+                    // This runs even when the steps above failed, because every catch swallows its
+                    // exception. TryRemove tolerates a key that is already absent. The name is
+                    // read before the using block disposes the volume.
+                    DeviceContext.aglv.TryRemove(new Guid(Volume.Name), out _);
+                }
 
                 Trace.WriteLine(ResourceStrings.tds(114930814) + ServiceName + ResourceStrings.tds(114928464));
 
