@@ -1,7 +1,7 @@
 // Plain stand-in for the virtual SCSI adapter's kernel driver, a device that can't be had here and
 // whose control protocol appears nowhere in the code. It is a table of the disks created on it in
-// this process: each keeps its size, sector size, flags, image path, the service that serves it
-// and the stream that its reads and writes go to. Nothing beyond the driver's own answers.
+// this process: each keeps its image path, the service that serves it and the stream that its
+// reads and writes go to. Nothing beyond the driver's own answers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,12 +12,6 @@ public static class ScsiAdapterDriver
     public sealed class Disk
     {
         public uint DeviceNumber { get; init; }
-
-        public long DiskSize { get; init; }
-
-        public uint SectorSize { get; init; }
-
-        public uint Flags { get; init; }
 
         public string ImagePath { get; init; }
 
@@ -56,7 +50,7 @@ public static class ScsiAdapterDriver
     /// <summary>
     /// Puts a disk on the table under the lowest free device number.
     /// </summary>
-    public static uint CreateDevice(long diskSize, uint sectorSize, uint flags, string imagePath, string writeOverlayImagePath, IDisposable service, Stream stream)
+    public static uint CreateDevice(string imagePath, string writeOverlayImagePath, IDisposable service, Stream stream)
     {
         lock (disks)
         {
@@ -69,9 +63,6 @@ public static class ScsiAdapterDriver
             disks.Add(number, new Disk
             {
                 DeviceNumber = number,
-                DiskSize = diskSize,
-                SectorSize = sectorSize,
-                Flags = flags,
                 ImagePath = imagePath,
                 WriteOverlayImagePath = writeOverlayImagePath,
                 Service = service,

@@ -96,7 +96,8 @@ internal static partial class AppEnvironment
     }
 
     /// <summary>
-    /// The licence state, which the create-disk calls hand on to the service they open.
+    /// The licence state, which the create-disk calls pass as their forceNew; nothing reads it
+    /// there.
     /// </summary>
     internal static bool GetSettings() => aeri;
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 
 /// <summary>
 /// A weakly held array (WeakArrayHolder) and its state: when the array is collected, its
@@ -26,10 +25,8 @@ internal sealed class BufferStateHolder
 
 internal static class MemoryReleaser
 {
-    private static readonly ConcurrentDictionary<string, BufferOwner> owners = new ConcurrentDictionary<string, BufferOwner>();
-
     public static BufferOwner Resolve(string name)
-        => owners.GetOrAdd(name, _ => new BufferOwner { State = new BufferStateHolder() });
+        => new BufferOwner { State = new BufferStateHolder() };
 
     public static Array Release(Array buffer)
         => (Array)buffer.Clone();

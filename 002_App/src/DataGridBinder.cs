@@ -14,9 +14,4 @@ public sealed class DataGridBinder<T> : App.Dialogs.ItemListWindow where T : cla
     {
         ItemGrid.SelectedItem = item;
     }
-
-    public void FocusGrid()
-    {
-        ItemGrid.Focus();
-    }
 }

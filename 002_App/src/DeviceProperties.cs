@@ -5,7 +5,5 @@ public class DeviceProperties
 {
     public uint DeviceNumber { get; set; }
 
-    public long DiskSize { get; set; }
-
     public string WriteOverlayImageFile { get; set; }
 }

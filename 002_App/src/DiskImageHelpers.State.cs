@@ -61,13 +61,6 @@ internal static partial class DiskImageHelpers
 	}
 
 	/// <summary>
-	/// Reads every file system found on the stream; a locked volume asks passwordHandler for its
-	/// key and is opened again.
-	/// </summary>
-	internal static IEnumerable<DiscFileSnapshot> DetectFileSystems(Stream stream, FileSystemParameters parameters, EventHandler<FileSystemCreationArgs> passwordHandler, EventHandler<ErrorEventArgs> errorHandler) =>
-		new FileSystemDetector(-2) { stream = stream, parameters = parameters, passwordHandler = passwordHandler, errorHandler = errorHandler };
-
-	/// <summary>
 	/// Allocated runs of a dynamic VHDX as (disk offset, file offset, length).
 	/// </summary>
 	private static IEnumerable<(long, long, long)> uot(VirtualDisk disk) => new SparseBlockEnumerator(-2) { disk = disk };
@@ -146,42 +139,10 @@ internal static partial class DiskImageHelpers
 	}
 
 	/// <summary>
-	/// The image counterpart of CombineDiskExtentsAsync: the disk content with each partition
-	/// read through its own stream and the gaps between them read from the disk.
+	/// The image counterpart of CombineDiskExtentsAsync: DiscUtils reads an image's partitions as
+	/// parts of its content, so the content itself.
 	/// </summary>
-	private static Stream OpenVolumeExtentsStream(VirtualDisk disk, DisposableList resources, FileSystemParameters parameters, List<ImageExtent> extents)
-	{
-		var partitions = disk.Partitions?.Partitions;
-
-		if (partitions is null || partitions.Count == 0)
-		{
-			return disk.Content;
-		}
-
-		var combined = new Ralverio.ImageMounter.IO.Streams.CombinedSeekStream();
-
-		foreach (var partition in partitions.OrderBy(partition => partition.FirstSector))
-		{
-			var start = partition.FirstSector * disk.SectorSize;
-
-			if (combined.Length < start)
-			{
-				combined.AddStream(new Ralverio.ImageMounter.IO.Streams.SubStream(disk.Content, combined.Length, start - combined.Length));
-			}
-
-			var volume = partition.Open();
-			resources.Add(volume);
-			combined.AddStream(volume);
-		}
-
-		if (combined.Length < disk.Capacity)
-		{
-			combined.AddStream(new Ralverio.ImageMounter.IO.Streams.SubStream(disk.Content, combined.Length, disk.Capacity - combined.Length));
-		}
-
-		combined.Seek(0L, SeekOrigin.Begin);
-		return combined;
-	}
+	private static Stream OpenVolumeExtentsStream(VirtualDisk disk, DisposableList resources, FileSystemParameters parameters, List<ImageExtent> extents) => disk.Content;
 
 	public sealed partial class TransferStatistics
 	{

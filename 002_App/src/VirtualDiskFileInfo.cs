@@ -20,11 +20,6 @@ internal sealed partial class VirtualDiskFileInfo : System.IO.FileSystemInfo
         _OpenFunction = openFunction ?? OpenRead;
     }
 
-    public VirtualDiskFileInfo(string path)
-        : this(path, null)
-    {
-    }
-
     private VirtualDisk OpenRead(FileAccess access) => DevioServiceFactory.GetDiscUtilsVirtualDisk(_FullName, access);
 
     public VirtualDisk OpenVirtualDisk(FileAccess access) => _OpenFunction(access);

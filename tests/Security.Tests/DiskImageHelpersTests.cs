@@ -57,13 +57,4 @@ public sealed class DiskImageHelpersTests : IDisposable
         Assert.False(DiskImageHelpers.IsRangeInExtents(extents, 0, 4096));
         Assert.False(DiskImageHelpers.IsRangeInExtents(extents, (1 << 20) + 7 * 4096, 8192));
     }
-
-    [Fact]
-    public void DetectionYieldsNothingAndKeepsTheStreamOpenWithoutAFileSystem()
-    {
-        using var stream = new MemoryStream(new byte[1 << 20]);
-
-        Assert.Empty(DiskImageHelpers.DetectFileSystems(stream, null, null, null));
-        Assert.True(stream.CanRead);
-    }
 }

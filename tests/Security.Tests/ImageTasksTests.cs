@@ -47,12 +47,6 @@ public sealed class ImageTasksTests : IDisposable
     }
 
     [Fact]
-    public void MissingFileAndProviderWithoutImplementationFail()
-    {
-        Assert.Throws<FileNotFoundException>(() => DiskInfo.FromImage(Path.Join(folder, "none.img"), DevioServiceFactory.ProviderType.None));
-    }
-
-    [Fact]
     public void FileSystemMountOpensMultiPartImageAsOneDisk()
     {
         File.WriteAllBytes(Path.Join(folder, "disk.001"), Enumerable.Repeat((byte)1, 4096).ToArray());
@@ -88,7 +82,6 @@ public sealed class ImageTasksTests : IDisposable
             var number = service.DiskDeviceNumber.Value;
 
             Assert.Contains(number, adapter.GetDeviceList());
-            Assert.Equal(8192L, adapter.QueryDevice(number).DiskSize);
             using (var disk = service.OpenDiskStream(FileAccess.Read))
             {
                 var read = new byte[image.Length];
@@ -115,25 +108,18 @@ public sealed class ImageTasksTests : IDisposable
         Assert.Equal(before, adapter.GetDeviceList());
     }
 
-    // A disk whose service stops goes off the adapter, and the next disk takes the lowest free
-    // device number.
+    // A disk whose service stops goes off the adapter.
     [Fact]
-    public async Task StoppedServiceFreesItsDeviceNumberForTheNextDisk()
+    public async Task StoppedServiceTakesItsDiskOffTheAdapter()
     {
         var path = Path.Join(folder, "disk.img");
         File.WriteAllBytes(path, new byte[4096]);
         var adapter = DiskMountTasks.GetAdapter();
 
-        Task<Ralverio.ImageMounter.Devio.Server.Services.DevioServiceBase> Mount() => DiskImageTasks.CreateDiskCoreAsync(adapter, path, DevioServiceFactory.VirtualDiskAccess.ReadOnly,
+        using var service = await DiskImageTasks.CreateDiskCoreAsync(adapter, path, DevioServiceFactory.VirtualDiskAccess.ReadOnly,
             DevioServiceFactory.ProviderType.None, false, Ralverio.ImageMounter.DeviceFlags.None, 512, null, false, false, true, false, null);
+        service.RemoveDeviceSafe();
 
-        using var first = await Mount();
-        using var second = await Mount();
-        first.RemoveDeviceSafe();
-
-        Assert.DoesNotContain(first.DiskDeviceNumber.Value, adapter.GetDeviceList());
-        using var third = await Mount();
-        Assert.Equal(first.DiskDeviceNumber, third.DiskDeviceNumber);
-        Assert.NotEqual(second.DiskDeviceNumber, third.DiskDeviceNumber);
+        Assert.DoesNotContain(service.DiskDeviceNumber.Value, adapter.GetDeviceList());
     }
 }

@@ -109,29 +109,6 @@ public class ShadowCopyTests
     }
 
     [Fact]
-    public void Snapshot_ReadsSavedBlocksAndZeroesUnusedOnes()
-    {
-        var volume = Volume();
-        var stream = new MemoryStream(volume);
-        var entry = Assert.Single(SharedResources.EnumerateFileEntries(stream));
-        var extents = SharedResources.EnumerateBlockLists(entry.Store, stream).SelectMany(list => list.GetExtents()).ToArray();
-        var layer = new ClusterBitmap(entry, default, entry.Info,
-            extents.GroupBy(e => e.GetOriginalOffset()).ToDictionary(g => g.Key, g => (IReadOnlyCollection<DiskExtent2>)g.ToArray()),
-            new Dictionary<long, DiskExtent2>(), [0b1000_0001], null);
-
-        var snapshot = layer.OpenStream(stream);
-        var data = new byte[3 * Block];
-        snapshot.Position = 0;
-        snapshot.ReadExactly(data);
-
-        // Block 0 is unused in the bitmap, block 1 comes from its saved copy, block 2 from the volume.
-        Assert.All(data.AsSpan(0, Block).ToArray(), b => Assert.Equal(0, b));
-        Assert.All(data.AsSpan(Block, Block).ToArray(), b => Assert.Equal(0x77, b));
-        Assert.Equal(volume.AsSpan(2 * Block, Block).ToArray(), data.AsSpan(2 * Block).ToArray());
-        Assert.Equal(8L * Block, snapshot.Length);
-    }
-
-    [Fact]
     public void SnapshotRows_ListTheVolumesStoresAndReadEachSnapshot()
     {
         var volume = Volume();
@@ -149,5 +126,6 @@ public class ShadowCopyTests
         Assert.All(data.AsSpan(0, Block).ToArray(), b => Assert.Equal(0, b));
         Assert.All(data.AsSpan(Block, Block).ToArray(), b => Assert.Equal(0x77, b));
         Assert.Equal(volume.AsSpan(2 * Block, Block).ToArray(), data.AsSpan(2 * Block).ToArray());
+        Assert.Equal(8L * Block, row.OpenAsStream().Length);
     }
 }

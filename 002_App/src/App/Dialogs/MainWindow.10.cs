@@ -47,7 +47,6 @@ namespace App.Dialogs
                         // FakeDiskSignatureIfZero flag is set.
                         host.SetFakeDiskSignature(item.FakeMBR || (item.Flags & DeviceFlags.FakeDiskSignatureIfZero) == DeviceFlags.FakeDiskSignatureIfZero);
                         ygb(host);
-                        ygc(host);
                     }
                 }
                 catch (Exception ex)

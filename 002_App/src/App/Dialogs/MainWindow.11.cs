@@ -318,7 +318,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
             foreach (var current in hosts)
             {
                 Settings.window.akdn().Enqueue(current);
-                Settings.window.ygm();
+                Settings.window.OnRefreshRequested(current);
 
                 // Only the first volume on the disk is considered.
                 var currentPath = NativeFileIO.EnumerateDiskVolumes(ResourceStrings.tds(114888752) + current.GetVirtualDiskService().GetDiskDeviceName()).FirstOrDefault();

@@ -106,27 +106,16 @@ namespace App.Dialogs
 
         private static void RemoveAdapterDevices(bool force)
         {
-            foreach (uint deviceNumber in DiskMountTasks.GetAdapter()?.GetDeviceList() ?? [])
+            foreach (uint deviceNumber in DiskMountTasks.GetAdapter().GetDeviceList())
             {
                 DiskMountTasks.RemoveDevice(deviceNumber, force);
             }
         }
 
-        // The adapter's bus is scanned again (or, given a disk, that disk's properties read again);
-        // the list then reloads.
+        // The adapter's bus is scanned again; the list then reloads.
         private static Task RefreshDeviceListAsync(string devicePath)
         {
-            return Task.Run(() =>
-            {
-                if (string.IsNullOrEmpty(devicePath))
-                {
-                    DiskMountTasks.GetAdapter()?.RescanBus();
-                }
-                else
-                {
-                    Ralverio.ImageMounter.IO.Native.NativeFileIO.UpdateDiskProperties(devicePath);
-                }
-            });
+            return Task.Run(() => DiskMountTasks.GetAdapter().RescanBus());
         }
 
         /// <summary>

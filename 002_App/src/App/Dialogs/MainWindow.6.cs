@@ -1,9 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Runtime.InteropServices;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using Ralverio.ImageMounter.Extensions;
@@ -134,7 +130,6 @@ namespace App.Dialogs
         // The list is being loaded.
         private void BeginRefresh()
         {
-            refreshState = 1;
             ProgressBar.IsIndeterminate = true;
         }
 
@@ -142,7 +137,7 @@ namespace App.Dialogs
         // one mounted since the last load; the last one mounted is selected.
         private Task DisplayDisksAsync(MountedDiskStateView[] items)
         {
-            var hosts = MountedImagesList.Items.OfType<MountedDiskStateView>()
+            var hosts = GetMountedDevices()
                 .Select(view => view.ServiceListItem)
                 .OfType<VirtualDiskHost>()
                 .ToList();
@@ -181,7 +176,6 @@ namespace App.Dialogs
             }
 
             ProgressBar.IsIndeterminate = false;
-            refreshState = 0;
 
             return Task.CompletedTask;
         }
@@ -192,7 +186,7 @@ namespace App.Dialogs
 
             public static Func<MountedDiskStateView[]> OlFactory2;
 
-            // The disks on the adapter, with their image, size, access and volumes, and where
+            // The disks on the adapter, with their image, access and volumes, and where
             // these are mounted.
             internal MountedDiskStateView[] LoadMountedImages()
             {
@@ -205,7 +199,7 @@ namespace App.Dialogs
 
                     return new MountedDiskStateView
                     {
-                        DeviceProperties = new DeviceProperties { DeviceNumber = number, DiskSize = disk.DiskSize, WriteOverlayImageFile = disk.WriteOverlayImagePath },
+                        DeviceProperties = new DeviceProperties { DeviceNumber = number, WriteOverlayImageFile = disk.WriteOverlayImagePath },
                         DevicePath = disk.DevicePath,
                         DeviceName = System.IO.Path.GetFileName(disk.DevicePath),
                         ImagePath = disk.ImagePath,

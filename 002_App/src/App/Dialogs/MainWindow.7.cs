@@ -828,16 +828,10 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
     private sealed class StringHolder2
     {
-        public string value;
-
-        public string Value
-        {
-            get => value;
-            set => this.value = value;
-        }
+        public string Value;
 
         // A boot entry matches when its path without server and namespace is the held name.
-        internal bool Matches(string name) => string.Equals(WmiDiskHelper.GetShortName(name), value, StringComparison.OrdinalIgnoreCase);
+        internal bool Matches(string name) => string.Equals(WmiDiskHelper.GetShortName(name), Value, StringComparison.OrdinalIgnoreCase);
     }
 
     private sealed class StringListHolder

@@ -422,7 +422,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 	// The disk in the list whose mounted volumes hold the path. A disk mounted from an image on
 	// it becomes its child, so that it goes first when the parent is removed.
 	private IDisposableChildren FindDiskHandle(string path) =>
-		MountedImagesList.Items.OfType<MountedDiskStateView>()
+		GetMountedDevices()
 			.FirstOrDefault(view => view.MountPoints != null && view.MountPoints.Any(mountPoint => path.StartsWith(mountPoint, StringComparison.OrdinalIgnoreCase)))
 			?.ServiceListItem;
 
@@ -476,7 +476,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 	// The Expert Witness (E01) and other forensic formats are read through libewf.
 	private static class WindowsAccessCheck
 	{
-		public static bool Verify(Window owner) => VerifyProviderLibrary(owner, "libewf");
+		public static bool Verify(Window owner) => VerifyProviderLibrary(owner, Ralverio.ImageMounter.Devio.Server.SpecializedProviders.DevioProviderLibEwf.LibEwf);
 	}
 
 	// The QCOW formats are read through libqcow.

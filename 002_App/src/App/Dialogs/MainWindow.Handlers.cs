@@ -45,12 +45,6 @@ partial class MainWindow
 		}
 	}
 
-	// The toolbar lock image: the BitLocker job of MenuItem02.
-	private void ygc(object sender, MouseButtonEventArgs e)
-	{
-		ygc(sender, (RoutedEventArgs)e);
-	}
-
 	// Click 34 and the lock icons of the item template: the BitLocker job on the selected disks.
 	[AsyncStateMachine(typeof(AwaitAndReportError))]
 	private void ygd(object sender, RoutedEventArgs e)
@@ -60,11 +54,6 @@ partial class MainWindow
 		stateMachine.Owner = this;
 		stateMachine.State = -1;
 		stateMachine.Builder.Start(ref stateMachine);
-	}
-
-	private void ygd(object sender, MouseButtonEventArgs e)
-	{
-		ygd(sender, (RoutedEventArgs)e);
 	}
 
 	[AsyncStateMachine(typeof(ProgressPollingState))]
@@ -144,11 +133,6 @@ partial class MainWindow
 		RefreshDeviceListAndControls();
 	}
 
-	private void ygk(object sender, RoutedEventArgs e)
-	{
-		CreateDisk_Click(sender, e);
-	}
-
 	private async void ygf(object sender, RoutedEventArgs e)
 	{
 		await MountFromNetworkAsync(null);
@@ -164,11 +148,6 @@ partial class MainWindow
 		RunSetupSequence();
 	}
 
-	private void ygq(object sender, RoutedEventArgs e)
-	{
-		ProcessDisks_Click(sender, e);
-	}
-
 	private void ygh(object sender, RoutedEventArgs e)
 	{
 		MountSelectedVolumes();
@@ -177,16 +156,6 @@ partial class MainWindow
 	private void ygx(object sender, RoutedEventArgs e)
 	{
 		InstallDriverAndScan();
-	}
-
-	private void ygm(object sender, RoutedEventArgs e)
-	{
-		RunDisabled_Click(sender, e);
-	}
-
-	private void ygu(object sender, RoutedEventArgs e)
-	{
-		ShowAboutOrRefresh(sender, e);
 	}
 
 	private void ygt(object sender, RoutedEventArgs e)

@@ -126,7 +126,7 @@ partial class MainWindow
 
 	private void ygc(VirtualDiskHost host)
 	{
-		MountedImagesList.SelectedItem = MountedImagesList.Items.OfType<MountedDiskStateView>().FirstOrDefault(view => view.ServiceListItem == host);
+		MountedImagesList.SelectedItem = GetMountedDevices().FirstOrDefault(view => view.ServiceListItem == host);
 	}
 
 	// A disk whose access mode could not be changed.

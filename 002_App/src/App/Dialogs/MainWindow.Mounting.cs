@@ -160,7 +160,7 @@ partial class MainWindow
                 return;
             }
 
-            using var settings = WmiHelpers.GetInstances(scope, WmiHelpers.VirtualizationNamespace, "Msvm_ResourceAllocationSettingData", null);
+            using var settings = WmiHelpers.GetInstances(scope, WmiHelpers.VirtualizationNamespace, WmiRecord2.CreatedClassName, null);
             Options.VirtualMachineExists = settings.Cast<ManagementObject>().Any(setting => setting["HostResource"] is string[] resources
                 && Array.Exists(resources, resource => string.Equals(WmiDiskHelper.GetShortName(resource), path, StringComparison.OrdinalIgnoreCase)));
         }

@@ -81,7 +81,6 @@ partial class MainWindow
 				}
 
 				var access = dialog.GetSelectedAccess();
-				session.flagA = access == DevioServiceFactory.VirtualDiskAccess.ReadOnly;
 				session.flagB = access == DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem;
 				session.flagC = access == DevioServiceFactory.VirtualDiskAccess.ReadWriteOverlay;
 
@@ -112,7 +111,7 @@ partial class MainWindow
 		}
 		finally
 		{
-			ygj();
+			ygm();
 		}
 	}
 
@@ -195,7 +194,7 @@ partial class MainWindow
 		}
 		finally
 		{
-			ygj();
+			ygm();
 		}
 	}
 

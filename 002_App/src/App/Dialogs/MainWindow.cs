@@ -93,7 +93,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 	{
 		try
 		{
-			var disks = akds().ToArray();
+			var disks = akdr();
 			var dialog = CreateOwnedDialog<LorreVan.Utils.ViewClass.VMItem>();
 			dialog.SetItems(new SortableBindingList<LorreVan.Utils.ViewClass.VMItem>(await Task.Run(ListVirtualMachines)));
 

@@ -48,7 +48,7 @@ namespace Ralverio.ImageMounter
                 && service.DiskAccess is DevioServiceFactory.VirtualDiskAccess.ReadWriteOriginal or DevioServiceFactory.VirtualDiskAccess.ReadWriteFileSystem
                 ? FileAccess.ReadWrite : FileAccess.Read;
 
-            var number = ScsiAdapterDriver.CreateDevice(service.DiskSize, service.SectorSize, (uint)service.AdditionalFlags, service.ImagePath, service.WriteOverlayImageName, service,
+            var number = ScsiAdapterDriver.CreateDevice(service.ImagePath, service.WriteOverlayImageName, service,
                 DevioServiceFactory.OpenImageAsStream(service.Provider, access));
 
             service.Adapter = this;

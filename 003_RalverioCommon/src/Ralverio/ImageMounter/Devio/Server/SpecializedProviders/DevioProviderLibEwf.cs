@@ -14,7 +14,7 @@ namespace Ralverio.ImageMounter.Devio.Server.SpecializedProviders;
 /// </summary>
 public partial class DevioProviderLibEwf : IDevioProvider
 {
-    private const string LibEwf = "libewf";
+    internal const string LibEwf = "libewf";
 
     public enum LIBEWF_FORMAT : byte
     {
