@@ -108,7 +108,11 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	/// The machine's program is started again while a machine of this disk still runs (its
 	/// EnabledState is 2).
 	/// </summary>
-	public bool NeedsRetry() => sessions.Keys.Any(id => WmiDiskHelper.GetVirtualMachine(WmiDiskHelper.GetScope(null), id.ToString())?.acal == 2);
+	public bool NeedsRetry() => sessions.Keys.Any(id =>
+	{
+		using var machine = WmiDiskHelper.GetVirtualMachine(WmiDiskHelper.GetScope(null), id.ToString());
+		return machine?.acal == 2;
+	});
 
 	// The image file the disk is served from.
 	public string GetImagePath() => imagePath;

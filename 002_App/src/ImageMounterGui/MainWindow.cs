@@ -30,7 +30,7 @@ namespace App.Dialogs
 
                 // Source priority: an open image stream first, then the service target path when
                 // the device path has the given prefix, then the device path itself.
-                VirtualDiskService? handle = item.ServiceListItem?.GetVirtualDiskService() as VirtualDiskService;
+                Ralverio.ImageMounter.Devio.Server.Services.DevioServiceBase? handle = item.ServiceListItem?.GetVirtualDiskService() as Ralverio.ImageMounter.Devio.Server.Services.DevioServiceBase;
 
                 Stream? stream = handle?.OpenDiskStream(FileAccess.Read);
 

@@ -540,7 +540,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         internal void yum()
         {
             var virtualDisk = OpenSnapshot(mountItem);
-            window.Dispatcher.Invoke(() => window.MountFileSystemAsync(virtualDisk, mountItem.SnapshotDeviceObject, true, path, volume, isMounted, null)).GetAwaiter().GetResult();
+            window.Dispatcher.Invoke(() => window.MountFileSystemAsync(virtualDisk, mountItem.SnapshotDeviceObject, true, path, volume, false, null)).GetAwaiter().GetResult();
         }
     }
 

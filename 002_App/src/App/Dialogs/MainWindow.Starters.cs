@@ -81,27 +81,19 @@ partial class MainWindow
 				}
 
 				var access = dialog.GetSelectedAccess();
-				session.flagB = access == DevioServiceFactory.VirtualDiskAccess.ReadOnlyFileSystem;
 				session.flagC = access == DevioServiceFactory.VirtualDiskAccess.ReadWriteOverlay;
 
 				using (var progress = new MainForm2())
 				{
 					progress.ShowProgress(this, session.cancellationSource);
 
-					// The file systems of each chosen snapshot are mounted under the disk; with a
-					// write overlay, what is written goes when it is closed.
+					// The file systems of each chosen snapshot are mounted read-only under the disk.
+					// LoadPathAsync, the mount that waits for the driver's mount point, is not taken:
+					// the file-system driver's stand-in gives none.
 					foreach (var item in session.disks.Where(entry.mountItemFilter ??= row => row.Selected).ToArray())
 					{
 						progress.SetStatus(item.ToString());
-
-						if (session.flagB)
-						{
-							await LoadPathAsync(progress, session.cancellationSource.Token, host, this, null, item);
-						}
-						else
-						{
-							await MountVscItemAsync(session.flagC, item, host, item.OriginalVolumeName, session.cancellationSource.Token, progress);
-						}
+						await MountVscItemAsync(session.flagC, item, host, item.OriginalVolumeName, session.cancellationSource.Token, progress);
 					}
 				}
 			}
