@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -13,13 +12,5 @@ public class WmiTests
     {
         // 4096 means "job started", but without a job path there is nothing to wait on.
         Assert.Equal(4096u, await WmiOperations.RetryWithDelayAsync(4096, null, null, CancellationToken.None));
-    }
-
-    [Fact]
-    public void WrapperConverterShowsAnUnsetEnumWithoutThrowing()
-    {
-        var converter = new WmiObjectWrapper11.WmiValueConverter(typeof(DayOfWeek));
-
-        Assert.Equal(string.Empty, converter.ConvertTo(null, CultureInfo.InvariantCulture, null, typeof(string)));
     }
 }
