@@ -196,11 +196,11 @@ namespace App.Dialogs
 
             try
             {
-                await ygd();
+                await ygb();
             }
             finally
             {
-                // The window is re-enabled even when the job throws.
+                // The window is re-enabled even when the refresh throws.
                 IsEnabled = true;
             }
         }

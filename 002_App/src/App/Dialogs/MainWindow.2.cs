@@ -57,10 +57,14 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 							if (mountResult.imagePath == null || mountResult.objectName == null || port == 0)
 							{
 								mountResult.imagePath = Microsoft.VisualBasic.Interaction.InputBox("Enter hostname:port", "Select Linux device hosting DevIO Server (leave blank for localhost:9000)", string.Empty, -1, -1);
-								// Blank input means this machine's default server, as the prompt says.
+								// Blank input ends the operation quietly, with no connection made
+								// and no error raised.
 								if (string.IsNullOrWhiteSpace(mountResult.imagePath))
 								{
-									mountResult.imagePath = "localhost:9000";
+									State = -2;
+									mountResult = null;
+									Builder.SetResult();
+									return;
 								}
 								// The host is split at the last colon, so "server:10809" gives
 								// host "server" and port 10809. A colon at position 0 is not a

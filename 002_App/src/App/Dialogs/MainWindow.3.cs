@@ -191,10 +191,10 @@ namespace App.Dialogs
                     IPEndPoint sender = (IPEndPoint)result.RemoteEndPoint;
 
                     // Images of 1048576 bytes (1 MiB) or less are ignored, and so is the same
-                    // announcement again from the same server.
+                    // announcement again from another address than the last one.
                     if (!descriptor.SignatureOk
                         || descriptor.DiskSize <= 1048576L
-                        || (descriptor == lastDescriptor && sender.Address.Equals(lastAddress)))
+                        || (descriptor == lastDescriptor && !sender.Address.Equals(lastAddress)))
                     {
                         await Task.Delay(4000);
                         continue;

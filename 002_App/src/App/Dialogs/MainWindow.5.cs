@@ -77,14 +77,12 @@ namespace App.Dialogs
                             try
                             {
                                 (errorMessage, _) = await Task.Run(() => request.yhj());
-                                if (errorMessage != null)
-                                {
-                                    ygb(request.disk, errorMessage);
-                                }
                             }
                             catch (Win32Exception ex) when (!request.flagClosure.isEnabled && ex.NativeErrorCode == 19)
                             {
-                                ygb(request.disk, ResourceStrings.tds(114919114));
+                                // errorMessage is still null when the call throws, so the fallback
+                                // text is what gets reported.
+                                ygb(request.disk, errorMessage ?? ResourceStrings.tds(114919114));
                             }
                         }
                     }

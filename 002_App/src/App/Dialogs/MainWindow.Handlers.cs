@@ -67,6 +67,20 @@ partial class MainWindow
 		return stateMachine.Builder.Task;
 	}
 
+	// MenuItem11, behind the licence check: MenuItem30's refresh (the adapter's rescan, then the
+	// list reload), awaited.
+	private async Task ygb()
+	{
+		try
+		{
+			await RefreshDeviceListAsync(string.Empty);
+		}
+		finally
+		{
+			ygm();
+		}
+	}
+
 	// Click 15 and ActionButton04: behind the licence gate, the About box for an unlicensed copy.
 	[AsyncStateMachine(typeof(ForwardEventStateMachine))]
 	private void yge(object sender, RoutedEventArgs e)
