@@ -44,6 +44,7 @@ public sealed partial class DiskAccessWindow : Window
     public void SetStartupMountChecked(bool value)
     {
         startupMountChecked = value;
+        persistCheckBox.IsChecked = value;
     }
 
     public bool GetRememberSettings()
@@ -54,6 +55,7 @@ public sealed partial class DiskAccessWindow : Window
     public void SetRememberSettings(bool value)
     {
         rememberSettings = value;
+        rememberCheckBox.IsChecked = value;
     }
 
     public bool GetReadWriteChecked()
