@@ -138,7 +138,7 @@ namespace App.Dialogs
                     // of uptime ago, the entry is treated as stuck: it is handed off in the
                     // background, an error is shown, and the wait ends. A zero query time means no
                     // query was recorded.
-                    while (!handlesTask.IsCompleted)
+                    while (!handlesTask.IsCompleted && !session.Token.IsCancellationRequested)
                     {
                         var entryClosure = new HandleEntryClosure();
                         var lastQueryTime = NativeFileIO.LastObjectNameQueryTime;
