@@ -175,7 +175,7 @@ namespace App.Mounting
                 // has an entry, a non-zero start time and has run over 3000 ms of uptime, it
                 // counts as stalled. Example: started at uptime 10 s, checked at 13.5 s, so 3500
                 // ms counts as a stall.
-                while (!handleTableTask.IsCompleted)
+                while (!handleTableTask.IsCompleted && !context.ybk.IsCancellationRequested)
                 {
                     var query = new ObjectNameQuery();
 
