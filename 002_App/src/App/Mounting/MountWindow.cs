@@ -163,9 +163,10 @@ public sealed partial class MountWindow : global::System.Windows.Window, global:
                     await ImageMountTasks.kld(text3);
                 }
             }
+            return;
         }
-        // After a failed or cancelled unpack, inputFile still points to the original file, so the
-        // original is passed on here.
+        // After an unpack inputFile points to the unpacked file; when no unpack was done it still
+        // points to the original file, so the original is passed on here.
         IsoBuildEntry itemInput = new IsoBuildEntry(inputFile, null, BootDeviceEmulation.NoEmulation, progressWindow.ajjc(), null, null);
         await ResolveInputPathAsync(itemInput);
     }
