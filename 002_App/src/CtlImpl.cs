@@ -162,4 +162,23 @@ internal sealed class ProxyStream : Stream
 		}
 		Transform.Write(buffer, offset, count);
 	}
+
+	protected override void Dispose(bool disposing)
+	{
+		try
+		{
+			if (!disposed)
+			{
+				if (disposing && Transform != null)
+				{
+					Transform.Dispose();
+				}
+				disposed = true;
+			}
+		}
+		finally
+		{
+			base.Dispose(disposing);
+		}
+	}
 }
