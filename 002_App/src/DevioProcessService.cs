@@ -14,8 +14,8 @@ internal sealed partial class DevioProcessService : DevioNoneService
 {
     /// <summary>
     /// Starts a helper copy of the running program for the image. Returns once a path named after a
-    /// random signature exists; throws if the helper exits first. The helper is disposed on both
-    /// paths.
+    /// random signature exists; throws if the helper exits first. The helper is disposed only when
+    /// startup fails.
     /// </summary>
     public DevioProcessService(
         string imagepath,
@@ -39,7 +39,7 @@ internal sealed partial class DevioProcessService : DevioNoneService
         // Example: 5 native entries and 3 program arguments keep the second and third.
         var hostArgs = commandLine.Skip(1).Take(commandLine.Length - runtimeArgs.Length);
         var parameters = new List<string>(hostArgs);
-        parameters.Add(nowrap ? "--no-memory-locking" : "--nowrap");
+        parameters.Add(nowrap ? "--nowrap" : "--no-memory-locking");
         parameters.Add("--magic=" + disk_signature);
         if (psonly != null)
             parameters.Add($"-T{psonly.Value}");
@@ -138,9 +138,10 @@ internal sealed partial class DevioProcessService : DevioNoneService
             AdditionalFlags = flags;
             DevicePath = lockfile;
         }
-        finally
+        catch
         {
             process?.Dispose();
+            throw;
         }
     }
 
