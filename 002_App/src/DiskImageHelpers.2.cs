@@ -780,8 +780,9 @@ internal static partial class DiskImageHelpers
 
 						blockOffset = position + blockIndex * blockSize;
 						// A run is (disk offset, file offset, length). An allocated block extends
-						// the current run when its file position continues where the run ends.
-						if (blockPosition == run.Item2 + run.Item3)
+						// the current run when its file position and disk offset both continue
+						// where the run ends.
+						if (blockPosition == run.Item2 + run.Item3 && blockOffset == run.Item1 + run.Item3)
 						{
 							run.Item3 += blockSize;
 							continue;
