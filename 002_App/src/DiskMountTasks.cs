@@ -55,7 +55,7 @@ internal static partial class DiskMountTasks
             if (expectedVolumeCount == 0)
             {
                 // With nothing to wait for, return at once without polling.
-                return ([], false, false);
+                return ([], false, hasUnnumberedPartitions);
             }
 
             // An unknown offline policy counts as offline, which ends polling after the first
