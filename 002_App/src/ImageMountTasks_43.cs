@@ -336,10 +336,12 @@ internal static partial class ImageMountTasks
 			{
 				try
 				{
-					// The trim covers the source size starting at offset 0. If it fails, the
-					// failure is logged and the copy goes ahead untrimmed.
-					targetDevice.TrimRange(0L, (ulong)diskSize.Value);
-					trimmed = true;
+					// The trim covers the whole target starting at offset 0, or the source size
+					// when the target size is unknown. If it fails, the failure is logged and the
+					// copy goes ahead untrimmed.
+					long? targetSize = targetDevice.DiskSize;
+					targetDevice.TrimRange(0L, (ulong)targetSize.GetValueOrDefault(diskSize.Value));
+					trimmed = targetSize.HasValue;
 				}
 				catch (Exception ex)
 				{
