@@ -6,7 +6,7 @@ internal sealed partial class PayloadStream : Stream
 	{
 		get
 		{
-			return this.isSeekable;
+			return this.Payload.CanRead;
 		}
 	}
 
