@@ -55,13 +55,13 @@ internal sealed partial class SortableBindingList<T> : BindingList<T>, ITypedLis
 	}
 
 	/// <summary>
-	/// Tells data binding that this source holds a collection of lists.
+	/// Tells data binding that this source holds items, not a collection of lists.
 	/// </summary>
 	public bool ContainsListCollection
 	{
 		get
 		{
-			return true;
+			return false;
 		}
 	}
 
