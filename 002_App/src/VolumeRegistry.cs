@@ -32,7 +32,7 @@ internal sealed partial class VolumeRegistry : CimQueryBase
             using (instance)
             {
                 string mountpoint = (string)instance.CimInstanceProperties["Mountpoints"].Value;
-                var lastwritetime_obj = instance.CimInstanceProperties["LastWriteTime"].Value;
+                var lastwritetime_obj = instance.CimInstanceProperties["LastWriteTime"]?.Value;
                 DateTime? lastwritetime = lastwritetime_obj as DateTime?;
                 Guid.TryParse(instance.CimInstanceProperties["VolumeGuid"].Value as string, out var volumeguid);
 
