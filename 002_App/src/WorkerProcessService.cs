@@ -72,7 +72,7 @@ internal sealed partial class WorkerProcessService : DevioNoneService
 
         if (!string.IsNullOrWhiteSpace(imagePath))
         {
-            arguments.Add("--filesize" + ":" + imagePath);
+            arguments.Add("--filename" + ":" + imagePath);
         }
 
         if (scsiAdapterNumber != null)
@@ -117,6 +117,7 @@ internal sealed partial class WorkerProcessService : DevioNoneService
             EnableRaisingEvents = true
         };
         var processError = new System.Text.StringBuilder();
+        var processStarted = false;
 
         try
         {
@@ -202,10 +203,12 @@ internal sealed partial class WorkerProcessService : DevioNoneService
             AdditionalFlags = flags;
 
             processToNullOnExit = syncFilePath;
+
+            processStarted = true;
         }
         finally
         {
-            if (process != null)
+            if (process != null && !processStarted)
             {
                 ((IDisposable)process).Dispose();
             }
