@@ -250,43 +250,73 @@ namespace Ralverio.Common
         public static IEnumerable<IntPtr> EnumWindowHandles()
         {
             using (var handles = new BlockingCollection<IntPtr>(1))
+            using (var cancel = new CancellationTokenSource())
+            using (var done = new ManualResetEventSlim())
             {
                 // Enumeration runs on a pool thread so handles can be yielded lazily. With a
                 // capacity of 1, Add in the callback blocks until the consumer takes the previous
                 // handle, so at most one handle waits at a time.
                 ThreadPool.QueueUserWorkItem(o =>
                 {
-                    SafeNativeMethods.EnumWindows((handle, _) =>
+                    try
                     {
-                        handles.Add(handle);
-                        return true;
-                    }, IntPtr.Zero);
-                    // Ends the consuming foreach below; without it the loop would wait for more
-                    // handles forever.
-                    handles.CompleteAdding();
+                        SafeNativeMethods.EnumWindows((handle, _) =>
+                        {
+                            try { handles.Add(handle, cancel.Token); }
+                            catch (OperationCanceledException) { return false; }
+                            return true;
+                        }, IntPtr.Zero);
+                        // Ends the consuming foreach below; without it the loop would wait for more
+                        // handles forever.
+                        handles.CompleteAdding();
+                    }
+                    finally { done.Set(); }
                 });
-                foreach (var handle in handles.GetConsumingEnumerable())
-                    yield return handle;
+                try
+                {
+                    foreach (var handle in handles.GetConsumingEnumerable())
+                        yield return handle;
+                }
+                finally
+                {
+                    cancel.Cancel();
+                    done.Wait();
+                }
             }
         }
 
         public static IEnumerable<IntPtr> EnumThreadWindowHandles(int threadid)
         {
             using (var handles = new BlockingCollection<IntPtr>(1))
+            using (var cancel = new CancellationTokenSource())
+            using (var done = new ManualResetEventSlim())
             {
                 // Same producer and consumer scheme as EnumWindowHandles, limited to the windows
                 // of one thread.
                 ThreadPool.QueueUserWorkItem(o =>
                 {
-                    SafeNativeMethods.EnumThreadWindows(threadid, (handle, _) =>
+                    try
                     {
-                        handles.Add(handle);
-                        return true;
-                    }, IntPtr.Zero);
-                    handles.CompleteAdding();
+                        SafeNativeMethods.EnumThreadWindows(threadid, (handle, _) =>
+                        {
+                            try { handles.Add(handle, cancel.Token); }
+                            catch (OperationCanceledException) { return false; }
+                            return true;
+                        }, IntPtr.Zero);
+                        handles.CompleteAdding();
+                    }
+                    finally { done.Set(); }
                 });
-                foreach (var handle in handles.GetConsumingEnumerable())
-                    yield return handle;
+                try
+                {
+                    foreach (var handle in handles.GetConsumingEnumerable())
+                        yield return handle;
+                }
+                finally
+                {
+                    cancel.Cancel();
+                    done.Wait();
+                }
             }
         }
 
