@@ -33,33 +33,25 @@ public sealed partial class MainForm2 : Form
         Show(owner);
     }
 
-    public void ikr(IWin32Window owner, CancellationTokenSource cancellation) => ShowProgress(owner, cancellation);
-
     /// <summary>
     /// The title bar: the job, or its progress.
     /// </summary>
     public void SetCaption(string text) => Text = text;
-
-    public void iks(string text) => SetCaption(text);
 
     /// <summary>
     /// The first line: the step the job is at.
     /// </summary>
     public void SetStatus(string text) => lblMessage.Text = text;
 
-    public void ikr(string text) => SetStatus(text);
-
     /// <summary>
     /// The second line: the item or the progress within the step, updated as the job runs.
     /// </summary>
     public void SetMessage(string text) => lblDetails.Text = text;
 
-    public void iku(string text) => SetMessage(text);
-
     /// <summary>
     /// The text of the cancel button.
     /// </summary>
-    public void ikt(string text) => btnImport.Text = text;
+    public void SetCancelText(string text) => btnImport.Text = text;
 
     private void ImportViaSelected_Click(object sender, EventArgs e)
     {

@@ -100,8 +100,8 @@ namespace App.Dialogs
                     dialog = await PreviewWindow.OpenAsync(ResourceStrings.tds(114917487), default);
 
                     var progress = new MainForm2();
-                    progress.iks(ResourceStrings.tds(114917490));
-                    progress.ikr(ResourceStrings.tds(114917458));
+                    progress.SetCaption(ResourceStrings.tds(114917490));
+                    progress.SetStatus(ResourceStrings.tds(114917458));
 
                     using (progress)
                     using (var cancellation = new CancellationTokenSource())
@@ -110,7 +110,7 @@ namespace App.Dialogs
                         // observe cancellation from the progress dialog.
                         context.CancelToken = cancellation.Token;
 
-                        progress.ikr(dialog, cancellation);
+                        progress.ShowProgress(dialog, cancellation);
 
                         dialog.HtmlContent = await Task.Run<string>(context.zqk, context.CancelToken);
                     }

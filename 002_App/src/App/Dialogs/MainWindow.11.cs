@@ -42,8 +42,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
             context.cancellationToken = cancellationSource.Token;
             var handler = WmiOperations.jcp(new Action<WmiObject3>(context.ymn), 200);
-            context.session.ikr((System.Windows.Forms.IWin32Window)this, cancellationSource);
-            context.session.iks(ResourceStrings.tds(114926371));
+            context.session.ShowProgress((System.Windows.Forms.IWin32Window)this, cancellationSource);
+            context.session.SetCaption(ResourceStrings.tds(114926371));
 
             foreach (var diskItem in items)
             {
@@ -59,7 +59,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                     continue;
                 }
 
-                state.volumeClosure.session.ikr(ResourceStrings.tds(114926342) + state.diskItem.ImagePath + ResourceStrings.tds(114926359));
+                state.volumeClosure.session.SetStatus(ResourceStrings.tds(114926342) + state.diskItem.ImagePath + ResourceStrings.tds(114926359));
 
                 if (state.diskItem.DevicePath.StartsWith(ResourceStrings.tds(114929574), StringComparison.OrdinalIgnoreCase))
                 {
@@ -147,13 +147,13 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             throw new OperationCanceledException();
 
                         case System.Windows.Forms.DialogResult.Yes:
-                            state.volumeClosure.session.ikr(ResourceStrings.tds(114925845));
+                            state.volumeClosure.session.SetStatus(ResourceStrings.tds(114925845));
                             await Task.Run<(string, bool)>(state.yib, state.volumeClosure.cancellationToken);
                             break;
                     }
                 }
 
-                state.volumeClosure.session.ikr(ResourceStrings.tds(114925938));
+                state.volumeClosure.session.SetStatus(ResourceStrings.tds(114925938));
 
                 // The device path must carry the decimal disk number from character 17 on. A
                 // non-numeric tail throws FormatException. Invariant culture keeps parsing

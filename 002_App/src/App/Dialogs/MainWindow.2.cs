@@ -106,8 +106,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 										connectArgs = new CancelClosure();
 										connectArgs.waitClosure = mountResult;
 										connectArgs.cancellationToken = cancellation.Token;
-										progress.iks("Connecting to " + connectArgs.waitClosure.objectName + " ...");
-										progress.ikr(mainWindow, cancellation);
+										progress.SetCaption("Connecting to " + connectArgs.waitClosure.objectName + " ...");
+										progress.ShowProgress(mainWindow, cancellation);
 										connectTask = DevioTcpStream.ConnectAsync(connectArgs.waitClosure.objectName, port, false, connectArgs.cancellationToken).GetAwaiter();
 										if (!connectTask.IsCompleted)
 										{
@@ -125,7 +125,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 									}
 									DevioTcpStream result = connectTask.GetResult();
 									connectArgs.waitClosure.tcpStream = result;
-									progress.iks("Waiting for final check ...");
+									progress.SetCaption("Waiting for final check ...");
 									runTask = Task.Run(connectArgs.yli, connectArgs.cancellationToken).GetAwaiter();
 									if (!runTask.IsCompleted)
 									{
@@ -688,7 +688,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 								runContext = new MountPointAssigner();
 								runContext.Settings = session;
 								runContext.CancelToken = runContext.Settings.cancellationSource.Token;
-								runContext.Settings.session.ikr(mainWindow, runContext.Settings.cancellationSource);
+								runContext.Settings.session.ShowProgress(mainWindow, runContext.Settings.cancellationSource);
 								runContext.Path = string.Empty;
 							}
 							try
@@ -716,7 +716,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 										{
 											runContext.Path = "Stop requested.";
 										}
-										runContext.Settings.session.iku(runContext.Path);
+										runContext.Settings.session.SetMessage(runContext.Path);
 										// The status is refreshed at least every 800 ms, and the
 										// loop exits as soon as the work task completes.
 										awaiter = Task.WhenAny(Task.Delay(800), workTask).GetAwaiter();

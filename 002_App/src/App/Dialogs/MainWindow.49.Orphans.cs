@@ -173,7 +173,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 {
                     if (num != 0)
                     {
-                        Context.session.iku(Context.imagePath);
+                        Context.session.SetMessage(Context.imagePath);
                         // The delay uses CancellationToken.None and WhenAny never throws, so a
                         // worker failure can only surface at the GetResult after the loop.
                         awaiter = Task.WhenAny(Task.Delay(600, CancellationToken.None), WaitTask).GetAwaiter();

@@ -202,8 +202,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                                 {
                                     CancelToken = CancelSource.Token;
                                     MainForm2 progress = new MainForm2();
-                                    progress.ikr(ResourceStrings.tds(114924036));
-                                    progress.ikt(ResourceStrings.tds(114924098));
+                                    progress.SetStatus(ResourceStrings.tds(114924036));
+                                    progress.SetCancelText(ResourceStrings.tds(114924098));
                                     Progress = progress;
                                 }
 
@@ -217,7 +217,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                                             // The form receives the source itself, so cancelling
                                             // from the form ends the 600 ms wait below with an
                                             // exception.
-                                            Progress.ikr(owner, CancelSource);
+                                            Progress.ShowProgress(owner, CancelSource);
                                         }
 
                                         while (true)
@@ -260,7 +260,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                                                         // The 100 goes through the same format string as the
                                                         // in-progress text, so the final line matches the
                                                         // earlier ones.
-                                                        Progress.iks(string.Concat(ResourceStrings.tds(114924126), 100d.ToString(ResourceStrings.tds(114912314)), ResourceStrings.tds(114924215)));
+                                                        Progress.SetCaption(string.Concat(ResourceStrings.tds(114924126), 100d.ToString(ResourceStrings.tds(114912314)), ResourceStrings.tds(114924215)));
                                                         // The Windows Forms box is parented to the progress
                                                         // form so it appears over it, not behind it.
                                                         System.Windows.Forms.MessageBox.Show(Progress, ResourceStrings.tds(114924165), ResourceStrings.tds(114895891), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
@@ -291,7 +291,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                                                 if (text != LastProgressText)
                                                 {
                                                     LastProgressText = text;
-                                                    Progress.iks(LastProgressText);
+                                                    Progress.SetCaption(LastProgressText);
                                                 }
 
                                                 // The delay observes CancelToken, so a cancel ends

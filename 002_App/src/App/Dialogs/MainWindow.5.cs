@@ -271,7 +271,7 @@ namespace App.Dialogs
 
             do
             {
-                statusReporter.iku(status);
+                statusReporter.SetMessage(status);
                 // The delay ignores cancellation, so the status is reported at least every 600 ms
                 // until the work ends.
                 await Task.WhenAny(Task.Delay(600, CancellationToken.None), pendingTask);

@@ -376,7 +376,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         // A job's state, shown while the disks are attached.
         internal void ymn(WmiObject3 job)
         {
-            session.BeginInvoke(() => session.iku(((JobState)job.State).ToString()));
+            session.BeginInvoke(() => session.SetMessage(((JobState)job.State).ToString()));
         }
 
         // The session of the chosen virtual machine.
