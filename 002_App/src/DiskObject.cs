@@ -29,43 +29,43 @@ internal sealed partial class DiskObject : Component
 
 	public DiskObject()
 	{
-		this.aifq(null, null, null);
+		this.Initialize(null, null, null);
 	}
 
 	public DiskObject(string a)
 	{
-		this.aifq(null, new global::System.Management.ManagementPath(this.joa(a)), null);
+		this.Initialize(null, new global::System.Management.ManagementPath(this.ConstructPath(a)), null);
 	}
 
 	public DiskObject(global::System.Management.ManagementScope a, string e)
 	{
-		this.aifq(a, new global::System.Management.ManagementPath(this.joa(e)), null);
+		this.Initialize(a, new global::System.Management.ManagementPath(this.ConstructPath(e)), null);
 	}
 
 	public DiskObject(global::System.Management.ManagementPath a, global::System.Management.ObjectGetOptions e)
 	{
-		this.aifq(null, a, e);
+		this.Initialize(null, a, e);
 	}
 
 	public DiskObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e)
 	{
-		this.aifq(a, e, null);
+		this.Initialize(a, e, null);
 	}
 
 	public DiskObject(global::System.Management.ManagementPath a)
 	{
-		this.aifq(null, a, null);
+		this.Initialize(null, a, null);
 	}
 
 	public DiskObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
 	{
-		this.aifq(a, e, @as);
+		this.Initialize(a, e, @as);
 	}
 
 	public DiskObject(global::System.Management.ManagementObject a)
 	{
 		this.aifm();
-		if (!this.joa((global::System.Management.ManagementBaseObject)a))
+		if (!this.CheckIfProperClass((global::System.Management.ManagementBaseObject)a))
 		{
 			throw new ArgumentException();
 		}
@@ -77,7 +77,7 @@ internal sealed partial class DiskObject : Component
 	public DiskObject(global::System.Management.ManagementBaseObject a)
 	{
 		this.aifm();
-		if (!this.joa(a))
+		if (!this.CheckIfProperClass(a))
 		{
 			throw new ArgumentException();
 		}
@@ -288,7 +288,7 @@ internal sealed partial class DiskObject : Component
 	/// </summary>
 	public string adlg => (string)this.currentObject["DeviceID"];
 
-	private void aifq(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
+	private void Initialize(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
 	{
 		this.aifm();
 		if (e != null && !WmiHelpers.IsClass(a, e, @as, CreatedClassName))
@@ -306,7 +306,7 @@ internal sealed partial class DiskObject : Component
 		this.isEmbedded = false;
 	}
 
-	private string joa(string a) => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "DeviceID", a);
+	private string ConstructPath(string a) => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "DeviceID", a);
 
-	private bool joa(global::System.Management.ManagementBaseObject a) => WmiHelpers.IsClass(a, CreatedClassName);
+	private bool CheckIfProperClass(global::System.Management.ManagementBaseObject a) => WmiHelpers.IsClass(a, CreatedClassName);
 }

@@ -172,43 +172,43 @@ internal sealed partial class ManagementObjectWrapper4 : Component
 
     public ManagementObjectWrapper4()
     {
-        aivi((ManagementScope)null, (ManagementPath)null, (ObjectGetOptions)null);
+        Initialize((ManagementScope)null, (ManagementPath)null, (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementPath classPath, ManagementPath keyPath)
     {
-        aivi((ManagementScope)null, new ManagementPath(olg(classPath, keyPath)), (ObjectGetOptions)null);
+        Initialize((ManagementScope)null, new ManagementPath(ConstructPath(classPath, keyPath)), (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementScope scope, ManagementPath classPath, ManagementPath keyPath)
     {
-        aivi(scope, new ManagementPath(olg(classPath, keyPath)), (ObjectGetOptions)null);
+        Initialize(scope, new ManagementPath(ConstructPath(classPath, keyPath)), (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementPath path, ObjectGetOptions options)
     {
-        aivi((ManagementScope)null, path, options);
+        Initialize((ManagementScope)null, path, options);
     }
 
     public ManagementObjectWrapper4(ManagementScope scope, ManagementPath path)
     {
-        aivi(scope, path, (ObjectGetOptions)null);
+        Initialize(scope, path, (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementPath path)
     {
-        aivi((ManagementScope)null, path, (ObjectGetOptions)null);
+        Initialize((ManagementScope)null, path, (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
     {
-        aivi(scope, path, options);
+        Initialize(scope, path, options);
     }
 
     public ManagementObjectWrapper4(ManagementObject source)
     {
         aivf();
-        if (this.olg(source))
+        if (this.CheckIfProperClass(source))
         {
             lateBoundObject = source;
             systemProperties = new ObjectHolder(lateBoundObject);
@@ -221,7 +221,7 @@ internal sealed partial class ManagementObjectWrapper4 : Component
     public ManagementObjectWrapper4(ManagementBaseObject source)
     {
         aivf();
-        if (this.olg(source))
+        if (this.CheckIfProperClass(source))
         {
             embeddedObject = source;
             systemProperties = new ObjectHolder(source);
@@ -240,7 +240,7 @@ internal partial class ManagementObjectWrapper4
 
     private const string CreatedClassName = null;
 
-    private void aivi(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         aivf();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
@@ -259,8 +259,8 @@ internal partial class ManagementObjectWrapper4
         isEmbedded = false;
     }
 
-    private static string olg(System.Management.ManagementPath classPath, System.Management.ManagementPath keyPath)
+    private static string ConstructPath(System.Management.ManagementPath classPath, System.Management.ManagementPath keyPath)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "ClassPath", classPath, "Path", keyPath);
 
-    private bool olg(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }

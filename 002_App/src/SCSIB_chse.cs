@@ -34,43 +34,43 @@ internal sealed partial class ManagedObjectWrapper : Component
 
 	public ManagedObjectWrapper()
 	{
-		ajuu(null, null, null);
+		Initialize(null, null, null);
 	}
 
 	public ManagedObjectWrapper(ManagementPath path, ManagementPath o)
 	{
-		ajuu(null, new ManagementPath(vio(path, o)), null);
+		Initialize(null, new ManagementPath(ConstructPath(path, o)), null);
 	}
 
 	public ManagedObjectWrapper(ManagementScope scope, ManagementPath path, ManagementPath o)
 	{
-		ajuu(scope, new ManagementPath(vio(path, o)), null);
+		Initialize(scope, new ManagementPath(ConstructPath(path, o)), null);
 	}
 
 	public ManagedObjectWrapper(ManagementPath path, ObjectGetOptions options)
 	{
-		ajuu(null, path, options);
+		Initialize(null, path, options);
 	}
 
 	public ManagedObjectWrapper(ManagementScope scope, ManagementPath path)
 	{
-		ajuu(scope, path, null);
+		Initialize(scope, path, null);
 	}
 
 	public ManagedObjectWrapper(ManagementPath path)
 	{
-		ajuu(null, path, null);
+		Initialize(null, path, null);
 	}
 
 	public ManagedObjectWrapper(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
 	{
-		ajuu(scope, path, options);
+		Initialize(scope, path, options);
 	}
 
 	public ManagedObjectWrapper(ManagementObject theObject)
 	{
 		ajur();
-		if (!vio(theObject))
+		if (!CheckIfProperClass(theObject))
 		{
 			throw new ArgumentException(ResourceStrings.tds(114859914));
 		}
@@ -82,7 +82,7 @@ internal sealed partial class ManagedObjectWrapper : Component
 	public ManagedObjectWrapper(ManagementBaseObject theObject)
 	{
 		ajur();
-		if (!vio(theObject))
+		if (!CheckIfProperClass(theObject))
 		{
 			throw new ArgumentException(ResourceStrings.tds(114859914));
 		}
@@ -281,7 +281,7 @@ internal partial class ManagedObjectWrapper
 
 	private const string CreatedClassName = null;
 
-	private void ajuu(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
+	private void Initialize(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
 	{
 		ajur();
 		if (path != null && !WmiHelpers.IsClass(scope, path, options, CreatedClassName))
@@ -300,10 +300,10 @@ internal partial class ManagedObjectWrapper
 		this.isEmbedded = false;
 	}
 
-	private static string vio(ManagementPath path, ManagementPath o)
+	private static string ConstructPath(ManagementPath path, ManagementPath o)
 		=> WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path, "O", o);
 
-	private bool vio(ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+	private bool CheckIfProperClass(ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }
 
 internal struct ByteMemoryWrapper2

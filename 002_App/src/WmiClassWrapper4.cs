@@ -8,29 +8,29 @@ internal sealed partial class WmiClassWrapper4 : System.ComponentModel.Component
     private System.Management.ManagementBaseObject currentObject;
     private bool isEmbedded;
     public WmiClassWrapper4() {
-        this.aigs(((System.Management.ManagementScope)(null)), ((System.Management.ManagementPath)(null)), ((System.Management.ObjectGetOptions)(null)));
+        this.Initialize(((System.Management.ManagementScope)(null)), ((System.Management.ManagementPath)(null)), ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(string keyValue) {
-        this.aigs(((System.Management.ManagementScope)(null)), new System.Management.ManagementPath(this.kam(keyValue)), ((System.Management.ObjectGetOptions)(null)));
+        this.Initialize(((System.Management.ManagementScope)(null)), new System.Management.ManagementPath(this.ConstructPath(keyValue)), ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementScope scope, string keyValue) {
-        this.aigs(scope, new System.Management.ManagementPath(this.kam(keyValue)), ((System.Management.ObjectGetOptions)(null)));
+        this.Initialize(scope, new System.Management.ManagementPath(this.ConstructPath(keyValue)), ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.aigs(((System.Management.ManagementScope)(null)), path, getOptions);
+        this.Initialize(((System.Management.ManagementScope)(null)), path, getOptions);
     }
     public WmiClassWrapper4(System.Management.ManagementScope scope, System.Management.ManagementPath path) {
-        this.aigs(scope, path, ((System.Management.ObjectGetOptions)(null)));
+        this.Initialize(scope, path, ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementPath path) {
-        this.aigs(((System.Management.ManagementScope)(null)), path, ((System.Management.ObjectGetOptions)(null)));
+        this.Initialize(((System.Management.ManagementScope)(null)), path, ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementScope scope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.aigs(scope, path, getOptions);
+        this.Initialize(scope, path, getOptions);
     }
     public WmiClassWrapper4(System.Management.ManagementObject theObject) {
         this.kcv();
-        if ((this.kam(((System.Management.ManagementBaseObject)(theObject))) == true)) {
+        if ((this.CheckIfProperClass(((System.Management.ManagementBaseObject)(theObject))) == true)) {
             this.lateBoundObject = theObject;
             this.systemProperties = new WmiClassWrapper4.ExpandableObjectHolder(this.lateBoundObject);
             this.currentObject = this.lateBoundObject;
@@ -40,7 +40,7 @@ internal sealed partial class WmiClassWrapper4 : System.ComponentModel.Component
     }
     public WmiClassWrapper4(System.Management.ManagementBaseObject theObject) {
         this.kcv();
-        if ((this.kam(theObject) == true)) {
+        if ((this.CheckIfProperClass(theObject) == true)) {
             this.embeddedObject = theObject;
             this.systemProperties = new WmiClassWrapper4.ExpandableObjectHolder(theObject);
             this.currentObject = this.embeddedObject;
@@ -185,7 +185,7 @@ internal partial class WmiClassWrapper4
 
     private const string CreatedClassName = null;
 
-    private void aigs(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         kcv();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
@@ -204,8 +204,8 @@ internal partial class WmiClassWrapper4
         isEmbedded = false;
     }
 
-    private bool kam(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 
-    private string kam(string keyValue)
+    private string ConstructPath(string keyValue)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Value", keyValue);
 }

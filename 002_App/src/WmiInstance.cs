@@ -26,43 +26,43 @@ internal sealed partial class WmiInstance : Component
 
     public WmiInstance()
     {
-        aiyq((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
+        Initialize((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(string path)
     {
-        aiyq((System.Management.ManagementScope)null, new System.Management.ManagementPath(peq(path)), (System.Management.ObjectGetOptions)null);
+        Initialize((System.Management.ManagementScope)null, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementScope mgmtScope, string path)
     {
-        aiyq(mgmtScope, new System.Management.ManagementPath(peq(path)), (System.Management.ObjectGetOptions)null);
+        Initialize(mgmtScope, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        aiyq((System.Management.ManagementScope)null, path, getOptions);
+        Initialize((System.Management.ManagementScope)null, path, getOptions);
     }
 
     public WmiInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path)
     {
-        aiyq(mgmtScope, path, (System.Management.ObjectGetOptions)null);
+        Initialize(mgmtScope, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementPath path)
     {
-        aiyq((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
+        Initialize((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        aiyq(mgmtScope, path, getOptions);
+        Initialize(mgmtScope, path, getOptions);
     }
 
     public WmiInstance(System.Management.ManagementObject theObject)
     {
         aiyn();
-        if ((this.peq(theObject) == true))
+        if ((this.CheckIfProperClass(theObject) == true))
         {
             lateBoundObject = theObject;
             systemProperties = new EmbeddedObject(lateBoundObject);
@@ -77,7 +77,7 @@ internal sealed partial class WmiInstance : Component
     public WmiInstance(System.Management.ManagementBaseObject theObject)
     {
         aiyn();
-        if ((peq(theObject) == true))
+        if ((CheckIfProperClass(theObject) == true))
         {
             embeddedObject = theObject;
             systemProperties = new EmbeddedObject(theObject);
@@ -340,7 +340,7 @@ internal partial class WmiInstance
 
     private const string CreatedClassName = null;
 
-    private void aiyq(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         aiyn();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
@@ -359,8 +359,8 @@ internal partial class WmiInstance
         isEmbedded = false;
     }
 
-    private bool peq(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 
-    private static string peq(string path)
+    private static string ConstructPath(string path)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", path);
 }

@@ -13,14 +13,14 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
     public WmiObjectWrapper16()
     {
-        ahwv(null, null, null);
+        Initialize(null, null, null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
     /// <param name="keyPath">KeyPath.</param>
     public WmiObjectWrapper16(string keyPath)
     {
-        ahwv(null, new global::System.Management.ManagementPath(grs(keyPath)), null);
+        Initialize(null, new global::System.Management.ManagementPath(ConstructPath(keyPath)), null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -28,7 +28,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="path">Path.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementScope scope, string path)
     {
-        ahwv(scope, new global::System.Management.ManagementPath(grs(path)), null);
+        Initialize(scope, new global::System.Management.ManagementPath(ConstructPath(path)), null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -36,7 +36,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="getOptions">GetOptions.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementPath path, global::System.Management.ObjectGetOptions getOptions)
     {
-        ahwv(null, path, getOptions);
+        Initialize(null, path, getOptions);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -44,14 +44,14 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="path">Path.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementScope scope, global::System.Management.ManagementPath path)
     {
-        ahwv(scope, path, null);
+        Initialize(scope, path, null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
     /// <param name="path">Path.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementPath path)
     {
-        ahwv(null, path, null);
+        Initialize(null, path, null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -60,7 +60,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="getOptions">GetOptions.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementScope scope, global::System.Management.ManagementPath path, global::System.Management.ObjectGetOptions getOptions)
     {
-        ahwv(scope, path, getOptions);
+        Initialize(scope, path, getOptions);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -68,7 +68,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     public WmiObjectWrapper16(global::System.Management.ManagementObject theObject)
     {
         gsc();
-        if (grs(theObject))
+        if (CheckIfProperClass(theObject))
         {
             lateBoundObject = theObject;
             systemProperties = new EmbeddedWmiObject(lateBoundObject);
@@ -85,7 +85,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     public WmiObjectWrapper16(global::System.Management.ManagementBaseObject theObject)
     {
         gsc();
-        if (grs(theObject))
+        if (CheckIfProperClass(theObject))
         {
             embeddedObject = theObject;
             systemProperties = new EmbeddedWmiObject(theObject);
@@ -342,7 +342,7 @@ internal partial class WmiObjectWrapper16
 
     private const string CreatedClassName = null;
 
-    private void ahwv(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         gsc();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
@@ -361,8 +361,8 @@ internal partial class WmiObjectWrapper16
         isEmbedded = false;
     }
 
-    private bool grs(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 
-    private static string grs(string keyPath)
+    private static string ConstructPath(string keyPath)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "Path", keyPath);
 }

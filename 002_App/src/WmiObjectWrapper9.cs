@@ -17,43 +17,43 @@ internal sealed partial class WmiObjectWrapper9 : Component
 
     public WmiObjectWrapper9()
     {
-        ajqb(null, null, null);
+        Initialize(null, null, null);
     }
 
     public WmiObjectWrapper9(string path)
     {
-        ajqb(null, new ManagementPath(syt(path)), null);
+        Initialize(null, new ManagementPath(ConstructPath(path)), null);
     }
 
     public WmiObjectWrapper9(ManagementScope mgmtScope, string path)
     {
-        ajqb(mgmtScope, new ManagementPath(syt(path)), null);
+        Initialize(mgmtScope, new ManagementPath(ConstructPath(path)), null);
     }
 
     public WmiObjectWrapper9(ManagementPath path, ObjectGetOptions getOptions)
     {
-        ajqb(null, path, getOptions);
+        Initialize(null, path, getOptions);
     }
 
     public WmiObjectWrapper9(ManagementScope mgmtScope, ManagementPath path)
     {
-        ajqb(mgmtScope, path, null);
+        Initialize(mgmtScope, path, null);
     }
 
     public WmiObjectWrapper9(ManagementPath path)
     {
-        ajqb(null, path, null);
+        Initialize(null, path, null);
     }
 
     public WmiObjectWrapper9(ManagementScope mgmtScope, ManagementPath path, ObjectGetOptions getOptions)
     {
-        ajqb(mgmtScope, path, getOptions);
+        Initialize(mgmtScope, path, getOptions);
     }
 
     public WmiObjectWrapper9(ManagementObject theObject)
     {
         ajqf();
-        if (syt(theObject))
+        if (CheckIfProperClass(theObject))
         {
             lateBoundObject = theObject;
             systemProperties = new WmiPropertyBag(lateBoundObject);
@@ -66,7 +66,7 @@ internal sealed partial class WmiObjectWrapper9 : Component
     public WmiObjectWrapper9(ManagementBaseObject theObject)
     {
         ajqf();
-        if (syt(theObject))
+        if (CheckIfProperClass(theObject))
         {
             embeddedObject = theObject;
             systemProperties = new WmiPropertyBag(theObject);
@@ -246,7 +246,7 @@ internal partial class WmiObjectWrapper9
 
     internal const string CreatedClassName = "Msvm_EthernetPortAllocationSettingData";
 
-    private void ajqb(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         ajqf();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
@@ -265,9 +265,9 @@ internal partial class WmiObjectWrapper9
         isEmbedded = false;
     }
 
-    private bool syt(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 
-    private static string syt(string path)
+    private static string ConstructPath(string path)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", path);
 
     public System.Management.ManagementBaseObject LateBoundObject => currentObject;

@@ -17,43 +17,43 @@ internal sealed partial class WmiRelationshipWrapper : Component
 
     public WmiRelationshipWrapper()
     {
-        ajqo(null, null, null);
+        Initialize(null, null, null);
     }
 
     public WmiRelationshipWrapper(ManagementPath firstKey, ManagementPath secondKey)
     {
-        ajqo(null, new ManagementPath(tcr(firstKey, secondKey)), null);
+        Initialize(null, new ManagementPath(ConstructPath(firstKey, secondKey)), null);
     }
 
     public WmiRelationshipWrapper(ManagementScope mgmtScope, ManagementPath firstKey, ManagementPath secondKey)
     {
-        ajqo(mgmtScope, new ManagementPath(tcr(firstKey, secondKey)), null);
+        Initialize(mgmtScope, new ManagementPath(ConstructPath(firstKey, secondKey)), null);
     }
 
     public WmiRelationshipWrapper(ManagementPath? path, ObjectGetOptions? getOptions)
     {
-        ajqo(null, path, getOptions);
+        Initialize(null, path, getOptions);
     }
 
     public WmiRelationshipWrapper(ManagementScope mgmtScope, ManagementPath? path)
     {
-        ajqo(mgmtScope, path, null);
+        Initialize(mgmtScope, path, null);
     }
 
     public WmiRelationshipWrapper(ManagementPath? path)
     {
-        ajqo(null, path, null);
+        Initialize(null, path, null);
     }
 
     public WmiRelationshipWrapper(ManagementScope mgmtScope, ManagementPath path, ObjectGetOptions? getOptions)
     {
-        ajqo(mgmtScope, path, getOptions);
+        Initialize(mgmtScope, path, getOptions);
     }
 
     public WmiRelationshipWrapper(ManagementObject theObject)
     {
         ajql();
-        if (tcr(theObject))
+        if (CheckIfProperClass(theObject))
         {
             privateLateBoundObject = theObject;
             systemProperties = new RelationshipPropertyBag(privateLateBoundObject);
@@ -67,7 +67,7 @@ internal sealed partial class WmiRelationshipWrapper : Component
     public WmiRelationshipWrapper(ManagementBaseObject theObject)
     {
         ajql();
-        if (tcr(theObject))
+        if (CheckIfProperClass(theObject))
         {
             embeddedObject = theObject;
             systemProperties = new RelationshipPropertyBag(theObject);
@@ -248,7 +248,7 @@ internal partial class WmiRelationshipWrapper
 
     private const string CreatedClassName = null;
 
-    private void ajqo(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         ajql();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
@@ -267,8 +267,8 @@ internal partial class WmiRelationshipWrapper
         isEmbedded = false;
     }
 
-    private static string tcr(System.Management.ManagementPath firstKey, System.Management.ManagementPath secondKey)
+    private static string ConstructPath(System.Management.ManagementPath firstKey, System.Management.ManagementPath secondKey)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "FirstKey", firstKey, "SecondKey", secondKey);
 
-    private bool tcr(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 }

@@ -26,43 +26,43 @@ internal sealed partial class WmiServiceInstance : Component
 
     public WmiServiceInstance()
     {
-        aizl((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
+        Initialize((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(string path)
     {
-        aizl((System.Management.ManagementScope)null, new System.Management.ManagementPath(phj(path)), (System.Management.ObjectGetOptions)null);
+        Initialize((System.Management.ManagementScope)null, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementScope mgmtScope, string path)
     {
-        aizl(mgmtScope, new System.Management.ManagementPath(phj(path)), (System.Management.ObjectGetOptions)null);
+        Initialize(mgmtScope, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        aizl((System.Management.ManagementScope)null, path, getOptions);
+        Initialize((System.Management.ManagementScope)null, path, getOptions);
     }
 
     public WmiServiceInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path)
     {
-        aizl(mgmtScope, path, (System.Management.ObjectGetOptions)null);
+        Initialize(mgmtScope, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementPath path)
     {
-        aizl((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
+        Initialize((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        aizl(mgmtScope, path, getOptions);
+        Initialize(mgmtScope, path, getOptions);
     }
 
     public WmiServiceInstance(System.Management.ManagementObject theObject)
     {
         aizi();
-        if ((this.phj(theObject) == true))
+        if ((this.CheckIfProperClass(theObject) == true))
         {
             lateBoundObject = theObject;
             systemProperties = new ServiceProperties(lateBoundObject);
@@ -77,7 +77,7 @@ internal sealed partial class WmiServiceInstance : Component
     public WmiServiceInstance(System.Management.ManagementBaseObject theObject)
     {
         aizi();
-        if ((phj(theObject) == true))
+        if ((CheckIfProperClass(theObject) == true))
         {
             embeddedObject = theObject;
             systemProperties = new ServiceProperties(theObject);
@@ -341,7 +341,7 @@ internal partial class WmiServiceInstance
 
     internal const string CreatedClassName = "Msvm_GuestServiceInterfaceComponentSettingData";
 
-    private void aizl(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         aizi();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
@@ -360,9 +360,9 @@ internal partial class WmiServiceInstance
         isEmbedded = false;
     }
 
-    private bool phj(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 
-    private static string phj(string path)
+    private static string ConstructPath(string path)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", path);
 
     public System.Management.ManagementBaseObject afef => currentObject;

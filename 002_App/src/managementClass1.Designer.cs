@@ -30,7 +30,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///Initializes a new instance of the <see cref='ManagementObjectComponent'/> class.
     ///</summary>
     public ManagementObjectComponent() {
-        this.ahob(null, null, null);
+        this.Initialize(null, null, null);
     }
 
     ///<summary>
@@ -38,7 +38,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='key'>Key of the object</param>
     public ManagementObjectComponent(string key) {
-        this.ahob(null, new System.Management.ManagementPath(eda(key)), null);
+        this.Initialize(null, new System.Management.ManagementPath(ConstructPath(key)), null);
     }
 
     ///<summary>
@@ -47,7 +47,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='mgmtScope'>The management scope</param>
     ///<param name='key'>Key of the object</param>
     public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, string key) {
-        this.ahob(mgmtScope, new System.Management.ManagementPath(eda(key)), null);
+        this.Initialize(mgmtScope, new System.Management.ManagementPath(ConstructPath(key)), null);
     }
 
     ///<summary>
@@ -56,7 +56,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='path'>ManagementPath of the object</param>
     ///<param name='getOptions'>ObjectGetOptions for the object. Specifying getOptions will override any autocommit semantics.</param>
     public ManagementObjectComponent(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.ahob(null, path, getOptions);
+        this.Initialize(null, path, getOptions);
     }
 
     ///<summary>
@@ -65,7 +65,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='mgmtScope'>The management scope</param>
     ///<param name='path'>ManagementPath of the object</param>
     public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path) {
-        this.ahob(mgmtScope, path, null);
+        this.Initialize(mgmtScope, path, null);
     }
 
     ///<summary>
@@ -73,7 +73,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='path'>ManagementPath of the object</param>
     public ManagementObjectComponent(System.Management.ManagementPath path) {
-        this.ahob(null, path, null);
+        this.Initialize(null, path, null);
     }
 
     ///<summary>
@@ -83,7 +83,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='path'>ManagementPath of the object</param>
     ///<param name='getOptions'>ObjectGetOptions for the object. Specifying getOptions will override any autocommit semantics.</param>
     public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.ahob(mgmtScope, path, getOptions);
+        this.Initialize(mgmtScope, path, getOptions);
     }
 
     ///<summary>
@@ -92,7 +92,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='theObject'>The ManagementObject to create object from</param>
     public ManagementObjectComponent(System.Management.ManagementObject theObject) {
         this.ahny();
-        if (this.eda(theObject)) {
+        if (this.CheckIfProperClass(theObject)) {
             this.lateBoundObject = theObject;
             this.systemProperties = new ObjectHolder(this.lateBoundObject);
             this.currentObject = this.lateBoundObject;
@@ -108,7 +108,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='theObject'>The ManagementBaseObject to create object from</param>
     public ManagementObjectComponent(System.Management.ManagementBaseObject theObject) {
         this.ahny();
-        if (this.eda(theObject)) {
+        if (this.CheckIfProperClass(theObject)) {
             this.embeddedObject = theObject;
             this.systemProperties = new ObjectHolder(this.embeddedObject);
             this.currentObject = this.embeddedObject;
@@ -354,7 +354,7 @@ internal partial class ManagementObjectComponent
         isEmbedded = false;
     }
 
-    private void ahob(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
         ahny();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, className))
@@ -367,9 +367,9 @@ internal partial class ManagementObjectComponent
         this.currentObject = this.lateBoundObject;
     }
 
-    private bool eda(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, className);
+    private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, className);
 
-    private static string eda(string key)
+    private static string ConstructPath(string key)
         => WmiHelpers.KeyPath(wmiNamespace + ":" + className, "DeviceID", key);
 
     public System.Management.ManagementBaseObject LateBoundObject => currentObject;
