@@ -21,7 +21,7 @@ namespace App.Dialogs
                 return;
             }
 
-            foreach (var item in akdr())
+            foreach (var item in GetSelectedDevices())
             {
                 var context = new MountContext2();
                 context.Disk = item;
@@ -79,7 +79,7 @@ namespace App.Dialogs
 
                                     await FveNative.RunFveToolAsync(volume);
 
-                                    ygm();
+                                    SignalListRefresh();
                                 }
                             }
                             catch (Exception ex)
@@ -135,7 +135,7 @@ namespace App.Dialogs
                 return;
             }
 
-            foreach (var item in akdr())
+            foreach (var item in GetSelectedDevices())
             {
                 Monitor.Enter(item);
 
@@ -145,7 +145,7 @@ namespace App.Dialogs
                     {
                         using AsyncMessageBox messageBox = new(this, ResourceStrings.tds(114904769));
 
-                        ygm();
+                        SignalListRefresh();
 
                         await DiskMountTasks.RefreshDiskDeviceVolumeInfoAsync(item.DevicePath);
                     }
@@ -196,7 +196,7 @@ namespace App.Dialogs
 
             try
             {
-                await ygb();
+                await RescanAndReloadAsync();
             }
             finally
             {
@@ -223,7 +223,7 @@ namespace App.Dialogs
                 }
 
                 // ??= builds each delegate once and reuses it afterwards.
-                await ygb(DelegateCache.zif ??= PredicateCache.Instance.zip, (IDisposableChildren?)null);
+                await RunHostGeneratorAsync(DelegateCache.zif ??= PredicateCache.Instance.zip, (IDisposableChildren?)null);
             }
             catch (Exception ex)
             {

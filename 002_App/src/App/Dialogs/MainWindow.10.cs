@@ -46,7 +46,7 @@ namespace App.Dialogs
                         // FakeMBR ends up true if either the saved FakeMBR or the
                         // FakeDiskSignatureIfZero flag is set.
                         host.SetFakeDiskSignature(item.FakeMBR || (item.Flags & DeviceFlags.FakeDiskSignatureIfZero) == DeviceFlags.FakeDiskSignatureIfZero);
-                        ygb(host);
+                        QueueForSelection(host);
                     }
                 }
                 catch (Exception ex)

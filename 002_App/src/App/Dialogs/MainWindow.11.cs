@@ -274,19 +274,19 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         // After a failed detach, the window stays open and is restored instead of closing.
         if (cancelled)
         {
-            akdz(false);
-            ygm();
+            isBusy = false;
+            SignalListRefresh();
             return;
         }
 
         // The pending task is signalled and awaited so that it finishes before the window closes.
         if (backgroundTask != null)
         {
-            akdo().Set();
+            refreshEvent.Set();
             await backgroundTask;
         }
 
-        akea(true);
+        isClosing = true;
         Close();
     }
 
@@ -317,7 +317,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
             foreach (var current in hosts)
             {
-                Settings.window.akdn().Enqueue(current);
+                Settings.window.pendingItems.Enqueue(current);
                 Settings.window.OnRefreshRequested(current);
 
                 // Only the first volume on the disk is considered.

@@ -322,7 +322,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 						mountResult.sectorSize = mountDialog.GetSizeValue();
 						mountResult.isReadOnly = mountDialog.GetRememberSettings();
 						mountResult.isRemovable = mountDialog.GetStartupMountChecked();
-						mountTask = mainWindow.ygb(new Func<MainForm2, CancellationToken, Action<string>, IEnumerable<VirtualDiskHost>>(mountResult.yqn), null).GetAwaiter();
+						mountTask = mainWindow.RunHostGeneratorAsync(new Func<MainForm2, CancellationToken, Action<string>, IEnumerable<VirtualDiskHost>>(mountResult.yqn), null).GetAwaiter();
 						if (!mountTask.IsCompleted)
 						{
 							num3 = (State = 4);
@@ -553,7 +553,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 							{
 								// The list is taken once. Items then run one at a time, each
 								// awaited before the next starts.
-								tasks = mainWindow.akdr();
+								tasks = mainWindow.GetSelectedDevices();
 								index = 0;
 							}
 							else
@@ -608,7 +608,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					// This runs on completion and on failure, but not while suspended.
 					if (num < 0)
 					{
-						mainWindow.ygm();
+						mainWindow.SignalListRefresh();
 					}
 				}
 			}
@@ -778,7 +778,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					}
 				}
 				// This runs after all resources are released, whether the work succeeded or not.
-				mainWindow.ygm();
+				mainWindow.SignalListRefresh();
 			}
 			catch (Exception exception)
 			{

@@ -51,7 +51,7 @@ namespace App.Dialogs
             }
             finally
             {
-                ygm();
+                SignalListRefresh();
             }
 
             try
@@ -73,7 +73,7 @@ namespace App.Dialogs
             }
             finally
             {
-                ygm();
+                SignalListRefresh();
             }
         }
 
@@ -88,7 +88,7 @@ namespace App.Dialogs
             }
             finally
             {
-                ygm();
+                SignalListRefresh();
             }
         }
 

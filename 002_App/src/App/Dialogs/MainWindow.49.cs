@@ -65,7 +65,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 // resuming". The item list is built only on the first entry, never on a resume.
                 if ((uint)num > 4u)
                 {
-                    IEnumerable<MountedDiskStateView> views = owner.akds();
+                    IEnumerable<MountedDiskStateView> views = owner.EnumerateSelectedDevices();
                     Items = GetEncryptableVolumes(views)
                         .ToArray();
                     ItemIndex = 0;

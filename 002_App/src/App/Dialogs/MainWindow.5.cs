@@ -66,7 +66,7 @@ namespace App.Dialogs
                 {
                     using (var messageBox = new ImDialogs::AsyncMessageBox(this, ResourceStrings.tds(114904769)))
                     {
-                        foreach (var disk in akdr())
+                        foreach (var disk in GetSelectedDevices())
                         {
                             var request = new ReadOnlyRequest();
                             request.flagClosure = state;
@@ -82,7 +82,7 @@ namespace App.Dialogs
                             {
                                 // errorMessage is still null when the call throws, so the fallback
                                 // text is what gets reported.
-                                ygb(request.disk, errorMessage ?? ResourceStrings.tds(114919114));
+                                ShowDiskWarning(request.disk, errorMessage ?? ResourceStrings.tds(114919114));
                             }
                         }
                     }
@@ -98,7 +98,7 @@ namespace App.Dialogs
             finally
             {
                 IsEnabled = true;
-                ygm();
+                SignalListRefresh();
             }
         }
         #endregion
@@ -238,8 +238,8 @@ namespace App.Dialogs
                     host.SetDeviceFlags(DeviceFlags.None);
                     host.SetService(service);
                     host.SetFakeDiskSignature(false);
-                    ygb(host);
-                    ygc(host);
+                    QueueForSelection(host);
+                    SelectHost(host);
                 }
             }
         }

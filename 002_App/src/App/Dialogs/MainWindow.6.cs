@@ -16,7 +16,7 @@ namespace App.Dialogs
             {
                 var holder = new DiskArrayHolder();
 
-                holder.disks = GetEncryptableVolumes(akds()).ToArray();
+                holder.disks = GetEncryptableVolumes(EnumerateSelectedDevices()).ToArray();
 
                 string paths = await Task.Run(holder.BuildPathText);
 
@@ -53,7 +53,7 @@ namespace App.Dialogs
             }
             finally
             {
-                ygm();
+                SignalListRefresh();
             }
         }
 
@@ -80,7 +80,7 @@ namespace App.Dialogs
 
                 for (; ; )
                 {
-                    await akdo().WaitAsync();
+                    await refreshEvent.WaitAsync();
 
                     if (isClosing)
                     {
@@ -123,7 +123,7 @@ namespace App.Dialogs
             }
             finally
             {
-                ygm();
+                SignalListRefresh();
             }
         }
 
@@ -144,7 +144,7 @@ namespace App.Dialogs
 
             VirtualDiskHost mounted = null;
 
-            while (akdn().TryDequeue(out var host))
+            while (pendingItems.TryDequeue(out var host))
             {
                 DiskMountTasks.AddHost(host);
                 hosts.Add(host);
@@ -161,7 +161,7 @@ namespace App.Dialogs
             }
 
             // The disks that were selected and are still there stay selected.
-            var selected = akds().Select(view => view.DevicePath).ToList();
+            var selected = EnumerateSelectedDevices().Select(view => view.DevicePath).ToList();
 
             MountedImagesList.ItemsSource = items;
 
@@ -172,7 +172,7 @@ namespace App.Dialogs
 
             if (mounted != null)
             {
-                ygc(mounted);
+                SelectHost(mounted);
             }
 
             ProgressBar.IsIndeterminate = false;

@@ -64,7 +64,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                     // on first entry. Resumed states 0 to 2 skip this and reuse the saved array.
                     if ((uint)state > 2u)
                     {
-                        IEnumerable<ManagementObjectComponent> components = GetEncryptableVolumes(window.akds());
+                        IEnumerable<ManagementObjectComponent> components = GetEncryptableVolumes(window.EnumerateSelectedDevices());
 
                         // The selection is copied to an array, so changes to the list while
                         // awaiting do not affect the loop. With nothing selected the loop never
@@ -190,8 +190,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                             if ((uint)result == 0u)
                             {
-                                // ygm runs only after success, before the message box.
-                                window.ygm();
+                                // SignalListRefresh runs only after success, before the message box.
+                                window.SignalListRefresh();
                                 MessageBox.Show(window, ResourceStrings.tds(114919421), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             }
                             else

@@ -377,8 +377,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 					// With no matching parent handle, the entry is still added to the top-level
 					// list.
 					diskHandle?.Children.Add(diskHost);
-					ygb(diskHost);
-					ygc(diskHost);
+					QueueForSelection(diskHost);
+					SelectHost(diskHost);
 				}
 			}
 			catch (Exception ex)
@@ -468,7 +468,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		host.SetAccess(access);
 		host.SetService(service);
 		parent?.Children.Add(host);
-		ygb(host);
+		QueueForSelection(host);
 
 		return [];
 	}

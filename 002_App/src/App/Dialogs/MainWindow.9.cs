@@ -137,7 +137,7 @@ namespace App.Dialogs
 
                 Trace.WriteLine(ResourceStrings.tds(114930814) + ServiceName + ResourceStrings.tds(114928464));
 
-                Owner.ygm();
+                Owner.SignalListRefresh();
                 // Callback is optional.
                 Callback?.Invoke();
             }

@@ -69,7 +69,7 @@ partial class MainWindow
 
 	// MenuItem11, behind the licence check: MenuItem30's refresh (the adapter's rescan, then the
 	// list reload), awaited.
-	private async Task ygb()
+	private async Task RescanAndReloadAsync()
 	{
 		try
 		{
@@ -77,7 +77,7 @@ partial class MainWindow
 		}
 		finally
 		{
-			ygm();
+			SignalListRefresh();
 		}
 	}
 
@@ -222,7 +222,7 @@ partial class MainWindow
 
 	// Runs a host generator in the background with a progress box that can stop it.
 	[AsyncStateMachine(typeof(ServiceRunStateMachine))]
-	private Task ygb(Func<MainForm2, CancellationToken, Action<string>, IEnumerable<VirtualDiskHost>> generator, IDisposableChildren callback)
+	private Task RunHostGeneratorAsync(Func<MainForm2, CancellationToken, Action<string>, IEnumerable<VirtualDiskHost>> generator, IDisposableChildren callback)
 	{
 		ServiceRunStateMachine stateMachine = default(ServiceRunStateMachine);
 		stateMachine.Builder = AsyncTaskMethodBuilder.Create();

@@ -46,7 +46,7 @@ partial class MainWindow
 			e.Cancel = true;
 			if (!isBusy)
 			{
-				akdz(true);
+				isBusy = true;
 				_ = CloseWindowAsync();
 			}
 		}
@@ -58,35 +58,15 @@ partial class MainWindow
 		base.OnClosing(e);
 	}
 
-	private ConcurrentQueue<VirtualDiskHost> akdn()
-	{
-		return pendingItems;
-	}
-
-	private EventWaitHandle akdo()
-	{
-		return refreshEvent;
-	}
-
-	private void akdz(bool value)
-	{
-		isBusy = value;
-	}
-
-	private void akea(bool value)
-	{
-		isClosing = value;
-	}
-
 	// The disks selected in the list.
-	private IEnumerable<MountedDiskStateView> akds()
+	private IEnumerable<MountedDiskStateView> EnumerateSelectedDevices()
 	{
 		return MountedImagesList.SelectedItems.OfType<MountedDiskStateView>();
 	}
 
-	private MountedDiskStateView[] akdr()
+	private MountedDiskStateView[] GetSelectedDevices()
 	{
-		return akds().ToArray();
+		return EnumerateSelectedDevices().ToArray();
 	}
 
 	// All the disks in the list.
@@ -96,21 +76,16 @@ partial class MainWindow
 	}
 
 	// After a change the list is loaded again: the refresh loop waits on this event.
-	private void ygm()
+	private void SignalListRefresh()
 	{
-		akdo().Set();
-	}
-
-	private void RefreshAfterRemoval()
-	{
-		ygm();
+		refreshEvent.Set();
 	}
 
 	// A host that this window mounted waits in the queue until the list is loaded again.
-	private void ygb(VirtualDiskHost host)
+	private void QueueForSelection(VirtualDiskHost host)
 	{
-		akdn().Enqueue(host);
-		ygm();
+		pendingItems.Enqueue(host);
+		SignalListRefresh();
 	}
 
 	// The encryptable volumes on the given disks.
@@ -124,21 +99,15 @@ partial class MainWindow
 			select encryptable;
 	}
 
-	private void ygc(VirtualDiskHost host)
+	private void SelectHost(VirtualDiskHost host)
 	{
 		MountedImagesList.SelectedItem = GetMountedDevices().FirstOrDefault(view => view.ServiceListItem == host);
 	}
 
 	// A disk whose access mode could not be changed.
-	private void ygb(MountedDiskStateView disk, string message)
+	private void ShowDiskWarning(MountedDiskStateView disk, string message)
 	{
 		MessageBox.Show(this, message, disk.DevicePath, MessageBoxButton.OK, MessageBoxImage.Warning);
-	}
-
-	// The list is loaded again, from the window's thread.
-	private void ygj()
-	{
-		ygm();
 	}
 
 	// The licensed job of MenuItem15 and ActionButton04: no surviving job fits it (README).
@@ -157,7 +126,7 @@ partial class MainWindow
 	{
 		var holder = new DiskHolder3();
 		holder.disk = source;
-		return ygb(holder.CreateHosts, null);
+		return RunHostGeneratorAsync(holder.CreateHosts, null);
 	}
 
 	// The sessions of the hosts that this program has mounted.

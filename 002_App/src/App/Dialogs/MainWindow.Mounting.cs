@@ -59,7 +59,7 @@ partial class MainWindow
         {
             // This runs even when a removal throws partway through the loop, so the list always
             // reflects the devices that were actually removed.
-            RefreshAfterRemoval();
+            SignalListRefresh();
         }
     }
 

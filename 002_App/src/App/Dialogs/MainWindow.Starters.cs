@@ -45,7 +45,7 @@ partial class MainWindow
 	// listed; the chosen ones are mounted with the chosen access.
 	private async void MountShadowCopies()
 	{
-		var entry = new VmEntryClosure { disk = akds().FirstOrDefault(), window = this };
+		var entry = new VmEntryClosure { disk = EnumerateSelectedDevices().FirstOrDefault(), window = this };
 
 		if (entry.disk?.Volumes == null)
 		{
@@ -103,7 +103,7 @@ partial class MainWindow
 		}
 		finally
 		{
-			ygm();
+			SignalListRefresh();
 		}
 	}
 
@@ -113,7 +113,7 @@ partial class MainWindow
 	// The dialog that chose the machine's settings is lost: the prepared defaults are taken.
 	private async void RunVirtualMachine()
 	{
-		var context = new MountContext { Owner = this, Disk = akds().FirstOrDefault() };
+		var context = new MountContext { Owner = this, Disk = EnumerateSelectedDevices().FirstOrDefault() };
 
 		if (context.Disk == null)
 		{
@@ -186,7 +186,7 @@ partial class MainWindow
 		}
 		finally
 		{
-			ygm();
+			SignalListRefresh();
 		}
 	}
 

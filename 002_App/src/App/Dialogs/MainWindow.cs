@@ -93,7 +93,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 	{
 		try
 		{
-			var disks = akdr();
+			var disks = GetSelectedDevices();
 			var dialog = CreateOwnedDialog<LorreVan.Utils.ViewClass.VMItem>();
 			dialog.SetItems(new SortableBindingList<LorreVan.Utils.ViewClass.VMItem>(await Task.Run(ListVirtualMachines)));
 
@@ -107,7 +107,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 		}
 		finally
 		{
-			ygj();
+			SignalListRefresh();
 		}
 	}
 
@@ -118,7 +118,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
 	private void OnCommandInvoked(object sender)
 	{
-		ygm();
+		SignalListRefresh();
 	}
 
 	[DebuggerHidden]
@@ -129,12 +129,12 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
 	private void OnRefreshRequested(object sender)
 	{
-		ygm();
+		SignalListRefresh();
 	}
 
 	private void DispatchRefresh(object sender)
 	{
-		base.Dispatcher.InvokeAsync((Action)ygj);
+		base.Dispatcher.InvokeAsync(SignalListRefresh);
 	}
 
 	private Task ShowDialogAsync(VirtualDiskHost host)
@@ -150,12 +150,12 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
 	private void OnLoadedRefresh(object sender, EventArgs e)
 	{
-		ygm();
+		SignalListRefresh();
 	}
 
 	private void OnClosedRefresh(object sender, EventArgs e)
 	{
-		ygm();
+		SignalListRefresh();
 	}
 
 	[StructLayout(LayoutKind.Auto)]
