@@ -16,7 +16,7 @@ using DiscUtils.Vhdx;
 
 /// <summary>
 /// Fields and enumerator members of the iterators and async state machines whose MoveNext
-/// stands in DiskImageHelpers.2.cs.
+/// stands in DiskImageHelpers.StateMachines.cs.
 /// </summary>
 internal static partial class DiskImageHelpers
 {

@@ -18,7 +18,7 @@ using DiscUtils.Streams;
 
 /// <summary>
 /// The start methods and state of the iterators and async methods whose bodies stand in
-/// DiskImageHelpers.2.cs.
+/// DiskImageHelpers.StateMachines.cs.
 /// </summary>
 internal static partial class DiskImageHelpers
 {
