@@ -29,42 +29,42 @@ internal sealed partial class DiskObject : Component
 
 	public DiskObject()
 	{
-		this.Initialize(null, null, null);
+		this.InitializeObject(null, null, null);
 	}
 
 	public DiskObject(string a)
 	{
-		this.Initialize(null, new global::System.Management.ManagementPath(this.ConstructPath(a)), null);
+		this.InitializeObject(null, new global::System.Management.ManagementPath(this.ConstructPath(a)), null);
 	}
 
 	public DiskObject(global::System.Management.ManagementScope a, string e)
 	{
-		this.Initialize(a, new global::System.Management.ManagementPath(this.ConstructPath(e)), null);
+		this.InitializeObject(a, new global::System.Management.ManagementPath(this.ConstructPath(e)), null);
 	}
 
 	public DiskObject(global::System.Management.ManagementPath a, global::System.Management.ObjectGetOptions e)
 	{
-		this.Initialize(null, a, e);
+		this.InitializeObject(null, a, e);
 	}
 
 	public DiskObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e)
 	{
-		this.Initialize(a, e, null);
+		this.InitializeObject(a, e, null);
 	}
 
 	public DiskObject(global::System.Management.ManagementPath a)
 	{
-		this.Initialize(null, a, null);
+		this.InitializeObject(null, a, null);
 	}
 
 	public DiskObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
 	{
-		this.Initialize(a, e, @as);
+		this.InitializeObject(a, e, @as);
 	}
 
 	public DiskObject(global::System.Management.ManagementObject a)
 	{
-		this.aifm();
+		this.Initialize();
 		if (!this.CheckIfProperClass((global::System.Management.ManagementBaseObject)a))
 		{
 			throw new ArgumentException();
@@ -76,7 +76,7 @@ internal sealed partial class DiskObject : Component
 
 	public DiskObject(global::System.Management.ManagementBaseObject a)
 	{
-		this.aifm();
+		this.Initialize();
 		if (!this.CheckIfProperClass(a))
 		{
 			throw new ArgumentException();
@@ -288,9 +288,9 @@ internal sealed partial class DiskObject : Component
 	/// </summary>
 	public string adlg => (string)this.currentObject["DeviceID"];
 
-	private void Initialize(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
+	private void InitializeObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
 	{
-		this.aifm();
+		this.Initialize();
 		if (e != null && !WmiHelpers.IsClass(a, e, @as, CreatedClassName))
 		{
 			throw new ArgumentException();
@@ -300,7 +300,7 @@ internal sealed partial class DiskObject : Component
 		this.currentObject = this.lateBoundObject;
 	}
 
-	private void aifm()
+	private void Initialize()
 	{
 		this.autoCommit = true;
 		this.isEmbedded = false;

@@ -172,42 +172,42 @@ internal sealed partial class ManagementObjectWrapper4 : Component
 
     public ManagementObjectWrapper4()
     {
-        Initialize((ManagementScope)null, (ManagementPath)null, (ObjectGetOptions)null);
+        InitializeObject((ManagementScope)null, (ManagementPath)null, (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementPath classPath, ManagementPath keyPath)
     {
-        Initialize((ManagementScope)null, new ManagementPath(ConstructPath(classPath, keyPath)), (ObjectGetOptions)null);
+        InitializeObject((ManagementScope)null, new ManagementPath(ConstructPath(classPath, keyPath)), (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementScope scope, ManagementPath classPath, ManagementPath keyPath)
     {
-        Initialize(scope, new ManagementPath(ConstructPath(classPath, keyPath)), (ObjectGetOptions)null);
+        InitializeObject(scope, new ManagementPath(ConstructPath(classPath, keyPath)), (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementPath path, ObjectGetOptions options)
     {
-        Initialize((ManagementScope)null, path, options);
+        InitializeObject((ManagementScope)null, path, options);
     }
 
     public ManagementObjectWrapper4(ManagementScope scope, ManagementPath path)
     {
-        Initialize(scope, path, (ObjectGetOptions)null);
+        InitializeObject(scope, path, (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementPath path)
     {
-        Initialize((ManagementScope)null, path, (ObjectGetOptions)null);
+        InitializeObject((ManagementScope)null, path, (ObjectGetOptions)null);
     }
 
     public ManagementObjectWrapper4(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
     {
-        Initialize(scope, path, options);
+        InitializeObject(scope, path, options);
     }
 
     public ManagementObjectWrapper4(ManagementObject source)
     {
-        aivf();
+        Initialize();
         if (this.CheckIfProperClass(source))
         {
             lateBoundObject = source;
@@ -220,7 +220,7 @@ internal sealed partial class ManagementObjectWrapper4 : Component
 
     public ManagementObjectWrapper4(ManagementBaseObject source)
     {
-        aivf();
+        Initialize();
         if (this.CheckIfProperClass(source))
         {
             embeddedObject = source;
@@ -240,9 +240,9 @@ internal partial class ManagementObjectWrapper4
 
     private const string CreatedClassName = null;
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        aivf();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
             throw new ArgumentException(ResourceStrings.tds(114859914));
@@ -253,7 +253,7 @@ internal partial class ManagementObjectWrapper4
         currentObject = lateBoundObject;
     }
 
-    private void aivf()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;

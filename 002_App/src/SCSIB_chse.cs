@@ -34,42 +34,42 @@ internal sealed partial class ManagedObjectWrapper : Component
 
 	public ManagedObjectWrapper()
 	{
-		Initialize(null, null, null);
+		InitializeObject(null, null, null);
 	}
 
 	public ManagedObjectWrapper(ManagementPath path, ManagementPath o)
 	{
-		Initialize(null, new ManagementPath(ConstructPath(path, o)), null);
+		InitializeObject(null, new ManagementPath(ConstructPath(path, o)), null);
 	}
 
 	public ManagedObjectWrapper(ManagementScope scope, ManagementPath path, ManagementPath o)
 	{
-		Initialize(scope, new ManagementPath(ConstructPath(path, o)), null);
+		InitializeObject(scope, new ManagementPath(ConstructPath(path, o)), null);
 	}
 
 	public ManagedObjectWrapper(ManagementPath path, ObjectGetOptions options)
 	{
-		Initialize(null, path, options);
+		InitializeObject(null, path, options);
 	}
 
 	public ManagedObjectWrapper(ManagementScope scope, ManagementPath path)
 	{
-		Initialize(scope, path, null);
+		InitializeObject(scope, path, null);
 	}
 
 	public ManagedObjectWrapper(ManagementPath path)
 	{
-		Initialize(null, path, null);
+		InitializeObject(null, path, null);
 	}
 
 	public ManagedObjectWrapper(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
 	{
-		Initialize(scope, path, options);
+		InitializeObject(scope, path, options);
 	}
 
 	public ManagedObjectWrapper(ManagementObject theObject)
 	{
-		ajur();
+		Initialize();
 		if (!CheckIfProperClass(theObject))
 		{
 			throw new ArgumentException(ResourceStrings.tds(114859914));
@@ -81,7 +81,7 @@ internal sealed partial class ManagedObjectWrapper : Component
 
 	public ManagedObjectWrapper(ManagementBaseObject theObject)
 	{
-		ajur();
+		Initialize();
 		if (!CheckIfProperClass(theObject))
 		{
 			throw new ArgumentException(ResourceStrings.tds(114859914));
@@ -281,9 +281,9 @@ internal partial class ManagedObjectWrapper
 
 	private const string CreatedClassName = null;
 
-	private void Initialize(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
+	private void InitializeObject(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
 	{
-		ajur();
+		Initialize();
 		if (path != null && !WmiHelpers.IsClass(scope, path, options, CreatedClassName))
 		{
 			throw new ArgumentException(ResourceStrings.tds(114859914));
@@ -294,7 +294,7 @@ internal partial class ManagedObjectWrapper
 		this.currentObject = this.lateBoundObject;
 	}
 
-	private void ajur()
+	private void Initialize()
 	{
 		this.autoCommit = true;
 		this.isEmbedded = false;

@@ -8,28 +8,28 @@ internal sealed partial class WmiClassWrapper4 : System.ComponentModel.Component
     private System.Management.ManagementBaseObject currentObject;
     private bool isEmbedded;
     public WmiClassWrapper4() {
-        this.Initialize(((System.Management.ManagementScope)(null)), ((System.Management.ManagementPath)(null)), ((System.Management.ObjectGetOptions)(null)));
+        this.InitializeObject(((System.Management.ManagementScope)(null)), ((System.Management.ManagementPath)(null)), ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(string keyValue) {
-        this.Initialize(((System.Management.ManagementScope)(null)), new System.Management.ManagementPath(this.ConstructPath(keyValue)), ((System.Management.ObjectGetOptions)(null)));
+        this.InitializeObject(((System.Management.ManagementScope)(null)), new System.Management.ManagementPath(this.ConstructPath(keyValue)), ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementScope scope, string keyValue) {
-        this.Initialize(scope, new System.Management.ManagementPath(this.ConstructPath(keyValue)), ((System.Management.ObjectGetOptions)(null)));
+        this.InitializeObject(scope, new System.Management.ManagementPath(this.ConstructPath(keyValue)), ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.Initialize(((System.Management.ManagementScope)(null)), path, getOptions);
+        this.InitializeObject(((System.Management.ManagementScope)(null)), path, getOptions);
     }
     public WmiClassWrapper4(System.Management.ManagementScope scope, System.Management.ManagementPath path) {
-        this.Initialize(scope, path, ((System.Management.ObjectGetOptions)(null)));
+        this.InitializeObject(scope, path, ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementPath path) {
-        this.Initialize(((System.Management.ManagementScope)(null)), path, ((System.Management.ObjectGetOptions)(null)));
+        this.InitializeObject(((System.Management.ManagementScope)(null)), path, ((System.Management.ObjectGetOptions)(null)));
     }
     public WmiClassWrapper4(System.Management.ManagementScope scope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.Initialize(scope, path, getOptions);
+        this.InitializeObject(scope, path, getOptions);
     }
     public WmiClassWrapper4(System.Management.ManagementObject theObject) {
-        this.kcv();
+        this.Initialize();
         if ((this.CheckIfProperClass(((System.Management.ManagementBaseObject)(theObject))) == true)) {
             this.lateBoundObject = theObject;
             this.systemProperties = new WmiClassWrapper4.ExpandableObjectHolder(this.lateBoundObject);
@@ -39,7 +39,7 @@ internal sealed partial class WmiClassWrapper4 : System.ComponentModel.Component
         }
     }
     public WmiClassWrapper4(System.Management.ManagementBaseObject theObject) {
-        this.kcv();
+        this.Initialize();
         if ((this.CheckIfProperClass(theObject) == true)) {
             this.embeddedObject = theObject;
             this.systemProperties = new WmiClassWrapper4.ExpandableObjectHolder(theObject);
@@ -185,9 +185,9 @@ internal partial class WmiClassWrapper4
 
     private const string CreatedClassName = null;
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        kcv();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
             throw new System.ArgumentException(((string)(ResourceStrings.tds(114859914))));
@@ -198,7 +198,7 @@ internal partial class WmiClassWrapper4
         this.currentObject = this.lateBoundObject;
     }
 
-    private void kcv()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;

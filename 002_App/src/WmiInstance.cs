@@ -26,42 +26,42 @@ internal sealed partial class WmiInstance : Component
 
     public WmiInstance()
     {
-        Initialize((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
+        InitializeObject((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(string path)
     {
-        Initialize((System.Management.ManagementScope)null, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
+        InitializeObject((System.Management.ManagementScope)null, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementScope mgmtScope, string path)
     {
-        Initialize(mgmtScope, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
+        InitializeObject(mgmtScope, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        Initialize((System.Management.ManagementScope)null, path, getOptions);
+        InitializeObject((System.Management.ManagementScope)null, path, getOptions);
     }
 
     public WmiInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path)
     {
-        Initialize(mgmtScope, path, (System.Management.ObjectGetOptions)null);
+        InitializeObject(mgmtScope, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementPath path)
     {
-        Initialize((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
+        InitializeObject((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        Initialize(mgmtScope, path, getOptions);
+        InitializeObject(mgmtScope, path, getOptions);
     }
 
     public WmiInstance(System.Management.ManagementObject theObject)
     {
-        aiyn();
+        Initialize();
         if ((this.CheckIfProperClass(theObject) == true))
         {
             lateBoundObject = theObject;
@@ -76,7 +76,7 @@ internal sealed partial class WmiInstance : Component
 
     public WmiInstance(System.Management.ManagementBaseObject theObject)
     {
-        aiyn();
+        Initialize();
         if ((CheckIfProperClass(theObject) == true))
         {
             embeddedObject = theObject;
@@ -340,9 +340,9 @@ internal partial class WmiInstance
 
     private const string CreatedClassName = null;
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        aiyn();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
             throw new System.ArgumentException((ResourceStrings.tds(114859914)));
@@ -353,7 +353,7 @@ internal partial class WmiInstance
         currentObject = lateBoundObject;
     }
 
-    private void aiyn()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;

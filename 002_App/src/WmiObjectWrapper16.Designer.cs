@@ -13,14 +13,14 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
     public WmiObjectWrapper16()
     {
-        Initialize(null, null, null);
+        InitializeObject(null, null, null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
     /// <param name="keyPath">KeyPath.</param>
     public WmiObjectWrapper16(string keyPath)
     {
-        Initialize(null, new global::System.Management.ManagementPath(ConstructPath(keyPath)), null);
+        InitializeObject(null, new global::System.Management.ManagementPath(ConstructPath(keyPath)), null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -28,7 +28,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="path">Path.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementScope scope, string path)
     {
-        Initialize(scope, new global::System.Management.ManagementPath(ConstructPath(path)), null);
+        InitializeObject(scope, new global::System.Management.ManagementPath(ConstructPath(path)), null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -36,7 +36,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="getOptions">GetOptions.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementPath path, global::System.Management.ObjectGetOptions getOptions)
     {
-        Initialize(null, path, getOptions);
+        InitializeObject(null, path, getOptions);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -44,14 +44,14 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="path">Path.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementScope scope, global::System.Management.ManagementPath path)
     {
-        Initialize(scope, path, null);
+        InitializeObject(scope, path, null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
     /// <param name="path">Path.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementPath path)
     {
-        Initialize(null, path, null);
+        InitializeObject(null, path, null);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
@@ -60,14 +60,14 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="getOptions">GetOptions.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementScope scope, global::System.Management.ManagementPath path, global::System.Management.ObjectGetOptions getOptions)
     {
-        Initialize(scope, path, getOptions);
+        InitializeObject(scope, path, getOptions);
     }
 
     /// <summary>Initializes a new instance of the <see cref="WmiObjectWrapper16"/> class.</summary>
     /// <param name="theObject">Theobject.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementObject theObject)
     {
-        gsc();
+        Initialize();
         if (CheckIfProperClass(theObject))
         {
             lateBoundObject = theObject;
@@ -84,7 +84,7 @@ internal sealed partial class WmiObjectWrapper16 : global::System.ComponentModel
     /// <param name="theObject">Theobject.</param>
     public WmiObjectWrapper16(global::System.Management.ManagementBaseObject theObject)
     {
-        gsc();
+        Initialize();
         if (CheckIfProperClass(theObject))
         {
             embeddedObject = theObject;
@@ -342,9 +342,9 @@ internal partial class WmiObjectWrapper16
 
     private const string CreatedClassName = null;
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        gsc();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
             throw new global::System.ArgumentException(ResourceStrings.tds(114859914));
@@ -355,7 +355,7 @@ internal partial class WmiObjectWrapper16
         currentObject = lateBoundObject;
     }
 
-    private void gsc()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;

@@ -17,42 +17,42 @@ internal sealed partial class WmiObjectWrapper9 : Component
 
     public WmiObjectWrapper9()
     {
-        Initialize(null, null, null);
+        InitializeObject(null, null, null);
     }
 
     public WmiObjectWrapper9(string path)
     {
-        Initialize(null, new ManagementPath(ConstructPath(path)), null);
+        InitializeObject(null, new ManagementPath(ConstructPath(path)), null);
     }
 
     public WmiObjectWrapper9(ManagementScope mgmtScope, string path)
     {
-        Initialize(mgmtScope, new ManagementPath(ConstructPath(path)), null);
+        InitializeObject(mgmtScope, new ManagementPath(ConstructPath(path)), null);
     }
 
     public WmiObjectWrapper9(ManagementPath path, ObjectGetOptions getOptions)
     {
-        Initialize(null, path, getOptions);
+        InitializeObject(null, path, getOptions);
     }
 
     public WmiObjectWrapper9(ManagementScope mgmtScope, ManagementPath path)
     {
-        Initialize(mgmtScope, path, null);
+        InitializeObject(mgmtScope, path, null);
     }
 
     public WmiObjectWrapper9(ManagementPath path)
     {
-        Initialize(null, path, null);
+        InitializeObject(null, path, null);
     }
 
     public WmiObjectWrapper9(ManagementScope mgmtScope, ManagementPath path, ObjectGetOptions getOptions)
     {
-        Initialize(mgmtScope, path, getOptions);
+        InitializeObject(mgmtScope, path, getOptions);
     }
 
     public WmiObjectWrapper9(ManagementObject theObject)
     {
-        ajqf();
+        Initialize();
         if (CheckIfProperClass(theObject))
         {
             lateBoundObject = theObject;
@@ -65,7 +65,7 @@ internal sealed partial class WmiObjectWrapper9 : Component
 
     public WmiObjectWrapper9(ManagementBaseObject theObject)
     {
-        ajqf();
+        Initialize();
         if (CheckIfProperClass(theObject))
         {
             embeddedObject = theObject;
@@ -246,9 +246,9 @@ internal partial class WmiObjectWrapper9
 
     internal const string CreatedClassName = "Msvm_EthernetPortAllocationSettingData";
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        ajqf();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
             throw new ArgumentException(ResourceStrings.tds(114859914));
@@ -259,7 +259,7 @@ internal partial class WmiObjectWrapper9
         currentObject = lateBoundObject;
     }
 
-    private void ajqf()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;

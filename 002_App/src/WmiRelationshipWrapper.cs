@@ -17,42 +17,42 @@ internal sealed partial class WmiRelationshipWrapper : Component
 
     public WmiRelationshipWrapper()
     {
-        Initialize(null, null, null);
+        InitializeObject(null, null, null);
     }
 
     public WmiRelationshipWrapper(ManagementPath firstKey, ManagementPath secondKey)
     {
-        Initialize(null, new ManagementPath(ConstructPath(firstKey, secondKey)), null);
+        InitializeObject(null, new ManagementPath(ConstructPath(firstKey, secondKey)), null);
     }
 
     public WmiRelationshipWrapper(ManagementScope mgmtScope, ManagementPath firstKey, ManagementPath secondKey)
     {
-        Initialize(mgmtScope, new ManagementPath(ConstructPath(firstKey, secondKey)), null);
+        InitializeObject(mgmtScope, new ManagementPath(ConstructPath(firstKey, secondKey)), null);
     }
 
     public WmiRelationshipWrapper(ManagementPath? path, ObjectGetOptions? getOptions)
     {
-        Initialize(null, path, getOptions);
+        InitializeObject(null, path, getOptions);
     }
 
     public WmiRelationshipWrapper(ManagementScope mgmtScope, ManagementPath? path)
     {
-        Initialize(mgmtScope, path, null);
+        InitializeObject(mgmtScope, path, null);
     }
 
     public WmiRelationshipWrapper(ManagementPath? path)
     {
-        Initialize(null, path, null);
+        InitializeObject(null, path, null);
     }
 
     public WmiRelationshipWrapper(ManagementScope mgmtScope, ManagementPath path, ObjectGetOptions? getOptions)
     {
-        Initialize(mgmtScope, path, getOptions);
+        InitializeObject(mgmtScope, path, getOptions);
     }
 
     public WmiRelationshipWrapper(ManagementObject theObject)
     {
-        ajql();
+        Initialize();
         if (CheckIfProperClass(theObject))
         {
             privateLateBoundObject = theObject;
@@ -66,7 +66,7 @@ internal sealed partial class WmiRelationshipWrapper : Component
 
     public WmiRelationshipWrapper(ManagementBaseObject theObject)
     {
-        ajql();
+        Initialize();
         if (CheckIfProperClass(theObject))
         {
             embeddedObject = theObject;
@@ -248,9 +248,9 @@ internal partial class WmiRelationshipWrapper
 
     private const string CreatedClassName = null;
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        ajql();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
             throw new ArgumentException(ResourceStrings.tds(114859914));
@@ -261,7 +261,7 @@ internal partial class WmiRelationshipWrapper
         currentObject = privateLateBoundObject;
     }
 
-    private void ajql()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;

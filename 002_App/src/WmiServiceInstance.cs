@@ -26,42 +26,42 @@ internal sealed partial class WmiServiceInstance : Component
 
     public WmiServiceInstance()
     {
-        Initialize((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
+        InitializeObject((System.Management.ManagementScope)null, (System.Management.ManagementPath)null, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(string path)
     {
-        Initialize((System.Management.ManagementScope)null, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
+        InitializeObject((System.Management.ManagementScope)null, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementScope mgmtScope, string path)
     {
-        Initialize(mgmtScope, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
+        InitializeObject(mgmtScope, new System.Management.ManagementPath(ConstructPath(path)), (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        Initialize((System.Management.ManagementScope)null, path, getOptions);
+        InitializeObject((System.Management.ManagementScope)null, path, getOptions);
     }
 
     public WmiServiceInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path)
     {
-        Initialize(mgmtScope, path, (System.Management.ObjectGetOptions)null);
+        InitializeObject(mgmtScope, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementPath path)
     {
-        Initialize((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
+        InitializeObject((System.Management.ManagementScope)null, path, (System.Management.ObjectGetOptions)null);
     }
 
     public WmiServiceInstance(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        Initialize(mgmtScope, path, getOptions);
+        InitializeObject(mgmtScope, path, getOptions);
     }
 
     public WmiServiceInstance(System.Management.ManagementObject theObject)
     {
-        aizi();
+        Initialize();
         if ((this.CheckIfProperClass(theObject) == true))
         {
             lateBoundObject = theObject;
@@ -76,7 +76,7 @@ internal sealed partial class WmiServiceInstance : Component
 
     public WmiServiceInstance(System.Management.ManagementBaseObject theObject)
     {
-        aizi();
+        Initialize();
         if ((CheckIfProperClass(theObject) == true))
         {
             embeddedObject = theObject;
@@ -341,9 +341,9 @@ internal partial class WmiServiceInstance
 
     internal const string CreatedClassName = "Msvm_GuestServiceInterfaceComponentSettingData";
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        aizi();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, CreatedClassName))
         {
             throw new System.ArgumentException((ResourceStrings.tds(114859914)));
@@ -354,7 +354,7 @@ internal partial class WmiServiceInstance
         currentObject = lateBoundObject;
     }
 
-    private void aizi()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;

@@ -30,7 +30,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///Initializes a new instance of the <see cref='ManagementObjectComponent'/> class.
     ///</summary>
     public ManagementObjectComponent() {
-        this.Initialize(null, null, null);
+        this.InitializeObject(null, null, null);
     }
 
     ///<summary>
@@ -38,7 +38,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='key'>Key of the object</param>
     public ManagementObjectComponent(string key) {
-        this.Initialize(null, new System.Management.ManagementPath(ConstructPath(key)), null);
+        this.InitializeObject(null, new System.Management.ManagementPath(ConstructPath(key)), null);
     }
 
     ///<summary>
@@ -47,7 +47,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='mgmtScope'>The management scope</param>
     ///<param name='key'>Key of the object</param>
     public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, string key) {
-        this.Initialize(mgmtScope, new System.Management.ManagementPath(ConstructPath(key)), null);
+        this.InitializeObject(mgmtScope, new System.Management.ManagementPath(ConstructPath(key)), null);
     }
 
     ///<summary>
@@ -56,7 +56,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='path'>ManagementPath of the object</param>
     ///<param name='getOptions'>ObjectGetOptions for the object. Specifying getOptions will override any autocommit semantics.</param>
     public ManagementObjectComponent(System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.Initialize(null, path, getOptions);
+        this.InitializeObject(null, path, getOptions);
     }
 
     ///<summary>
@@ -65,7 +65,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='mgmtScope'>The management scope</param>
     ///<param name='path'>ManagementPath of the object</param>
     public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path) {
-        this.Initialize(mgmtScope, path, null);
+        this.InitializeObject(mgmtScope, path, null);
     }
 
     ///<summary>
@@ -73,7 +73,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='path'>ManagementPath of the object</param>
     public ManagementObjectComponent(System.Management.ManagementPath path) {
-        this.Initialize(null, path, null);
+        this.InitializeObject(null, path, null);
     }
 
     ///<summary>
@@ -83,7 +83,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///<param name='path'>ManagementPath of the object</param>
     ///<param name='getOptions'>ObjectGetOptions for the object. Specifying getOptions will override any autocommit semantics.</param>
     public ManagementObjectComponent(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions) {
-        this.Initialize(mgmtScope, path, getOptions);
+        this.InitializeObject(mgmtScope, path, getOptions);
     }
 
     ///<summary>
@@ -91,7 +91,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='theObject'>The ManagementObject to create object from</param>
     public ManagementObjectComponent(System.Management.ManagementObject theObject) {
-        this.ahny();
+        this.Initialize();
         if (this.CheckIfProperClass(theObject)) {
             this.lateBoundObject = theObject;
             this.systemProperties = new ObjectHolder(this.lateBoundObject);
@@ -107,7 +107,7 @@ internal sealed partial class ManagementObjectComponent : System.ComponentModel.
     ///</summary>
     ///<param name='theObject'>The ManagementBaseObject to create object from</param>
     public ManagementObjectComponent(System.Management.ManagementBaseObject theObject) {
-        this.ahny();
+        this.Initialize();
         if (this.CheckIfProperClass(theObject)) {
             this.embeddedObject = theObject;
             this.systemProperties = new ObjectHolder(this.embeddedObject);
@@ -348,15 +348,15 @@ internal readonly struct ColumnLayout {
 
 internal partial class ManagementObjectComponent
 {
-    private void ahny()
+    private void Initialize()
     {
         autoCommit = true;
         isEmbedded = false;
     }
 
-    private void Initialize(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
+    private void InitializeObject(System.Management.ManagementScope mgmtScope, System.Management.ManagementPath path, System.Management.ObjectGetOptions getOptions)
     {
-        ahny();
+        Initialize();
         if (path != null && !WmiHelpers.IsClass(mgmtScope, path, getOptions, className))
         {
             throw new System.ArgumentException();
