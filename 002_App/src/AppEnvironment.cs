@@ -71,12 +71,12 @@ internal static partial class AppEnvironment
     /// <summary>
     /// The program's version: its file version, else its assembly version.
     /// </summary>
-    internal static Version? aitg() => fileVersion ?? assemblyVersion;
+    internal static Version? GetVersion() => fileVersion ?? assemblyVersion;
 
     /// <summary>
     /// Product name and version, as the licence box shows them.
     /// </summary>
-    internal static string GetProductText() => $"{productName} {aitg()}";
+    internal static string GetProductText() => $"{productName} {GetVersion()}";
 
     private static void InitializeCachedTexts(ref CachedText first, ref CachedText second)
     {

@@ -150,14 +150,10 @@ internal static partial class DiskImageHelpers
 
 		public long BytesSkipped { get; set; }
 
-		public long urd() => BytesWritten;
-
-		public long urf() => BytesSkipped;
-
 		/// <summary>
 		/// Skipped bytes in percent of all bytes copied.
 		/// </summary>
-		public double ajtx() => BytesWritten + BytesSkipped == 0 ? 0d : BytesSkipped * 100d / (BytesWritten + BytesSkipped);
+		public double GetSkippedPercent() => BytesWritten + BytesSkipped == 0 ? 0d : BytesSkipped * 100d / (BytesWritten + BytesSkipped);
 	}
 
 	private sealed partial class ReportContext

@@ -140,9 +140,9 @@ internal static partial class DiskImageHelpers
 
 			await Writer.WriteLineAsync().ConfigureAwait(false);
 
-			await Writer.WriteLineAsync($"{ResourceStrings.tds(114824700)}{stats.urd()}{ResourceStrings.tds(114913672)}{SizeFormatting.FormatBytes(stats.urd())}{ResourceStrings.tds(114899351)}").ConfigureAwait(false);
+			await Writer.WriteLineAsync($"{ResourceStrings.tds(114824700)}{stats.BytesWritten}{ResourceStrings.tds(114913672)}{SizeFormatting.FormatBytes(stats.BytesWritten)}{ResourceStrings.tds(114899351)}").ConfigureAwait(false);
 
-			await Writer.WriteLineAsync($"{ResourceStrings.tds(114824646)}{stats.urf()}{ResourceStrings.tds(114913672)}{SizeFormatting.FormatBytes(stats.urf())}{ResourceStrings.tds(114824225)}{stats.ajtx().ToString(ResourceStrings.tds(114912314))}{ResourceStrings.tds(114824251)}").ConfigureAwait(false);
+			await Writer.WriteLineAsync($"{ResourceStrings.tds(114824646)}{stats.BytesSkipped}{ResourceStrings.tds(114913672)}{SizeFormatting.FormatBytes(stats.BytesSkipped)}{ResourceStrings.tds(114824225)}{stats.GetSkippedPercent().ToString(ResourceStrings.tds(114912314))}{ResourceStrings.tds(114824251)}").ConfigureAwait(false);
 
 			await Writer.WriteLineAsync().ConfigureAwait(false);
 

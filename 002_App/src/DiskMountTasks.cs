@@ -223,7 +223,7 @@ internal static partial class DiskMountTasks
 
     internal static void AddHost(VirtualDiskHost host) => Hosts.Add(host);
 
-    internal static VirtualDiskHost[] ailh() => Hosts.ToArray();
+    internal static VirtualDiskHost[] GetHosts() => Hosts.ToArray();
 
     /// <summary>
     /// Removes the adapter's disk by its device number, for a list entry with no service object.

@@ -715,7 +715,7 @@ internal static partial class WmiOperations
     /// Progress callback for the job waits: hands each job to the action and then waits the
     /// interval in milliseconds, which sets the polling pace.
     /// </summary>
-    public static Func<WmiObject3, CancellationToken, Task> jcp(Action<WmiObject3> action, int interval)
+    public static Func<WmiObject3, CancellationToken, Task> CreateJobPoller(Action<WmiObject3> action, int interval)
         => async (job, cancellationToken) =>
         {
             action(job);

@@ -28,9 +28,9 @@ public sealed class DiskImageHelpersTests : IDisposable
 
         Assert.Equal(data, target.ToArray());
         Assert.Equal(SHA256.HashData(data), hashes["SHA256"]);
-        Assert.Equal(8192L, stats.urd());
-        Assert.Equal(8192L, stats.urf());
-        Assert.Equal(50d, stats.ajtx());
+        Assert.Equal(8192L, stats.BytesWritten);
+        Assert.Equal(8192L, stats.BytesSkipped);
+        Assert.Equal(50d, stats.GetSkippedPercent());
         Assert.Equal(data.Length, progress.LengthComplete);
     }
 

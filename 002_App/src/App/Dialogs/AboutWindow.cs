@@ -20,7 +20,7 @@ namespace App.Dialogs
         {
             this.InitializeComponent();
             // A null result leaves the version text empty.
-            this.VersionTextBlock.Text = AppEnvironment.aitg()?.ToString();
+            this.VersionTextBlock.Text = AppEnvironment.GetVersion()?.ToString();
         }
 
         protected override void OnContentRendered(EventArgs e)

@@ -41,7 +41,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
             }
 
             context.cancellationToken = cancellationSource.Token;
-            var handler = WmiOperations.jcp(new Action<WmiObject3>(context.ymn), 200);
+            var handler = WmiOperations.CreateJobPoller(new Action<WmiObject3>(context.ymn), 200);
             context.session.ShowProgress((System.Windows.Forms.IWin32Window)this, cancellationSource);
             context.session.SetCaption(ResourceStrings.tds(114926371));
 
@@ -249,7 +249,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
         try
         {
-            var hosts = DiskMountTasks.ailh();
+            var hosts = DiskMountTasks.GetHosts();
 
             if (hosts.Length != 0)
             {

@@ -132,7 +132,7 @@ partial class MainWindow
 	// The sessions of the hosts that this program has mounted.
 	private static IEnumerable<KeyValuePair<Guid, Session2>> akdq()
 	{
-		return DiskMountTasks.ailh().SelectMany(host => host.aglv);
+		return DiskMountTasks.GetHosts().SelectMany(host => host.aglv);
 	}
 
 	// Unpacking for the three kinds of compressed image the open job knows: gzip, bzip2 and xz.

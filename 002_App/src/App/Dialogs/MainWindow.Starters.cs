@@ -157,7 +157,7 @@ partial class MainWindow
 			using (context.Reporter = new MainForm2())
 			{
 				context.Token = context.Cancellation.Token;
-				context.Handler = WmiOperations.jcp(new BatchContext { session = context.Reporter }.ymn, 200);
+				context.Handler = WmiOperations.CreateJobPoller(new BatchContext { session = context.Reporter }.ymn, 200);
 				context.Reporter.SetCaption(context.ServiceName);
 				context.Reporter.ShowProgress(this, context.Cancellation);
 

@@ -242,7 +242,7 @@ namespace App.Dialogs
             internal IEnumerable<VirtualDiskHost> zip(MainForm2 progress, CancellationToken cancellationToken, Action<string> report)
             {
                 var adapter = DiskMountTasks.GetAdapter();
-                var held = DiskMountTasks.ailh().Select(host => host.GetVirtualDiskService()).ToList();
+                var held = DiskMountTasks.GetHosts().Select(host => host.GetVirtualDiskService()).ToList();
 
                 foreach (var number in adapter.GetDeviceList())
                 {
