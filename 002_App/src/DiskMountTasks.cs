@@ -112,7 +112,7 @@ internal static partial class DiskMountTasks
                     if (FveNative.IsFveAvailable())
                     {
                         using var fveVolume = BitLockerNative.GetEncryptableVolume(volume);
-                        if (fveVolume.abvl >= 2u)
+                        if (fveVolume.ProtectionStatus >= 2u)
                         {
                             await FveNative.RunFveToolAsync(fveVolume).ConfigureAwait(false);
                             mountOnline = true;

@@ -114,7 +114,7 @@ internal sealed partial class DiskObject : Component
 	[SupportedOSPlatform("windows")]
 	public override string ToString()
 	{
-		return $"{this.adlw}{ResourceStrings.tds(115031617)}{this.adlg}{ResourceStrings.tds(114899334)}{string.Join(ResourceStrings.tds(114899334), NativeFileIO.EnumerateDiskVolumesMountPoints(this.adlg))}{ResourceStrings.tds(114899351)}";
+		return $"{this.adlw}{ResourceStrings.tds(115031617)}{this.DeviceID}{ResourceStrings.tds(114899334)}{string.Join(ResourceStrings.tds(114899334), NativeFileIO.EnumerateDiskVolumesMountPoints(this.DeviceID))}{ResourceStrings.tds(114899351)}";
 	}
 
 	public sealed class ManagementObjectList : ICollection, IEnumerable
@@ -286,7 +286,7 @@ internal sealed partial class DiskObject : Component
 	/// <summary>
 	/// Device path of the disk.
 	/// </summary>
-	public string adlg => (string)this.currentObject["DeviceID"];
+	public string DeviceID => (string)this.currentObject["DeviceID"];
 
 	private void InitializeObject(global::System.Management.ManagementScope a, global::System.Management.ManagementPath e, global::System.Management.ObjectGetOptions @as)
 	{

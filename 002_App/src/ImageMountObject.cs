@@ -13,6 +13,4 @@ internal sealed class ImageMountObject : WmiObjectBase
         : base(managementObject)
     {
     }
-
-    public ManagementBaseObject adzx => LateBoundObject;
 }

@@ -13,6 +13,4 @@ internal sealed class ManagedClass : WmiObjectBase
         : base(managementObject)
     {
     }
-
-    public ManagementBaseObject abkc => LateBoundObject;
 }

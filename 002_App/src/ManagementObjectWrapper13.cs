@@ -246,7 +246,5 @@ internal partial class ManagementObjectWrapper13
     public static ManagementObjectCollectionWrapper GetInstances(System.Management.ManagementScope mgmtScope, string condition)
         => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
 
-    public System.Management.ManagementPath gbm() => GetPath();
-
     public string acij => (string)curObj[ResourceStrings.GetString(114863977)];
 }

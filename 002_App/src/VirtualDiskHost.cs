@@ -111,7 +111,7 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	public bool NeedsRetry() => sessions.Keys.Any(id =>
 	{
 		using var machine = WmiDiskHelper.GetVirtualMachine(WmiDiskHelper.GetScope(null), id.ToString());
-		return machine?.acal == 2;
+		return machine?.EnabledState == 2;
 	});
 
 	// The image file the disk is served from.

@@ -322,5 +322,5 @@ internal partial class WmiInstance4
 
     private bool CheckIfProperClass(System.Management.ManagementBaseObject theObject) => WmiHelpers.IsClass(theObject, CreatedClassName);
 
-    public System.Management.ManagementBaseObject abfl => curObj;
+    public System.Management.ManagementBaseObject LateBoundObject => curObj;
 }

@@ -34,7 +34,7 @@ internal sealed class WmiInstanceWrapper : WmiObjectBase
 
     public ManagementObject abzu => (ManagementObject)LateBoundObject;
 
-    public ushort acal => (ushort)LateBoundObject["EnabledState"];
+    public ushort EnabledState => (ushort)LateBoundObject["EnabledState"];
 
     /// <summary>
     /// How long the machine has run since it was started; zero while it is off.

@@ -275,7 +275,5 @@ internal partial class WmiObjectWrapper17
     public static WmiObjectCollection GetInstances(System.Management.ManagementScope mgmtScope, string condition)
         => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
 
-    public System.Management.ManagementPath hgz() => GetPath();
-
     public string acup => (string)currentObject[ResourceStrings.GetString(114863977)];
 }

@@ -365,5 +365,5 @@ internal partial class WmiServiceInstance
     private static string ConstructPath(string path)
         => WmiHelpers.KeyPath(CreatedWmiNamespace + ":" + CreatedClassName, "InstanceID", path);
 
-    public System.Management.ManagementBaseObject afef => currentObject;
+    public System.Management.ManagementBaseObject LateBoundObject => currentObject;
 }

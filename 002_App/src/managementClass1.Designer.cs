@@ -377,9 +377,9 @@ internal partial class ManagementObjectComponent
     /// <summary>
     /// Protection status: 2 and above while the volume is locked.
     /// </summary>
-    public uint abvl => (uint)currentObject["ProtectionStatus"];
+    public uint ProtectionStatus => (uint)currentObject["ProtectionStatus"];
 
-    public string abvd => (string)currentObject["DeviceID"];
+    public string DeviceID => (string)currentObject["DeviceID"];
 
     /// <summary>
     /// True when the volume has no BitLocker object.
@@ -403,7 +403,7 @@ internal partial class ManagementObjectComponent
     /// <summary>
     /// True while BitLocker protection is on (ProtectionStatus 1).
     /// </summary>
-    public bool IsManaged() => abvl == 1u;
+    public bool IsManaged() => ProtectionStatus == 1u;
 
     /// <summary>
     /// Halts the conversion that is running on the volume; its result code is not read.

@@ -187,7 +187,7 @@ internal static partial class FveNative
     /// </summary>
     private static readonly bool fveToolExists = System.IO.File.Exists(FveNative.fveToolPath);
 
-    public static System.Threading.Tasks.Task<int> RunFveToolAsync(this ManagementObjectComponent volume) => Ralverio.ImageMounter.Extensions.WaitAsyncExtensions.RunProcessAsync(FveNative.fveToolPath, volume.abvd);
+    public static System.Threading.Tasks.Task<int> RunFveToolAsync(this ManagementObjectComponent volume) => Ralverio.ImageMounter.Extensions.WaitAsyncExtensions.RunProcessAsync(FveNative.fveToolPath, volume.DeviceID);
 
     public static bool IsFveAvailable() => FveNative.fveToolExists;
 
@@ -196,7 +196,7 @@ internal static partial class FveNative
     {
         FveNative.KeyProtectorType result;
         // The volume is opened without write access.
-        Ralverio.ImageMounter.IO.Native.NativeFileIO.NtDllTry(FveNative.FveOpenVolume(volume.abvd.TrimEnd('\\'), false, out VolumeHandle handle));
+        Ralverio.ImageMounter.IO.Native.NativeFileIO.NtDllTry(FveNative.FveOpenVolume(volume.DeviceID.TrimEnd('\\'), false, out VolumeHandle handle));
         // The volume handle is disposed after the query. The flags are copied into result first so
         // they outlive the handle.
         using (handle)

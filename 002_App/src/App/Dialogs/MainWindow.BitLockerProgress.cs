@@ -90,8 +90,8 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                     try
                     {
                         // Resume states 0 and 1 belong to this block. On a fresh item it runs only
-                        // when abvl is at least 2.
-                        if (num is 0 or 1 || (num < 0 && CurrentItem.abvl >= 2u))
+                        // when ProtectionStatus is at least 2.
+                        if (num is 0 or 1 || (num < 0 && CurrentItem.ProtectionStatus >= 2u))
                         {
                             TaskAwaiter delayAwaiter;
                             if (num != 1)
@@ -142,12 +142,12 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                             Validator.Reload(CurrentItem.LateBoundObject);
 
-                            // The same abvl threshold as above is checked again after the refresh.
+                            // The same ProtectionStatus threshold as above is checked again after the refresh.
                             // If it still holds, finished stops the whole loop, not just this
                             // item, and skips the start and polling steps.
-                            if (CurrentItem.abvl >= 2u)
+                            if (CurrentItem.ProtectionStatus >= 2u)
                             {
-                                MessageBox.Show(owner, string.Concat(ResourceStrings.tds(114924491), CurrentItem.abvd, ResourceStrings.tds(114899216)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
+                                MessageBox.Show(owner, string.Concat(ResourceStrings.tds(114924491), CurrentItem.DeviceID, ResourceStrings.tds(114899216)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Error);
                                 finished = true;
                             }
                         }

@@ -164,9 +164,9 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 int targetIndex = 0;
                 int targetOffset = WmiDiskHelper.ahkg(operation, targetName, targetIndex);
 
-                // When acal is 3, the computed offset is discarded and the index-1 target with
+                // When EnabledState is 3, the computed offset is discarded and the index-1 target with
                 // offset 0 is used. Only the other branch may ask the user to confirm.
-                if ((int)operation.acal == 3)
+                if ((int)operation.EnabledState == 3)
                 {
                     targetName = ResourceStrings.tds(114926115);
                     targetIndex = 1;

@@ -100,10 +100,10 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                             }
                             else
                             {
-                                // The helper and the status recheck run only when current.abvl is
+                                // The helper and the status recheck run only when current.ProtectionStatus is
                                 // 2 or more, or when resuming inside that branch. Otherwise the
                                 // query runs directly.
-                                if (state == 0 || state == 1 || current.abvl >= 2u)
+                                if (state == 0 || state == 1 || current.ProtectionStatus >= 2u)
                                 {
                                     TaskAwaiter delayAwaiter;
 
@@ -156,16 +156,16 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                                     delayAwaiter.GetResult();
 
-                                    // The object is read again before abvl is tested a second time.
+                                    // The object is read again before ProtectionStatus is tested a second time.
                                     Validator.Reload(current.LateBoundObject);
 
                                     // If the value is still 2 or more after the helper, the drive
-                                    // is reported by current.abvd, the whole batch stops and the
+                                    // is reported by current.DeviceID, the whole batch stops and the
                                     // remaining disks are skipped. The finally block still
                                     // disposes this disk.
-                                    if (current.abvl >= 2u)
+                                    if (current.ProtectionStatus >= 2u)
                                     {
-                                        MessageBox.Show(window, string.Concat(ResourceStrings.tds(114924491), current.abvd, ResourceStrings.tds(114899216)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
+                                        MessageBox.Show(window, string.Concat(ResourceStrings.tds(114924491), current.DeviceID, ResourceStrings.tds(114899216)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
                                         stopped = true;
                                         break;
                                     }
@@ -595,7 +595,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         // One line a volume.
         internal string BuildPathText()
         {
-            return string.Join(Environment.NewLine, disks.Select(disk => disk.abvd));
+            return string.Join(Environment.NewLine, disks.Select(disk => disk.DeviceID));
         }
     }
 

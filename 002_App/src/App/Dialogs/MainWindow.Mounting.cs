@@ -110,7 +110,7 @@ partial class MainWindow
 
             bool processed = false;
 
-            foreach (ManagementObjectComponent disk in disks.Where(disk => disk.abvl >= 2u))
+            foreach (ManagementObjectComponent disk in disks.Where(disk => disk.ProtectionStatus >= 2u))
             {
                 if (Token.IsCancellationRequested)
                 {
@@ -131,11 +131,11 @@ partial class MainWindow
             }
 
             Options.GetUnmanagedPaths().AddRange(from disk in disks
-                                                 where !disk.IsManaged() && disk.abvl < 2u
-                                                 select disk.abvd);
+                                                 where !disk.IsManaged() && disk.ProtectionStatus < 2u
+                                                 select disk.DeviceID);
             Options.GetManagedPaths().AddRange(from disk in disks
-                                               where disk.IsManaged() && disk.abvl < 2u
-                                               select disk.abvd);
+                                               where disk.IsManaged() && disk.ProtectionStatus < 2u
+                                               select disk.DeviceID);
         }
 
         internal async Task<NativeFileIO.HandleTableEntryInformation[]> WaitForDiskIdleAsync()

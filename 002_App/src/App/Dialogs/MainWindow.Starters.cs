@@ -31,7 +31,7 @@ partial class MainWindow
 			{
 				if (Guid.TryParse(machine.Name, out var id))
 				{
-					var item = new VMItem { VirtualMachine = machine.ElementName, State = machine.acal.ToString(CultureInfo.InvariantCulture), RunningTime = machine.OnTime, Created = machine.InstallDate };
+					var item = new VMItem { VirtualMachine = machine.ElementName, State = machine.EnabledState.ToString(CultureInfo.InvariantCulture), RunningTime = machine.OnTime, Created = machine.InstallDate };
 					item.SetId(id);
 					items.Add(item);
 				}

@@ -51,9 +51,9 @@ namespace App.Dialogs
                     {
                         Validator.Reload(Volume.abzu);
 
-                        // This first step is skipped when acal is 3. The second step below always
+                        // This first step is skipped when EnabledState is 3. The second step below always
                         // runs.
-                        if (Volume.acal != 3)
+                        if (Volume.EnabledState != 3)
                         {
                             Trace.WriteLine(ResourceStrings.tds(114930717) + ServiceName + ResourceStrings.tds(114912753));
 
@@ -219,38 +219,38 @@ namespace App.Dialogs
                 {
                     if (instance is { })
                     {
-                        instance.afef[ResourceStrings.tds(114931330)] = 2;
+                        instance.LateBoundObject[ResourceStrings.tds(114931330)] = 2;
                     }
-                    processor.abfl[ResourceStrings.tds(114931330)] = 2;
+                    processor.LateBoundObject[ResourceStrings.tds(114931330)] = 2;
                 }
                 else
                 {
                     if (instance is { })
                     {
-                        instance.afef[ResourceStrings.tds(114931330)] = 3;
+                        instance.LateBoundObject[ResourceStrings.tds(114931330)] = 3;
                     }
-                    processor.abfl[ResourceStrings.tds(114931330)] = 3;
+                    processor.LateBoundObject[ResourceStrings.tds(114931330)] = 3;
                 }
                 if (Host.ahiq().HasValue)
                 {
-                    managed.abkc[ResourceStrings.tds(114931330)] = 3;
+                    managed.LateBoundObject[ResourceStrings.tds(114931330)] = 3;
                 }
                 else
                 {
-                    managed.abkc[ResourceStrings.tds(114931330)] = 2;
+                    managed.LateBoundObject[ResourceStrings.tds(114931330)] = 2;
                 }
                 // All the edited objects go through one call. instance is added only when it
                 // exists.
                 List<ManagementBaseObject> list = new List<ManagementBaseObject>
                 {
                     adapter.LateBoundObject,
-                    processor.abfl,
-                    managed.abkc,
+                    processor.LateBoundObject,
+                    managed.LateBoundObject,
                     memory.LateBoundObject
                 };
                 if (instance is { })
                 {
-                    list.Add(instance.afef);
+                    list.Add(instance.LateBoundObject);
                 }
 
                 await WmiOperations.ExecuteBatchAsync(Scope, list.ToArray(), Handler, Token).ConfigureAwait(false);
@@ -261,9 +261,9 @@ namespace App.Dialogs
                     // This expects at least one entry, and an empty result throws here. The
                     // entry's property is replaced with a single-element array.
                     ImageMountObject image = WmiDiskHelper.ahjw(Volume)[0];
-                    image.adzx[ResourceStrings.tds(114931455)] = new string[1] { DevicePath };
+                    image.LateBoundObject[ResourceStrings.tds(114931455)] = new string[1] { DevicePath };
 
-                    await WmiOperations.ExecuteBatchAsync(Scope, new ManagementBaseObject[1] { image.adzx }, Handler, Token).ConfigureAwait(false);
+                    await WmiOperations.ExecuteBatchAsync(Scope, new ManagementBaseObject[1] { image.LateBoundObject }, Handler, Token).ConfigureAwait(false);
                 }
 
                 Trace.WriteLine(ResourceStrings.tds(114931392));
@@ -285,12 +285,12 @@ namespace App.Dialogs
                     if (report is { } && Host.abjy.ExistingSnapshot is { })
                     {
                         Trace.WriteLine(ResourceStrings.tds(114931007) + Settings.adio);
-                        path = report.hgz();
+                        path = report.GetPath();
                     }
                     else
                     {
                         Trace.WriteLine(ResourceStrings.tds(114931048) + Settings.adio);
-                        path = profile.gbm();
+                        path = profile.GetPath();
                     }
                     Trace.WriteLine(ResourceStrings.tds(114931018));
 
