@@ -37,14 +37,14 @@ internal readonly partial struct DiskExtent2 : IComparable<DiskExtent2>, IEquata
 
 	public int CompareTo(DiskExtent2 a)
 	{
-		return this.jth().CompareTo(a.jth());
+		return this.offset.CompareTo(a.offset);
 	}
 
 	public override string ToString()
 	{
 		StringBuilder stringBuilder = new StringBuilder(ResourceStrings.tds(114902617));
 		stringBuilder.Append(ResourceStrings.tds(114895292));
-		if (this.jth(stringBuilder))
+		if (this.PrintMembers(stringBuilder))
 		{
 			stringBuilder.Append(' ');
 		}
@@ -108,9 +108,7 @@ internal readonly partial struct DiskExtent2 : IComparable<DiskExtent2>, IEquata
 	/// <summary>Bit i set: sector i (512 bytes) of the 16 KiB block comes from this descriptor.</summary>
 	public uint GetSectorMask() => flags;
 
-	private long jth() => offset;
-
-	private bool jth(StringBuilder builder)
+	private bool PrintMembers(StringBuilder builder)
 	{
 		builder.Append(nameof(offset)).Append(" = ").Append(offset)
 			.Append(", ").Append(nameof(length)).Append(" = ").Append(length)

@@ -26,7 +26,7 @@ internal static partial class DiskImageHelpers
 	/// Block size of the copy and hash loop, and so the granularity at which zero blocks are
 	/// skipped.
 	/// </summary>
-	private static int ajtn() => 1 << 20;
+	private static int GetCopyBufferSize() => 1 << 20;
 
 	private static bool IsBootPartition(PARTITION_INFORMATION_EX partition) => partition.MBR.BootIndicator;
 

@@ -230,7 +230,7 @@ internal static partial class DiskImageTasks
     /// Asks for an image file to open, starting from <paramref name="fileName"/>; null when the
     /// user cancels.
     /// </summary>
-    internal static string irm(IWin32Window parentWindow, string fileName)
+    internal static string AskOpenImageFile(IWin32Window parentWindow, string fileName)
     {
         using var dialog = new OpenFileDialog
         {

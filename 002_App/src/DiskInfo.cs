@@ -126,8 +126,6 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
 
     public readonly bool IsWritable() => isWritable;
 
-    public readonly bool mxi() => isWritable;
-
     public readonly uint GetSectorSize() => sectorSize;
 
     /// <summary>
@@ -136,8 +134,6 @@ internal partial struct DiskInfo : System.IEquatable<DiskInfo>
     public readonly bool IsPhysicalDisk() => isPhysicalDisk;
 
     public readonly bool SupportsFileSystem() => supportsFileSystem;
-
-    public readonly bool mxj() => supportsFileSystem;
 
     public readonly System.Collections.Generic.IReadOnlyCollection<LookupKey> GetDetails() => keys;
 

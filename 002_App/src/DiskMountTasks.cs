@@ -320,7 +320,7 @@ internal static partial class DiskMountTasks
     /// <summary>
     /// The failure of the driver query, or null where the driver answers it.
     /// </summary>
-    internal static Exception lhx(Func<Version> query)
+    internal static Exception GetDriverQueryFailure(Func<Version> query)
     {
         try
         {

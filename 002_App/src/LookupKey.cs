@@ -20,7 +20,7 @@ public readonly partial struct LookupKey : IEquatable<LookupKey>
 	{
 		System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(ResourceStrings.tds(114827328));
 		stringBuilder.Append(ResourceStrings.tds(114895292));
-		if (rdn(stringBuilder))
+		if (PrintMembers(stringBuilder))
 		{
 			stringBuilder.Append(' ');
 		}
@@ -65,7 +65,7 @@ public readonly partial struct LookupKey : IEquatable<LookupKey>
 		return EqualityComparer<KeyProtector.KeyProtectorType>.Default.Equals(type, other.type);
 	}
 
-	private bool rdn(System.Text.StringBuilder builder)
+	private bool PrintMembers(System.Text.StringBuilder builder)
 	{
 		builder.Append(nameof(id)).Append(" = ").Append(id)
 			.Append(", ").Append(nameof(type)).Append(" = ").Append(type);

@@ -54,7 +54,7 @@ internal sealed class MountOptions
     /// <summary>
     /// The saved options of the images that are mounted at start, as read at start.
     /// </summary>
-    internal static List<MountOptions> lsl() => RegistryValueLoader.Values ?? [];
+    internal static List<MountOptions> GetSaved() => RegistryValueLoader.Values ?? [];
 
     /// <summary>
     /// Reads the saved options again.

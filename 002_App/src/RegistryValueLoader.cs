@@ -33,7 +33,7 @@ internal static class RegistryValueLoader
     /// <summary>
     /// Writes the list in place of the saved one.
     /// </summary>
-    public static void ajyv()
+    public static void SaveValues()
     {
         if (values is null)
         {

@@ -1,6 +1,6 @@
 /// <summary>
 /// A virtual machine run for a mounted disk: the options it was prepared with and the choices made
-/// for its start. A disk keeps its running machines by machine id (VirtualDiskHost.aglv).
+/// for its start. A disk keeps its running machines by machine id (VirtualDiskHost.Sessions).
 /// </summary>
 public sealed class Session2
 {
@@ -9,9 +9,9 @@ public sealed class Session2
     private readonly bool componentsEnabled;
     private readonly int? componentSetting;
 
-    public Session2(ConfigurationBuilder abjy, Session2Options options, bool exposeVirtualization, bool connectSerialPort, bool componentsEnabled, int? componentSetting)
+    public Session2(ConfigurationBuilder configuration, Session2Options options, bool exposeVirtualization, bool connectSerialPort, bool componentsEnabled, int? componentSetting)
     {
-        this.abjy = abjy;
+        Configuration = configuration;
         Options = options;
         this.exposeVirtualization = exposeVirtualization;
         this.connectSerialPort = connectSerialPort;
@@ -22,7 +22,7 @@ public sealed class Session2
     /// <summary>
     /// What the machine was prepared from (disk, volumes, operating systems found).
     /// </summary>
-    public ConfigurationBuilder abjy { get; }
+    public ConfigurationBuilder Configuration { get; }
 
     public Session2Options Options { get; }
 
@@ -31,13 +31,13 @@ public sealed class Session2
     /// </summary>
     public bool HasExternalTool() => !string.IsNullOrWhiteSpace(Options?.ToolPath);
 
-    public bool czi() => exposeVirtualization;
+    public bool ExposesVirtualization() => exposeVirtualization;
 
-    public bool czg() => connectSerialPort;
+    public bool ConnectsSerialPort() => connectSerialPort;
 
-    public bool ahip() => componentsEnabled;
+    public bool AreComponentsEnabled() => componentsEnabled;
 
-    public int? ahiq() => componentSetting;
+    public int? GetComponentSetting() => componentSetting;
 }
 
 public sealed record Session2Options(string ToolPath);

@@ -102,7 +102,7 @@ public sealed class VirtualDiskHost : IDisposableChildren
 	/// <summary>
 	/// The machines running on this disk, by machine id.
 	/// </summary>
-	public ConcurrentDictionary<Guid, Session2> aglv => sessions;
+	public ConcurrentDictionary<Guid, Session2> Sessions => sessions;
 
 	/// <summary>
 	/// The machine's program is started again while a machine of this disk still runs (its

@@ -116,7 +116,7 @@ internal static partial class WmiDiskHelper
     /// <summary>
     /// Generation of a virtual machine, read from the number ending its sub-type.
     /// </summary>
-    public static ConnectMode dcs(WmiInstanceWrapper system)
+    public static ConnectMode GetGeneration(WmiInstanceWrapper system)
     {
         using var settings = GetSystemSettings(system) ?? throw new MissingWmiObjectException(ResourceStrings.GetString(114863588));
 

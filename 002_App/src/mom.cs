@@ -334,6 +334,6 @@ internal partial class WmiObjectWrapper13
     /// </summary>
     public string abnv => ManagingObject.Path.Path;
 
-    public static ObjectCollection dfd(ManagementScope mgmtScope, string condition)
+    public static ObjectCollection GetInstances(ManagementScope mgmtScope, string condition)
         => new(WmiHelpers.GetInstances(mgmtScope, CreatedWmiNamespace, CreatedClassName, condition));
 }

@@ -13,7 +13,7 @@ namespace App.Dialogs
     {
         private async Task AutoMountImagesAsync(ScsiAdapter adapter)
         {
-            var items = global::MountOptions.lsl();
+            var items = global::MountOptions.GetSaved();
 
             foreach (var item in items)
             {

@@ -570,7 +570,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
         /// The preview page: each volume on the disk with its size, the file system found on it
         /// and the entries of that file system's root folder.
         /// </summary>
-        internal async Task<string> zqk()
+        internal async Task<string> BuildPreviewAsync()
         {
             using var writer = new StringWriter();
 

@@ -63,7 +63,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
                 if (state.diskItem.DevicePath.StartsWith(ResourceStrings.tds(114929574), StringComparison.OrdinalIgnoreCase))
                 {
-                    var mode = WmiDiskHelper.dcs(operation);
+                    var mode = WmiDiskHelper.GetGeneration(operation);
 
                     if (mode != ConnectMode.G1)
                     {
@@ -83,7 +83,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                         return;
                     }
 
-                    var resultState = ((IEnumerable)WmiObjectWrapper13.dfd((System.Management.ManagementScope)null, $"{ResourceStrings.tds(114926547)}{mountPoint.AsSpan(0, 2)}{ResourceStrings.tds(114900247)}"))
+                    var resultState = ((IEnumerable)WmiObjectWrapper13.GetInstances((System.Management.ManagementScope)null, $"{ResourceStrings.tds(114926547)}{mountPoint.AsSpan(0, 2)}{ResourceStrings.tds(114900247)}"))
                         .OfType<WmiObjectWrapper13>()
                         .FirstOrDefault();
 
@@ -174,11 +174,11 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
                 }
                 else
                 {
-                    var session = akdq()
+                    var session = GetRunningSessions()
                         .FirstOrDefault(state.volumeClosure.entryFilter ??= new Func<KeyValuePair<Guid, Session2>, bool>(state.volumeClosure.ymn))
                         .Value;
 
-                    if (session != null && !session.abjy.UseDifferencingDisk)
+                    if (session != null && !session.Configuration.UseDifferencingDisk)
                     {
                         var messageBoxResult = System.Windows.MessageBox.Show(ResourceStrings.tds(114925973), Title, MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
 
@@ -210,7 +210,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
         try
         {
-            var options = DiskImageTasks.irm((System.Windows.Forms.IWin32Window)this, message);
+            var options = DiskImageTasks.AskOpenImageFile((System.Windows.Forms.IWin32Window)this, message);
 
             if (options == null)
             {
@@ -239,7 +239,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
         try
         {
-            await Task.Run(RegistryValueLoader.ajyv);
+            await Task.Run(RegistryValueLoader.SaveValues);
         }
         catch (Exception ex)
         {

@@ -114,7 +114,7 @@ namespace App.Dialogs
                 try
                 {
                     dialog0.Title = ResourceStrings.tds(114919195);
-                    dialog0.Filter = this.ydz;
+                    dialog0.Filter = this.NewImageFilter;
                     dialog0.ClientGuid = DiskImageTasks.GetSaveDialogGuid();
                     dialog0.DefaultExt = defaultExt;
                     dialog0.OverwritePrompt = true;
@@ -245,7 +245,7 @@ namespace App.Dialogs
         }
 
         // The save dialog's filter: the image formats that a blank disk can be created as.
-        private string ydz => string.Join("|", new[] { 114924387, 114924413, 114924407, 114924467, 114924430, 114924441, 114924353, 114924379, 114924373, 114924463, 114924473 }
+        private string NewImageFilter => string.Join("|", new[] { 114924387, 114924413, 114924407, 114924467, 114924430, 114924441, 114924353, 114924379, 114924373, 114924463, 114924473 }
             .Select(id => ResourceStrings.tds(id))
             .Select(extension => $"{extension}|*.{extension}"));
 

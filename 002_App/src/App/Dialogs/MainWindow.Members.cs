@@ -130,9 +130,9 @@ partial class MainWindow
 	}
 
 	// The sessions of the hosts that this program has mounted.
-	private static IEnumerable<KeyValuePair<Guid, Session2>> akdq()
+	private static IEnumerable<KeyValuePair<Guid, Session2>> GetRunningSessions()
 	{
-		return DiskMountTasks.GetHosts().SelectMany(host => host.aglv);
+		return DiskMountTasks.GetHosts().SelectMany(host => host.Sessions);
 	}
 
 	// Unpacking for the three kinds of compressed image the open job knows: gzip, bzip2 and xz.

@@ -163,7 +163,7 @@ partial class MainWindow
 
 				await context.PrepareVolumeAsync();
 
-				context.DeviceContext.aglv[new Guid(context.Volume.Name)] = context.Host;
+				context.DeviceContext.Sessions[new Guid(context.Volume.Name)] = context.Host;
 
 				if (options.UseDifferencingDisk)
 				{

@@ -181,7 +181,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 								list.Add(VirtualDiskAccess.ReadWriteOriginal);
 							}
 						}
-						if (mountResult.diskOptions.mxj())
+						if (mountResult.diskOptions.SupportsFileSystem())
 						{
 							list.Add(VirtualDiskAccess.ReadOnlyFileSystem);
 							if (mountResult.tcpStream!.CanWrite)
@@ -208,7 +208,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 						{
 							mountDialog.SetSizeValue(512u);
 						}
-						mountDialog.SetWriteAccessEnabled(mountResult.diskOptions.mxi());
+						mountDialog.SetWriteAccessEnabled(mountResult.diskOptions.IsWritable());
 						mountDialog.SetReadOnlyAccessEnabled(false);
 						bool? flag = mountDialog.ShowDialog();
 						// Any result other than true, including null, closes the stream and ends

@@ -132,7 +132,7 @@ namespace App.Dialogs
                     // This runs even when the steps above failed, because every catch swallows its
                     // exception. TryRemove tolerates a key that is already absent. The name is
                     // read before the using block disposes the volume.
-                    DeviceContext.aglv.TryRemove(new Guid(Volume.Name), out _);
+                    DeviceContext.Sessions.TryRemove(new Guid(Volume.Name), out _);
                 }
 
                 Trace.WriteLine(ResourceStrings.tds(114930814) + ServiceName + ResourceStrings.tds(114928464));
@@ -204,18 +204,18 @@ namespace App.Dialogs
                 // The long literal keeps the product in 64-bit arithmetic. For example, an Offset
                 // of 4096 gives 409600.
                 memory.LateBoundObject[ResourceStrings.tds(114931316)] = 100L * Offset;
-                if (Host.czi())
+                if (Host.ExposesVirtualization())
                 {
                     adapter.LateBoundObject[ResourceStrings.tds(114931264)] = true;
                 }
                 // This applies only to an x64 process on a CPU with CET support, and only when
                 // machines is non-null and has a matching entry.
-                if (RuntimeInformation.ProcessArchitecture == Architecture.X64 && NativeStruct.HostCpuSupportsCet && Host.abjy.OperatingSystems is { } machines && machines.Any(PredicateCache.Instance.zir))
+                if (RuntimeInformation.ProcessArchitecture == Architecture.X64 && NativeStruct.HostCpuSupportsCet && Host.Configuration.OperatingSystems is { } machines && machines.Any(PredicateCache.Instance.zir))
                 {
                     adapter.LateBoundObject[ResourceStrings.tds(114931365)] = true;
                 }
                 // instance and processor always receive the same value for this key.
-                if (Host.ahip())
+                if (Host.AreComponentsEnabled())
                 {
                     if (instance is { })
                     {
@@ -231,7 +231,7 @@ namespace App.Dialogs
                     }
                     processor.LateBoundObject[ResourceStrings.tds(114931330)] = 3;
                 }
-                if (Host.ahiq().HasValue)
+                if (Host.GetComponentSetting().HasValue)
                 {
                     managed.LateBoundObject[ResourceStrings.tds(114931330)] = 3;
                 }
@@ -255,7 +255,7 @@ namespace App.Dialogs
 
                 await WmiOperations.ExecuteBatchAsync(Scope, list.ToArray(), Handler, Token).ConfigureAwait(false);
 
-                if (Host.czg())
+                if (Host.ConnectsSerialPort())
                 {
                     DevicePath = ResourceStrings.tds(114931349) + Label;
                     // This expects at least one entry, and an empty result throws here. The
@@ -282,7 +282,7 @@ namespace App.Dialogs
                 if (Settings is { })
                 {
                     ManagementPath path;
-                    if (report is { } && Host.abjy.ExistingSnapshot is { })
+                    if (report is { } && Host.Configuration.ExistingSnapshot is { })
                     {
                         Trace.WriteLine(ResourceStrings.tds(114931007) + Settings.adio);
                         path = report.GetPath();

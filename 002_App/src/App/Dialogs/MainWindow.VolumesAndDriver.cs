@@ -106,13 +106,13 @@ namespace App.Dialogs
                     using (progress)
                     using (var cancellation = new CancellationTokenSource())
                     {
-                        // The token is stored in the context before the task runs, so zqk can
+                        // The token is stored in the context before the task runs, so BuildPreviewAsync can
                         // observe cancellation from the progress dialog.
                         context.CancelToken = cancellation.Token;
 
                         progress.ShowProgress(dialog, cancellation);
 
-                        dialog.HtmlContent = await Task.Run<string>(context.zqk, context.CancelToken);
+                        dialog.HtmlContent = await Task.Run<string>(context.BuildPreviewAsync, context.CancelToken);
                     }
                 }
                 catch (Exception ex)
@@ -217,7 +217,7 @@ namespace App.Dialogs
                 }
 
                 // A non-null result ends the method without the scan.
-                if (DiskMountTasks.lhx(DelegateCache.versionFunc ??= PredicateCache.Instance.zit) is not null)
+                if (DiskMountTasks.GetDriverQueryFailure(DelegateCache.versionFunc ??= PredicateCache.Instance.zit) is not null)
                 {
                     return;
                 }
