@@ -63,13 +63,13 @@ internal static partial class DiskImageHelpers
 	/// <summary>
 	/// Allocated runs of a dynamic VHDX as (disk offset, file offset, length).
 	/// </summary>
-	private static IEnumerable<(long, long, long)> uot(VirtualDisk disk) => new SparseBlockEnumerator(-2) { disk = disk };
+	private static IEnumerable<(long, long, long)> EnumerateAllocatedRuns(VirtualDisk disk) => new SparseBlockEnumerator(-2) { disk = disk };
 
 	/// <summary>
 	/// Copies stream up to offset into source in blocks of count bytes, hashing each block with
 	/// every algorithm named in hashes.
 	/// </summary>
-	internal static Task uot(Stream stream, Stream source, Stream destination, IReadOnlyCollection<ImageExtent> extents, long offset, int count, bool verify, bool isPartial, Dictionary<string, byte[]> hashes, CompletionPosition progress, TransferStatistics stats, CancellationToken cancel)
+	internal static Task CopyAndHashAsync(Stream stream, Stream source, Stream destination, IReadOnlyCollection<ImageExtent> extents, long offset, int count, bool verify, bool isPartial, Dictionary<string, byte[]> hashes, CompletionPosition progress, TransferStatistics stats, CancellationToken cancel)
 	{
 		var machine = new ComputeHashStateMachine
 		{
@@ -96,7 +96,7 @@ internal static partial class DiskImageHelpers
 	/// Saves source as the image file path, its format chosen by the extension, and writes the
 	/// text report beside it.
 	/// </summary>
-	private static Task uot(Action<string> logger, CompletionPosition progress, string path, string label, string tag, string name, StorageStandardProperties? storageProperties, long length, Geometry geometry, Stream source, Stream target, List<ImageExtent> extents, CancellationToken cancel)
+	private static Task SaveImageAsync(Action<string> logger, CompletionPosition progress, string path, string label, string tag, string name, StorageStandardProperties? storageProperties, long length, Geometry geometry, Stream source, Stream target, List<ImageExtent> extents, CancellationToken cancel)
 	{
 		var machine = new ImageOpenMachine
 		{

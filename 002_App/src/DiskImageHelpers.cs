@@ -134,7 +134,7 @@ internal static partial class DiskImageHelpers
 			var stats = new TransferStatistics();
 
 			// The start and end timestamps bracket this transfer, so they show how long it took.
-			await uot(DataStream, SecondaryStream, ParityStream, (IReadOnlyCollection<ImageExtent>)Extents, Length, GetCopyBufferSize(), VerifyHashes, IncludeZeroes, Hashes, Progress, stats, Cancel).ConfigureAwait(false);
+			await CopyAndHashAsync(DataStream, SecondaryStream, ParityStream, (IReadOnlyCollection<ImageExtent>)Extents, Length, GetCopyBufferSize(), VerifyHashes, IncludeZeroes, Hashes, Progress, stats, Cancel).ConfigureAwait(false);
 
 			await Writer.WriteLineAsync($"{ResourceStrings.tds(114824680)}{DateTime.Now}").ConfigureAwait(false);
 
@@ -209,7 +209,7 @@ internal static partial class DiskImageHelpers
 
 		// This interleaves the two streams. Any gap before each data extent is filled from the
 		// VHDX buffer, and the extent itself maps to the source.
-		foreach (var (position, offset, length) in uot(disk))
+		foreach (var (position, offset, length) in EnumerateAllocatedRuns(disk))
 		{
 			if (result.Length < offset)
 			{
@@ -295,7 +295,7 @@ internal static partial class DiskImageHelpers
 				?? throw new IOException(ResourceStrings.tds(114821563));
 		}
 
-		await uot(logger, progress, label, path, tag, name, device.StorageStandardProperties, diskSize.Value, geometry, stream, rawStream, extents, cancel).ConfigureAwait(false);
+		await SaveImageAsync(logger, progress, label, path, tag, name, device.StorageStandardProperties, diskSize.Value, geometry, stream, rawStream, extents, cancel).ConfigureAwait(false);
 	}
 
 	public static async Task ReportVolumeAsync(FileSystemParameters parameters, string path, Func<(string, string), bool> confirm, bool collectExtents, Action<string> logger, CompletionPosition progress, string label, string tag, CancellationToken cancel)
@@ -356,6 +356,6 @@ internal static partial class DiskImageHelpers
 				?? throw new IOException(ResourceStrings.tds(114821563));
 		}
 
-		await uot(logger, progress, label, path, null, tag, null, diskSize.Value, geometry, stream, rawStream, extents, cancel).ConfigureAwait(false);
+		await SaveImageAsync(logger, progress, label, path, null, tag, null, diskSize.Value, geometry, stream, rawStream, extents, cancel).ConfigureAwait(false);
 	}
 }

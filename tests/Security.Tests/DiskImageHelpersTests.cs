@@ -24,7 +24,7 @@ public sealed class DiskImageHelpersTests : IDisposable
         var progress = new CompletionPosition(data.Length);
         var stats = new DiskImageHelpers.TransferStatistics();
 
-        await DiskImageHelpers.uot(source, target, null, null, data.Length, 4096, true, true, hashes, progress, stats, CancellationToken.None);
+        await DiskImageHelpers.CopyAndHashAsync(source, target, null, null, data.Length, 4096, true, true, hashes, progress, stats, CancellationToken.None);
 
         Assert.Equal(data, target.ToArray());
         Assert.Equal(SHA256.HashData(data), hashes["SHA256"]);
@@ -41,7 +41,7 @@ public sealed class DiskImageHelpersTests : IDisposable
         using var target = new MemoryStream();
         var hashes = new Dictionary<string, byte[]> { ["no-such-hash"] = null };
 
-        await Assert.ThrowsAsync<NotSupportedException>(() => DiskImageHelpers.uot(source, target, null, null, 4096, 4096, false, false, hashes, null, new DiskImageHelpers.TransferStatistics(), CancellationToken.None));
+        await Assert.ThrowsAsync<NotSupportedException>(() => DiskImageHelpers.CopyAndHashAsync(source, target, null, null, 4096, 4096, false, false, hashes, null, new DiskImageHelpers.TransferStatistics(), CancellationToken.None));
 
         Assert.Equal(0L, target.Length);
     }
