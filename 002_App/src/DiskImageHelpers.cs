@@ -134,7 +134,7 @@ internal static partial class DiskImageHelpers
 			var stats = new TransferStatistics();
 
 			// The start and end timestamps bracket this transfer, so they show how long it took.
-			await CopyAndHashAsync(DataStream, SecondaryStream, ParityStream, (IReadOnlyCollection<ImageExtent>)Extents, Length, GetCopyBufferSize(), VerifyHashes, IncludeZeroes, Hashes, Progress, stats, Cancel).ConfigureAwait(false);
+			await CopyAndHashAsync(DataStream, SecondaryStream, ParityStream, Extents, Length, GetCopyBufferSize(), VerifyHashes, IncludeZeroes, Hashes, Progress, stats, Cancel).ConfigureAwait(false);
 
 			await Writer.WriteLineAsync($"{ResourceStrings.tds(114824680)}{DateTime.Now}").ConfigureAwait(false);
 

@@ -42,7 +42,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
             context.cancellationToken = cancellationSource.Token;
             var handler = WmiOperations.CreateJobPoller(new Action<WmiObject3>(context.ymn), 200);
-            context.session.ShowProgress((System.Windows.Forms.IWin32Window)this, cancellationSource);
+            context.session.ShowProgress(this, cancellationSource);
             context.session.SetCaption(ResourceStrings.tds(114926371));
 
             foreach (var diskItem in items)
@@ -210,7 +210,7 @@ public sealed partial class MainWindow : Window, System.Windows.Forms.IWin32Wind
 
         try
         {
-            var options = DiskImageTasks.AskOpenImageFile((System.Windows.Forms.IWin32Window)this, message);
+            var options = DiskImageTasks.AskOpenImageFile(this, message);
 
             if (options == null)
             {
