@@ -82,14 +82,7 @@ namespace App.Dialogs
         /// </summary>
         private async void RefreshDeviceListAndControls()
         {
-            try
-            {
-                await RefreshDeviceListAsync(string.Empty);
-            }
-            finally
-            {
-                SignalListRefresh();
-            }
+            await RescanAndReloadAsync();
         }
 
         // Step one removes all the adapter's disks safely; step two, once the user chose to go on,

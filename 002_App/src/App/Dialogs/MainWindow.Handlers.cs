@@ -67,8 +67,8 @@ partial class MainWindow
 		return stateMachine.Builder.Task;
 	}
 
-	// MenuItem11, behind the licence check: MenuItem30's refresh (the adapter's rescan, then the
-	// list reload), awaited.
+	// The adapter's rescan, then the list reload: MenuItem30's refresh, and MenuItem11's behind the
+	// licence check, which awaits it.
 	private async Task RescanAndReloadAsync()
 	{
 		try

@@ -223,7 +223,7 @@ namespace App.Dialogs
                 }
 
                 // ??= builds each delegate once and reuses it afterwards.
-                await RunHostGeneratorAsync(DelegateCache.zif ??= PredicateCache.Instance.zip, (IDisposableChildren?)null);
+                await RunHostGeneratorAsync(DelegateCache.zif ??= PredicateCache.Instance.zip, null);
             }
             catch (Exception ex)
             {
