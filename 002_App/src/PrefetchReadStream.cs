@@ -9,7 +9,7 @@ internal sealed partial class PrefetchReadStream : Stream
 	{
 		get
 		{
-			return false;
+			return true;
 		}
 	}
 
@@ -25,7 +25,7 @@ internal sealed partial class PrefetchReadStream : Stream
 	{
 		get
 		{
-			return true;
+			return false;
 		}
 	}
 

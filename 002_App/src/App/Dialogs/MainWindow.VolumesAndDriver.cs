@@ -52,8 +52,9 @@ namespace App.Dialogs
                 try
                 {
                     // Up to two passes. The first runs the unlock tool on every locked BitLocker
-                    // volume. The second re-checks, and if any volume is still locked, it returns
-                    // from the whole method, so the remaining selected disks are not previewed.
+                    // volume. The second re-checks, and if any volume is still locked, it reports
+                    // the drive and stops the whole batch, as the other unlock loops do, so the
+                    // remaining selected disks are not previewed.
                     for (var pass = 0; pass <= 1; pass++)
                     {
                         var lockedAny = false;
@@ -74,6 +75,7 @@ namespace App.Dialogs
 
                                     if (pass > 0)
                                     {
+                                        global::System.Windows.MessageBox.Show(this, string.Concat(ResourceStrings.tds(114924491), volume.DeviceID, ResourceStrings.tds(114899216)), ResourceStrings.tds(114895891), MessageBoxButton.OK, MessageBoxImage.Hand);
                                         return;
                                     }
 
